@@ -1,0 +1,97 @@
+namespace Y2_HROBY
+{   using System;
+    using System.Windows.Forms;
+    using System.Runtime.CompilerServices;
+    using XSharp;
+
+    internal static class GraveFormIds
+    {
+		internal const int W_HROBY_A_ROK = 119;
+		internal const int W_HROBY_C_HROBU = 109;
+		internal const int W_HROBY_CELKOM = 178;
+		internal const int W_HROBY_CINTORIN = 183;
+		internal const int W_HROBY_DATNAR1 = 135;
+		internal const int W_HROBY_DATNAR2 = 142;
+		internal const int W_HROBY_DATNAR3 = 148;
+		internal const int W_HROBY_DATNAR4 = 154;
+		internal const int W_HROBY_DATNAR5 = 160;
+		internal const int W_HROBY_DATNAR6 = 166;
+		internal const int W_HROBY_DATSPLAT = 121;
+		internal const int W_HROBY_DATUMDO = 117;
+		internal const int W_HROBY_DATUMOD = 116;
+		internal const int W_HROBY_DATVYST = 120;
+		internal const int W_HROBY_DATZOSN1 = 136;
+		internal const int W_HROBY_DATZOSN2 = 143;
+		internal const int W_HROBY_DATZOSN3 = 149;
+		internal const int W_HROBY_DATZOSN4 = 155;
+		internal const int W_HROBY_DATZOSN5 = 161;
+		internal const int W_HROBY_DATZOSN6 = 167;
+		internal const int W_HROBY_FIXEDTEXT10 = 126;
+		internal const int W_HROBY_FIXEDTEXT11 = 127;
+		internal const int W_HROBY_FIXEDTEXT12 = 128;
+		internal const int W_HROBY_FIXEDTEXT13 = 129;
+		internal const int W_HROBY_FIXEDTEXT14 = 130;
+		internal const int W_HROBY_FIXEDTEXT27 = 175;
+		internal const int W_HROBY_FIXEDTEXT9 = 125;
+		internal const int W_HROBY_GROUPBOX1 = 122;
+		internal const int W_HROBY_GROUPBOX2 = 123;
+		internal const int W_HROBY_GROUPBOX3 = 137;
+		internal const int W_HROBY_GROUPBOX4 = 124;
+		internal const int W_HROBY_GROUPBOX5 = 170;
+		internal const int W_HROBY_GROUPBOX6 = 179;
+		internal const int W_HROBY_GROUPBOX7 = 180;
+		internal const int W_HROBY_JEDCENA = 112;
+		internal const int W_HROBY_KS = 108;
+		internal const int W_HROBY_MENO1 = 133;
+		internal const int W_HROBY_MENO2 = 140;
+		internal const int W_HROBY_MENO3 = 146;
+		internal const int W_HROBY_MENO4 = 152;
+		internal const int W_HROBY_MENO5 = 158;
+		internal const int W_HROBY_MENO6 = 164;
+		internal const int W_HROBY_P_DAN = 113;
+		internal const int W_HROBY_POKUTY = 177;
+		internal const int W_HROBY_POZN = 118;
+		internal const int W_HROBY_PRAV = 106;
+		internal const int W_HROBY_PRIEZV1 = 132;
+		internal const int W_HROBY_PRIEZV2 = 139;
+		internal const int W_HROBY_PRIEZV3 = 145;
+		internal const int W_HROBY_PRIEZV4 = 151;
+		internal const int W_HROBY_PRIEZV5 = 157;
+		internal const int W_HROBY_PRIEZV6 = 163;
+		internal const int W_HROBY_PRIEZVISKO = 107;
+		internal const int W_HROBY_RODCIS = 104;
+		internal const int W_HROBY_RODCIS1 = 105;
+		internal const int W_HROBY_RODENA1 = 134;
+		internal const int W_HROBY_RODENA2 = 141;
+		internal const int W_HROBY_RODENA3 = 147;
+		internal const int W_HROBY_RODENA4 = 153;
+		internal const int W_HROBY_RODENA5 = 159;
+		internal const int W_HROBY_RODENA6 = 165;
+		internal const int W_HROBY_ROZLOHA = 111;
+		internal const int W_HROBY_SC_DO1 = 102;
+		internal const int W_HROBY_SC_OD1 = 101;
+		internal const int W_HROBY_SC_POZN = 103;
+		internal const int W_HROBY_SC_RODCIS1 = 169;
+		internal const int W_HROBY_SC_RODCIS2 = 168;
+		internal const int W_HROBY_SC_RODCIS3 = 171;
+		internal const int W_HROBY_SC_SADZBA = 100;
+		internal const int W_HROBY_SC_SALDO1 = 172;
+		internal const int W_HROBY_SPEC_HROBU = 181;
+		internal const int W_HROBY_SPOLU = 115;
+		internal const int W_HROBY_STRANA = 110;
+		internal const int W_HROBY_STRANA1 = 131;
+		internal const int W_HROBY_STRANA2 = 138;
+		internal const int W_HROBY_STRANA3 = 144;
+		internal const int W_HROBY_STRANA4 = 150;
+		internal const int W_HROBY_STRANA5 = 156;
+		internal const int W_HROBY_STRANA6 = 162;
+		internal const int W_HROBY_TXTROZLOHA = 184;
+		internal const int W_HROBY_TXTSTRANA = 182;
+		internal const int W_HROBY_UHRP_DAN = 114;
+		internal const int W_HROBY_UHRPOK = 176;
+		internal const int W_HROBY_ZVYSP_DAN = 174;
+		internal const int W_HROBY_ZVYSPOK = 173;
+
+    }
+
+}
