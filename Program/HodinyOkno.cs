@@ -1,0 +1,29 @@
+using XSharp;
+using VO;
+
+/// <summary>
+/// The wait window ("hodiny", the clock) shown while a long job runs; oHodinyOkno and the
+/// progress window oInfoOkno are both of this class.
+/// </summary>
+public class HodinyOkno : DialogWindow
+{
+    protected FixedText oDCText;
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oOwner" })]
+    public HodinyOkno(params __Usual[] x) : base(x.Length > 0 ? x[0] : __Usual._NIL, __Usual._NIL, false)
+    {
+        oDCText = new FixedText(this, 100);
+        Form.Width = 360;
+        Form.Height = 120;
+    }
+
+    /// <summary>Shows the window with a title and a text (the job's current step).</summary>
+    public virtual __Usual info(__Usual cTitle, __Usual cText = default(__Usual))
+    {
+        Caption = (string)cTitle;
+        oDCText.Caption = (string)cText;
+        Show();
+        Form.Refresh();
+        return __Usual._NIL;
+    }
+}

@@ -1,0 +1,37 @@
+using XSharp;
+using VO;
+
+/// <summary>
+/// The program's main window. Its menu starts the jobs of the parts; StmtExec, Commit and Rollback
+/// run the parts' changes on the shared connection oSpojenie1.
+/// </summary>
+public partial class ShellOkno : ShellWindow
+{
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oOwner" })]
+    public ShellOkno(params __Usual[] x) : base(x)
+    {
+        Caption = Global.Functions.G_NazovProgramu + " " + Global.Functions.G_ROK + " - " + Global.Functions.G_VERSION;
+        AddMenuItem("Program", "Koniec", () => EndWindow());
+    }
+
+    /// <summary>
+    /// Runs a statement that returns no rows. On failure it tells the user unless lShow is false,
+    /// and returns false; the caller then rolls back.
+    /// </summary>
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "cStmt", "lShow" })]
+    public virtual __Usual StmtExec(params __Usual[] x)
+    {
+        string cStmt = x.Length > 0 ? (string)x[0] : "";
+        bool lShow = x.Length < 2 || x[1].IsNil || (bool)x[1];
+        SQLStatement oStmt = new SQLStatement(cStmt, Global.Functions.oSpojenie1);
+        if (oStmt.Execute())
+            return true;
+        if (lShow)
+            new ErrorBox(this, "Chyba SQL", ((HyperLabel)__Usual.ToObject(oStmt.Status)).Description).Show();
+        return false;
+    }
+
+    public virtual __Usual Commit(params __Usual[] x) => Global.Functions.oSpojenie1.Commit();
+
+    public virtual __Usual Rollback(params __Usual[] x) => Global.Functions.oSpojenie1.Rollback();
+}

@@ -1,0 +1,241 @@
+// Stand-in for the VO SQL classes (SQLConnection, SQLSelect, SQLStatement) and the DataServer base:
+// they hand the program's SQL, as written, to an ODBC data source through System.Data.Odbc.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+using System.Linq;
+using XSharp;
+
+namespace VO
+{
+    /// <summary>The error status of a server: VO's HyperLabel.</summary>
+    public class HyperLabel
+    {
+        public string Name { get; set; }
+        public string Caption { get; set; }
+        public string Description { get; set; }
+        public string HelpContext { get; set; }
+        public HyperLabel(string name, string caption = null, string description = null)
+        {
+            Name = name; Caption = caption ?? name; Description = description ?? caption ?? name;
+        }
+        public override string ToString() => Description;
+        public static implicit operator __Usual(HyperLabel h) => new __Usual(h);
+    }
+
+    /// <summary>A connection to the SQL server. Statements run in a transaction that Commit or Rollback ends.</summary>
+    public class SQLConnection
+    {
+        private OdbcConnection _conn;
+        internal OdbcTransaction Transaction;
+        public string ConnectString { get; private set; }
+        public __Usual Status { get; internal set; }
+        public string ErrorMessage => Status.IsNil ? "" : ((HyperLabel)__Usual.ToObject(Status)).Description;
+
+        public SQLConnection() { }
+        public static implicit operator __Usual(SQLConnection c) => new __Usual(c);
+        public SQLConnection(string connectString) { ConnectString = connectString; }
+
+        public bool Connected => _conn != null && _conn.State == ConnectionState.Open;
+
+        public bool Connect(string connectString = null)
+        {
+            if (connectString != null) ConnectString = connectString;
+            try
+            {
+                _conn = new OdbcConnection(ConnectString);
+                _conn.Open();
+                Status = __Usual._NIL;
+                return true;
+            }
+            catch (OdbcException e)
+            {
+                Status = new __Usual(new HyperLabel("Connect", "Connect", e.Message));
+                _conn = null;
+                return false;
+            }
+        }
+
+        public bool Disconnect()
+        {
+            Rollback();
+            _conn?.Close();
+            _conn = null;
+            return true;
+        }
+
+        internal OdbcCommand Command(string sql, bool write)
+        {
+            if (!Connected) throw new Error("SQLConnection", "Not connected");
+            if (write && Transaction == null) Transaction = _conn.BeginTransaction();
+            var cmd = _conn.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.Transaction = Transaction;
+            return cmd;
+        }
+
+        public bool Commit()
+        {
+            if (Transaction == null) return true;
+            try { Transaction.Commit(); return true; }
+            catch (OdbcException e) { Status = new __Usual(new HyperLabel("Commit", "Commit", e.Message)); return false; }
+            finally { Transaction = null; }
+        }
+
+        public bool Rollback()
+        {
+            if (Transaction == null) return true;
+            try { Transaction.Rollback(); return true; }
+            catch (OdbcException) { return false; }
+            catch (InvalidOperationException) { return false; }
+            finally { Transaction = null; }
+        }
+    }
+
+    /// <summary>A statement that returns no rows (insert, update, delete, DDL).</summary>
+    public class SQLStatement
+    {
+        private readonly SQLConnection _conn;
+        public string SQLString { get; set; }
+        public __Usual Status { get; private set; }
+        public int NumSuccessfulRows { get; private set; }
+
+        public SQLStatement(__Usual sql, __Usual conn)
+        {
+            SQLString = (string)sql;
+            _conn = (SQLConnection)__Usual.ToObject(conn);
+        }
+
+        public bool Execute(params __Usual[] args)
+        {
+            try
+            {
+                using (var cmd = _conn.Command(SQLString, true))
+                    NumSuccessfulRows = cmd.ExecuteNonQuery();
+                Status = __Usual._NIL;
+                return true;
+            }
+            catch (Exception e) when (e is OdbcException || e is InvalidOperationException || e is Error)
+            {
+                Status = new __Usual(new HyperLabel("Execute", "SQL error", e.Message + " [" + SQLString + "]"));
+                return false;
+            }
+        }
+    }
+
+    /// <summary>The record navigation shared by SQL selects and DBF tables.</summary>
+    public abstract class DataServer
+    {
+        protected List<string> FieldNames = new List<string>();
+        protected List<object[]> Rows = new List<object[]>();
+        protected int Position;
+        protected bool BeforeFirst;
+
+        public static implicit operator __Usual(DataServer s) => new __Usual(s);
+
+        public virtual bool EoF => Position >= Rows.Count;
+        public virtual bool BoF => Rows.Count == 0 || BeforeFirst;
+        public virtual int RecCount => Rows.Count;
+        public virtual int LastRec => Rows.Count;
+        public virtual int RecNo => Math.Min(Position, Rows.Count) + 1;
+        public virtual int FCount => FieldNames.Count;
+        public __Usual Status { get; protected set; }
+
+        public virtual string FieldName(int n) => n >= 1 && n <= FieldNames.Count ? FieldNames[n - 1].ToUpperInvariant() : "";
+
+        public virtual int FieldPos(__Usual field)
+        {
+            if (field.IsNumeric) return (int)field;
+            string name = (string)field;
+            return FieldNames.FindIndex(f => string.Equals(f, name, StringComparison.OrdinalIgnoreCase)) + 1;
+        }
+
+        public virtual __Usual FIELDGET(__Usual field)
+        {
+            int n = FieldPos(field);
+            if (n == 0) throw new Error("FIELDGET", "Unknown field " + (string)field);
+            if (EoF) return EmptyValue(n);
+            return new __Usual(Rows[Position][n - 1]);
+        }
+        public __Usual FieldGet(__Usual field) => FIELDGET(field);
+
+        protected virtual __Usual EmptyValue(int n) => __Usual._NIL;
+
+        public virtual bool Skip(int n = 1)
+        {
+            BeforeFirst = false;
+            Position += n;
+            if (Position < 0) { Position = 0; BeforeFirst = true; }
+            if (Position > Rows.Count) Position = Rows.Count;
+            return true;
+        }
+        public virtual bool GoTop() { Position = 0; BeforeFirst = false; return true; }
+        public virtual bool GoBottom() { Position = Math.Max(0, Rows.Count - 1); BeforeFirst = false; return true; }
+        public virtual bool GoTo(int recNo) { Position = Math.Max(0, Math.Min(Rows.Count, recNo - 1)); BeforeFirst = false; return true; }
+        public virtual bool Close() { Rows = new List<object[]>(); Position = 0; return true; }
+        public virtual bool Refresh() => true;
+    }
+
+    /// <summary>A select whose rows are read into memory when it is executed.</summary>
+    public class SQLSelect : DataServer
+    {
+        private readonly SQLConnection _conn;
+        public string SQLString { get; set; }
+
+        public SQLSelect(__Usual sql, __Usual conn)
+        {
+            SQLString = (string)sql;
+            _conn = (SQLConnection)__Usual.ToObject(conn);
+        }
+
+        public SQLSelect(__Usual sql) : this(sql, __Usual._NIL) { }
+
+        public virtual bool Execute(params __Usual[] args)
+        {
+            Rows = new List<object[]>();
+            FieldNames = new List<string>();
+            Position = 0;
+            BeforeFirst = false;
+            try
+            {
+                if (_conn == null) throw new Error("SQLSelect", "No connection");
+                using (var cmd = _conn.Command(SQLString, false))
+                using (var r = cmd.ExecuteReader())
+                {
+                    for (int i = 0; i < r.FieldCount; i++) FieldNames.Add(r.GetName(i));
+                    while (r.Read())
+                    {
+                        var row = new object[r.FieldCount];
+                        r.GetValues(row);
+                        Rows.Add(row);
+                    }
+                }
+                Status = __Usual._NIL;
+                return true;
+            }
+            catch (Exception e) when (e is OdbcException || e is InvalidOperationException || e is Error)
+            {
+                Status = new __Usual(new HyperLabel("Execute", "SQL error", e.Message + " [" + SQLString + "]"));
+                return false;
+            }
+        }
+
+        public override bool Refresh() => Execute();
+
+        public string ErrInfo => Status.IsNil ? "" : ((HyperLabel)__Usual.ToObject(Status)).Description;
+
+        /// <summary>Pairs of two columns for up to nMax rows from the current one on.</summary>
+        public __Usual GetLookupTable(__Usual nMax, __Usual field1, __Usual field2)
+        {
+            var a = new __Array();
+            int max = nMax.IsNil ? int.MaxValue : (int)nMax;
+            while (!EoF && a.Length < max)
+            {
+                a.Add(new __Array(new[] { FIELDGET(field1), FIELDGET(field2) }));
+                Skip();
+            }
+            return a;
+        }
+    }
+}
