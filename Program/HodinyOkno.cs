@@ -18,10 +18,11 @@ public class HodinyOkno : DialogWindow
     }
 
     /// <summary>Shows the window with a title and a text (the job's current step).</summary>
-    public virtual __Usual info(__Usual cTitle, __Usual cText = default(__Usual))
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "cTitle", "cText" })]
+    public virtual __Usual info(params __Usual[] x)
     {
-        Caption = (string)cTitle;
-        oDCText.Caption = (string)cText;
+        Caption = x.Length > 0 ? (string)x[0] : "";
+        oDCText.Caption = x.Length > 1 ? (string)x[1] : "";
         Show();
         Form.Refresh();
         return __Usual._NIL;

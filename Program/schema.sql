@@ -18,6 +18,9 @@ CREATE OR REPLACE FUNCTION dbo.str(numeric, integer DEFAULT 10, integer DEFAULT 
   $$ SELECT lpad(round($1, $3)::text, $2) $$;
 CREATE OR REPLACE FUNCTION dbo.isnull(anyelement, anyelement) RETURNS anyelement LANGUAGE sql IMMUTABLE AS
   $$ SELECT coalesce($1, $2) $$;
+-- "+" joins texts, as in T-SQL.
+DROP OPERATOR IF EXISTS dbo.+ (text, text);
+CREATE OPERATOR dbo.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
 CREATE OR REPLACE FUNCTION dbo.getdate() RETURNS timestamp LANGUAGE sql STABLE AS
   $$ SELECT localtimestamp $$;
 
@@ -25,4 +28,56 @@ CREATE OR REPLACE FUNCTION dbo.getdate() RETURNS timestamp LANGUAGE sql STABLE A
 CREATE TABLE IF NOT EXISTS paramsam (
   kod varchar(40) PRIMARY KEY,
   hodnota varchar(250) NOT NULL DEFAULT ''
+);
+
+-- The taxpayers' register: one row a taxpayer, keyed by rodcis (the VS, variable symbol).
+-- 005's InsEvidPopl inserts all 47 columns in this order, without naming them.
+CREATE TABLE IF NOT EXISTS evidpopl (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  rodcis integer PRIMARY KEY,
+  zapisal varchar(20) NOT NULL DEFAULT '',
+  priezvisko varchar(100) NOT NULL DEFAULT '',
+  meno varchar(50) NOT NULL DEFAULT '',
+  ulica varchar(100) NOT NULL DEFAULT '',
+  cislo numeric(10) NOT NULL DEFAULT 0,
+  obec varchar(100) NOT NULL DEFAULT '',
+  psc varchar(10) NOT NULL DEFAULT '',
+  stat varchar(50) NOT NULL DEFAULT '',
+  telefon varchar(30) NOT NULL DEFAULT '',
+  mobil varchar(30) NOT NULL DEFAULT '',
+  p_ulica varchar(100) NOT NULL DEFAULT '',
+  p_ulica2 varchar(100) NOT NULL DEFAULT '',
+  p_cislo varchar(20) NOT NULL DEFAULT '',
+  p_obec varchar(100) NOT NULL DEFAULT '',
+  p_psc varchar(10) NOT NULL DEFAULT '',
+  titul varchar(30) NOT NULL DEFAULT '',
+  titul_za varchar(30) NOT NULL DEFAULT '',
+  p_stat varchar(50) NOT NULL DEFAULT '',
+  ucet varchar(50) NOT NULL DEFAULT '',
+  iban varchar(50) NOT NULL DEFAULT '',
+  zdroj varchar(30) NOT NULL DEFAULT '',
+  rc varchar(20) NOT NULL DEFAULT '',
+  prav varchar(3) NOT NULL DEFAULT '.F.',
+  rok varchar(4) NOT NULL DEFAULT '',
+  nazov varchar(150) NOT NULL DEFAULT '',
+  obecp integer NOT NULL DEFAULT 0,
+  priezv_bez_abc varchar(150) NOT NULL DEFAULT '',
+  poznamka varchar(250) NOT NULL DEFAULT '',
+  obch_register numeric(10) NOT NULL DEFAULT 0,
+  popis_osoby varchar(100) NOT NULL DEFAULT '',
+  dic varchar(20) NOT NULL DEFAULT '',
+  icdph varchar(20) NOT NULL DEFAULT '',
+  upomienka numeric(10) NOT NULL DEFAULT 0,
+  exekucia numeric(10) NOT NULL DEFAULT 0,
+  datum_podania varchar(100) NOT NULL DEFAULT '',
+  zlava numeric(10) NOT NULL DEFAULT 0,
+  kontakt varchar(100) NOT NULL DEFAULT '',
+  cp_meno varchar(100) NOT NULL DEFAULT '',
+  kontakt2 varchar(100) NOT NULL DEFAULT '',
+  poznamka2 varchar(250) NOT NULL DEFAULT '',
+  idgovis varchar(100) NOT NULL DEFAULT '',
+  ico numeric(12) NOT NULL DEFAULT 0,
+  rc_manzel varchar(20) NOT NULL DEFAULT '',
+  zruseny varchar(3) NOT NULL DEFAULT '.F.',
+  okres varchar(100) NOT NULL DEFAULT ''
 );

@@ -6,7 +6,7 @@
 /// readonly, so each symbol is created once, when the class is first touched, and can never be
 /// swapped for another afterwards.
 /// </summary>
-internal static class ControlSymbols
+internal static partial class ControlSymbols
 
 {
 

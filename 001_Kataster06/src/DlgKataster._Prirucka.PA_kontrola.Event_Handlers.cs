@@ -276,22 +276,4 @@ public partial class DlgKataster : VO.DialogWindow
         }
         return true;
     }
-
-    /// <summary>
-    /// Passes the text through only if every character is a digit, a dot or a minus sign. Any other
-    /// character gives the literal NULL, so a condition such as "cpa=NULL" matches no row in SQL
-    /// and the query returns nothing. For example, "125" stays "125" but "12a" becomes NULL. An
-    /// empty string comes back unchanged, but callers only pass non-empty values.
-    /// </summary>
-    private static string SqlNumber(string cValue)
-    {
-        foreach (char ch in cValue)
-        {
-            if ((ch < '0' || ch > '9') && ch != '.' && ch != '-')
-            {
-                return "NULL";
-            }
-        }
-        return cValue;
-    }
 }

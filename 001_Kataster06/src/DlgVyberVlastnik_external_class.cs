@@ -5,7 +5,7 @@ using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 using Globals = Global.Functions;
-using Util = Utilities.Functions;
+using Util = UTILDZN.Functions;
 using Kataster = Kataster06.Functions;
 
 /// <summary>

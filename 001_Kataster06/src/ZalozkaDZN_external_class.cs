@@ -2,7 +2,7 @@ using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using Globals = Global.Functions;
-using Util = Utilities.Functions;
+using Util = UTILDZN.Functions;
 using App = Kataster06.Functions;
 
 public class ZalozkaDZN_external_class : ZalozkaDzN

@@ -4,7 +4,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static Utilities.Functions;
+using static UTILDZN.Functions;
 using static Kataster06.Functions;
 
 public partial class ZalozkaKAT_external_class : ZalozkaKat

@@ -3,7 +3,7 @@
 /// constant name after its dialog prefix, so VYBERRODCIS_BTNOK (100) pairs with ButtonOk ("BTNOK").
 /// When a control is added or renamed, the symbol and the ID constant have to change together.
 /// </summary>
-internal static class ControlSymbols
+internal static partial class ControlSymbols
 {
     /// <summary>
     /// Entries from here down to Tvl have no control ID in either dialog. The exception is Ico,

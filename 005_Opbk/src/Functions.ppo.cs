@@ -3,7 +3,7 @@ using System;
 
 namespace Opbk
 {
-    public static class Functions
+    public static partial class Functions
     {
         public const string DEF_Adresa = "<Adresa>";
         public const string DEF_DruhOsoby = "<DruhOsoby>";
@@ -16,14 +16,7 @@ namespace Opbk
         public const string DEF_Osoba = "<Osoba>";
         public const int DEF_ZENMENEX_IXVILIX = 1;
         public const string DEF_Zastupca = "<Zastupca>";
-        public static XSharp.__Array aBankaValues;
-        public static XSharp.__Array aContactValues;
         public static XSharp.__Array aPrilohy;
-        public static XSharp.__Array aUserAdresa;
-        public static XSharp.__Array aUserFaktAdresa;
-        public static XSharp.__Array aUserPrechAdresa;
-        public static XSharp.__Array aUserValues;
-        public static XSharp.__Array aZastupcaValues;
         public static void PlaceholderL(
         )
         {

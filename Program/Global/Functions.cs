@@ -19,6 +19,21 @@ namespace Global
         public static HodinyOkno oHodinyOkno;
         public static HodinyOkno oInfoOkno;
 
+        // ---------- the current taxpayer and the current job ----------
+        /// <summary>The current taxpayer's number (VS, rodcis in evidpopl).</summary>
+        public static int G_RODCIS;
+        /// <summary>The current taxpayer's surname or name.</summary>
+        public static string G_PRIEZV = "";
+        /// <summary>Where the running job was called from (written into the logs).</summary>
+        public static string G_TLAC_MIESTO = "";
+        /// <summary>Title, header, sum line and order of the report the job prints (GENRPT).</summary>
+        public static string G_TLAC_RP2NADPIS = "";
+        public static string G_TLAC_RP2HLAV = "";
+        public static string G_TLAC_RP2SUCET = "";
+        public static string G_TLAC_RP2ORDER = "";
+        /// <summary>A sub-select of the taxpayers' numbers (rodcis) that the reports limit themselves to.</summary>
+        public static string EvidStmt = "select rodcis from evidpopl";
+
         // ---------- settings (dane.ini beside the exe) ----------
         /// <summary>The ODBC connection string of the program's database.</summary>
         public static string SQL_ODBC = "";
@@ -37,6 +52,28 @@ namespace Global
         public static string G_TlacVzor = "";
         public static string G_TEMP_TXT = "";
         public static string G_TEMP_TLAC = "";
+        /// <summary>The fee types (payment symbols, ks) the program works with; the first is the main one.</summary>
+        public static __Array G_INDKS = new __Array(new __Usual[] { "02" });
+        public static string G_KSYMBOL = "02";
+        /// <summary>The tax year's table names and formats (table name without the year).</summary>
+        public static string G_DBBYT = "";
+        public static __Array G_FORMAT = new __Array();
+        public static __Array G_FORMAT_BEZ_ROK = new __Array();
+        /// <summary>The division (rozdel) of the fee; 2 = property tax.</summary>
+        public static int G_ROZDEL;
+        /// <summary>The property tax is kept (else the local fees only).</summary>
+        public static bool G_DANZNEHN = true;
+        /// <summary>The developer's test mode: sample files instead of the portal.</summary>
+        public static bool G_THINK;
+        /// <summary>The e-government portal: its address, whether it is used, and the service variants.</summary>
+        public static string GHttp_OPBK = "";
+        public static bool G_IR_Work;
+        public static bool G_IRSP2;
+        public static bool G_RB_TEAM;
+        /// <summary>The post room (registry) code of this user.</summary>
+        public static string G_KOD_POSTA = "";
+        /// <summary>The shared portal login object (document store).</summary>
+        public static OleAutoObject GOLEAutoObjectFenrevia;
 
         /// <summary>
         /// Reads "name=value" lines into the fields of this class of the same name (any case).

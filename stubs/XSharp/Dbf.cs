@@ -197,6 +197,6 @@ namespace XSharp.RT
 {
     public static partial class Functions
     {
-        public static bool DbCreate(__Usual file, __Usual structure, params __Usual[] rest) => VO.DbServer.Create((string)file, (__Array)structure);
+        public static bool DbCreate(__Usual file, __Usual structure, params __Usual[] rest) => global::VO.DbServer.Create((string)file, (__Array)structure);
     }
 }

@@ -246,6 +246,8 @@ namespace XSharp.RT
             }
         }
 
+        public static bool Empty(object o) => Empty(o is __Usual u ? u : new __Usual(o));
+
         public static uint Len(__Usual u)
         {
             object v = ToObject(u);
@@ -357,12 +359,14 @@ namespace XSharp.RT
         public static __Usual Eval(__Usual cb, params __Usual[] args) => ((CodeBlock)ToObject(cb)).Eval(args);
 
         // ---------- late binding ----------
-        public static __Usual Send(__Usual o, string method, params __Usual[] args) => Late.Call(ToObject(o), method, args);
-        public static __Usual __InternalSend(__Usual o, string method, params __Usual[] args) => Late.Call(ToObject(o), method, args);
-        public static __Usual IVarGet(__Usual o, string name) => Late.Get(ToObject(o), name);
-        public static __Usual IVarPut(__Usual o, string name, __Usual value) { Late.Put(ToObject(o), name, value); return value; }
-        public static bool IsMethod(__Usual o, string name) => Late.HasMethod(ToObject(o), name);
-        public static bool IsAccess(__Usual o, string name) => Late.HasMember(ToObject(o), name);
+        public static __Usual Send(object o, string method, params object[] args) => Late.Call(Target(o), method, Late.Args(args));
+        public static __Usual __InternalSend(object o, string method, params object[] args) => Late.Call(Target(o), method, Late.Args(args));
+        public static __Usual IVarGet(object o, string name) => Late.Get(Target(o), name);
+        public static __Usual IVarPut(object o, string name, object value) { var v = Late.Args(new[] { value })[0]; Late.Put(Target(o), name, v); return v; }
+        /// <summary>The object a late-bound call goes to: a usual passed as object is opened.</summary>
+        private static object Target(object o) => o is __Usual u ? ToObject(u) : o;
+        public static bool IsMethod(object o, string name) => Late.HasMethod(Target(o), name);
+        public static bool IsAccess(object o, string name) => Late.HasMember(Target(o), name);
         public static bool IsInstanceOf(__Usual o, string className) => ToObject(o) != null && Late.IsOfClass(ToObject(o).GetType(), className);
         public static __Usual CreateInstance(__Usual className, params __Usual[] args) => Late.Create((string)className, args);
     }

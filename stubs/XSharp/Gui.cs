@@ -448,14 +448,15 @@ namespace VO
 
         private static string Key(__Usual sym) => sym.IsNil ? "" : (string)sym;
 
-        public __Usual SetValue(__Usual value, __Usual sym)
+        public __Usual SetValue(params __Usual[] args)
         {
+            __Usual value = args[0], sym = args.Length > 1 ? args[1] : __Usual._NIL;
             Values[Key(sym)] = value;
             Texts.Remove(Key(sym));
             return value;
         }
         public __Usual GetValue(__Usual sym) => Values.TryGetValue(Key(sym), out var v) ? v : __Usual._NIL;
-        public __Usual SetText(__Usual text, __Usual sym) { Texts[Key(sym)] = (string)text; return text; }
+        public __Usual SetText(params __Usual[] args) { Texts[Key(args.Length > 1 ? args[1] : __Usual._NIL)] = (string)args[0]; return args[0]; }
         public string GetText(__Usual sym)
         {
             if (Texts.TryGetValue(Key(sym), out var t)) return t;

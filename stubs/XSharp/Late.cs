@@ -12,6 +12,14 @@ namespace XSharp
     {
         private const BindingFlags Flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase | BindingFlags.FlattenHierarchy;
 
+        /// <summary>Arguments of a late-bound call as usuals; one usual array passed alone is the list itself.</summary>
+        public static __Usual[] Args(object[] args)
+        {
+            if (args == null) return new __Usual[] { __Usual._NIL };
+            if (args.Length == 1 && args[0] is __Usual[] list) return list;
+            return Array.ConvertAll(args, a => a is __Usual u ? u : new __Usual(a));
+        }
+
         public static __Usual Call(object target, string name, __Usual[] args)
         {
             if (target == null) throw new Error("Send", "No exported method " + name + " on NIL");

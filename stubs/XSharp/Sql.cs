@@ -226,13 +226,13 @@ namespace VO
         public string ErrInfo => Status.IsNil ? "" : ((HyperLabel)__Usual.ToObject(Status)).Description;
 
         /// <summary>Pairs of two columns for up to nMax rows from the current one on.</summary>
-        public __Usual GetLookupTable(__Usual nMax, __Usual field1, __Usual field2)
+        public __Usual GetLookupTable(__Usual nMax, __Usual field1, __Usual field2 = default(__Usual))
         {
             var a = new __Array();
             int max = nMax.IsNil ? int.MaxValue : (int)nMax;
             while (!EoF && a.Length < max)
             {
-                a.Add(new __Array(new[] { FIELDGET(field1), FIELDGET(field2) }));
+                a.Add(new __Array(field2.IsNil ? new[] { FIELDGET(field1) } : new[] { FIELDGET(field1), FIELDGET(field2) }));
                 Skip();
             }
             return a;

@@ -21,6 +21,9 @@ namespace XSharp
 
         public static readonly __Usual _NIL = default(__Usual);
 
+        /// <summary>A value passed by reference in a Clipper call; the callee writes back into the argument array.</summary>
+        public __Usual(object value, bool isByRef) : this(value) { }
+
         public __Usual(object value)
         {
             if (value is __Usual u) value = u._value;
@@ -69,16 +72,13 @@ namespace XSharp
         public static implicit operator __Usual(float v) => new __Usual(v);
         public static implicit operator __Usual(decimal v) => new __Usual(v);
         public static implicit operator __Usual(string v) => new __Usual(v);
-        public static implicit operator __Usual(__Array v) => new __Usual(v);
         public static implicit operator __Usual(__Symbol v) => new __Usual(v);
         public static implicit operator __Usual(__Float v) => new __Usual(v);
         public static implicit operator __Usual(__Date v) => new __Usual(v);
         public static implicit operator __Usual(DateTime v) => new __Usual(v);
-        public static implicit operator __Usual(CodeBlock v) => new __Usual(v);
-        public static implicit operator __Usual(__Usual[] v) => new __Usual(v == null ? null : new __Array(v));
 
         // ---------- conversions out of a usual ----------
-        public static explicit operator bool(__Usual u)
+        public static implicit operator bool(__Usual u)
         {
             switch (u._value)
             {
@@ -91,16 +91,16 @@ namespace XSharp
                 default: return true;
             }
         }
-        public static explicit operator double(__Usual u) => ToDouble(u._value);
-        public static explicit operator float(__Usual u) => (float)ToDouble(u._value);
-        public static explicit operator decimal(__Usual u) => (decimal)ToDouble(u._value);
-        public static explicit operator long(__Usual u) => ToLong(u._value);
-        public static explicit operator int(__Usual u) => (int)ToLong(u._value);
-        public static explicit operator uint(__Usual u) => (uint)ToLong(u._value);
-        public static explicit operator short(__Usual u) => (short)ToLong(u._value);
-        public static explicit operator byte(__Usual u) => (byte)ToLong(u._value);
-        public static explicit operator __Float(__Usual u) => u._value is __Float f ? f : new __Float(ToDouble(u._value));
-        public static explicit operator string(__Usual u)
+        public static implicit operator double(__Usual u) => ToDouble(u._value);
+        public static implicit operator float(__Usual u) => (float)ToDouble(u._value);
+        public static implicit operator decimal(__Usual u) => (decimal)ToDouble(u._value);
+        public static implicit operator long(__Usual u) => ToLong(u._value);
+        public static implicit operator int(__Usual u) => (int)ToLong(u._value);
+        public static implicit operator uint(__Usual u) => (uint)ToLong(u._value);
+        public static implicit operator short(__Usual u) => (short)ToLong(u._value);
+        public static implicit operator byte(__Usual u) => (byte)ToLong(u._value);
+        public static implicit operator __Float(__Usual u) => u._value is __Float f ? f : new __Float(ToDouble(u._value));
+        public static implicit operator string(__Usual u)
         {
             switch (u._value)
             {
@@ -110,11 +110,11 @@ namespace XSharp
                 default: return RT.Functions.AsStringValue(u._value);
             }
         }
-        public static explicit operator __Array(__Usual u) => u._value as __Array;
-        public static explicit operator __Symbol(__Usual u) => u._value is __Symbol s ? s : (u._value is string str ? new __Symbol(str) : default(__Symbol));
-        public static explicit operator __Date(__Usual u) => u._value is __Date d ? d : (u._value is string s ? __Date.FromText(s) : default(__Date));
-        public static explicit operator DateTime(__Usual u) => ((__Date)u).ToDateTime();
-        public static explicit operator CodeBlock(__Usual u) => u._value as CodeBlock;
+        public static implicit operator __Array(__Usual u) => u._value as __Array;
+        public static implicit operator __Symbol(__Usual u) => u._value is __Symbol s ? s : (u._value is string str ? new __Symbol(str) : default(__Symbol));
+        public static implicit operator __Date(__Usual u) => u._value is __Date d ? d : (u._value is string s ? __Date.FromText(s) : default(__Date));
+        public static implicit operator DateTime(__Usual u) => ((__Date)u).ToDateTime();
+        public static implicit operator CodeBlock(__Usual u) => u._value as CodeBlock;
 
         internal static double ToDouble(object v)
         {
@@ -317,18 +317,6 @@ namespace XSharp
         public static explicit operator int(__Float f) => (int)Math.Round(f.Value, MidpointRounding.AwayFromZero);
         public static explicit operator long(__Float f) => (long)Math.Round(f.Value, MidpointRounding.AwayFromZero);
         public static explicit operator decimal(__Float f) => (decimal)f.Value;
-        public static __Float operator +(__Float a, __Float b) => new __Float(a.Value + b.Value, 0, Math.Max(a.Decimals, b.Decimals));
-        public static __Float operator -(__Float a, __Float b) => new __Float(a.Value - b.Value, 0, Math.Max(a.Decimals, b.Decimals));
-        public static __Float operator *(__Float a, __Float b) => new __Float(a.Value * b.Value, 0, Math.Max(a.Decimals, b.Decimals));
-        public static __Float operator /(__Float a, __Float b) => new __Float(a.Value / b.Value);
-        public static __Float operator -(__Float a) => new __Float(-a.Value, a.Digits, a.Decimals);
-        public static __Float operator ++(__Float a) => new __Float(a.Value + 1, a.Digits, a.Decimals);
-        public static bool operator ==(__Float a, __Float b) => a.Value == b.Value;
-        public static bool operator !=(__Float a, __Float b) => a.Value != b.Value;
-        public static bool operator <(__Float a, __Float b) => a.Value < b.Value;
-        public static bool operator >(__Float a, __Float b) => a.Value > b.Value;
-        public static bool operator <=(__Float a, __Float b) => a.Value <= b.Value;
-        public static bool operator >=(__Float a, __Float b) => a.Value >= b.Value;
         public int CompareTo(object obj) => Value.CompareTo(obj is __Float f ? f.Value : Convert.ToDouble(obj));
         public override bool Equals(object obj) => obj is __Float f && f.Value == Value;
         public override int GetHashCode() => Value.GetHashCode();
@@ -414,6 +402,7 @@ namespace XSharp
         public IEnumerator<__Usual> GetEnumerator() => Items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Items.GetEnumerator();
         public static implicit operator __Array(__Usual[] items) => new __Array(items);
+        public static implicit operator __Usual(__Array a) => new __Usual(a);
     }
 
     /// <summary>A code block: a compiled delegate together with its source text.</summary>
@@ -444,6 +433,7 @@ namespace XSharp
             return r is __Usual u ? u : new __Usual(r);
         }
         public override string ToString() => Source;
+        public static implicit operator __Usual(CodeBlock c) => new __Usual(c);
     }
 
     /// <summary>The one-argument delegate that the converter gives code blocks.</summary>
@@ -459,4 +449,10 @@ namespace XSharp.Internal
         public string[] ParameterNames { get; }
         public ClipperCallingConventionAttribute(string[] parameterNames) { ParameterNames = parameterNames; }
     }
+}
+
+namespace XSharp.VO.SDK
+{
+    /// <summary>The VO SDK's namespace; the program names it only in a using alias.</summary>
+    internal static class Namespace { }
 }
