@@ -33,5 +33,19 @@ public partial class ShellOkno : ShellWindow
 
     public virtual __Usual Commit(params __Usual[] x) => Global.Functions.oSpojenie1.Commit();
 
+    /// <summary>The last report handed to PrezeranieZostavy.</summary>
+    public string cZostava = "";
+
+    /// <summary>
+    /// Shows a report (.rpt) over the rows a job wrote into GENRPT. The preview joins with the
+    /// report library; until then the report's name is kept.
+    /// </summary>
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "cRpt" })]
+    public virtual __Usual PrezeranieZostavy(params __Usual[] x)
+    {
+        cZostava = x.Length > 0 ? (string)x[0] : "";
+        return __Usual._NIL;
+    }
+
     public virtual __Usual Rollback(params __Usual[] x) => Global.Functions.oSpojenie1.Rollback();
 }
