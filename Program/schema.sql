@@ -81,3 +81,128 @@ CREATE TABLE IF NOT EXISTS evidpopl (
   zruseny varchar(3) NOT NULL DEFAULT '.F.',
   okres varchar(100) NOT NULL DEFAULT ''
 );
+
+-- The cadastre (001): the import tables, named with the prefix G_IKNtext (kn_ here): owners on
+-- ownership sheets (vl, LV), land users (uz), parcels (pa), buildings (cs), flats and premises
+-- (bp) and the code lists drp, drs and pkk. crc/crc1 link an owner, crc a user, to a taxpayer.
+CREATE TABLE IF NOT EXISTS kn_vl (
+  id serial PRIMARY KEY,
+  clv integer NOT NULL DEFAULT 0,
+  pcs integer NOT NULL DEFAULT 0,
+  vla varchar(150) NOT NULL DEFAULT '',
+  vlabezdiakritiky varchar(150) NOT NULL DEFAULT '',
+  ico numeric(12) NOT NULL DEFAULT 0,
+  rci numeric(12) NOT NULL DEFAULT 0,
+  crc integer NOT NULL DEFAULT 0,
+  crc1 integer NOT NULL DEFAULT 0,
+  ind varchar(1) NOT NULL DEFAULT '',
+  kpv integer NOT NULL DEFAULT 0,
+  kataster integer NOT NULL DEFAULT 0,
+  zmena varchar(1) NOT NULL DEFAULT '',
+  cit integer NOT NULL DEFAULT 1,
+  men integer NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS kn_uz (
+  cel integer NOT NULL DEFAULT 0,
+  uzi varchar(150) NOT NULL DEFAULT '',
+  uzbezdiakritiky varchar(150) NOT NULL DEFAULT '',
+  ico numeric(12) NOT NULL DEFAULT 0,
+  crc integer NOT NULL DEFAULT 0,
+  kataster integer NOT NULL DEFAULT 0,
+  kpv integer NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS kn_pa (
+  cpa integer NOT NULL DEFAULT 0,
+  clv integer NOT NULL DEFAULT 0,
+  cel integer NOT NULL DEFAULT 0,
+  kataster integer NOT NULL DEFAULT 0,
+  pec integer NOT NULL DEFAULT 0,
+  vym integer NOT NULL DEFAULT 0,
+  pkk integer NOT NULL DEFAULT 0,
+  drp integer NOT NULL DEFAULT 0,
+  miv integer NOT NULL DEFAULT 0,
+  zmena varchar(1) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS kn_cs (
+  cpa integer NOT NULL DEFAULT 0,
+  clv integer NOT NULL DEFAULT 0,
+  cel integer NOT NULL DEFAULT 0,
+  kataster integer NOT NULL DEFAULT 0,
+  pec integer NOT NULL DEFAULT 0,
+  vym integer NOT NULL DEFAULT 0,
+  pkk integer NOT NULL DEFAULT 0,
+  drs integer NOT NULL DEFAULT 0,
+  zmena varchar(1) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS kn_bp (
+  clv integer NOT NULL DEFAULT 0,
+  pcs integer NOT NULL DEFAULT 0,
+  cib integer NOT NULL DEFAULT 0,
+  civ varchar(10) NOT NULL DEFAULT '',
+  bnp varchar(1) NOT NULL DEFAULT '',
+  vym integer NOT NULL DEFAULT 0,
+  pec integer NOT NULL DEFAULT 0,
+  kataster integer NOT NULL DEFAULT 0,
+  zmena varchar(1) NOT NULL DEFAULT '',
+  cit integer NOT NULL DEFAULT 1,
+  men integer NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS kn_drp (drp integer PRIMARY KEY, popis varchar(100) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS kn_drs (kod integer PRIMARY KEY, popis varchar(100) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS kn_pkk (id integer PRIMARY KEY, popis varchar(100) NOT NULL DEFAULT '');
+
+-- A taxpayer's ICO (and its form icou) in the cadastre, for a fee type (ks); key tmst.
+CREATE TABLE IF NOT EXISTS kataster_ico (
+  tmst varchar(20) PRIMARY KEY,
+  rodcis integer NOT NULL DEFAULT 0,
+  ks varchar(3) NOT NULL DEFAULT '',
+  ico numeric(12) NOT NULL DEFAULT 0,
+  icou numeric(12) NOT NULL DEFAULT 0,
+  vs integer NOT NULL DEFAULT 0,
+  stav integer NOT NULL DEFAULT 0
+);
+
+-- The taxpayers' fee types (G_DBESKRATKA): rozdel 2 is the property tax.
+CREATE TABLE IF NOT EXISTS eskratka (
+  rodcis integer NOT NULL DEFAULT 0,
+  ks varchar(3) NOT NULL DEFAULT '',
+  rozdel integer NOT NULL DEFAULT 0
+);
+
+-- The property tax objects of the tax year (the year is part of the name): buildings, land and
+-- flats (G_DBBYT); "byt" is the flats table one report names without the year.
+CREATE TABLE IF NOT EXISTS stavby2024 (
+  rodcis integer NOT NULL DEFAULT 0,
+  parcela integer NOT NULL DEFAULT 0,
+  popis varchar(100) NOT NULL DEFAULT '',
+  cisku varchar(10) NOT NULL DEFAULT '',
+  lv integer NOT NULL DEFAULT 0,
+  el integer NOT NULL DEFAULT 0,
+  p_dan numeric(12,2) NOT NULL DEFAULT 0,
+  r15 numeric(12) NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS pozemky2024 (
+  rodcis integer NOT NULL DEFAULT 0,
+  parcela integer NOT NULL DEFAULT 0,
+  popis varchar(100) NOT NULL DEFAULT '',
+  cisku varchar(10) NOT NULL DEFAULT '',
+  lv integer NOT NULL DEFAULT 0,
+  el integer NOT NULL DEFAULT 0,
+  p_dan numeric(12,2) NOT NULL DEFAULT 0,
+  r13 numeric(12) NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS byt2024 (
+  rodcis integer NOT NULL DEFAULT 0,
+  parcela integer NOT NULL DEFAULT 0,
+  popis varchar(100) NOT NULL DEFAULT '',
+  cisku varchar(10) NOT NULL DEFAULT '',
+  lv integer NOT NULL DEFAULT 0,
+  el integer NOT NULL DEFAULT 0,
+  p_dan numeric(12,2) NOT NULL DEFAULT 0,
+  r15a numeric(12) NOT NULL DEFAULT 0,
+  cisbytu varchar(10) NOT NULL DEFAULT '',
+  supis varchar(10) NOT NULL DEFAULT '',
+  druh varchar(20) NOT NULL DEFAULT '',
+  priezvisko varchar(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS byt (LIKE byt2024);

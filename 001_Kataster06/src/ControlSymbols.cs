@@ -640,5 +640,10 @@ internal static partial class ControlSymbols
 
 	internal static readonly XSharp.__Symbol _radiobuttongroup2 = new XSharp.__Symbol("RADIOBUTTONGROUP2");
 
+	/// <summary>
+	/// The same symbols under the names some files use for them (IcoSymbol for _ico ...).
+	/// </summary>
+	internal static readonly XSharp.__Symbol IcoSymbol = _ico, KatasterSymbol = _kataster, ParcelaSymbol = _parcela, VymeraSymbol = _vymera,
+		ParccSymbol = _parcc, RodcisSymbol = _rodcis, SortByPolozkySymbol = _sortbypolozky, UzivatelSymbol = _uzivatel;
 }
 #pragma warning restore 108

@@ -53,7 +53,7 @@ public partial class DlgKataster : VO.DialogWindow
         ozup2 = XSharp.RT.Functions.StrTran(ozup2 + "/", "/", "");
         oTabInd.Close();
 
-        oSel = new DlgVyberVlastnik(new XSharp.__Usual(this));
+        oSel = new DlgVyberVlastnik_external_class(new XSharp.__Usual(this));
         uSel = new XSharp.__Usual(oSel);
 
         XSharp.RT.Functions.IVarPut(oSel, "Caption", "Výber vlastníka: " + odla + " " + oodl + ", " + otit);

@@ -283,7 +283,7 @@ public class DlgVyberVlastnik_external_class : DlgVyberVlastnik
             // P_ICO is set from the list first. It is replaced below only if the symbol is found
             // in the taxpayer register.
             RT.IVarPut(__Usual.ToObject(Owner), "P_ICO", oLVI.GetValue(ControlSymbols.IcoSymbol));
-            RT.IVarPut(__Usual.ToObject(Owner), "P_RCI", oLVI.GetValue(ControlSymbols.RciSymbol));
+            RT.IVarPut(__Usual.ToObject(Owner), "SelectedRci", oLVI.GetValue(ControlSymbols.RciSymbol));
         }
         else
         {

@@ -97,5 +97,22 @@ public class ShellOkno_external_class : ShellOkno
     [XSharp.Internal.ClipperCallingConventionAttribute(new string[] { "oParent", "uExtra" })]
     public ShellOkno_external_class(params __Usual[] x) : base(x)
     {
+        // The cadastre's jobs, for the current taxpayer (G_RODCIS) and the parcel typed here.
+        new FixedText(this, 100, null, null, "Parcela:");
+        oDCParcela = new SingleLineEdit(this, 101) { HyperLabel = new HyperLabel("PARCELA") };
+        Global.Functions.oInfoKataster = new InfoKataster(this);
+        AddMenuItem("Kataster", "Údaje KN", () => Kataster(XSharp.Core.Functions.AllTrim((string)oDCParcela.Value)));
+        AddMenuItem("Kataster", "Informácie KN", () => Kataster06.Functions.ObjektKataster(XSharp.Core.Functions.AllTrim((string)oDCParcela.Value),
+            __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, true, Global.Functions.G_RODCIS));
+        AddMenuItem("Kataster", "Zostavy pre Kataster", () => Kataster06.Functions.EvidZostavy());
+        AddMenuItem("Kataster", "Zmeny katastra", () => Kataster06.Functions.ZmenyKatastra());
     }
+
+    private SingleLineEdit oDCParcela;
+
+    // Napln_aCLV_cez_RODCIS and Kataster are written on DlgKataster but are the shell's (they are
+    // sent to it): the shell runs them on a cadastre window of its own.
+    private DlgKataster oDlgKataster;
+    public virtual __Usual Napln_aCLV_cez_RODCIS(params __Usual[] x) => (oDlgKataster ??= new DlgKataster(this)).Napln_aCLV_cez_RODCIS(x);
+    public virtual __Usual Kataster(params __Usual[] x) => (oDlgKataster ??= new DlgKataster(this)).Kataster(x);
 }

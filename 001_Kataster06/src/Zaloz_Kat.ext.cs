@@ -250,7 +250,7 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
         oSQLSelect_test.Execute();
         oSQLSelect_test.Refresh();
         // On a query error the info window is hidden and nothing is written to the report.
-        if ((bool)Utilities.Functions.ShowSelError_xide(false, false, oSQLSelect_test))
+        if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, oSQLSelect_test))
         {
             Global.Functions.oInfoOkno.Hide();
             return false;
@@ -345,7 +345,7 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
         SQLSelect oSQLSelect_test = new SQLSelect(sqla, ddd);
         oSQLSelect_test.Execute();
         oSQLSelect_test.Refresh();
-        if ((bool)Utilities.Functions.ShowSelError_xide(false, false, oSQLSelect_test))
+        if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, oSQLSelect_test))
         {
             Global.Functions.oInfoOkno.Hide();
             return false;

@@ -113,7 +113,7 @@ namespace Global
                 new ErrorBox(__Usual._NIL, G_NazovProgramu, "Nie je spojenie s databázou: " + oSpojenie1.ErrorMessage).Show();
                 return false;
             }
-            oShellOkno = new ShellOkno(__Usual._NIL);
+            oShellOkno = new ShellOkno_external_class(__Usual._NIL);
             oHodinyOkno = new HodinyOkno(oShellOkno);
             oInfoOkno = new HodinyOkno(oShellOkno);
             return true;

@@ -380,6 +380,12 @@ namespace VO
         protected override WF.Control CreateNative() => new WF.Label { AutoSize = true, Font = new SD.Font(WF.Control.DefaultFont, SD.FontStyle.Bold) };
     }
 
+    public class HorizontalScrollBar : Control
+    {
+        public HorizontalScrollBar(params __Usual[] args) : base(args) { }
+        protected override WF.Control CreateNative() => new WF.HScrollBar { Width = 300 };
+    }
+
     /// <summary>A group of radio buttons; the radio buttons created after it belong to it, until the next group.</summary>
     public class RadioButtonGroup : GroupBox
     {

@@ -177,7 +177,7 @@ namespace VO
         public virtual bool Refresh() => true;
     }
 
-    /// <summary>A select whose rows are read into memory when it is executed.</summary>
+    /// <summary>A select whose rows are read into memory when it is executed; Execute's arguments fill its "?" markers.</summary>
     public class SQLSelect : DataServer
     {
         private readonly SQLConnection _conn;
@@ -201,14 +201,19 @@ namespace VO
             {
                 if (_conn == null) throw new Error("SQLSelect", "No connection");
                 using (var cmd = _conn.Command(SQLString, false))
-                using (var r = cmd.ExecuteReader())
                 {
-                    for (int i = 0; i < r.FieldCount; i++) FieldNames.Add(r.GetName(i));
-                    while (r.Read())
+                    // The values of the statement's "?" markers, in order.
+                    foreach (__Usual a in args ?? new __Usual[0])
+                        cmd.Parameters.Add(new OdbcParameter { Value = __Usual.ToObject(a) ?? DBNull.Value });
+                    using (var r = cmd.ExecuteReader())
                     {
-                        var row = new object[r.FieldCount];
-                        r.GetValues(row);
-                        Rows.Add(row);
+                        for (int i = 0; i < r.FieldCount; i++) FieldNames.Add(r.GetName(i));
+                        while (r.Read())
+                        {
+                            var row = new object[r.FieldCount];
+                            r.GetValues(row);
+                            Rows.Add(row);
+                        }
                     }
                 }
                 Status = __Usual._NIL;

@@ -963,7 +963,7 @@ namespace Kataster06
 
         public static __Usual EvidZostavy(params __Usual[] args)
         {
-            object oDlgZvu = new DlgZostavy(new __Usual(Global.Functions.oShellOkno));
+            object oDlgZvu = new DlgZostavy_external_class(new __Usual(Global.Functions.oShellOkno));
             Rt.IVarPut(oDlgZvu, "Caption", "Zostavy pre Kataster");
             Send(oDlgZvu, "show");
             return __Usual._NIL;
