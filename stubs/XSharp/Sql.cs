@@ -187,6 +187,8 @@ namespace VO
         {
             SQLString = (string)sql;
             _conn = (SQLConnection)__Usual.ToObject(conn);
+            // VO runs the select when it is created; one with "?" markers waits for Execute's values.
+            if (_conn != null && SQLString.IndexOf('?') < 0) Execute();
         }
 
         public SQLSelect(__Usual sql) : this(sql, __Usual._NIL) { }

@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using XSharp;
+using G = Global.Functions;
+using WF = System.Windows.Forms;
+
+/// <summary>
+/// The cadastre part (001): each job from the shell's menu or its caller, on a small cadastre of
+/// its own (kataster 970, taxpayers 970001 Novák and 970002 Agro) that each test puts in and
+/// takes out again.
+/// </summary>
+public class KatasterTests : IDisposable
+{
+    const int Novak = 970001, Agro = 970002;
+
+    public KatasterTests()
+    {
+        Prostredie.Spusti();
+        G.G_IKNtext = "kn_";
+        G.G_KATASTER = true;
+        G.G_DBESKRATKA = "eskratka";
+        G.G_KSPodmienka = "ks='02'";
+        G.G_DBBYT = "byt2024";
+        G.G_PSC = "90301";
+        G.FORMATNAME = "";
+        G.G_TEMP_TXT = Path.Combine(Path.GetTempPath(), "dane_kat_test");
+        G.G_TlacVzor = "tlacvzor";
+        G.G_RODCIS = Novak;
+        Kataster06.Functions.LvCodeText = Kataster06.Functions.ElCodeText = "";
+        VO.Unattended.Reply = 6;
+        Zmaz();
+        Sql("insert into evidpopl (rodcis,priezvisko,meno,ulica,rc,prav,psc,obec,nazov) values (970001,'Novák','Ján','Hlavná 1','700101/1234','.F.','90301','Senec','Senec')",
+            "insert into evidpopl (rodcis,priezvisko,ulica,prav,ico,nazov) values (970002,'Agro','Poľná 2','.T.',31111111,'Senec')",
+            "insert into kn_vl (clv,pcs,vla,vlabezdiakritiky,ico,rci,crc,kpv,kataster) values (9701,1,'Novák Ján, Hlavná 1','Novak Jan, Hlavna 1',0,7001011234,970001,2,970)",
+            "insert into kn_vl (clv,pcs,vla,vlabezdiakritiky,ico,kpv,kataster) values (9702,1,'Agro s.r.o., Poľná 2','Agro s.r.o., Polna 2',31111111,1,970)",
+            "insert into kn_vl (clv,pcs,vla,vlabezdiakritiky,kpv,kataster) values (9701,2,'Nováková Mária, Hlavná 1','Novakova Maria, Hlavna 1',2,970)",
+            "insert into kn_uz (cel,uzi,uzbezdiakritiky,crc,kataster,kpv) values (9751,'Novák Ján','Novak Jan',970001,970,2)",
+            "insert into kn_pa (cpa,clv,kataster,vym,pkk,drp) values (97001,9701,970,500,97,97),(97002,9702,970,800,97,97)",
+            "insert into kn_pa (cpa,cel,kataster,vym) values (97003,9751,970,300)",
+            "insert into kn_cs (cpa,clv,kataster,pec,vym,drs) values (97001,9701,970,101,120,97)",
+            "insert into kn_bp (clv,pcs,cib,civ,bnp,vym,pec,kataster) values (9701,1,3,'1','1',65,101,970)",
+            "insert into kn_drp values (97,'zastavaná plocha')", "insert into kn_drs values (97,'rodinný dom')", "insert into kn_pkk values (97,'register C')",
+            "insert into pozemky2024 (rodcis,parcela,popis,cisku,lv,p_dan,r13) values (970001,97001,'záhrada','970',9701,12.5,500)",
+            "insert into stavby2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15) values (970001,97001,'dom','970',9701,30,120)",
+            "insert into byt2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15a,cisbytu,supis,druh,priezvisko) values (970001,97001,'byt','970',9701,10,65,'3','101','a','Novák')",
+            "insert into eskratka values (970001,'02',2)");
+    }
+
+    public void Dispose()
+    {
+        foreach (WF.Form f in WF.Application.OpenForms.Cast<WF.Form>().Where(f => f != G.oShellOkno.WinFormsForm).ToList()) f.Hide();
+        Zmaz();
+    }
+
+    static void Zmaz() => Sql("delete from kn_vl where kataster=970", "delete from kn_uz where kataster=970", "delete from kn_pa where kataster=970",
+        "delete from kn_cs where kataster=970", "delete from kn_bp where kataster=970", "delete from kn_drp where drp=97", "delete from kn_drs where kod=97",
+        "delete from kn_pkk where id=97", "delete from pozemky2024 where rodcis>=970001 and rodcis<=970009", "delete from stavby2024 where rodcis>=970001 and rodcis<=970009",
+        "delete from byt2024 where rodcis>=970001 and rodcis<=970009", "delete from byt where rodcis>=970001 and rodcis<=970009", "delete from eskratka where rodcis>=970001 and rodcis<=970009",
+        "delete from kataster_ico where rodcis>=970001 and rodcis<=970009", "delete from evidpopl where rodcis>=970001 and rodcis<=970009");
+
+    static void Sql(params string[] stmts)
+    {
+        foreach (string s in stmts) Assert.True((bool)G.oShellOkno.StmtExec(s), s + " " + VO.Unattended.Messages.LastOrDefault());
+        G.oShellOkno.Commit();
+    }
+
+    static __Usual Hodnota(string sql) => Prostredie.Hodnota(sql);
+
+    /// <summary>The newest open window of the class (found through its controls).</summary>
+    static T Okno<T>() where T : VO.Window => WF.Application.OpenForms.Cast<WF.Form>().Reverse().Select(f => Vlastnik(f)).OfType<T>().FirstOrDefault();
+
+    static VO.Window Vlastnik(WF.Control c) => c.Controls.Cast<WF.Control>().Select(x => (x.Tag as VO.Control)?.Owner ?? Vlastnik(x)).FirstOrDefault(w => w != null);
+
+    static T Ctl<T>(VO.Window w, int id) where T : VO.Control => (T)w.Controls.First(c => c.ControlID == id);
+
+    static List<string> Riadky(VO.Window w, int id, string sym) => Ctl<VO.ListView>(w, id).Items.Select(i => i.GetText(sym)).ToList();
+
+    static void Klik(VO.Window w, int id) => Ctl<VO.Button>(w, id).Click();
+
+    static void Menu(string caption) => G.oShellOkno.MenuItem(caption).PerformClick();
+
+    static void Parcela(string p) => ((VO.SingleLineEdit)G.oShellOkno.GetControl("PARCELA")).Type(p);
+
+    /// <summary>The rows a report wrote into GENRPT.</summary>
+    static List<string> Genrpt()
+    {
+        var db = new VO.DbServer(Path.Combine(G.G_TEMP_TXT, "GENRPT.DBF"));
+        var r = new List<string>();
+        for (db.GoTop(); !db.EoF; db.Skip()) r.Add(((string)db.FIELDGET("AAA")).TrimEnd());
+        db.Close();
+        return r;
+    }
+
+    static DlgKataster OtvorKataster(string parcela)
+    {
+        Parcela(parcela);
+        Menu("Údaje KN");
+        return Okno<DlgKataster>();
+    }
+
+    [Fact]
+    public void KatasterShowsTheTaxpayersCadastreForTheParcel()
+    {
+        var dlg = OtvorKataster("97001");
+        Assert.Equal("Údaje KN pre parcelu 97001", dlg.Caption);
+        Assert.Equal(new[] { "97001" }, Riadky(dlg, 100, "PARCELA"));
+        Assert.Equal(new[] { "Novák Ján, Hlavná 1" }, Riadky(dlg, 100, "VLASTNIK"));
+        Assert.Equal(new[] { "zastavaná plocha" }, Riadky(dlg, 100, "DRP"));
+        Assert.Equal(new[] { "rodinný dom" }, Riadky(dlg, 119, "DRS"));
+        Assert.Equal(new[] { "3" }, Riadky(dlg, 111, "CIB"));
+        Assert.Equal(new[] { "STA", "POZ", "BYT" }, Riadky(dlg, 112, "SKRATKA"));
+        Assert.Equal(new[] { "120", "500", "65" }, Riadky(dlg, 112, "VYMERA"));
+        Assert.Equal(new[] { "65" }, Riadky(dlg, 113, "VYMERA1"));
+        Assert.Equal(new[] { "Novák Ján,Hlavná 1" }, Riadky(dlg, 113, "POPLATNIK"));
+    }
+
+    [Fact]
+    public void SearchLoadsTheTypedVsAndItsOwnersAndUsersParcels()
+    {
+        G.G_RODCIS = Agro;
+        var dlg = OtvorKataster("");
+        Assert.Empty(Riadky(dlg, 100, "PARCELA"));
+        Assert.Contains(VO.Unattended.Messages, m => m.StartsWith("VS:970002: Daňovník nemá"));
+        ((VO.SingleLineEdit)dlg.GetControl("RODCIS")).Type("970001");
+        Klik(dlg, 109);
+        Assert.Equal(new[] { "97001", "97003" }, Riadky(dlg, 100, "PARCELA"));
+        Assert.Equal(new[] { "Novák Ján, Hlavná 1", "Novák Ján" }, Riadky(dlg, 100, "VLASTNIK"));
+        Assert.Equal(new[] { "BYT" }, Riadky(dlg, 112, "SKRATKA").Distinct().Where(x => x == "BYT"));
+        Assert.Single(Riadky(dlg, 113, "PARCELA"));
+    }
+
+    [Fact]
+    public void ColumnClickSortsTheListsAscendingThenDescending()
+    {
+        var dlg = OtvorKataster("");
+        var lv = Ctl<VO.ListView>(dlg, 100);
+        dlg.ListViewColumnClick(new VO.ControlEvent(lv, lv.Columns.First(c => (string)c.Caption == "VÝM.")));
+        Assert.Equal(new[] { "97003", "97001" }, Riadky(dlg, 100, "PARCELA"));
+        dlg.ListViewColumnClick(new VO.ControlEvent(lv, lv.Columns.First(c => (string)c.Caption == "VÝM.")));
+        Assert.Equal(new[] { "97001", "97003" }, Riadky(dlg, 100, "PARCELA"));
+    }
+
+    [Fact]
+    public void PrintButtonsWriteTheListsIntoGenrptAndHandTheReportToTheShell()
+    {
+        var dlg = OtvorKataster("97001");
+        Klik(dlg, 121);
+        Assert.EndsWith(@"kataster\rp2zost2.rpt", ((ShellOkno)G.oShellOkno).cZostava);
+        var r = Genrpt();
+        Assert.Equal("Databáza parciel PA", G.G_TLAC_RP2HLAV);
+        Assert.StartsWith("   97001 register C", r[3]);
+        Assert.Contains("Novák Ján, Hlavná 1", r[3]);
+        Assert.Contains(r, x => x.StartsWith("   97001") && x.EndsWith("rodinný dom"));
+        Assert.Contains(r, x => x.StartsWith(" 9701    101      3     65"));
+        Klik(dlg, 122);
+        r = Genrpt();
+        Assert.Equal("Tlač DzN", G.G_TLAC_RP2NADPIS);
+        Assert.Equal(new[] { "   97001 STA  dom", "   97001 POZ  záhrada", "   97001 BYT  byt" }, r.Skip(4).Take(3).Select(x => x.Substring(0, 26).TrimEnd()));
+        Assert.StartsWith("   97001    101      3    65    65", r[r.Count - 1]);
+        Klik(dlg, 110);
+        Assert.False(dlg.IsVisible());
+    }
+
+    static DlgVyberVlastnik_external_class OtvorVyber(DlgKataster dlg)
+    {
+        Klik(dlg, 123);
+        return Okno<DlgVyberVlastnik_external_class>() ?? throw new Exception(string.Join("|", VO.Unattended.Messages) + string.Join(",", WF.Application.OpenForms.Cast<WF.Form>().Select(f => f.Text)));
+    }
+
+    static void Hladaj(VO.Window w, string name, string text)
+    {
+        ((VO.SingleLineEdit)w.GetControl(name)).Type(text);
+        Klik(w, 108);
+    }
+
+    [Fact]
+    public void OwnerButtonFindsTheTaxpayersOwnerAndPickingItFillsTheDataWindow()
+    {
+        var dlg = OtvorKataster("97001");
+        var vyber = OtvorVyber(dlg);
+        Assert.Equal("Výber vlastníka: Novak Jan, Hlavna 1", vyber.Caption);
+        Assert.Equal(new[] { "Novák Ján, Hlavná 1" }, Riadky(vyber, 100, "VLASTNIK"));
+        Assert.Empty(Riadky(vyber, 114, "UZIVATEL"));
+        G.G_RODCIS = 0;
+        Ctl<VO.ListView>(vyber, 100).SelectItem(1);
+        Klik(vyber, 101);
+        Assert.Equal("Novák Ján, Hlavná 1", Kataster06.Functions.OwnerName);
+        Assert.Equal("700101/1234", dlg.P_ICO);
+        Assert.Equal("7001011234", dlg.SelectedRci);
+        Assert.Equal(Novak, G.G_RODCIS);
+        Assert.False(vyber.IsVisible());
+    }
+
+    [Fact]
+    public void OwnerSearchLinksExemptsAndWritesVsOfTheChosenOwner()
+    {
+        var vyber = OtvorVyber(OtvorKataster("97001"));
+        Klik(vyber, 113);
+        Hladaj(vyber, "PRIEZVISKO", "Novak");
+        Assert.Equal(new[] { "Novák Ján, Hlavná 1", "Nováková Mária, Hlavná 1" }, Riadky(vyber, 100, "VLASTNIK"));
+        Assert.Equal(new[] { "Novák Ján" }, Riadky(vyber, 114, "UZIVATEL"));
+        var lv = Ctl<VO.ListView>(vyber, 100);
+        // Link the co-owner (no ICO) to the taxpayer.
+        lv.SelectItem(2);
+        Klik(vyber, 103);
+        Assert.Equal(Novak, (int)Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
+        // Exempt the owner, and take the exemption back.
+        lv.SelectItem(1);
+        Klik(vyber, 117);
+        Assert.Equal("A", (string)Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal("A", lv.Items[0].GetText("IND"));
+        lv.SelectItem(1);
+        Klik(vyber, 117);
+        Assert.Equal("", (string)Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        // VS1 of the first owner: written from the VS field, then cleared.
+        ((VO.SingleLineEdit)vyber.GetControl("VS")).Type("970002");
+        lv.SelectItem(1);
+        Klik(vyber, 125);
+        Assert.Equal(Agro, (int)Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        lv.SelectItem(1);
+        Klik(vyber, 125);
+        Assert.Equal(0, (int)Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        // VS of the first owner: cleared (it has one), then the typed one written.
+        lv.SelectItem(1);
+        Klik(vyber, 123);
+        Assert.Equal(0, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        lv.SelectItem(1);
+        Klik(vyber, 123);
+        Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        // Search by VS.
+        ((VO.SingleLineEdit)vyber.GetControl("VS")).Type("970001");
+        Klik(vyber, 126);
+        Assert.Equal(new[] { "Nováková Mária, Hlavná 1" }, Riadky(vyber, 100, "VLASTNIK"));
+        Klik(vyber, 102);
+        Assert.False(vyber.IsVisible());
+    }
+
+    [Fact]
+    public void LinkingAnOwnerWithAnIcoStoresTheMappingAndLinksAllItsRecords()
+    {
+        G.G_RODCIS = Agro;
+        var vyber = OtvorVyber(OtvorKataster(""));
+        Klik(vyber, 113);
+        Hladaj(vyber, "PRIEZVISKO", "Agro");
+        Ctl<VO.ListView>(vyber, 100).SelectItem(1);
+        Klik(vyber, 103);
+        Assert.Equal(31111111, (int)Hodnota("select icou from kataster_ico where rodcis=970002 and ks='02'"));
+        Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
+    }
+}
