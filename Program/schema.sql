@@ -21,6 +21,11 @@ CREATE OR REPLACE FUNCTION dbo.isnull(anyelement, anyelement) RETURNS anyelement
 -- "+" joins texts, as in T-SQL.
 DROP OPERATOR IF EXISTS dbo.+ (text, text);
 CREATE OPERATOR dbo.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+-- "=" between a text and a whole number compares them as numbers, as T-SQL converts the text.
+DROP OPERATOR IF EXISTS dbo.= (text, integer);
+CREATE OR REPLACE FUNCTION dbo.text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
+  $$ SELECT $1::numeric = $2 $$;
+CREATE OPERATOR dbo.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = dbo.text_eq_int);
 CREATE OR REPLACE FUNCTION dbo.getdate() RETURNS timestamp LANGUAGE sql STABLE AS
   $$ SELECT localtimestamp $$;
 

@@ -46,7 +46,10 @@ public class KatasterTests : IDisposable
             "insert into pozemky2024 (rodcis,parcela,popis,cisku,lv,p_dan,r13) values (970001,97001,'záhrada','970',9701,12.5,500)",
             "insert into stavby2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15) values (970001,97001,'dom','970',9701,30,120)",
             "insert into byt2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15a,cisbytu,supis,druh,priezvisko) values (970001,97001,'byt','970',9701,10,65,'3','101','a','Novák')",
-            "insert into eskratka values (970001,'02',2)");
+            "insert into eskratka values (970001,'02',2)",
+            "insert into evidpopl (rodcis,priezvisko,meno,ulica,psc,nazov) values (970003,'Horák','Peter','Dlhá 3','90301','Senec')",
+            "insert into pozemky2024 (rodcis,parcela,popis,cisku,lv,p_dan,r13) values (970003,97002,'pole','970',9702,4,800)",
+            "insert into kn_bp (clv,pcs,cib,bnp,vym,pec,kataster) values (9702,1,5,'1',70,102,970),(9701,1,4,'1',40,101,970)");
     }
 
     public void Dispose()
@@ -110,7 +113,7 @@ public class KatasterTests : IDisposable
         Assert.Equal(new[] { "Novák Ján, Hlavná 1" }, Riadky(dlg, 100, "VLASTNIK"));
         Assert.Equal(new[] { "zastavaná plocha" }, Riadky(dlg, 100, "DRP"));
         Assert.Equal(new[] { "rodinný dom" }, Riadky(dlg, 119, "DRS"));
-        Assert.Equal(new[] { "3" }, Riadky(dlg, 111, "CIB"));
+        Assert.Equal(new[] { "3", "4" }, Riadky(dlg, 111, "CIB"));
         Assert.Equal(new[] { "STA", "POZ", "BYT" }, Riadky(dlg, 112, "SKRATKA"));
         Assert.Equal(new[] { "120", "500", "65" }, Riadky(dlg, 112, "VYMERA"));
         Assert.Equal(new[] { "65" }, Riadky(dlg, 113, "VYMERA1"));
@@ -249,5 +252,120 @@ public class KatasterTests : IDisposable
         Klik(vyber, 103);
         Assert.Equal(31111111, (int)Hodnota("select icou from kataster_ico where rodcis=970002 and ks='02'"));
         Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
+    }
+
+    [Fact]
+    public void InfoWindowShowsTheParcelsOwnersOrBuildingsByFormat()
+    {
+        Parcela("97001");
+        G.FORMATNAME = "pozemky";
+        Menu("Informácie KN");
+        Assert.True(G.oInfoKataster.IsVisible());
+        Assert.Equal("Novák Ján, Hlavná 1, 90301 Senec", G.oInfoKataster.Caption);
+        Assert.Equal(new[] { "PA" }, G.oRichKataster.Items.Select(i => i.GetText("DRUH")));
+        Assert.Equal(new[] { "Novák Ján, Hlavná 1" }, G.oRichKataster.Items.Select(i => i.GetText("VLA")));
+        Assert.StartsWith("Parcela : 97001", (string)G.oInfoKataster.ZistiTxt());
+        // A second call while it is shown hides it.
+        Menu("Informácie KN");
+        Assert.False(G.oInfoKataster.IsVisible());
+        G.FORMATNAME = "stavby";
+        Menu("Informácie KN");
+        Assert.Equal(new[] { "CS" }, G.oRichKataster1.Items.Select(i => i.GetText("DRUH")));
+        Assert.Equal(new[] { "120" }, G.oRichKataster1.Items.Select(i => i.GetText("VYM")));
+        Menu("Informácie KN");
+        // Flats: the building's flat of the kind asked for (a: flat, bnp 1).
+        G.FORMATNAME = "byt";
+        Kataster06.Functions.ObjektKataster("97001", true, "101", "3", "a", true, Novak);
+        Assert.Equal(new[] { "BP" }, G.oRichKataster1.Items.Select(i => i.GetText("DRUH")));
+        Assert.Equal(new[] { "3" }, G.oRichKataster1.Items.Select(i => i.GetText("CIB")));
+    }
+
+    [Fact]
+    public void InfoWindowFallsBackToAllOwnersOfTheParcelThenToAllParcelsOfTheOwner()
+    {
+        G.FORMATNAME = "pozemky";
+        Kataster06.Functions.ObjektKataster("97002", true, __Usual._NIL, __Usual._NIL, __Usual._NIL, true, Novak);
+        Assert.Equal(new[] { "Agro s.r.o., Poľná 2" }, G.oRichKataster.Items.Select(i => i.GetText("VLA")));
+        Assert.StartsWith("Zoznam vlastníkov parcely:97002", (string)G.oInfoKataster.ZistiTxt());
+        Kataster06.Functions.ObjektKataster("97009", true, __Usual._NIL, __Usual._NIL, __Usual._NIL, true, Novak);
+        Assert.Equal(new[] { "97001" }, G.oRichKataster.Items.Select(i => i.GetText("PARCELA")));
+        Assert.StartsWith("Zoznam parciel pre vlastníka", (string)G.oInfoKataster.ZistiTxt());
+        Assert.False((bool)Kataster06.Functions.ObjektKataster("", true));
+        Assert.Equal("Upozornenie: Nezadaná parcela", VO.Unattended.Messages.Last());
+    }
+
+    [Fact]
+    public void ZapisKatasterIcoStoresTheIcoOnceAndLinksTheOwnersAndUsers()
+    {
+        Sql("update kn_vl set crc=0 where kataster=970", "update kn_uz set crc=0, ico=7551011234 where kataster=970", "update kn_vl set rci=7551011234 where pcs=2 and kataster=970");
+        // A natural person: the ICO kept for the cadastre is the birth date with the woman's month back to 01-12.
+        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("7551011234"));
+        Assert.Equal("7551011234/750101", (string)Hodnota("select ico||'/'||icou from kataster_ico where rodcis=970001 and ks='02'"));
+        Assert.Equal(Novak, (int)Hodnota("select crc1 from kn_vl where kataster=970 and pcs=2"));
+        Assert.Equal(Novak, (int)Hodnota("select crc from kn_uz where kataster=970"));
+        Assert.Equal(0, (int)Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
+        // A new ICO rewrites the same row; the same ICO again writes nothing.
+        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
+        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
+        Assert.Equal("1/31111111", (string)Hodnota("select count(*)||'/'||max(ico) from kataster_ico where rodcis=970001"));
+        Assert.Equal(Novak, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
+    }
+
+    [Fact]
+    public void ZapisKatasterIcoWritesNothingWhenOffOrNotANumberAndRollsBackAFailure()
+    {
+        G.G_KATASTER = false;
+        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
+        G.G_KATASTER = true;
+        Assert.False((bool)Kataster06.Functions.ZapisKatasterIco("3111 1111"));
+        Assert.Equal(0, (int)Hodnota("select count(*) from kataster_ico where rodcis=970001"));
+        // The mapping row is in, the owner update fails: both are rolled back.
+        G.G_IKNtext = "kn_chyba_";
+        Assert.False((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
+        Assert.Equal(0, (int)Hodnota("select count(*) from kataster_ico where rodcis=970001"));
+    }
+
+    [Fact]
+    public void ZmenyKatastraShowsTheChangesDialogWithItsControls()
+    {
+        Menu("Zmeny katastra");
+        var dlg = Okno<DlgZmeny>();
+        Assert.Equal(49, dlg.Controls.Count);
+        Assert.Equal("TLACZMIENVL", Ctl<VO.PushButton>(dlg, 100).Caption);
+        Assert.IsType<VO.CheckBox>(Ctl<VO.Control>(dlg, 148));
+    }
+
+    static VO.Window Stranka(string stranka)
+    {
+        Menu("Zostavy pre Kataster");
+        return ((VO.TabControl)Ctl<VO.Control>(Okno<DlgZostavy_external_class>(), 101)).GetPage(stranka);
+    }
+
+    /// <summary>Runs the report of the radio button on the reports dialog's page; the report it hands to the shell.</summary>
+    static string Zostava(string stranka, int radio, params int[] boxes)
+    {
+        var page = Stranka(stranka);
+        Ctl<VO.RadioButton>(page, radio).Pressed = true;
+        foreach (int b in boxes) Ctl<VO.CheckBox>(page, b).Checked = !Ctl<VO.CheckBox>(page, b).Checked;
+        ((ShellOkno)G.oShellOkno).cZostava = "";
+        Klik(page, stranka == "ZALOZKAKAT" ? 102 : 100);
+        return ((ShellOkno)G.oShellOkno).cZostava;
+    }
+
+    [Theory]
+    [InlineData("ZALOZKAKAT", 125, "KNICO", " 9701  970      2   0            Nováková Mária, Hlavná 1")]
+    [InlineData("ZALOZKAKAT", 124, "KNICO", "0            9701   1    970      Novák Ján, Hlavná 1                                           970001")]
+    [InlineData("ZALOZKAKAT", 123, "KNParcely", "97003     0          300 0     9751")]
+    [InlineData("ZALOZKAKAT", 120, "KNParcely", "97001     9701       120 101   0     Stavby Byt Pozemky")]
+    [InlineData("ZALOZKAKAT", 119, "KNBYTY", "9702      5       70 102   1     31111111   Agro s.r.o., Poľná 2")]
+    [InlineData("ZALOZKAKAT", 114, "DZNByty", " 970001 9701  4     101   1     0          Novák Ján, Hlavná 1")]
+    [InlineData("ZALOZKADZN", 118, "DZNICO", "            970003 Horák Peter,Dlhá 3             Dlhá 3, 90301 Senec")]
+    [InlineData("ZALOZKADZN", 115, "DZNParcely", "97001       Stavby    970001  9701")]
+    [InlineData("ZALOZKADZN", 112, "DZNByty", "970001 700101/1234 Novák Ján,Hlavná 1                           3         101       9701")]
+    public void EachReportWritesItsRowsIntoGenrptAndHandsItsReportToTheShell(string stranka, int radio, string rpt, string riadok)
+    {
+        Sql("insert into byt select * from byt2024 where rodcis=970001");
+        Assert.Equal(@"tlacvzor\kataster\" + rpt + ".rpt", Zostava(stranka, radio));
+        Assert.Equal(riadok, Genrpt()[0]);
     }
 }
