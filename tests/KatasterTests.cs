@@ -368,4 +368,45 @@ public class KatasterTests : IDisposable
         Assert.Equal(@"tlacvzor\kataster\" + rpt + ".rpt", Zostava(stranka, radio));
         Assert.Equal(riadok, Genrpt()[0]);
     }
+
+    [Fact]
+    public void OwnersReportAddsTheSheetsFlatsParcelsAndBuildingsWhenAsked()
+    {
+        Assert.EndsWith("KNICO.rpt", Zostava("ZALOZKAKAT", 125, 106, 110));
+        var r = Genrpt();
+        Assert.Equal(new[] {
+            " 9701  970      2   0            Nováková Mária, Hlavná 1",
+            "   (97000)Parcela:  97001      Vým.:500      Súp.č.:0     EL:0",
+            "  (97000)STAVBA : 97001      EL:0     0                                        Súp.č.:101   Výmera:120",
+            " 9702  970      1   31111111     Agro s.r.o., Poľná 2",
+            "         BYT č. 5     Súp.č.:102   Výmera:70",
+            "   (97000)Parcela:  97002      Vým.:800      Súp.č.:0     EL:0" }, r.Take(6));
+    }
+
+    [Fact]
+    public void ReportsAskForAPersonKindAndAnObjectKindAndKeepAllInStepWithTheObjects()
+    {
+        Assert.Equal("", Zostava("ZALOZKAKAT", 125, 103, 104, 105, 127));
+        Assert.Equal("Varovanie: Aspoň jeden zaškrtávací box musí byť zaškrtnutý", VO.Unattended.Messages.Last());
+        Assert.Equal("", Zostava("ZALOZKADZN", 118, 101, 102));
+        Assert.StartsWith("Varovanie: Aspoň jeden zaškrtávací box z Právn.osoby", VO.Unattended.Messages.Last());
+        var page = Stranka("ZALOZKADZN");
+        Ctl<VO.CheckBox>(page, 103).Checked = true;
+        Ctl<VO.CheckBox>(page, 103).Click();
+        Assert.False(Ctl<VO.CheckBox>(page, 119).Checked);
+        Ctl<VO.CheckBox>(page, 103).Checked = false;
+        Ctl<VO.CheckBox>(page, 103).Click();
+        Assert.True(Ctl<VO.CheckBox>(page, 119).Checked);
+    }
+
+    [Fact]
+    public void AnLvFilterThatIsNotANumberSelectsNothing()
+    {
+        var page = Stranka("ZALOZKAKAT");
+        ((VO.SingleLineEdit)page.GetControl("FILTERLV")).Type("97a");
+        Ctl<VO.RadioButton>(page, 124).Pressed = true;
+        Klik(page, 102);
+        Assert.StartsWith("Prázdny výber: ", VO.Unattended.Messages.Last());
+        Assert.EndsWith(" and 1=0 order by clv,pcs", VO.Unattended.Messages.Last());
+    }
 }
