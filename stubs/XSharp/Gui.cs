@@ -406,11 +406,9 @@ namespace VO
             var w = (Window)__Usual.ToObject(page);
             var tab = new WF.TabPage((string)caption) { Name = (string)name };
             if (w is DialogWindow d) d.Embedded = true;
-            w.Form.TopLevel = false;
-            w.Form.FormBorderStyle = WF.FormBorderStyle.None;
-            w.Form.Dock = WF.DockStyle.Fill;
-            tab.Controls.Add(w.Form);
-            w.Form.Show();
+            // The page's controls move into the tab; its own form stays unshown, so that a modal
+            // dialog holding the tabs does not disable it as another form.
+            tab.Controls.Add(w.Form.Controls.OfType<WF.FlowLayoutPanel>().First());
             ((WF.TabControl)Native).TabPages.Add(tab);
             _pages[(string)name] = w;
             return true;
