@@ -409,4 +409,17 @@ public class KatasterTests : IDisposable
         Assert.StartsWith("Prázdny výber: ", VO.Unattended.Messages.Last());
         Assert.EndsWith(" and 1=0 order by clv,pcs", VO.Unattended.Messages.Last());
     }
+
+    [Fact]
+    public void SearchWithoutVsListsEveryTaxpayersObjectsOnTheParcelAndStopsAtOneNotInTheRegister()
+    {
+        var dlg = OtvorKataster("97002");
+        Assert.Empty(Riadky(dlg, 112, "VS"));
+        Klik(dlg, 109);
+        Assert.Equal(new[] { "970003" }, Riadky(dlg, 112, "VS"));
+        Sql("insert into byt2024 (rodcis,parcela,cisbytu,supis) values (970009,97002,'7','102')");
+        Klik(dlg, 109);
+        Assert.Empty(Riadky(dlg, 113, "VS"));
+        Assert.Equal("Evidencia poplatníkov: IČO pre VS 970009 sa nenašlo", VO.Unattended.Messages.Last());
+    }
 }

@@ -44,8 +44,9 @@ public partial class DlgKataster : DialogWindow
 
     /// <summary>
     /// Fills the flats list from the tax year's flats (G_DBBYT) of the parcel in the parcel field
-    /// and of the taxpayer prodcis, as Napln_CTRLT_DzN fills the tax objects; the cadastre area
-    /// (V.kat.) is that of the BP flat of the same number and house number (Napln_CTRLT_BP).
+    /// and of the taxpayer prodcis, as Napln_CTRLT_DzN fills the tax objects (the same columns
+    /// the same way); the cadastre area (V.kat.) is that of the BP flat of the same number and
+    /// house number (Napln_CTRLT_BP).
     /// </summary>
     [XSharp.Internal.ClipperCallingConvention(new string[] { "prodcis" })]
     public virtual __Usual Napln_CTRLT_DzNByty(params __Usual[] args)
@@ -81,7 +82,7 @@ public partial class DlgKataster : DialogWindow
                     break;
                 }
             }
-            SQLSelect payer = new SQLSelect("select ico,priezvisko,meno,ulica from evidpopl where rodcis=?", Global.Functions.oSpojenie1);
+            SQLSelect payer = new SQLSelect("select rc,priezvisko,meno,ulica from evidpopl where rodcis=?", Global.Functions.oSpojenie1);
             payer.Execute(oSel.FIELDGET(ControlSymbols._rodcis));
             if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, payer))
                 return false;
@@ -90,7 +91,7 @@ public partial class DlgKataster : DialogWindow
                 Utilities.Functions.OZT("Evidencia poplatníkov", "IČO pre VS " + AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis))) + " sa nenašlo");
                 return false;
             }
-            item.SetValue(AllTrim(Str(payer.FIELDGET(ControlSymbols._ico))), ControlSymbols._ico);
+            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis))), ControlSymbols._ico);
             item.SetValue(AllTrim((string)payer.FIELDGET(ControlSymbols._priezvisko)) + " " + AllTrim((string)payer.FIELDGET(ControlSymbols._meno)) + "," + AllTrim((string)payer.FIELDGET(ControlSymbols._ulica)), ControlSymbols._poplatnik);
             payer.Close();
             item.SetValue(AllTrim((string)oSel.FIELDGET(ControlSymbols._cisku)), ControlSymbols.KuSymbol);
