@@ -7,14 +7,14 @@ namespace EmailDLL
     public static partial class Functions
     {
         /// <summary>
-        /// GetSubmissionForm
+        /// WS_R2
         /// </summary>
         /// <param name="pId"></param>
         /// <param name="pXml"></param>
         /// <returns>Vrati XML spravu daneho podania</returns>
         //@@comment=Vrati XML spravu podania
         [ClipperCallingConvention(new string[] { "pId", "pXml" })]
-        static public __Usual GetSubmissionForm(params __Usual[] q)
+        static public __Usual WS_R2(params __Usual[] q)
         {
             __Usual pId = q == null || q.Length < 1 ? __Usual._NIL : q[0]; //ID (v ISUF) prijateho podania
             __Usual pXml = q == null || q.Length < 2 ? __Usual._NIL : q[1]; //ak je .T. - vrati sa iba XML podania, cize EFORM a ekvivalentny text;

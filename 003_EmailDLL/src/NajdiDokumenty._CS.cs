@@ -176,7 +176,7 @@ namespace EmailDLL
             return uValue;
         }
 
-        public static XSharp.__Usual FindFormSubmissions([System.Runtime.CompilerServices.CompilerGenerated] params XSharp.__Usual[] uArgs)
+        public static XSharp.__Usual WS_R1([System.Runtime.CompilerServices.CompilerGenerated] params XSharp.__Usual[] uArgs)
         {
             int nArgs = uArgs == null ? 0 : uArgs.Length;
             XSharp.__Usual pTyp = nArgs < 1 ? XSharp.__Usual._NIL : uArgs[0];

@@ -66,7 +66,7 @@ namespace Opbk
                 oServer.Execute();
                 // A non-null Status means the query failed; the caller gets -1 together with an
                 // error status text.
-                if (oServer.Status != (__Usual)(object)null)
+                if (oServer.Status != __Usual._NIL)
                 {
                     OZT("ERROR", RT.IVarGet(__Usual.ToObject(oServer.Status), "Description"));
                     lstatus_hladaj = "ERROR HladajEvidpoplSender ";
@@ -84,7 +84,7 @@ namespace Opbk
                         s = "select rodcis,idgovis,datum_podania,rc from evidpopl where  rc='" + SqlQuote(xedesk) + "'";
                     oServer = (SQLSelect)__Usual.ToObject(SQLSel(s));
                     oServer.Execute();
-                    if (oServer.Status != (__Usual)(object)null)
+                    if (oServer.Status != __Usual._NIL)
                     {
                         OZT("ERROR", RT.IVarGet(__Usual.ToObject(oServer.Status), "Description"));
                         lstatus_hladaj = "ERROR HladajEvidpoplSender ";

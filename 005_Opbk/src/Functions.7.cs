@@ -69,7 +69,7 @@ namespace Opbk
             // lookup and the error message use the converted value.
             if (G.G_RB_TEAM && !G.G_IRSP2)
             {
-                ptyp = Util.TransformTypWS(ptyp, 2);
+                ptyp = EmailDLL.Functions.TransformTypWS(ptyp, 2);
             }
             __Usual typFilter = ptyp;
             // Only string values are escaped. Other values are joined to the filter as they are.
@@ -105,7 +105,7 @@ namespace Opbk
             G.G_TLAC_MIESTO = "PrevodTypNaKS";
             if (G.G_RB_TEAM && !G.G_IRSP2)
             {
-                ptyp = Util.TransformTypWS(ptyp, 2);
+                ptyp = EmailDLL.Functions.TransformTypWS(ptyp, 2);
             }
             __Usual typFilter = ptyp;
             if (RT.IsString(ptyp))

@@ -129,6 +129,8 @@ namespace XSharp
         public static __Usual Get(object target, string name)
         {
             if (target == null) throw new Error("IVarGet", "No exported variable " + name + " on NIL");
+            // fInit belongs to the OLE client itself, not to the server it stands for.
+            if (target is OleAutoObject o && string.Equals(name, "fInit", StringComparison.OrdinalIgnoreCase)) return o.fInit;
             target = Unwrap(target);
             MemberInfo m = FindMember(target.GetType(), name);
             object v;

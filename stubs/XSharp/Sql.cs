@@ -183,10 +183,12 @@ namespace VO
         private readonly SQLConnection _conn;
         public string SQLString { get; set; }
 
+        /// <summary>As in VO, a select given its statement and connection runs at once.</summary>
         public SQLSelect(__Usual sql, __Usual conn)
         {
             SQLString = (string)sql;
             _conn = (SQLConnection)__Usual.ToObject(conn);
+            if (_conn != null && SQLString.Length > 0) Execute();
         }
 
         public SQLSelect(__Usual sql) : this(sql, __Usual._NIL) { }

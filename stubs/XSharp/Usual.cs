@@ -363,6 +363,7 @@ namespace XSharp
     {
         private readonly string _text;
         public __Psz(string text) { _text = text; }
+        public __Psz(IntPtr p) { _text = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(p); }
         public static implicit operator string(__Psz p) => p._text ?? "";
         public static implicit operator __Psz(string s) => new __Psz(s);
         public static implicit operator __Usual(__Psz p) => p._text ?? "";
@@ -442,6 +443,23 @@ namespace XSharp
 
 namespace XSharp.Internal
 {
+    /// <summary>The compiler's helpers for PSZ arguments: zero-terminated copies of strings, freed together.</summary>
+    public static class CompilerServices
+    {
+        public static IntPtr String2Psz(string s, System.Collections.Generic.List<IntPtr> pszList)
+        {
+            IntPtr p = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(s);
+            pszList.Add(p);
+            return p;
+        }
+
+        public static void String2PszRelease(System.Collections.Generic.List<IntPtr> pszList)
+        {
+            foreach (IntPtr p in pszList) System.Runtime.InteropServices.Marshal.FreeHGlobal(p);
+            pszList.Clear();
+        }
+    }
+
     /// <summary>Marks a method converted from the Clipper calling convention, naming its parameters.</summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor, AllowMultiple = false)]
     public sealed class ClipperCallingConventionAttribute : Attribute
