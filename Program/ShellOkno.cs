@@ -12,6 +12,11 @@ public partial class ShellOkno : ShellWindow
     {
         Caption = Global.Functions.G_NazovProgramu + " " + Global.Functions.G_ROK + " - " + Global.Functions.G_VERSION;
         AddMenuItem("Program", "Koniec", () => EndWindow());
+        AddMenuItem("ÚPVS", "Podania ÚPVS", () => Opbk.Functions.InfoUPVSInit(true));
+        AddMenuItem("ÚPVS", "E-schránka poplatníka", () => { var a = (__Array)EmailDLL.Functions.VratIdentitu(__Usual._NIL, "", Global.Functions.G_PRIEZV, "", "", Global.Functions.G_RODCIS); UTILDZN.Functions.OZT("E-schránka " + Global.Functions.G_PRIEZV, a[0][1], a[1][1]); });
+        AddMenuItem("ÚPVS", "Notifikácia poplatníkovi", () => EmailDLL.Functions.WS_Notifikacia(__Usual._NIL, Global.Functions.G_NazovProgramu, "", false));
+        AddMenuItem("E-mail", "Skúšobný e-mail", () => EmailDLL.Functions.MyRozneEmail(Global.Functions.G_NazovProgramu, Global.Functions.GEmail, Global.Functions.GEmailTo, ""));
+        AddMenuItem("E-mail", "E-mail v Outlooku", () => EmailDLL.Functions.OutlookEmail());
     }
 
     /// <summary>

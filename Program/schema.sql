@@ -81,3 +81,137 @@ CREATE TABLE IF NOT EXISTS evidpopl (
   zruseny varchar(3) NOT NULL DEFAULT '.F.',
   okres varchar(100) NOT NULL DEFAULT ''
 );
+
+-- ---------- The e-government portal's filings and e-mail (003_EmailDLL, 005_Opbk) ----------
+-- The code book named by the setting GCISPRISTUP: per year, a format (table) with its payment
+-- symbol, the portal form types (typ_ws) filed for it and the service's name.
+CREATE TABLE IF NOT EXISTS cispristup (
+  a_rok varchar(4) NOT NULL DEFAULT '',
+  format varchar(20) NOT NULL DEFAULT '',
+  typ_ws varchar(100) NOT NULL DEFAULT '',
+  ksymbol varchar(10) NOT NULL DEFAULT '',
+  popis varchar(150) NOT NULL DEFAULT ''
+);
+-- The offices' codes: the post room code (kod_posta) of each; podmienka lists, in brackets, the
+-- codes whose clerks the office takes filings for; rozne the years a row holds for.
+CREATE TABLE IF NOT EXISTS kody (
+  kod varchar(20) NOT NULL DEFAULT '',
+  kod_posta varchar(20) NOT NULL DEFAULT '',
+  podmienka varchar(250) NOT NULL DEFAULT '',
+  rozne varchar(100) NOT NULL DEFAULT ''
+);
+-- The year's fee types of each taxpayer (ks, and for ks 02 the division rozdel).
+CREATE TABLE IF NOT EXISTS e_skratka2024 (
+  rodcis integer NOT NULL,
+  ks varchar(10) NOT NULL DEFAULT '',
+  rozdel integer NOT NULL DEFAULT 0
+);
+-- A new taxpayer's further data, representative and billing address, as InsEvidPopl inserts them
+-- (without column lists; the names tell the form's row each value comes from).
+CREATE TABLE IF NOT EXISTS email (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  email varchar(100) NOT NULL DEFAULT '',
+  hodnota11 varchar(100) NOT NULL DEFAULT '',
+  hodnota12 varchar(100) NOT NULL DEFAULT '',
+  hodnota18 varchar(100) NOT NULL DEFAULT '',
+  hodnota13 varchar(100) NOT NULL DEFAULT '',
+  hodnota14 varchar(100) NOT NULL DEFAULT '',
+  hodnota17 varchar(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zastupca (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  tmst_popl varchar(20) NOT NULL DEFAULT '',
+  zast6 varchar(100) NOT NULL DEFAULT '',
+  zast7 varchar(100) NOT NULL DEFAULT '',
+  volne1 varchar(100) NOT NULL DEFAULT '',
+  volne2 varchar(100) NOT NULL DEFAULT '',
+  zast0 varchar(100) NOT NULL DEFAULT '',
+  zast1 varchar(100) NOT NULL DEFAULT '',
+  nula numeric(10) NOT NULL DEFAULT 0,
+  zast3 numeric(10) NOT NULL DEFAULT 0,
+  zast4 varchar(100) NOT NULL DEFAULT '',
+  zast5 varchar(100) NOT NULL DEFAULT '',
+  zast8 varchar(100) NOT NULL DEFAULT '',
+  zast9 varchar(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS fakt_adresa (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  rodcis integer NOT NULL,
+  ks varchar(10) NOT NULL DEFAULT '',
+  nazov varchar(150) NOT NULL DEFAULT '',
+  ulica varchar(100) NOT NULL DEFAULT '',
+  adresa3 varchar(100) NOT NULL DEFAULT '',
+  adresa4 varchar(100) NOT NULL DEFAULT '',
+  nula numeric(10) NOT NULL DEFAULT 0,
+  id_mcasti integer NOT NULL DEFAULT 0,
+  adresa5 varchar(100) NOT NULL DEFAULT ''
+);
+-- The year's fee rates (for the fee picker).
+CREATE TABLE IF NOT EXISTS spravpop_cisel2024 (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  ks varchar(10) NOT NULL DEFAULT '',
+  popis varchar(150) NOT NULL DEFAULT '',
+  poplatok numeric(12,2) NOT NULL DEFAULT 0
+);
+-- The yearly tax tables' filings: the portal's id (id_upvs), its form type and subject, and the
+-- date the taxpayer was notified (empty while the filing is not processed).
+CREATE TABLE IF NOT EXISTS sub_pes2024 (
+  tmst varchar(20) NOT NULL DEFAULT '',
+  rodcis integer NOT NULL DEFAULT 0,
+  rodcis1 integer NOT NULL DEFAULT 0,
+  ks varchar(10) NOT NULL DEFAULT '',
+  priezvisko varchar(100) NOT NULL DEFAULT '',
+  id_upvs varchar(50) NOT NULL DEFAULT '',
+  typ_ws varchar(10) NOT NULL DEFAULT '',
+  popis_ws varchar(150) NOT NULL DEFAULT '',
+  datumnotifikacie varchar(20) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS sub_autnevyh2024 (LIKE sub_pes2024 INCLUDING DEFAULTS);
+CREATE TABLE IF NOT EXISTS sub_autpred2024 (LIKE sub_pes2024 INCLUDING DEFAULTS);
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['byt2024', 'stavby2024', 'pozemky2024'] LOOP
+    EXECUTE format('CREATE TABLE IF NOT EXISTS %I ()', t);
+    EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS tmst varchar(20) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS rodcis integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS pov_rodcis integer NOT NULL DEFAULT 0, '
+      'ADD COLUMN IF NOT EXISTS ks varchar(10) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS priezvisko varchar(100) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS id_upvs varchar(50) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS typ_ws varchar(10) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS popis_ws varchar(150) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS datumnotifikacie varchar(20) NOT NULL DEFAULT ''''', t);
+  END LOOP;
+END $$;
+-- The registry (post room, database G_POSTA_DATABAZA): its records and clerks.
+CREATE TABLE IF NOT EXISTS r_zaznam (
+  id_zaznam varchar(20) NOT NULL DEFAULT '',
+  rok_dennik integer NOT NULL DEFAULT 0,
+  evc_zaznam_rok integer NOT NULL DEFAULT 0,
+  id_ex_posta varchar(50) NOT NULL DEFAULT '',
+  evidovane_dna date,
+  evidovane_dna_cas varchar(10) NOT NULL DEFAULT '',
+  smer_posty varchar(1) NOT NULL DEFAULT '',
+  vec varchar(250) NOT NULL DEFAULT '',
+  cislo_konania varchar(50) NOT NULL DEFAULT '',
+  druh_posty1 varchar(50) NOT NULL DEFAULT '',
+  druh_posty2 varchar(50) NOT NULL DEFAULT '',
+  odoslane_popis varchar(150) NOT NULL DEFAULT '',
+  odoslane_kto varchar(20) NOT NULL DEFAULT '',
+  pridelene_popis varchar(150) NOT NULL DEFAULT '',
+  pridelene_komu varchar(50) NOT NULL DEFAULT '',
+  vybavuje_kto varchar(50) NOT NULL DEFAULT '',
+  druh_media varchar(50) NOT NULL DEFAULT '',
+  interna varchar(1) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS r_adresy (
+  id_zam varchar(20) NOT NULL DEFAULT '',
+  popis_zam varchar(150) NOT NULL DEFAULT ''
+);
+-- Documents (for the document store's metadata) and the store's own metadata table.
+CREATE TABLE IF NOT EXISTS doklady (
+  a_rok integer NOT NULL DEFAULT 0,
+  tmst varchar(20) NOT NULL DEFAULT '',
+  popis varchar(250) NOT NULL DEFAULT '',
+  rodcis1 integer NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS dms_metadata (
+  id integer PRIMARY KEY,
+  subor_fs varchar(250) NOT NULL DEFAULT '',
+  zar_uzivatel varchar(20) NOT NULL DEFAULT ''
+);

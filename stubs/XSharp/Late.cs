@@ -216,7 +216,7 @@ namespace XSharp
         public OleAutoObject(params __Usual[] args)
         {
             ProgId = args != null && args.Length > 0 ? (string)args[0] : "";
-            Type t = Late.FindClass(ProgId);
+            Type t = Server(ProgId);
             if (t != null)
             {
                 try
@@ -229,6 +229,23 @@ namespace XSharp
                     fInit = false;
                 }
             }
+        }
+
+        private static bool _serveryNacitane;
+
+        /// <summary>
+        /// The class of a ProgID. The COM servers are the assemblies installed beside the program:
+        /// the first time a ProgID is not found among the loaded assemblies, they are all loaded.
+        /// </summary>
+        private static Type Server(string progId)
+        {
+            Type t = Late.FindClass(progId);
+            if (t != null || _serveryNacitane) return t;
+            _serveryNacitane = true;
+            foreach (string c in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+                try { Assembly.LoadFrom(c); }
+                catch (Exception e) when (e is BadImageFormatException || e is System.IO.FileLoadException) { }
+            return Late.FindClass(progId);
         }
 
         public __Usual NoIVarGet(string name) => throw new Error("OleAutoObject", "No property " + name + " on " + ProgId);

@@ -151,9 +151,12 @@ namespace vs2012lib
         }
 
         internal string Typ => _p[1];
+        /// <summary>Every criterion given holds: the same URI, rc or ico; a name (family or company name) that contains the one asked for.</summary>
         internal bool Zodpoveda(string cUri, string cMeno, string cPriezvisko, string cRc, string cIco) =>
-            (cUri.Length == 0 || string.Equals(cUri, URI, StringComparison.OrdinalIgnoreCase)) && (cMeno.Length == 0 || string.Equals(cMeno, _p[2], StringComparison.CurrentCultureIgnoreCase))
-            && (cPriezvisko.Length == 0 || string.Equals(cPriezvisko, _p[3], StringComparison.CurrentCultureIgnoreCase)) && (cRc.Length == 0 || cRc == _p[5]) && (cIco.Length == 0 || cIco == _p[6]);
+            (cUri.Length == 0 || string.Equals(cUri, URI, StringComparison.OrdinalIgnoreCase)) && Obsahuje(_p[2], cMeno) && Obsahuje(_p[3] + " " + _p[4], cPriezvisko)
+            && (cRc.Length == 0 || cRc == _p[5]) && (cIco.Length == 0 || cIco == _p[6]);
+
+        private static bool Obsahuje(string c, string cHladane) => c.IndexOf(cHladane, StringComparison.CurrentCultureIgnoreCase) >= 0;
 
         public string URI => _p[0];
         public string URIFIELD => URI;
