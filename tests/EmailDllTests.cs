@@ -12,6 +12,8 @@ using E = EmailDLL.Functions;
 /// </summary>
 public abstract class UpvsZaklad : IDisposable
 {
+    /// <summary>A filing's form: its delivery form and the applicant's kind of person.</summary>
+    protected const string Formular = "<E-form><Body><Dorucenie><FormaDoruceniaRozhodnutia><TypSposobuDorucenia>elektronicky</TypSposobuDorucenia></FormaDoruceniaRozhodnutia></Dorucenie><Ziadatel><TypOsoby><Code>PO</Code></TypOsoby></Ziadatel></Body></E-form>";
     protected readonly string cPortal, cVzor;
 
     protected UpvsZaklad()
@@ -62,7 +64,8 @@ public abstract class UpvsZaklad : IDisposable
 
 public class EmailDllTests : UpvsZaklad
 {
-    private const string Formular = "<obalka><E-form:E-form xmlns:E-form=\"urn:eform\"><Body><Dorucenie><FormaDoruceniaRozhodnutia><TypSposobuDorucenia>elektronicky</TypSposobuDorucenia></FormaDoruceniaRozhodnutia></Dorucenie><Ziadatel><TypOsoby><Code>PO</Code></TypOsoby></Ziadatel></Body></E-form:E-form></obalka>";
+    /// <summary>A form with a namespace prefix inside an envelope, as the portal may give it.</summary>
+    private const string Obalka = "<obalka><E-form:E-form xmlns:E-form=\"urn:eform\"><Body/></E-form:E-form></obalka>";
 
     public EmailDllTests()
     {
@@ -197,7 +200,7 @@ public class EmailDllTests : UpvsZaklad
     [Fact]
     public void FilingIsFetchedAsItsFormOrItsHeaderAndItsReceiptConfirmed()
     {
-        Podanie("P1", new[] { "MessageType=esmao.eforms.bratislava.obec_016", "SenderID=ico://sk/12345678" }, "formular.xml", Formular, "priloha.pdf", "pdf");
+        Podanie("P1", new[] { "MessageType=esmao.eforms.bratislava.obec_016", "SenderID=ico://sk/12345678" }, "formular.xml", Obalka, "priloha.pdf", "pdf");
         Assert.StartsWith("<E-form:E-form", (string)E.WS_R2("P1", true));
         Assert.EndsWith("</E-form:E-form>", (string)E.WS_R2("P1", true));
         Assert.Equal("ico://sk/12345678", (string)XSharp.RT.Functions.IVarGet(__Usual.ToObject(E.WS_R2("P1", false)), "SenderID"));
@@ -217,7 +220,7 @@ public class EmailDllTests : UpvsZaklad
     [Fact]
     public void SampleFormsOfTestMode()
     {
-        File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_016.txt"), "<x><EformUuid>uuid-0042</EformUuid>" + Formular + "</x>");
+        File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_016.txt"), "<x><EformUuid>uuid-0042</EformUuid>" + Obalka + "</x>");
         Assert.True(E.WS_R1("016").IsNil);
         G.SQL_DATABAZA = "dane_test";
         Assert.Equal("042", (string)((__Array)E.WS_R1("016"))[0]);

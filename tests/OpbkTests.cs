@@ -11,8 +11,6 @@ using O = Opbk.Functions;
 /// </summary>
 public class OpbkTests : UpvsZaklad
 {
-    private const string Formular = "<E-form><Body><Dorucenie><FormaDoruceniaRozhodnutia><TypSposobuDorucenia>elektronicky</TypSposobuDorucenia></FormaDoruceniaRozhodnutia></Dorucenie><Ziadatel><TypOsoby><Code>PO</Code></TypOsoby></Ziadatel></Body></E-form>";
-
     public OpbkTests()
     {
         G.G_OPBK = "1";
