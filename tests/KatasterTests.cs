@@ -21,7 +21,7 @@ public class KatasterTests : IDisposable
         Prostredie.Spusti();
         G.G_IKNtext = "kn_";
         G.G_KATASTER = true;
-        G.G_DBESKRATKA = "eskratka";
+        G.G_DBESKRATKA = "e_skratka2024";
         G.G_KSPodmienka = "ks='02'";
         G.G_DBBYT = "byt2024";
         G.G_PSC = "90301";
@@ -46,7 +46,7 @@ public class KatasterTests : IDisposable
             "insert into pozemky2024 (rodcis,parcela,popis,cisku,lv,p_dan,r13) values (970001,97001,'záhrada','970',9701,12.5,500)",
             "insert into stavby2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15) values (970001,97001,'dom','970',9701,30,120)",
             "insert into byt2024 (rodcis,parcela,popis,cisku,lv,p_dan,r15a,cisbytu,supis,druh,priezvisko) values (970001,97001,'byt','970',9701,10,65,'3','101','a','Novák')",
-            "insert into eskratka values (970001,'02',2)",
+            "insert into e_skratka2024 values (970001,'02',2)",
             "insert into evidpopl (rodcis,priezvisko,meno,ulica,psc,nazov) values (970003,'Horák','Peter','Dlhá 3','90301','Senec')",
             "insert into pozemky2024 (rodcis,parcela,popis,cisku,lv,p_dan,r13) values (970003,97002,'pole','970',9702,4,800)",
             "insert into kn_bp (clv,pcs,cib,bnp,vym,pec,kataster) values (9702,1,5,'1',70,102,970),(9701,1,4,'1',40,101,970)");
@@ -61,7 +61,7 @@ public class KatasterTests : IDisposable
     static void Zmaz() => Sql("delete from kn_vl where kataster=970", "delete from kn_uz where kataster=970", "delete from kn_pa where kataster=970",
         "delete from kn_cs where kataster=970", "delete from kn_bp where kataster=970", "delete from kn_drp where drp=97", "delete from kn_drs where kod=97",
         "delete from kn_pkk where id=97", "delete from pozemky2024 where rodcis>=970001 and rodcis<=970009", "delete from stavby2024 where rodcis>=970001 and rodcis<=970009",
-        "delete from byt2024 where rodcis>=970001 and rodcis<=970009", "delete from byt where rodcis>=970001 and rodcis<=970009", "delete from eskratka where rodcis>=970001 and rodcis<=970009",
+        "delete from byt2024 where rodcis>=970001 and rodcis<=970009", "delete from byt where rodcis>=970001 and rodcis<=970009", "delete from e_skratka2024 where rodcis>=970001 and rodcis<=970009",
         "delete from kataster_ico where rodcis>=970001 and rodcis<=970009", "delete from evidpopl where rodcis>=970001 and rodcis<=970009");
 
     static void Sql(params string[] stmts)
