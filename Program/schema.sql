@@ -168,7 +168,7 @@ CREATE TABLE IF NOT EXISTS kataster_ico (
 );
 
 -- The property tax objects of the tax year (the year is part of the name): buildings, land and
--- flats (G_DBBYT); "byt" is the flats table one report names without the year.
+-- flats (G_DBBYT).
 CREATE TABLE IF NOT EXISTS stavby2024 (
   rodcis integer NOT NULL DEFAULT 0,
   parcela integer NOT NULL DEFAULT 0,
@@ -203,7 +203,6 @@ CREATE TABLE IF NOT EXISTS byt2024 (
   druh varchar(20) NOT NULL DEFAULT '',
   priezvisko varchar(100) NOT NULL DEFAULT ''
 );
-CREATE TABLE IF NOT EXISTS byt (LIKE byt2024);
 
 -- ---------- The e-government portal's filings and e-mail (003_EmailDLL, 005_Opbk) ----------
 -- The code book named by the setting GCISPRISTUP: per year, a format (table) with its payment
@@ -302,6 +301,8 @@ DO $$ DECLARE t text; BEGIN
       'ADD COLUMN IF NOT EXISTS popis_ws varchar(150) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS datumnotifikacie varchar(20) NOT NULL DEFAULT ''''', t);
   END LOOP;
 END $$;
+-- "byt" is the flats table one cadastre report names without the year.
+CREATE TABLE IF NOT EXISTS byt (LIKE byt2024);
 -- The registry (post room, database G_POSTA_DATABAZA): its records and clerks.
 CREATE TABLE IF NOT EXISTS r_zaznam (
   id_zaznam varchar(20) NOT NULL DEFAULT '',
