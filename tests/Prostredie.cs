@@ -17,11 +17,9 @@ public static class Prostredie
         VO.Unattended.On = true;
         Global.Functions.SQL_ODBC = Environment.GetEnvironmentVariable("DANE_ODBC")
             ?? "Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=dane;Uid=dane;Pwd=dane;";
-        Global.Functions.SQL_DATABAZA = "dane";
-        Global.Functions.SQL_UCTZDROJ = "dane";
-        Global.Functions.G_POSTA_DATABAZA = "dane";
         Global.Functions.G_ROK = "2024";
         Assert.True(Global.Functions.Start(), "the start could not connect to the local database");
+        Global.Functions.SQL_DATABAZA = Global.Functions.SQL_UCTZDROJ = Global.Functions.G_POSTA_DATABAZA = (string)Hodnota("select current_database()");
         _spustene = true;
     }
 
