@@ -202,6 +202,7 @@ namespace VO
             MenuBar = new WF.MenuStrip();
             Form.MainMenuStrip = MenuBar;
             Form.Controls.Add(MenuBar);
+            Panel.BringToFront();
             Form.Width = 1024;
             Form.Height = 720;
         }

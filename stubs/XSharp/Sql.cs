@@ -207,7 +207,7 @@ namespace VO
                 {
                     // The values of the statement's "?" markers, in order.
                     foreach (__Usual a in args ?? new __Usual[0])
-                        cmd.Parameters.Add(new OdbcParameter { Value = __Usual.ToObject(a) ?? DBNull.Value });
+                        cmd.Parameters.Add(new OdbcParameter { Value = a.IsFloat ? (double)a : a.IsDate ? (object)(DateTime)a : __Usual.ToObject(a) ?? DBNull.Value });
                     using (var r = cmd.ExecuteReader())
                     {
                         for (int i = 0; i < r.FieldCount; i++) FieldNames.Add(r.GetName(i));
