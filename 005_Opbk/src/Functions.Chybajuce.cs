@@ -53,10 +53,9 @@ namespace Opbk
         /// <summary>Whether a filing (id_upvs) is already in the table.</summary>
         private static bool MaPodanie(string cTabulka, string cID)
         {
-            var oSel = new SQLSelect("select id_upvs from " + cTabulka, oSpojenie1);
-            for (; !oSel.EoF; oSel.Skip())
-                if (AllTrim((string)oSel.FIELDGET(1)) == cID) return true;
-            return false;
+            var oSel = new SQLSelect("select count(*) from " + cTabulka + " where ltrim(rtrim(id_upvs))=?", oSpojenie1);
+            oSel.Execute(cID);
+            return (int)oSel.FIELDGET(1) > 0;
         }
 
         /// <summary>

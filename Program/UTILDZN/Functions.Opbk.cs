@@ -33,11 +33,9 @@ namespace UTILDZN
             if (Global.Functions.G_RB_TEAM && !Global.Functions.G_IRSP2)
                 cTyp = (string)EmailDLL.Functions.TransformTypWS(cTyp, 2);
             Global.Functions.G_TLAC_MIESTO = cMiesto;
-            var oSel = new SQLSelect("select a_rok, typ_ws, popis from " + Global.Functions.GCISPRISTUP, Global.Functions.oSpojenie1);
-            for (; !oSel.EoF; oSel.Skip())
-                if (XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET(1)) == Global.Functions.G_ROK && ((string)oSel.FIELDGET(2)).Contains(cTyp))
-                    return XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET(3));
-            return "";
+            var oSel = new SQLSelect("select popis from " + Global.Functions.GCISPRISTUP + " where ltrim(rtrim(a_rok))=? and typ_ws like ?", Global.Functions.oSpojenie1);
+            oSel.Execute(Global.Functions.G_ROK, "%" + cTyp + "%");
+            return oSel.EoF ? "" : XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET(1));
         }
     }
 }

@@ -53,11 +53,17 @@ namespace UTILDZN
             return __Usual._NIL;
         }
 
-        private static void ZapisLog(string cRiadok)
+        /// <summary>The folder of temporary files (G_TEMP_TXT), made when it is missing.</summary>
+        private static string TempPriecinok()
         {
             string cDir = XSharp.RT.Functions.LocalPath(Global.Functions.G_TEMP_TXT);
             if (cDir.Length > 0 && !Directory.Exists(cDir)) Directory.CreateDirectory(cDir);
-            File.AppendAllText(Path.Combine(cDir, "debug.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ", CultureInfo.InvariantCulture) + cRiadok + Environment.NewLine);
+            return cDir;
+        }
+
+        private static void ZapisLog(string cRiadok)
+        {
+            File.AppendAllText(Path.Combine(TempPriecinok(), "debug.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ", CultureInfo.InvariantCulture) + cRiadok + Environment.NewLine);
         }
 
         /// <summary>True when the select ran; otherwise tells the user the server's error and returns false.</summary>
@@ -193,9 +199,7 @@ namespace UTILDZN
         [XSharp.Internal.ClipperCallingConvention(new string[] { "aStruct" })]
         public static __Usual CreateGENRPT(params __Usual[] x)
         {
-            string cDir = XSharp.RT.Functions.LocalPath(Global.Functions.G_TEMP_TXT);
-            if (cDir.Length > 0 && !Directory.Exists(cDir)) Directory.CreateDirectory(cDir);
-            string cFile = Path.Combine(cDir, "GENRPT.DBF");
+            string cFile = Path.Combine(TempPriecinok(), "GENRPT.DBF");
             try
             {
                 XSharp.RT.Functions.DbCreate(cFile, x[0]);

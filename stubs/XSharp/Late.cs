@@ -24,7 +24,7 @@ namespace XSharp
         {
             if (target == null) throw new Error("Send", "No exported method " + name + " on NIL");
             args = args ?? new __Usual[0];
-            if (target is OleAutoObject ole && ole.Target != null) target = ole.Target;
+            target = Unwrap(target);
             Type t = target.GetType();
             var methods = t.GetMethods(Flags).Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase)).ToList();
             if (methods.Count == 0)
@@ -104,12 +104,8 @@ namespace XSharp
             return Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The property or field of the name, the nearest class's first.</summary>
         private static MemberInfo FindMember(Type t, string name)
-        {
-            return (MemberInfo)t.GetProperty(name, Flags | BindingFlags.DeclaredOnly) ?? FindInHierarchy(t, name);
-        }
-
-        private static MemberInfo FindInHierarchy(Type t, string name)
         {
             for (Type x = t; x != null; x = x.BaseType)
             {
