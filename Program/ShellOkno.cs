@@ -17,6 +17,7 @@ public partial class ShellOkno : ShellWindow
         AddMenuItem("ÚPVS", "Notifikácia poplatníkovi", () => EmailDLL.Functions.WS_Notifikacia(__Usual._NIL, Global.Functions.G_NazovProgramu, "", false));
         AddMenuItem("E-mail", "Skúšobný e-mail", () => EmailDLL.Functions.MyRozneEmail(Global.Functions.G_NazovProgramu, Global.Functions.GEmail, Global.Functions.GEmailTo, ""));
         AddMenuItem("E-mail", "E-mail v Outlooku", () => EmailDLL.Functions.OutlookEmail());
+        AddMenuItem("Tlač", "Knižnica tlačív", () => TLAC.Functions.OpenTlacSQL());
     }
 
     /// <summary>
@@ -42,15 +43,12 @@ public partial class ShellOkno : ShellWindow
     public string cZostava = "";
 
     /// <summary>
-    /// Shows a report (.rpt) over the rows a job wrote into GENRPT. The preview joins with the
-    /// report library; until then the report's name is kept.
+    /// Shows a report (.rpt) over the rows a job wrote into GENRPT, through the printing part's
+    /// PrezeranieZostavy. The preview joins with the report library; until then the report's name
+    /// is kept.
     /// </summary>
     [XSharp.Internal.ClipperCallingConvention(new string[] { "cRpt" })]
-    public virtual __Usual PrezeranieZostavy(params __Usual[] x)
-    {
-        cZostava = x.Length > 0 ? (string)x[0] : "";
-        return __Usual._NIL;
-    }
+    public virtual __Usual PrezeranieZostavy(params __Usual[] x) => TLAC.Functions.PrezeranieZostavy(x);
 
     public virtual __Usual Rollback(params __Usual[] x) => Global.Functions.oSpojenie1.Rollback();
 }

@@ -340,3 +340,120 @@ CREATE TABLE IF NOT EXISTS dms_metadata (
   subor_fs varchar(250) NOT NULL DEFAULT '',
   zar_uzivatel varchar(20) NOT NULL DEFAULT ''
 );
+
+-- ---------- Printing (007_TLAC) ----------
+-- T-SQL's convert(datetime, text, 103): a dd.mm.yyyy text (with a time after it or not) as a
+-- timestamp, 1900-01-01 for an empty one. The SQL classes turn convert(datetime, ...) into it.
+CREATE OR REPLACE FUNCTION dbo.convert_datetime(text, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS
+  $$ SELECT CASE WHEN trim($1) = '' THEN timestamp '1900-01-01' ELSE to_timestamp(trim($1), 'DD.MM.YYYY HH24:MI:SS')::timestamp END $$;
+-- The print templates (tlaclib, or tlaclib1 with G_Tlaclib1): the fee types (t_ks, "(2)" a
+-- division), the user's code (t_kod; t_popis1 lists in brackets the codes it is hidden from),
+-- the year, the format (table) it prints for, the Word file in G_TlacVzor and its copies.
+CREATE TABLE IF NOT EXISTS tlaclib (
+  tmst varchar(30) PRIMARY KEY,
+  t_ks varchar(50) NOT NULL DEFAULT '',
+  t_kod varchar(20),
+  t_popis varchar(150) NOT NULL DEFAULT '',
+  t_popis1 varchar(250) NOT NULL DEFAULT '',
+  t_rok varchar(4) NOT NULL DEFAULT '',
+  t_format varchar(50) NOT NULL DEFAULT '',
+  t_vzor varchar(150) NOT NULL DEFAULT '',
+  t_pocetkopii numeric(3)
+);
+CREATE TABLE IF NOT EXISTS tlaclib1 (LIKE tlaclib INCLUDING ALL);
+-- The taxpayers' documents: the assessment (druhdokl "...výmer...") with its date and the date it
+-- was delivered (dd.mm.yyyy).
+ALTER TABLE doklady ADD COLUMN IF NOT EXISTS rodcis integer NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS ks varchar(10) NOT NULL DEFAULT '', ADD COLUMN IF NOT EXISTS druhdokl varchar(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS datum varchar(10) NOT NULL DEFAULT '', ADD COLUMN IF NOT EXISTS datdor varchar(10) NOT NULL DEFAULT '';
+-- The instalments of a taxpayer's fee in a year: amounts, overpayment carried over, due dates of
+-- the 2nd to 4th (dd.mm.yyyy), the sum charged, paid, the payer's order (pov_rodcis) and sumaBSP.
+CREATE TABLE IF NOT EXISTS splatky (
+  a_rok integer NOT NULL DEFAULT 0,
+  rodcis integer NOT NULL DEFAULT 0,
+  ks varchar(10) NOT NULL DEFAULT '',
+  spl1 numeric(12,2) NOT NULL DEFAULT 0,
+  spl2 numeric(12,2) NOT NULL DEFAULT 0,
+  spl3 numeric(12,2) NOT NULL DEFAULT 0,
+  spl4 numeric(12,2) NOT NULL DEFAULT 0,
+  preplatok numeric(12,2) NOT NULL DEFAULT 0,
+  datspl2 varchar(10) NOT NULL DEFAULT '',
+  datspl3 varchar(10) NOT NULL DEFAULT '',
+  datspl4 varchar(10) NOT NULL DEFAULT '',
+  suma numeric(12,2) NOT NULL DEFAULT 0,
+  uhrady numeric(12,2) NOT NULL DEFAULT 0,
+  pov_rodcis integer NOT NULL DEFAULT 1,
+  sumabsp numeric(12,2) NOT NULL DEFAULT 0
+);
+-- The payments (G_DBUHRADY): taxpayer, payment symbol, amount, date paid (dd.mm.yyyy).
+CREATE TABLE IF NOT EXISTS uhrady (
+  rodcis integer NOT NULL DEFAULT 0,
+  kspopl varchar(10) NOT NULL DEFAULT '',
+  suma numeric(12,2) NOT NULL DEFAULT 0,
+  datuhr varchar(10) NOT NULL DEFAULT ''
+);
+-- The office's bank accounts for the PAY by square: per payment symbol and division, valid from
+-- and to (dd.mm.yyyy, an empty end for no end).
+CREATE TABLE IF NOT EXISTS cisbanucet (
+  ks varchar(10) NOT NULL DEFAULT '',
+  rozdel integer,
+  datplatod varchar(10) NOT NULL DEFAULT '',
+  datplatdo varchar(10) NOT NULL DEFAULT '',
+  iban varchar(34) NOT NULL DEFAULT '',
+  bic varchar(11) NOT NULL DEFAULT '',
+  konsym varchar(4) NOT NULL DEFAULT ''
+);
+-- The client (municipality) of each year, and the portal's formats (tables) of each year.
+CREATE TABLE IF NOT EXISTS samo (
+  rok varchar(4) NOT NULL DEFAULT '',
+  zakaznik varchar(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS cispristup_opbk (
+  a_rok varchar(4) NOT NULL DEFAULT '',
+  format varchar(20) NOT NULL DEFAULT ''
+);
+-- The population register's addresses (database G_EVIDOBYV): town, street, orientation number
+-- with its letter, and registry number.
+CREATE TABLE IF NOT EXISTS eo_ulica (
+  obec varchar(100) NOT NULL DEFAULT '',
+  ulica varchar(100) NOT NULL DEFAULT '',
+  or_cislo integer NOT NULL DEFAULT 0,
+  or_cislo1 varchar(10) NOT NULL DEFAULT '',
+  sup_cislo integer NOT NULL DEFAULT 0
+);
+-- The waste fee of the year: payer (and co-payer), where the bins stand, the category, seats or
+-- persons, the bins (Velrifen: "bins/collections"), the fee charged and paid.
+CREATE TABLE IF NOT EXISTS odpady2024 (
+  rodcis integer NOT NULL DEFAULT 0,
+  rodcis1 integer NOT NULL DEFAULT 0,
+  ulica varchar(100) NOT NULL DEFAULT '',
+  id_ulica integer NOT NULL DEFAULT 0,
+  typ_odpad varchar(60) NOT NULL DEFAULT '',
+  stolicky integer NOT NULL DEFAULT 0,
+  pocet integer NOT NULL DEFAULT 0,
+  druhnadoby varchar(20) NOT NULL DEFAULT '',
+  p_dan numeric(12,2) NOT NULL DEFAULT 0,
+  uhrp_dan numeric(12,2) NOT NULL DEFAULT 0
+);
+-- The yearly property tax objects' columns the ErasDataPro export reads: the reduction, owner or
+-- manager (.T./.F.), the street (and its id) and the area of a flat (r17a); byt follows byt2024.
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['byt2024', 'byt', 'stavby2024', 'pozemky2024'] LOOP
+    EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS druh varchar(20) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS perc_znizenie integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS vlastnik varchar(3) NOT NULL DEFAULT ''.F.'', '
+      'ADD COLUMN IF NOT EXISTS spravca varchar(3) NOT NULL DEFAULT ''.F.'', ADD COLUMN IF NOT EXISTS ulica varchar(100) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS supis varchar(10) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS id_ulica integer NOT NULL DEFAULT 0', t);
+  END LOOP;
+END $$;
+ALTER TABLE byt2024 ADD COLUMN IF NOT EXISTS r17a numeric(12,2) NOT NULL DEFAULT 0;
+ALTER TABLE byt ADD COLUMN IF NOT EXISTS r17a numeric(12,2) NOT NULL DEFAULT 0;
+-- The portal's registers of the year that the ÚPVS status table reads (public space, fishing),
+-- and the dates of a filing, its receipt and notification.
+CREATE TABLE IF NOT EXISTS verej2024 (LIKE sub_pes2024 INCLUDING DEFAULTS);
+CREATE TABLE IF NOT EXISTS rybarsky2024 (LIKE sub_pes2024 INCLUDING DEFAULTS);
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['sub_pes2024', 'sub_autnevyh2024', 'sub_autpred2024', 'verej2024', 'rybarsky2024', 'byt2024', 'byt', 'stavby2024', 'pozemky2024'] LOOP
+    EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS datumpodania varchar(10) NOT NULL DEFAULT '''', '
+      'ADD COLUMN IF NOT EXISTS caspodania varchar(8) NOT NULL DEFAULT '''', ADD COLUMN IF NOT EXISTS datumprevzatia varchar(10) NOT NULL DEFAULT ''''', t);
+  END LOOP;
+END $$;

@@ -371,12 +371,4 @@ public partial class TlacOkno : DataWindow
 
 		return true;
 	}
-
-	/// <summary>
-	/// Doubles apostrophes for use inside a quoted SQL literal; null becomes an empty string.
-	/// </summary>
-	private static string SqlText(string value)
-	{
-		return value == null ? "" : value.Replace("'", "''");
-	}
 }

@@ -39,7 +39,7 @@ public partial class TlacOkno : VO.DataWindow
 		if (par_genrpt)
 		{
 			RT.AAdd(hsucet, new __Array(new __Usual[] { "aaa", "C", 200, 0 }));
-			oRP2 = (DbServer)(object)UTILDZN.Functions.CreateGENRPT(hsucet);
+			oRP2 = (DbServer)__Usual.ToObject(UTILDZN.Functions.CreateGENRPT(hsucet));
 			if ((object)oRP2 == null)
 			{
 				return false;

@@ -56,7 +56,7 @@ namespace VO
         public static implicit operator __Usual(ControlEvent e) => new __Usual(e);
     }
 
-    public class Window
+    public partial class Window
     {
         protected internal WF.Form Form;
         protected WF.FlowLayoutPanel Panel;

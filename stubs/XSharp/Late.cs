@@ -260,5 +260,8 @@ namespace XSharp
         public Error(string funcSym, string description) : base(description) { FuncSym = funcSym; Description = description; }
         public Error(Exception inner) : base(inner?.Message, inner) { Description = inner?.Message; }
         public override string Message => Description ?? base.Message;
+        /// <summary>An exception of .NET as a runtime error.</summary>
+        public static Error WrapRawException(Exception e) => e as Error ?? new Error(e);
+        public static implicit operator __Usual(Error e) => new __Usual(e);
     }
 }

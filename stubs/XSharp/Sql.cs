@@ -70,10 +70,18 @@ namespace VO
             if (!Connected) throw new Error("SQLConnection", "Not connected");
             if (write && Transaction == null) Transaction = _conn.BeginTransaction();
             var cmd = _conn.CreateCommand();
-            cmd.CommandText = sql;
+            cmd.CommandText = ConvertDatetime(sql);
             cmd.Transaction = Transaction;
             return cmd;
         }
+
+        /// <summary>
+        /// T-SQL's convert(datetime, text, style), outside string literals, as a call of the schema's
+        /// function convert_datetime(text, style).
+        /// </summary>
+        private static string ConvertDatetime(string sql) =>
+            System.Text.RegularExpressions.Regex.Replace(sql, @"'(?:[^']|'')*'|\bconvert\s*\(\s*datetime\s*,",
+                m => m.Value[0] == '\'' ? m.Value : "convert_datetime(", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
         public bool Commit()
         {
@@ -125,7 +133,7 @@ namespace VO
     }
 
     /// <summary>The record navigation shared by SQL selects and DBF tables.</summary>
-    public abstract class DataServer
+    public abstract partial class DataServer
     {
         protected List<string> FieldNames = new List<string>();
         protected List<object[]> Rows = new List<object[]>();

@@ -344,6 +344,10 @@ namespace XSharp
         public static bool operator !=(__Date a, __Date b) => a._date != b._date;
         public static bool operator <(__Date a, __Date b) => a.JulianDay < b.JulianDay;
         public static bool operator >(__Date a, __Date b) => a.JulianDay > b.JulianDay;
+        public static bool operator <=(__Date a, __Date b) => a.JulianDay <= b.JulianDay;
+        public static bool operator >=(__Date a, __Date b) => a.JulianDay >= b.JulianDay;
+        /// <summary>The days between two dates.</summary>
+        public static int operator -(__Date a, __Date b) => (int)(a.JulianDay - b.JulianDay);
         public override bool Equals(object obj) => obj is __Date d && d._date == _date;
         public override int GetHashCode() => _date?.GetHashCode() ?? 0;
         /// <summary>Reads a date in the dd.mm.yyyy form that the program sets (SetDateFormat), or yyyymmdd.</summary>
@@ -458,6 +462,17 @@ namespace XSharp.Internal
             foreach (IntPtr p in pszList) System.Runtime.InteropServices.Marshal.FreeHGlobal(p);
             pszList.Clear();
         }
+
+        /// <summary>BEGIN SEQUENCE and its end: runtime errors are exceptions here already, so they only mark the block.</summary>
+        public static void EnterBeginSequence() { }
+        public static void ExitBeginSequence() { }
+    }
+
+    /// <summary>The value that BREAK hands to RECOVER, as an exception.</summary>
+    public class WrappedException : Exception
+    {
+        public __Usual Value { get; }
+        public WrappedException(__Usual value) : base(RT.Functions.AsString(value)) { Value = value; }
     }
 
     /// <summary>Marks a method converted from the Clipper calling convention, naming its parameters.</summary>

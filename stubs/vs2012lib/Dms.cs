@@ -121,7 +121,7 @@ namespace vs2012lib
         public string Server { get; private set; } = "";
         public void NastavPrihlasovacieUdaje(string cServer, string cMeno, string cHeslo, object oDatabazy) => Server = cServer;
     }
-    [ProgId("vs2012lib.fenrevia.fenrevia")] public class fenrevia : trimel { }
+    [ProgId("vs2012lib.fenrevia.fenrevia")] public partial class fenrevia : trimel { }
 
     /// <summary>The library's file helper.</summary>
     [ProgId("vs2012lib.General.tfile")]

@@ -6,8 +6,6 @@ using static UTILDZN.Functions;
 
 #pragma warning disable 1591
 
-namespace Global
-{
 	public partial class TlacOkno : DataWindow
 	{
 		/// <summary>
@@ -112,4 +110,3 @@ namespace Global
 			return true;
 		}
 	}
-}

@@ -179,8 +179,8 @@ namespace TLAC
             int x1, rodcis;
             __Array p1 = new __Array(new __Usual[0]);
             VO.SQLSelect oSel;
-            __Usual oConnection = (__Usual)(object)Global.Functions.oSpojenie1;
-            __Usual oShell = (__Usual)(object)Global.Functions.oShellOkno;
+            __Usual oConnection = (__Usual)Global.Functions.oSpojenie1;
+            __Usual oShell = (__Usual)Global.Functions.oShellOkno;
 
             RT.AAdd(p1, "verej" + Global.Functions.G_ROK);
             RT.AAdd(p1, "sub_pes" + Global.Functions.G_ROK);
@@ -213,7 +213,7 @@ namespace TLAC
             oSel.Execute();
             // If the format query fails, the method returns before the report table is dropped, so
             // the previous report is kept.
-            if (!(bool)Util.ShowSelError_xide(false, false, (__Usual)(object)oSel))
+            if (!(bool)Util.ShowSelError_xide(false, false, (__Usual)oSel))
                 return __Usual._NIL;
             if ((bool)oSel.BoF && (bool)oSel.EoF)
             {
@@ -260,7 +260,7 @@ namespace TLAC
                 izz += " where len(typ_ws)>0";
                 oSel = new VO.SQLSelect(izz, oConnection);
                 oSel.Execute();
-                if (!(bool)Util.ShowSelError_xide(false, false, (__Usual)(object)oSel))
+                if (!(bool)Util.ShowSelError_xide(false, false, (__Usual)oSel))
                 {
                     // A register whose query fails is logged and skipped, and the loop moves on to
                     // the next one.

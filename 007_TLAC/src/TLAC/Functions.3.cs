@@ -132,7 +132,7 @@ namespace TLAC
 			__Usual ViewBrowse = count >= 3 ? args[2] : __Usual._NIL;
 			__Usual TimeStamp = count >= 4 ? args[3] : __Usual._NIL;
 
-			object oG;
+			SQLSelect oG;
 			string cSql;
 			int nU;
 			uint nPoz1, nPoz2;

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using XSharp;
+using XSharp.Internal;
+using VO;
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static Global.Functions;
+using static UTILDZN.Functions;
+
+namespace TLAC
+{
+    public static partial class Functions
+    {
+        /// <summary>The ids of the template library's menu items that OpenTlacSQL disables to pick a template.</summary>
+        public const int IDM_KNIZNICAMENU_Rôzne_Nová_veta_ID = 27101;
+        public const int IDM_KNIZNICAMENU_Rôzne_Vymaž_vetu_ID = 27102;
+        public const int IDM_KNIZNICAMENU_Oprava_ID = 27103;
+
+        /// <summary>The street and its number, as RozdelUlicu last split an address.</summary>
+        public static __Array aUlica = new __Array();
+
+        /// <summary>
+        /// Runs a program of this machine on a file: RunWord(command, file, program), where the
+        /// command is the program's command line before the file ("write " opens the file in
+        /// WordPad, "write /p " prints it). The file goes to ShellExecute, as the program opens its
+        /// files: printed for "/p", else opened. True when the file could be handed on.
+        /// </summary>
+        [ClipperCallingConvention(new string[] { "cPrikaz", "cSubor", "cProgram" })]
+        public static unsafe __Usual RunWord(params __Usual[] x)
+        {
+            string cPrikaz = x.Length > 0 ? (string)x[0] : "";
+            string cSubor = x.Length > 1 ? (string)x[1] : "";
+            string cSloveso = At("/p", Lower(cPrikaz)) != 0 ? "print" : "open";
+            return (long)VOWin32APILibrary.Functions.ShellExecute(null, cSloveso, cSubor, IntPtr.Zero, IntPtr.Zero, 1) > 32;
+        }
+
+        /// <summary>
+        /// Prepares a template for Word: NaplnVzor({TlacVzor, lvzor, lvzor1, ldocx}) sets lvzor to the
+        /// template's file name and ldocx to whether it is a .docx or .docm (lvzor1 stays as given);
+        /// with GVzorCezCopyDoTlac it copies the template to c:\tlac\vzor_lvzor, the copy Word then
+        /// opens. False, after telling the user, when the template is missing or can't be copied.
+        /// </summary>
+        [ClipperCallingConvention(new string[] { "TlacVzor", "lvzor", "lvzor1", "ldocx" })]
+        public static __Usual NaplnVzor(params __Usual[] x)
+        {
+            string cVzor = (string)x[0];
+            if (!File(cVzor))
+            {
+                OZT("Neexistuje vzor", cVzor);
+                return false;
+            }
+            string cMeno = Path.GetFileName(LocalPath(cVzor));
+            x[1] = cMeno;
+            x[3] = At(".docx", Lower(cMeno)) != 0 || At(".docm", Lower(cMeno)) != 0;
+            if (GVzorCezCopyDoTlac)
+            {
+                try
+                {
+                    Directory.CreateDirectory(LocalPath("c:\\tlac"));
+                    System.IO.File.Copy(LocalPath(cVzor), LocalPath("c:\\tlac\\vzor_" + cMeno), true);
+                }
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+                {
+                    OZT("Vzor sa nedá skopírovať", e.Message);
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shows a report (.rpt) of the report library over the database: its rows chosen by the
+        /// filter and ordered by the order, with the shell as the preview's owner (lTlac: printed at
+        /// once). The preview joins with the report library (009-011); until then the shell only
+        /// keeps the report's name (ShellOkno.cZostava).
+        /// </summary>
+        public static __Usual PrintReport(SQLConnection oSpojenie, string cZostava, string cFilter, string cPoradie, ShellWindow oShell, bool lTlac)
+        {
+            IVarPut(oShell, "cZostava", cZostava);
+            return __Usual._NIL;
+        }
+    }
+
+    /// <summary>The field names (VO symbols) the printing part reads: the bank account's and the template's number of copies.</summary>
+    internal static class e
+    {
+        internal static readonly __Symbol _iban = new __Symbol("IBAN");
+        internal static readonly __Symbol _bic = new __Symbol("BIC");
+        internal static readonly __Symbol _konsym = new __Symbol("KONSYM");
+        internal static readonly __Symbol _t_pocetkopii = new __Symbol("T_POCETKOPII");
+    }
+}
