@@ -6,7 +6,7 @@ using Ids = TLAC.Functions;
 /// <summary>
 /// The template library window: the rows of the template table it is given, the number of copies
 /// of the print, and its menu (KNIZNICAMENU): the record items, Oprava (the selected template in
-/// Word), the payment analysis and the ErasDataPro exports.
+/// Word), the payment analysis and the ErasDataPro exports, and Návrat, which closes it.
 /// </summary>
 public partial class TlacOkno : DataWindow
 {
@@ -39,6 +39,8 @@ public partial class TlacOkno : DataWindow
         oMenu.RegisterItem(0, new HyperLabel("DznErasDataPro", "DzN - ErasDataPro"), "Rôzne");
         oMenu.RegisterItem(0, new HyperLabel("TKOErasDataPro", "TKO - ErasDataPro"), "Rôzne");
         oMenu.RegisterItem(Ids.IDM_KNIZNICAMENU_Oprava_ID, new HyperLabel("btnEditVzor", "Oprava"));
+        // OpenTlacSQL takes the window's system menu (and its close box) away: it closes from here.
+        oMenu.RegisterItem(0, new HyperLabel("EndWindow", "Návrat"));
         Menu = oMenu;
     }
 
