@@ -12,11 +12,43 @@ public partial class ShellOkno : ShellWindow
     {
         Caption = Global.Functions.G_NazovProgramu + " " + Global.Functions.G_ROK + " - " + Global.Functions.G_VERSION;
         AddMenuItem("Program", "Koniec", () => EndWindow());
+        // The current taxpayer: the start's G_RODCIS, or the VS typed here.
+        new FixedText(this, 98, null, null, "VS:");
+        NacitajPoplatnika(Global.Functions.G_RODCIS);
+        oDCVS = new SingleLineEdit(this, 99) { HyperLabel = new HyperLabel("VS"), Value = Global.Functions.G_RODCIS == 0 ? "" : Global.Functions.G_RODCIS.ToString() };
         AddMenuItem("ÚPVS", "Podania ÚPVS", () => Opbk.Functions.InfoUPVSInit(true));
-        AddMenuItem("ÚPVS", "E-schránka poplatníka", () => { var a = (__Array)EmailDLL.Functions.VratIdentitu(__Usual._NIL, "", Global.Functions.G_PRIEZV, "", "", Global.Functions.G_RODCIS); UTILDZN.Functions.OZT("E-schránka " + Global.Functions.G_PRIEZV, a[0][1], a[1][1]); });
+        AddMenuItem("ÚPVS", "E-schránka poplatníka", () => { var a = (__Array)EmailDLL.Functions.VratIdentitu(__Usual._NIL, Global.Functions.G_MENO, Global.Functions.G_PRIEZV, Global.Functions.G_RC, Global.Functions.G_ICO, Global.Functions.G_RODCIS); UTILDZN.Functions.OZT("E-schránka " + Global.Functions.G_PRIEZV, a[0][1], a[1][1]); });
         AddMenuItem("ÚPVS", "Notifikácia poplatníkovi", () => EmailDLL.Functions.WS_Notifikacia(__Usual._NIL, Global.Functions.G_NazovProgramu, "", false));
         AddMenuItem("E-mail", "Skúšobný e-mail", () => EmailDLL.Functions.MyRozneEmail(Global.Functions.G_NazovProgramu, Global.Functions.GEmail, Global.Functions.GEmailTo, ""));
         AddMenuItem("E-mail", "E-mail v Outlooku", () => EmailDLL.Functions.OutlookEmail());
+    }
+
+    private SingleLineEdit oDCVS;
+
+    /// <summary>A VS typed in the shell makes that taxpayer the current one.</summary>
+    public override __Usual EditChange(params __Usual[] x)
+    {
+        if (((ControlEvent)__Usual.ToObject(x[0])).Control == oDCVS)
+            NacitajPoplatnika((int)XSharp.RT.Functions.Val(oDCVS.TextValue));
+        return __Usual._NIL;
+    }
+
+    /// <summary>
+    /// Makes a taxpayer the current one: G_RODCIS and, from the taxpayer register, the surname,
+    /// given name, birth number and ICO, all empty when the VS is not in the register.
+    /// </summary>
+    public void NacitajPoplatnika(int nRodcis)
+    {
+        Global.Functions.G_RODCIS = nRodcis;
+        Global.Functions.G_PRIEZV = Global.Functions.G_MENO = Global.Functions.G_RC = Global.Functions.G_ICO = "";
+        SQLSelect oSel = Global.Functions.dbevidpopl;
+        if (oSel.EoF)
+            return;
+        Global.Functions.G_PRIEZV = XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET("priezvisko"));
+        Global.Functions.G_MENO = XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET("meno"));
+        Global.Functions.G_RC = XSharp.Core.Functions.AllTrim((string)oSel.FIELDGET("rc"));
+        if ((decimal)oSel.FIELDGET("ico") != 0)
+            Global.Functions.G_ICO = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET("ico")));
     }
 
     /// <summary>

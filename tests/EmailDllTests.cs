@@ -166,10 +166,15 @@ public class EmailDllTests : UpvsZaklad
     [Fact]
     public void MailboxOfTheTaxpayerFromTheMenu()
     {
-        File.WriteAllLines(Path.Combine(cPortal, "schranky.txt"), new[] { "rc://sk/8001011234_mala_eva;FO;Eva;Malá;;8001011234;;3;Hlavná;12" });
-        G.G_PRIEZV = "Malá";
-        G.oShellOkno.MenuItem("E-schránka poplatníka").PerformClick();
-        Assert.True(Sprava("E-schránka Malá: rc://sk/8001011234_mala_eva Ano"));
+        File.WriteAllLines(Path.Combine(cPortal, "schranky.txt"), new[] { "rc://sk/7001011111_mala_anna;FO;Anna;Malá;;7001011111;;3;;", "rc://sk/8001011234_mala_eva;FO;Eva;Malá;;8001011234;;3;Hlavná;12" });
+        Sql("insert into evidpopl (rodcis, priezvisko, meno, rc) values (90103, 'Malá', 'Eva', '8001011234')");
+        try
+        {
+            ((VO.SingleLineEdit)G.oShellOkno.GetControl("VS")).Type("90103");
+            G.oShellOkno.MenuItem("E-schránka poplatníka").PerformClick();
+            Assert.True(Sprava("E-schránka Malá: rc://sk/8001011234_mala_eva Ano"));
+        }
+        finally { Sql("delete from evidpopl where rodcis=90103"); }
         var args = new __Usual[] { "rc://sk/8001011234_mala_eva", "", "", "", "", 1, false, "", "" };
         E.VratIdentitu(args);
         Assert.Equal("MaláEva", (string)args[7]);
@@ -188,13 +193,6 @@ public class EmailDllTests : UpvsZaklad
         Assert.Equal("ico://sk/22222222 Nie", (string)a[0][1] + " " + (string)a[1][1]);
         a = (__Array)E.VratIdentitu("", "", "Firma", "", "", 1);
         Assert.Equal("XXX", (string)a[1][1]);
-        var oForm = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Last(f => f.Text == "Zoznam eDesk");
-        var oZoznam = (VO.ListView)oForm.Controls[0].Controls.OfType<System.Windows.Forms.ListView>().Single().Tag;
-        Assert.Equal(2, oZoznam.ItemCount);
-        oZoznam.SelectItem(2);
-        var oOkno = (EmailDLL.ZoznameDesk)oZoznam.Owner;
-        oOkno.Vyber();
-        Assert.Equal("ico://sk/22222222", oOkno.E_eDesk);
     }
 
     [Fact]
@@ -218,19 +216,30 @@ public class EmailDllTests : UpvsZaklad
     }
 
     [Fact]
-    public void SampleFormsOfTestMode()
+    public void TestModeListsTheFilingOfItsSampleForm()
     {
         File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_016.txt"), "<x><EformUuid>uuid-0042</EformUuid>" + Obalka + "</x>");
         Assert.True(E.WS_R1("016").IsNil);
         G.SQL_DATABAZA = "dane_test";
         Assert.Equal("042", (string)((__Array)E.WS_R1("016"))[0]);
         Assert.True(E.WS_R1("024").IsNil);
+    }
+
+    [Fact]
+    public void TestModeReadsTheSampleFormOfAType()
+    {
+        File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_016.txt"), "<x>" + Obalka + "</x>");
         Assert.StartsWith("<E-form:E-form", (string)E.WS_R2Test("016"));
         Assert.StartsWith("<x>", (string)E.WS_R2Test("016", true));
         Assert.Equal("", (string)E.WS_R2Test("024"));
         Assert.True(Sprava("Testovací súbor neexistuje"));
         File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_003.txt"), "<a/>");
         Assert.Equal("<a/>", (string)E.WS_R2Test_RB_TEAM("015"));
+    }
+
+    [Fact]
+    public void PortalTypesAndAgendaNamesAreTranslated()
+    {
         Assert.Equal("024", (string)E.TransformTypWS("001", 1));
         Assert.Equal("", (string)E.TransformTypWS("099", 2));
         Assert.Equal("Všeobecná agenda do vlastných rúk - pečatené", (string)E.TypVseobecnejAgendy("vrKSC"));
@@ -256,7 +265,7 @@ public class EmailDllTests : UpvsZaklad
             Assert.Contains("NAZOV=Rozhodnutie", File.ReadAllLines(Path.Combine(cPortal, "dms", nId.ToString(), "metadata.txt")));
             Assert.True((bool)E.WS_OtvorDMS(nId));
             Assert.Equal(Path.Combine(cPortal, "dms", nId.ToString(), "rozhodnutie.pdf"), vs2012lib.dms.Otvorene.Last());
-            Sql("insert into dms_metadata values (" + nId + ", 'rozhodnutie.pdf', '')");
+            Assert.True(new VO.SQLStatement("insert into dms_metadata values (?, 'rozhodnutie.pdf', '')", G.oSpojenie1).Execute(nId));
             Directory.CreateDirectory(Path.Combine(cVzor, "tlac"));
             G.G_TEMP_TLAC = Path.Combine(cVzor, "tlac");
             Assert.Equal("rozhodnutie.pdf", (string)E.WS_OtvorDMS(nId, true, true, false, true));

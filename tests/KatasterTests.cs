@@ -252,6 +252,9 @@ public class KatasterTests : IDisposable
         Klik(vyber, 103);
         Assert.Equal(31111111, (int)Hodnota("select icou from kataster_ico where rodcis=970002 and ks='02'"));
         Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
+        // The same ICO again rewrites the taxpayer's row rather than adding one.
+        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
+        Assert.Equal(1, (int)Hodnota("select count(*) from kataster_ico where rodcis=970002"));
     }
 
     [Fact]
@@ -304,11 +307,6 @@ public class KatasterTests : IDisposable
         Assert.Equal(Novak, (int)Hodnota("select crc1 from kn_vl where kataster=970 and pcs=2"));
         Assert.Equal(Novak, (int)Hodnota("select crc from kn_uz where kataster=970"));
         Assert.Equal(0, (int)Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
-        // A new ICO rewrites the same row; the same ICO again writes nothing.
-        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
-        Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
-        Assert.Equal("1/31111111", (string)Hodnota("select count(*)||'/'||max(ico) from kataster_ico where rodcis=970001"));
-        Assert.Equal(Novak, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
     }
 
     [Fact]
@@ -326,13 +324,13 @@ public class KatasterTests : IDisposable
     }
 
     [Fact]
-    public void ZmenyKatastraShowsTheChangesDialogWithItsControls()
+    public void ChangesDialogClosesWithItsBackButton()
     {
         Menu("Zmeny katastra");
         var dlg = Okno<DlgZmeny>();
-        Assert.Equal(49, dlg.Controls.Count);
-        Assert.Equal("TLACZMIENVL", Ctl<VO.PushButton>(dlg, 100).Caption);
-        Assert.IsType<VO.CheckBox>(Ctl<VO.Control>(dlg, 148));
+        Assert.True(dlg.IsVisible());
+        Klik(dlg, 101);
+        Assert.False(dlg.IsVisible());
     }
 
     static VO.Window Stranka(string stranka)

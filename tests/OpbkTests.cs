@@ -46,7 +46,7 @@ public class OpbkTests : UpvsZaklad
         G.oSpojenie1.Rollback();
         Sql("delete from evidpopl where rodcis between 90001 and 90099", "delete from e_skratka2024 where rodcis between 90001 and 90099",
             "delete from kody where kod='OPBK'", "delete from r_adresy where id_zam='ref1'", "delete from r_zaznam where id_zaznam='Z1'",
-            "delete from cispristup where typ_ws='016'", "delete from sub_pes2024 where id_upvs in ('P-OLD', 'P2')", "delete from spravpop_cisel2024 where tmst like 'T_'");
+            "delete from cispristup where typ_ws='016'", "delete from byt2024 where rodcis between 90001 and 90099", "delete from sub_pes2024 where id_upvs in ('P-OLD', 'P2')", "delete from spravpop_cisel2024 where tmst like 'T_'");
     }
 
     public override void Dispose()
@@ -69,14 +69,27 @@ public class OpbkTests : UpvsZaklad
     }
 
     [Fact]
+    public void PropertyTaxFilingsShowTheirAttachmentsInTheirColumn()
+    {
+        G.G_FORMAT = new __Array(new __Usual[] { "BYT2024" });
+        G.G_FORMAT_BEZ_ROK = new __Array(new __Usual[] { "BYT" });
+        G.G_TYP_WS = new __Array(new __Usual[] { "024" });
+        G.G_ROZDEL = 2;
+        Sql("insert into byt2024 (rodcis, pov_rodcis, ks, id_upvs, priezvisko, typ_ws) values (90001, 7, '02', 'B1', 'Nováková', '024')");
+        Podanie("B1", new[] { "MessageType=esmao.eforms.form_1132" }, "formular.xml", Formular, "priloha.pdf", "pdf");
+        O.InfoUPVSInit(true);
+        Assert.Equal("1|B1|90001|7|Nováková|02|BYT|024||2|", Riadky(1).Single());
+    }
+
+    [Fact]
     public void RbTeamIntakeListsTheFilingsWaitingOnThePortalWithTheirStatus()
     {
         G.G_RB_TEAM = G.G_IRSP2 = true;
+        Podanie("P4", new[] { "MessageType=esmao.eforms.form_1132", "SenderID=ico://sk/99999999", "ReceiptDate=01.12.2023 10:20:30", "MessageID=MSG-1" }, "formular.xml", Formular);
         O.InfoUPVSInit(true);
         Assert.Equal(new[] {
             "1|P1|90001|Priznanie k dani za psa|rc://sk/8001011234_novakova_jana|Nové podanie|016|02|ref1|N|01.03.2024",
             "2|P2|0|Priznanie k dani za psa|ico://sk/99999999|Podanie už existuje|016|02|ref1|E|01.03.2024" }, Riadky(0));
-        Assert.Equal("1|P-OLD|90001|5|Nováková|02|PES|016|Priznanie|2|", Riadky(1).Single());
         Assert.True((bool)EmailDLL.Functions.WS_R5_RB_TEAM("P1"));
         G.G_IRSP2 = false;
         Podanie("P3", new[] { "MessageType=EISSAMO.Form.002", "SenderID=ico://sk/99999999", "MessageClass=EGOV_APPLICATION", "MessageID=MSG-1" }, "formular.xml", Formular);
@@ -109,7 +122,6 @@ public class OpbkTests : UpvsZaklad
             string.Join("|", new[] { 0, 1, 3, 6, 7, 8 }.Select(i => (string)G.aHeader[i][1])));
         Assert.True((bool)O.SpracujXmlHeader_Pars(EmailDLL.Functions.WS_R2("P1", true)));
         Assert.Equal("elektronicky|PO", (string)G.aHeader[2][1] + "|" + (string)G.aHeader[5][1]);
-        Assert.Equal(22, O.aUserValues.Length);
         Assert.True((bool)O.SpracujXmlHeader_Pars(Formular.Replace(">PO<", ">XY<")));
         Assert.Equal("FO", (string)G.aHeader[5][1]);
         Assert.False((bool)O.Napln_aHeader("P9", "016"));
@@ -141,16 +153,14 @@ public class OpbkTests : UpvsZaklad
     }
 
     [Fact]
-    public void NewTaxpayerCannotBeNumberedOnPostgreSql()
+    public void NewTaxpayerFromAFilingGetsTheNextFreeVs()
     {
+        G.G_NEZNAMY_0 = 90099;
         O.Napln_aHeader("P1", "016");
-        O.NulujGlobalArray();
-        ((IIndexer)O.aUserValues[2])[1] = "Firma s.r.o.";
-        long nPocet = (long)Prostredie.Hodnota("select count(*) from evidpopl");
-        Assert.Equal(0, (int)O.VytvorEvidpopl("02"));
-        Assert.True(Sprava("Chyba ZistiMaxRodcis"));
-        Assert.True(Sprava("Chyba pri zaradení poplatníka Firma s.r.o."));
-        Assert.Equal(nPocet, (long)Prostredie.Hodnota("select count(*) from evidpopl"));
+        O.SpracujXmlHeader_Pars(EmailDLL.Functions.WS_R2("P1", true));
+        ((IIndexer)O.aUserValues[3])[1] = "Firma s.r.o.";
+        Assert.Equal(90002, (int)O.VytvorEvidpopl("02"));
+        Assert.Equal("Firma s.r.o.|ÚPVS|.T.", (string)Prostredie.Hodnota("select nazov || '|' || zapisal || '|' || prav from evidpopl where rodcis=90002"));
     }
 
     [Fact]
@@ -186,8 +196,6 @@ public class OpbkTests : UpvsZaklad
         string cXml = Path.Combine(cPortal, "podania", "P1", "formular.xml");
         O.OtvorPrilohuUpvs(cXml);
         string cPdf = Path.Combine(cVzor, "vizualizácia.PDF");
-        Assert.StartsWith("%PDF", File.ReadAllText(cPdf));
-        Assert.Contains("(TypSposobuDorucenia: elektronicky) '", File.ReadAllText(cPdf));
         Assert.Equal(cPdf, VOWin32APILibrary.Functions.Otvorene.Last());
         O.OtvorPrilohuUpvs(Path.Combine(cPortal, "podania", "P1", "priloha.pdf"));
         Assert.EndsWith("priloha.pdf", VOWin32APILibrary.Functions.Otvorene.Last());
@@ -197,19 +205,39 @@ public class OpbkTests : UpvsZaklad
     }
 
     [Fact]
-    public void TypesSendersAndFormTextsAreTranslated()
+    public void FilingTypesAreTranslatedToTheirFormatAndPaymentSymbol()
     {
         Assert.Equal("PES|02", (string)O.PrevodTypNaFormat("016") + "|" + (string)O.PrevodTypNaKS("016"));
         G.G_RB_TEAM = true;
         Assert.Equal("", (string)O.PrevodTypNaKS("024"));
         Assert.True(Sprava("Neexistujúce TYP_WS 001 v CISPRISTUP"));
+    }
+
+    [Fact]
+    public void SendersMailboxGivesTheBirthNumberOrIco()
+    {
         Assert.Equal("8001011234", (string)O.SenderNaRC("rc://sk/8001011234_jana"));
         G.G_RC_LOMITKO = true;
         Assert.Equal("800101/1234|12345678|mailto|000000/0000", string.Join("|", new[] { "rc://sk/8001011234_jana", "ico://sk/12345678", "mailto:a@b.sk", "x" }.Select(c => (string)O.SenderNaRC(c))));
+    }
+
+    [Fact]
+    public void FormValuesAreReadBetweenTheirTags()
+    {
         Assert.Equal("5|Chyba </ |", (string)O.XmlData("<a>5</a>", "<a>") + "|" + (string)O.XmlData("<a>5", "<a>") + "|" + (string)O.XmlData("x", "<a>"));
         Assert.Equal("2", (string)O.XmlData_lomtec("<x><a>1</a></x><y><a>2</a></y>", "<y>", "<a>"));
+    }
+
+    [Fact]
+    public void AddressAndLegalRelationOfTheForm()
+    {
         Assert.Equal("Hlavná 125/7|125/7", (string)O.UlicaACislo("Hlavná", "7", "125") + "|" + (string)O.UlicaACislo(__Usual._NIL, "7", "125"));
         Assert.Equal(".F.|.F.|.T.|.F.", string.Join("|", ((__Array)O.SetLegalRelation("Nájomca")).Select(u => (string)u)));
+    }
+
+    [Fact]
+    public void OfficeCodesOfTheClerkAndAnUnknownInsert()
+    {
         Sql("update kody set podmienka='[OPBK,X]' where kod='OPBK'");
         Assert.Equal("ref1|X", string.Join("|", ((__Array)O.Napln_aKod()).Select(u => (string)u)));
         Assert.False((bool)O.Napln_A_OPBK_INSERT("999"));

@@ -136,33 +136,50 @@ public partial class DlgKataster : DialogWindow
                 {
                     rodcis = AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols._rodcis)));
                 }
-                query = "select rc,priezvisko,meno,ulica from evidpopl where rodcis=" + NumericLiteral(rodcis);
-                payerSelect = new SQLSelect(query, new __Usual((object)Global.Functions.oSpojenie1));
-                payerSelect.Execute();
-                if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, new __Usual((object)payerSelect)))
+                if (!NaplnPoplatnikaAObjekt(item, parcelSelect, rodcis))
                 {
                     return false;
                 }
-                if ((bool)payerSelect.EoF && (bool)payerSelect.BoF)
-                {
-                    payerSelect.Close();
-                    Utilities.Functions.OZT("Evidencia poplatníkov", "IČO pre VS " + rodcis + " sa nenašlo");
-                    return false;
-                }
-                item.SetValue(rodcis, ControlSymbols._ico);
-                payerName = AllTrim((string)payerSelect.FIELDGET(ControlSymbols._priezvisko)) + " " + AllTrim((string)payerSelect.FIELDGET(ControlSymbols._meno)) + "," + AllTrim((string)payerSelect.FIELDGET(ControlSymbols._ulica));
-                payerSelect.Close();
-                item.SetValue(payerName, ControlSymbols._poplatnik);
-                item.SetValue(AllTrim((string)parcelSelect.FIELDGET(ControlSymbols._cisku)), ControlSymbols.KuSymbol);
-                item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.LvSymbol))), ControlSymbols.LvSymbol);
-                item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.ElSymbol))), ControlSymbols.ElSymbol);
-                item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols._rodcis))), ControlSymbols.VsSymbol);
-                item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.PDanSymbol))), ControlSymbols.DanSymbol);
                 oDCKatView_DzN.AddItem(new __Usual((object)item));
                 parcelSelect.Skip();
             }
             parcelSelect.Close();
         }
+        return true;
+    }
+
+    /// <summary>
+    /// Fills a tax object's row: the taxpayer rodcis with the name and street from the register,
+    /// and the object's cadastre area, LV, EL, VS and tax from its select. Returns false, after
+    /// telling the user, when the taxpayer is not in the register.
+    /// </summary>
+    private bool NaplnPoplatnikaAObjekt(ListViewItem item, SQLSelect parcelSelect, string rodcis)
+    {
+        string query;
+        SQLSelect payerSelect;
+        string payerName;
+        query = "select rc,priezvisko,meno,ulica from evidpopl where rodcis=" + NumericLiteral(rodcis);
+        payerSelect = new SQLSelect(query, new __Usual((object)Global.Functions.oSpojenie1));
+        payerSelect.Execute();
+        if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, new __Usual((object)payerSelect)))
+        {
+            return false;
+        }
+        if ((bool)payerSelect.EoF && (bool)payerSelect.BoF)
+        {
+            payerSelect.Close();
+            Utilities.Functions.OZT("Evidencia poplatníkov", "IČO pre VS " + rodcis + " sa nenašlo");
+            return false;
+        }
+        item.SetValue(rodcis, ControlSymbols._ico);
+        payerName = AllTrim((string)payerSelect.FIELDGET(ControlSymbols._priezvisko)) + " " + AllTrim((string)payerSelect.FIELDGET(ControlSymbols._meno)) + "," + AllTrim((string)payerSelect.FIELDGET(ControlSymbols._ulica));
+        payerSelect.Close();
+        item.SetValue(payerName, ControlSymbols._poplatnik);
+        item.SetValue(AllTrim((string)parcelSelect.FIELDGET(ControlSymbols._cisku)), ControlSymbols.KuSymbol);
+        item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.LvSymbol))), ControlSymbols.LvSymbol);
+        item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.ElSymbol))), ControlSymbols.ElSymbol);
+        item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols._rodcis))), ControlSymbols.VsSymbol);
+        item.SetValue(AllTrim(Str(parcelSelect.FIELDGET(ControlSymbols.PDanSymbol))), ControlSymbols.DanSymbol);
         return true;
     }
 

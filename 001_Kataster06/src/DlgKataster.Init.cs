@@ -82,24 +82,9 @@ public partial class DlgKataster : DialogWindow
                     break;
                 }
             }
-            SQLSelect payer = new SQLSelect("select rc,priezvisko,meno,ulica from evidpopl where rodcis=?", Global.Functions.oSpojenie1);
-            payer.Execute(oSel.FIELDGET(ControlSymbols._rodcis));
-            if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, payer))
-                return false;
-            if (payer.EoF)
-            {
-                Utilities.Functions.OZT("Evidencia poplatníkov", "IČO pre VS " + AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis))) + " sa nenašlo");
-                return false;
-            }
-            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis))), ControlSymbols._ico);
-            item.SetValue(AllTrim((string)payer.FIELDGET(ControlSymbols._priezvisko)) + " " + AllTrim((string)payer.FIELDGET(ControlSymbols._meno)) + "," + AllTrim((string)payer.FIELDGET(ControlSymbols._ulica)), ControlSymbols._poplatnik);
-            payer.Close();
-            item.SetValue(AllTrim((string)oSel.FIELDGET(ControlSymbols._cisku)), ControlSymbols.KuSymbol);
-            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols.LvSymbol))), ControlSymbols.LvSymbol);
-            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols.ElSymbol))), ControlSymbols.ElSymbol);
             item.SetValue(AllTrim((string)oSel.FIELDGET(ControlSymbols._popis)), ControlSymbols._popis);
-            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis))), ControlSymbols.VsSymbol);
-            item.SetValue(AllTrim(Str(oSel.FIELDGET(ControlSymbols.PDanSymbol))), ControlSymbols.DanSymbol);
+            if (!NaplnPoplatnikaAObjekt(item, oSel, AllTrim(Str(oSel.FIELDGET(ControlSymbols._rodcis)))))
+                return false;
             oDCKatView_byty.AddItem(item);
         }
         oSel.Close();

@@ -11,51 +11,13 @@ namespace Opbk
     {
         /// <summary>
         /// The RB_TEAM variant of NaplnauData1Upvs, which InfoUPVSInit calls when G_RB_TEAM is set:
-        /// auData1 gets the same rows (and statuses N, B, E, X), from the messages that the RB_TEAM
-        /// portal (IRSP2 when G_IRSP2, else tucs) lists for the types of G_TYP_WS, each with the
-        /// header Napln_aHeader_RB_TEAM reads. Returns true; the list stays empty in test mode
-        /// (G_IR_Work off).
+        /// NaplnauData1Upvs itself, which lists the filings and reads their headers through the
+        /// RB_TEAM portal when G_RB_TEAM is set, with the same rules for the rows and statuses.
         /// </summary>
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public static __Usual NaplnauData1Upvs_RB_TEAM(params __Usual[] x)
         {
-            auData1 = new __Array();
-            if (!G_IR_Work) return true;
-            var oWait = new HodinyOkno(oShellOkno);
-            oWait.info("Hľadanie podaní ÚPVS", "Čakaj");
-            __Array aTyp = (__Array)Napln_aKod();
-            foreach (string cTyp in G_TYP_WS.SelectMany(u => ((string)u).Split(';')).Select(c => AllTrim(c)).Where(c => c.Length > 0))
-            {
-                // The same division filter as NaplnauData1Upvs (G_ROZDEL 0 keeps every type).
-                if (G_ROZDEL != 0 && (cTyp == "024" ? G_ROZDEL != 2 : cTyp == "016" || cTyp == "036" ? G_ROZDEL != 31 : cTyp == "014" ? G_ROZDEL != 24 : cTyp == "015" && G_ROZDEL != 23))
-                    continue;
-                __Array aID = (__Array)(G_IRSP2 ? EmailDLL.Functions.WS_R1_IRSP2(cTyp) : EmailDLL.Functions.WS_R1_RB_TEAM(cTyp));
-                foreach (__Usual lID in aID ?? new __Array())
-                {
-                    if (!(bool)Napln_aHeader_RB_TEAM(lID, cTyp)) continue;
-                    string cKs = Len(G_FORMAT) == 1 ? (string)G_INDKS[0] : (string)PrevodTypNaKS(cTyp);
-                    string cTabulka = Len(G_FORMAT) == 1 ? (string)G_FORMAT[0] : Upper((string)PrevodTypNaFormat(cTyp)) + G_ROK;
-                    if (__StringEquals(cTabulka, "PES") || __StringEquals(cTabulka, "AUTNEVYH") || __StringEquals(cTabulka, "AUTPRED")) cTabulka = "sub_" + cTabulka;
-                    string cReferent = Lower((string)aHeader[3][1]);
-                    __Usual[] aSender = { aHeader[6][1], lID, "" };
-                    int nRodcis = (int)HladajEvidpoplSender(aSender);
-                    string cStav = "N", cText = "Nové podanie";
-                    if (Empty(cReferent) || AScan(aTyp, cReferent) == 0) { cStav = "B"; cText = "Nesprávny referent"; }
-                    if ((cTyp == "024" ? new[] { G_DBBYT, G_DBSTAVBY, G_DBPOZEMKY } : new[] { cTabulka }).Any(t => MaPodanie(t, (string)lID))) { cStav = "E"; cText = "Podanie už existuje"; }
-                    if (!Empty(aSender[2])) { cStav = "X"; cText = (string)aSender[2]; }
-                    AAdd(auData1, new __Array(new __Usual[] { Len(auData1) + 1, lID, nRodcis, UTILDZN.Functions.PopisSluzby(cTyp), aHeader[6][1], cText, cTyp, cKs, cReferent, cStav, aHeader[0][1] }));
-                }
-            }
-            oWait.EndDialog();
-            return true;
-        }
-
-        /// <summary>Whether a filing (id_upvs) is already in the table.</summary>
-        private static bool MaPodanie(string cTabulka, string cID)
-        {
-            var oSel = new SQLSelect("select count(*) from " + cTabulka + " where ltrim(rtrim(id_upvs))=?", oSpojenie1);
-            oSel.Execute(cID);
-            return (int)oSel.FIELDGET(1) > 0;
+            return NaplnauData1Upvs();
         }
 
         /// <summary>

@@ -115,7 +115,15 @@ namespace Opbk
             for (j = 1; j <= XSharp.RT.Functions.Len(aTypUpvs); j += 1)
             {
                 cRefer = (string)(cRefer + aTypUpvs[ j - 1] + " ");
-                a_ID = (__Array)EmailDLL.Functions.WS_R1(aTypUpvs[ j - 1]);
+                // The RB_TEAM portal lists its filings through IRSP2 or tucs.
+                if (Global.Functions.G_RB_TEAM)
+                {
+                    a_ID = (__Array)(Global.Functions.G_IRSP2 ? EmailDLL.Functions.WS_R1_IRSP2(aTypUpvs[ j - 1]) : EmailDLL.Functions.WS_R1_RB_TEAM(aTypUpvs[ j - 1]));
+                }
+                else
+                {
+                    a_ID = (__Array)EmailDLL.Functions.WS_R1(aTypUpvs[ j - 1]);
+                }
                 // The test-mode flag is checked again after each portal call, so it can end the
                 // search partway through.
                 if (!Global.Functions.G_IR_Work)    // testovaci rezim
@@ -172,7 +180,7 @@ namespace Opbk
                 }
                 Global.Functions.G_TLAC_MIESTO = "NaplnauData1Upvs";
                 // Napln_aHeader fills aHeader; every later aHeader index depends on it succeeding.
-                if (!Napln_aHeader(lID, lOrgDesc, false))
+                if (!(Global.Functions.G_RB_TEAM ? Napln_aHeader_RB_TEAM(lID, lOrgDesc) : Napln_aHeader(lID, lOrgDesc, false)))
                 {
                     continue;
                 }

@@ -52,7 +52,14 @@ namespace Opbk
             foreach (__Usual r in aData)
             {
                 var oItem = new ListViewItem();
-                for (int i = 0; i < ((__Array)r).Length; i++) oItem.SetValue(r[i], "S" + i);
+                int nPocet = ((__Array)r).Length;
+                for (int i = 0; i < nPocet; i++)
+                {
+                    // The rows of the property tables have no subject: their last item, the
+                    // attachments' count, still goes in the last column.
+                    int nStlpec = i == nPocet - 1 ? oLV.ColumnCount - 1 : i;
+                    oItem.SetValue(r[i], "S" + nStlpec);
+                }
                 oLV.AddItem(oItem);
             }
             return true;

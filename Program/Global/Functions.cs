@@ -22,8 +22,11 @@ namespace Global
         // ---------- the current taxpayer and the current job ----------
         /// <summary>The current taxpayer's number (VS, rodcis in evidpopl).</summary>
         public static int G_RODCIS;
-        /// <summary>The current taxpayer's surname or name.</summary>
+        /// <summary>The current taxpayer's surname or name, given name, birth number and ICO (from evidpopl).</summary>
         public static string G_PRIEZV = "";
+        public static string G_MENO = "";
+        public static string G_RC = "";
+        public static string G_ICO = "";
         /// <summary>Where the running job was called from (written into the logs).</summary>
         public static string G_TLAC_MIESTO = "";
         /// <summary>Title, header, sum line and order of the report the job prints (GENRPT).</summary>

@@ -314,7 +314,12 @@ namespace VO
         protected override WF.Control CreateNative()
         {
             var t = new WF.TextBox { Width = 140 };
-            t.TextChanged += (s, e) => { if (t.Focused || t.Modified) _edited = true; };
+            t.TextChanged += (s, e) =>
+            {
+                if (t.Focused || t.Modified) _edited = true;
+                // As EN_CHANGE in VO, every change of the text reaches the owner's EditChange.
+                Owner?.EditChange(new ControlEvent(this));
+            };
             return t;
         }
         /// <summary>Types text as the user would.</summary>
@@ -501,6 +506,8 @@ namespace VO
             Lv.Columns.Add((string)c.Caption, Math.Max(16, chars * 8), (bool)(c.Alignment == 1) ? WF.HorizontalAlignment.Right : WF.HorizontalAlignment.Left);
             return true;
         }
+
+        public int ColumnCount => _columns.Count;
 
         public __Usual TextBackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } get => __Usual._NIL; }
         public __Usual BackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } get => __Usual._NIL; }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Odbc;
 using System.Linq;
+using System.Text.RegularExpressions;
 using XSharp;
 
 namespace VO
@@ -70,9 +71,80 @@ namespace VO
             if (!Connected) throw new Error("SQLConnection", "Not connected");
             if (write && Transaction == null) Transaction = _conn.BeginTransaction();
             var cmd = _conn.CreateCommand();
-            cmd.CommandText = sql;
+            cmd.CommandText = PostgreSql(sql);
             cmd.Transaction = Transaction;
             return cmd;
+        }
+
+        /// <summary>The values of the statement's "?" markers, in order.</summary>
+        internal static void AddParameters(OdbcCommand cmd, __Usual[] args)
+        {
+            foreach (__Usual a in args ?? new __Usual[0])
+                cmd.Parameters.Add(new OdbcParameter { Value = a.IsFloat ? (double)a : a.IsDate ? (object)(DateTime)a : __Usual.ToObject(a) ?? DBNull.Value });
+        }
+
+        /// <summary>
+        /// Turns the two T-SQL forms PostgreSQL can't parse into its own, outside string literals:
+        /// an identifier in square brackets, [name], into "name" (in lower case, as PostgreSQL keeps
+        /// unquoted names), and a select-list alias, name=expression, into expression as name.
+        /// </summary>
+        internal static string PostgreSql(string sql)
+        {
+            sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\[((?:[^\]]|\]\])*)\]", QuotedName);
+            // The statement with its string literals blanked out, so that only the SQL itself is read.
+            string text = Regex.Replace(sql, @"'(?:[^']|'')*'", m => new string(' ', m.Length));
+            // Each alias: where its name starts, the name, where its expression starts and ends.
+            var aliases = new List<Tuple<int, string, int, int>>();
+            foreach (Match select in Regex.Matches(text, @"\bselect\s+(?:distinct\s+)?(?:top\s+\d+\s+)?", RegexOptions.IgnoreCase))
+            {
+                int start = select.Index + select.Length;
+                while (true)
+                {
+                    int end = EndOfSelectItem(text, start);
+                    Match alias = Regex.Match(text.Substring(start, end - start), @"^\s*([A-Za-z_]\w*)\s*=(?!=)");
+                    if (alias.Success)
+                        aliases.Add(Tuple.Create(start + alias.Groups[1].Index, alias.Groups[1].Value, start + alias.Length, end));
+                    if (end == text.Length || text[end] != ',')
+                        break;
+                    start = end + 1;
+                }
+            }
+            // From the last to the first, so that the positions of the others stay.
+            foreach (var alias in aliases.OrderByDescending(t => t.Item1))
+            {
+                string expression = sql.Substring(alias.Item3, alias.Item4 - alias.Item3).TrimEnd();
+                sql = sql.Substring(0, alias.Item1) + expression + " as " + alias.Item2 + sql.Substring(alias.Item3 + expression.Length);
+            }
+            return sql;
+        }
+
+        private static string QuotedName(Match m)
+        {
+            if (!m.Groups[1].Success)
+                return m.Value;
+            return "\"" + m.Groups[1].Value.Replace("]]", "]").Replace("\"", "\"\"").ToLowerInvariant() + "\"";
+        }
+
+        private static readonly Regex From = new Regex(@"\G(?<!\w)from\b", RegexOptions.IgnoreCase);
+
+        /// <summary>Where an item of a select list ends: at a comma or FROM outside parentheses, or at the list's closing parenthesis.</summary>
+        private static int EndOfSelectItem(string text, int start)
+        {
+            int depth = 0;
+            for (int i = start; i < text.Length; i++)
+            {
+                if (text[i] == '(')
+                    depth++;
+                else if (text[i] == ')')
+                    depth--;
+                if (depth < 0)
+                    return i;
+                if (depth == 0 && text[i] == ',')
+                    return i;
+                if (depth == 0 && From.IsMatch(text, i))
+                    return i;
+            }
+            return text.Length;
         }
 
         public bool Commit()
@@ -112,7 +184,10 @@ namespace VO
             try
             {
                 using (var cmd = _conn.Command(SQLString, true))
+                {
+                    SQLConnection.AddParameters(cmd, args);
                     NumSuccessfulRows = cmd.ExecuteNonQuery();
+                }
                 Status = __Usual._NIL;
                 return true;
             }
@@ -205,9 +280,7 @@ namespace VO
                 if (_conn == null) throw new Error("SQLSelect", "No connection");
                 using (var cmd = _conn.Command(SQLString, false))
                 {
-                    // The values of the statement's "?" markers, in order.
-                    foreach (__Usual a in args ?? new __Usual[0])
-                        cmd.Parameters.Add(new OdbcParameter { Value = a.IsFloat ? (double)a : a.IsDate ? (object)(DateTime)a : __Usual.ToObject(a) ?? DBNull.Value });
+                    SQLConnection.AddParameters(cmd, args);
                     using (var r = cmd.ExecuteReader())
                     {
                         for (int i = 0; i < r.FieldCount; i++) FieldNames.Add(r.GetName(i));

@@ -57,4 +57,12 @@ public class DlgZmeny : DialogWindow
         }
         PostInit(x);
     }
+
+    /// <summary>The back button (NAVRAT) closes the dialog, as in the other dialogs.</summary>
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual __Usual btnNavrat(params __Usual[] x)
+    {
+        EndDialog();
+        return __Usual._NIL;
+    }
 }

@@ -1,5 +1,6 @@
 using XSharp;
 using VO;
+using Ids = Opbk.InfoWindowIds;
 
 /// <summary>
 /// The cadastre info window that ObjektKataster fills: a text over two lists, the owners and users
@@ -8,7 +9,6 @@ using VO;
 /// </summary>
 public class InfoKataster : DialogWindow
 {
-    private const int INFOKATASTER_TXTCAPTION = 100, INFOKATASTER_LISTVIEWPA = 101, INFOKATASTER_LISTVIEWCS = 102;
     protected FixedText oDCtxtCaption;
     protected ListView oDClistviewPA;
     protected ListView oDClistviewCS;
@@ -16,9 +16,9 @@ public class InfoKataster : DialogWindow
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oOwner" })]
     public InfoKataster(params __Usual[] x) : base(x.Length > 0 ? x[0] : __Usual._NIL, "INFOKATASTER", false)
     {
-        oDCtxtCaption = new FixedText(this, INFOKATASTER_TXTCAPTION, null, null, "txtCaption");
-        Global.Functions.oRichKataster = oDClistviewPA = new ListView(this, INFOKATASTER_LISTVIEWPA);
-        Global.Functions.oRichKataster1 = oDClistviewCS = new ListView(this, INFOKATASTER_LISTVIEWCS);
+        oDCtxtCaption = new FixedText(this, Ids.INFOKATASTER_TXTCAPTION, null, null, "txtCaption");
+        Global.Functions.oRichKataster = oDClistviewPA = new ListView(this, Ids.INFOKATASTER_LISTVIEWPA);
+        Global.Functions.oRichKataster1 = oDClistviewCS = new ListView(this, Ids.INFOKATASTER_LISTVIEWCS);
         // A column for each value ObjektKataster puts into the rows.
         foreach (__Symbol s in new[] { ControlSymbols.DruhSymbol, ControlSymbols._parcela, ControlSymbols.LvSymbol, ControlSymbols.ElSymbol,
             ControlSymbols.PecSymbol, ControlSymbols.CibSymbol, ControlSymbols.BnpSymbol, ControlSymbols.CivSymbol, ControlSymbols._ico,
