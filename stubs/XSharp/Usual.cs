@@ -362,8 +362,11 @@ namespace XSharp
     public struct __Psz
     {
         private readonly string _text;
-        public __Psz(string text) { _text = text; }
-        public __Psz(IntPtr p) { _text = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(p); }
+        private readonly IntPtr _address;
+        public __Psz(string text) { _text = text; _address = IntPtr.Zero; }
+        public __Psz(IntPtr p) { _text = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(p); _address = p; }
+        /// <summary>The memory the PSZ was made on (zero when made from a string); API calls write into it.</summary>
+        public IntPtr Address => _address;
         public static implicit operator string(__Psz p) => p._text ?? "";
         public static implicit operator __Psz(string s) => new __Psz(s);
         public static implicit operator __Usual(__Psz p) => p._text ?? "";
