@@ -186,23 +186,6 @@ namespace VOWin32APILibrary
             return n >= 0 && n < 32;
         }
 
-        /// <summary>The DCs that are recording a metafile now.</summary>
-        internal static List<Dc> Recording()
-        {
-            var aDCs = new List<Dc>();
-            lock (objects)
-            {
-                foreach (object o in objects.Values)
-                {
-                    if (o is Dc dc && dc.Rec != null)
-                    {
-                        aDCs.Add(dc);
-                    }
-                }
-            }
-            return aDCs;
-        }
-
         internal static IntPtr PaintDC(IntPtr hWnd)
         {
             lock (objects)
@@ -499,6 +482,7 @@ namespace VOWin32APILibrary
             {
                 return false;
             }
+            dc.Rec?.Drop();
             if (dc.OwnsG)
             {
                 dc.G.Dispose();
@@ -849,9 +833,9 @@ namespace VOWin32APILibrary
             {
                 return false;
             }
-            foreach (Dc dc in DeviceContexts.Recording())
+            foreach (Recorder oRecorder in Recorder.Opened())
             {
-                dc.Rec.Delete((IntPtr)hObject);
+                oRecorder.Delete((IntPtr)hObject);
             }
             DeviceContexts.Remove((IntPtr)hObject);
             (o as GdiRegion)?.Region.Dispose();

@@ -141,6 +141,7 @@ namespace VOWin32APILibrary
         internal const uint EMR_EXTCREATEFONTINDIRECTW = 82;
         internal const uint EMR_EXTTEXTOUTW = 84;
 
+        private static readonly List<Recorder> opened = new List<Recorder>();
         private byte[] data = new byte[4096];
         private int length = sizeof(_WINENHMETAHEADER);
         private int records = 1;
@@ -168,6 +169,28 @@ namespace VOWin32APILibrary
             {
                 hasFrame = true;
                 frame = *lpFrame;
+            }
+            lock (opened)
+            {
+                opened.Add(this);
+            }
+        }
+
+        /// <summary>The recordings not yet closed.</summary>
+        public static Recorder[] Opened()
+        {
+            lock (opened)
+            {
+                return opened.ToArray();
+            }
+        }
+
+        /// <summary>Ends a recording without making a metafile (its DC was deleted).</summary>
+        public void Drop()
+        {
+            lock (opened)
+            {
+                opened.Remove(this);
             }
         }
 
@@ -503,6 +526,7 @@ namespace VOWin32APILibrary
         /// <summary>Ends the recording: EMR_EOF, the header, and the metafile's handle.</summary>
         public IntPtr Close()
         {
+            Drop();
             EmrEof sEof = new EmrEof { offPalEntries = 16, nSizeLast = (uint)sizeof(EmrEof) };
             sEof.emr.iType = EMR_EOF;
             sEof.emr.nSize = (uint)sizeof(EmrEof);
