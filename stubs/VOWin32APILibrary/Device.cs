@@ -348,6 +348,7 @@ namespace VOWin32APILibrary
         public int BreakCount;
         public int BreaksDone;
         public GraphicsState Surface;
+        public Graphics SurfaceOf;
 
         public DcState Copy()
         {
@@ -400,13 +401,15 @@ namespace VOWin32APILibrary
         public Pen PenOf()
         {
             var oPen = DeviceContexts.Get(S.Pen) as GdiPen;
-            if (oPen == null || oPen.Style == 5)
+            // The style is the pen's low four bits (PS_STYLE_MASK).
+            int nStyle = oPen == null ? 5 : oPen.Style & 0x0F;
+            if (nStyle == 5)
             {
                 return null;
             }
             var oDrawPen = new Pen(DeviceContexts.ColorOf(oPen.Color), Math.Max(1f, oPen.Width * (Sx + Sy) / 2));
             DashStyle[] aDashes = { DashStyle.Solid, DashStyle.Dash, DashStyle.Dot, DashStyle.DashDot, DashStyle.DashDotDot };
-            oDrawPen.DashStyle = oPen.Style < aDashes.Length ? aDashes[oPen.Style] : DashStyle.Solid;
+            oDrawPen.DashStyle = nStyle < aDashes.Length ? aDashes[nStyle] : DashStyle.Solid;
             return oDrawPen;
         }
 
@@ -504,7 +507,10 @@ namespace VOWin32APILibrary
             }
             switch (nIndex)
             {
-                case 2: return dc.Rec != null && !dc.Printer ? 5 : (dc.Printer ? 2 : 1);
+                case 2:
+                    if (dc.Printer) return 2;
+                    if (dc.Rec != null) return 5;
+                    return 1;
                 case 4: return dc.Width * 254 / dc.DpiX / 10;
                 case 6: return dc.Height * 254 / dc.DpiY / 10;
                 case 8:
@@ -527,6 +533,7 @@ namespace VOWin32APILibrary
             }
             DcState oSaved = dc.S.Copy();
             oSaved.Surface = dc.G?.Save();
+            oSaved.SurfaceOf = dc.G;
             dc.Saved.Push(oSaved);
             dc.Rec?.Plain(Recorder.EMR_SAVEDC);
             return dc.Saved.Count;
@@ -536,8 +543,16 @@ namespace VOWin32APILibrary
         public static unsafe bool RestoreDC(void* hdc, int nSavedDC)
         {
             Dc dc = DeviceContexts.Find(hdc);
-            int nLevel = nSavedDC < 0 ? dc?.Saved.Count + nSavedDC + 1 ?? 0 : nSavedDC;
-            if (dc == null || nLevel < 1 || nLevel > dc.Saved.Count)
+            if (dc == null)
+            {
+                return false;
+            }
+            int nLevel = nSavedDC;
+            if (nSavedDC < 0)
+            {
+                nLevel = dc.Saved.Count + nSavedDC + 1;
+            }
+            if (nLevel < 1 || nLevel > dc.Saved.Count)
             {
                 return false;
             }
@@ -546,7 +561,8 @@ namespace VOWin32APILibrary
             {
                 dc.S = dc.Saved.Pop();
             }
-            if (dc.G != null && dc.S.Surface != null)
+            // A memory DC's surface changes with its bitmap; the clipping saved on another one is gone.
+            if (dc.G != null && dc.S.Surface != null && dc.S.SurfaceOf == dc.G)
             {
                 dc.G.Restore(dc.S.Surface);
             }
@@ -1019,7 +1035,19 @@ namespace VOWin32APILibrary
             if (dc.G != null)
             {
                 RectangleF r = dc.R(nXLeft, nYLeft, nXLeft + nWidth, nYLeft + nHeight);
-                Brush oBrush = dwRop == BLACKNESS ? new SolidBrush(Color.Black) : dwRop == 0x00FF0062 ? new SolidBrush(Color.White) : dwRop == 0x00F00021 ? dc.BrushOf(dc.S.Brush) : null;
+                Brush oBrush = null;
+                if (dwRop == BLACKNESS)
+                {
+                    oBrush = new SolidBrush(Color.Black);
+                }
+                else if (dwRop == 0x00FF0062)
+                {
+                    oBrush = new SolidBrush(Color.White);
+                }
+                else if (dwRop == 0x00F00021)
+                {
+                    oBrush = dc.BrushOf(dc.S.Brush);
+                }
                 using (oBrush)
                 {
                     if (oBrush != null) dc.G.FillRectangle(oBrush, r);
@@ -1041,7 +1069,16 @@ namespace VOWin32APILibrary
                 return 0;
             }
             _winBITMAPINFOHEADER* pHeader = &lpBitsInfo->bmiHeader;
-            int nColors = pHeader->biBitCount <= 8 ? (pHeader->biClrUsed != 0 ? (int)pHeader->biClrUsed : 1 << pHeader->biBitCount) : (pHeader->biCompression == 3 ? 3 : (int)pHeader->biClrUsed);
+            // The colour table: a palette up to 8 bits a pixel, the three masks of BI_BITFIELDS (3).
+            int nColors = (int)pHeader->biClrUsed;
+            if (pHeader->biBitCount <= 8 && nColors == 0)
+            {
+                nColors = 1 << pHeader->biBitCount;
+            }
+            else if (pHeader->biBitCount > 8 && pHeader->biCompression == 3)
+            {
+                nColors = 3;
+            }
             int nInfoSize = (int)pHeader->biSize + nColors * 4;
             int nStride = (pHeader->biWidth * pHeader->biBitCount + 31) / 32 * 4;
             int nBitsSize = pHeader->biSizeImage != 0 ? (int)pHeader->biSizeImage : nStride * Math.Abs(pHeader->biHeight);
@@ -1198,11 +1235,28 @@ namespace VOWin32APILibrary
             uint nAlign = dc.S.TextAlign;
             int nX = (nAlign & 1) != 0 ? dc.S.X : X;
             int nY = (nAlign & 1) != 0 ? dc.S.Y : Y;
-            int nLeft = (nAlign & 6) == 6 ? nX - nWidth / 2 : ((nAlign & 6) == 2 ? nX - nWidth : nX);
-            int nTop = (nAlign & 24) == 24 ? nY - oFont.Ascent : ((nAlign & 24) == 8 ? nY - nHeight : nY);
+            int nLeft = nX;
+            if ((nAlign & 6) == 6)
+            {
+                nLeft = nX - nWidth / 2;
+            }
+            else if ((nAlign & 6) == 2)
+            {
+                nLeft = nX - nWidth;
+            }
+            int nTop = nY;
+            if ((nAlign & 24) == 24)
+            {
+                nTop = nY - oFont.Ascent;
+            }
+            else if ((nAlign & 24) == 8)
+            {
+                nTop = nY - nHeight;
+            }
+            // With TA_UPDATECP the position moves past the text (left- or right-aligned; centred stays).
             if ((nAlign & 1) != 0 && (nAlign & 6) != 6)
             {
-                dc.S.X = (nAlign & 6) == 2 ? nX - nWidth : nX + nWidth;
+                dc.S.X = nLeft == nX ? nX + nWidth : nLeft;
             }
             if (dc.Rec != null)
             {
