@@ -192,11 +192,3 @@ namespace VO
         }
     }
 }
-
-namespace XSharp.RT
-{
-    public static partial class Functions
-    {
-        public static bool DbCreate(__Usual file, __Usual structure, params __Usual[] rest) => global::VO.DbServer.Create((string)file, (__Array)structure);
-    }
-}

@@ -204,6 +204,8 @@ namespace XSharp.RT
             return s.Replace(f, cReplace.IsNil ? "" : (string)cReplace);
         }
         public static string StrTran(__Usual c, __Usual cSearch) => StrTran(c, cSearch, "");
+        /// <summary>Clipper form: text, search, replacement.</summary>
+        public static string StrTran(__Usual[] args) => StrTran(args.Length > 0 ? args[0] : "", args.Length > 1 ? args[1] : "", args.Length > 2 ? args[2] : (__Usual)"");
 
         /// <summary>The VO "=" for strings: with SetExact off the right side need only start the left.</summary>
         public static bool __StringEquals(string a, string b)
@@ -246,7 +248,6 @@ namespace XSharp.RT
             }
         }
 
-        public static bool Empty(object o) => Empty(o is __Usual u ? u : new __Usual(o));
 
         public static uint Len(__Usual u)
         {
@@ -258,7 +259,7 @@ namespace XSharp.RT
             return (uint)AsStringValue(v).Length;
         }
         public static double Abs(__Usual n) => Math.Abs((double)n);
-        public static __Usual Round(__Usual n, int dec) => new __Float(Math.Round((double)n, dec, MidpointRounding.AwayFromZero), 0, dec);
+        public static __Float Round(__Usual n, int dec) => new __Float(Math.Round((double)n, dec, MidpointRounding.AwayFromZero), 0, dec);
         public static long Integer(__Usual n) => (long)Math.Truncate((double)n);
         public static __Usual Max(__Usual a, __Usual b) => a >= b ? a : b;
         public static __Usual Min(__Usual a, __Usual b) => a <= b ? a : b;

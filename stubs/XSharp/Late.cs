@@ -254,8 +254,14 @@ namespace XSharp
     {
         public string FuncSym { get; set; }
         public string Description { get; set; }
-        public int Gencode { get; set; }
-        public int SubCode { get; set; }
+        public uint Gencode { get; set; }
+        public uint SubCode { get; set; }
+        public string SubSystem { get; set; }
+        public string SubCodeText { get; set; }
+        public string Operation { get; set; }
+        public string Arg { get; set; }
+        public uint ArgNum { get; set; }
+        public uint OSCode { get; set; }
         public Error() : base("Error") { }
         public Error(string funcSym, string description) : base(description) { FuncSym = funcSym; Description = description; }
         public Error(Exception inner) : base(inner?.Message, inner) { Description = inner?.Message; }

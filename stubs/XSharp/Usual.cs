@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace XSharp
 {
@@ -57,7 +58,8 @@ namespace XSharp
         public bool IsLong => _value is int || _value is long;
         public bool IsFloat => _value is __Float;
         public bool IsNumeric => IsLong || IsFloat;
-        public bool IsObject => _value != null && !IsString && !IsLogic && !IsDate && !IsSymbol && !IsArray && !IsNumeric;
+        public bool IsPtr => _value is IntPtr;
+        public bool IsObject => _value != null && !IsPtr && !IsString && !IsLogic && !IsDate && !IsSymbol && !IsArray && !IsNumeric;
 
         public static object ToObject(__Usual u) => u._value;
 
@@ -76,6 +78,11 @@ namespace XSharp
         public static implicit operator __Usual(__Float v) => new __Usual(v);
         public static implicit operator __Usual(__Date v) => new __Usual(v);
         public static implicit operator __Usual(DateTime v) => new __Usual(v);
+        public static implicit operator __Usual(IntPtr v) => new __Usual(v);
+        /// <summary>The runtime's conversion of any object into a usual: the build marks this method as the implicit operator (XSharp.csproj).</summary>
+        public static __Usual op_Implicit(object v) => new __Usual(v);
+        /// <summary>The runtime's cast of a usual to any class: the build makes this method the explicit operator to object (XSharp.csproj).</summary>
+        public static object __op_Explicit(__Usual u) => u._value;
 
         // ---------- conversions out of a usual ----------
         public static implicit operator bool(__Usual u)
@@ -115,6 +122,10 @@ namespace XSharp
         public static implicit operator __Date(__Usual u) => u._value is __Date d ? d : (u._value is string s ? __Date.FromText(s) : default(__Date));
         public static implicit operator DateTime(__Usual u) => ((__Date)u).ToDateTime();
         public static implicit operator CodeBlock(__Usual u) => u._value as CodeBlock;
+        public static implicit operator Codeblock(__Usual u) => u._value as Codeblock;
+        public static implicit operator IntPtr(__Usual u) => u._value is IntPtr p ? p : (u._value == null ? IntPtr.Zero : new IntPtr(ToLong(u._value)));
+        public static unsafe explicit operator void*(__Usual u) => (void*)(IntPtr)u;
+        public static unsafe explicit operator __Usual(void* p) => new __Usual((IntPtr)p);
 
         internal static double ToDouble(object v)
         {
@@ -127,6 +138,7 @@ namespace XSharp
                 case bool b: return b ? 1 : 0;
                 case __Date d: return d.JulianDay;
                 case string s: return RT.Functions.ValText(s);
+                case IntPtr p: return (long)p;
                 default: return Convert.ToDouble(v, CultureInfo.InvariantCulture);
             }
         }
@@ -139,6 +151,7 @@ namespace XSharp
                 case int i: return i;
                 case long l: return l;
                 case __Float f: return (long)Math.Round(f.Value, MidpointRounding.AwayFromZero);
+                case IntPtr p: return (long)p;
                 default: return (long)Math.Round(ToDouble(v), MidpointRounding.AwayFromZero);
             }
         }
@@ -358,16 +371,30 @@ namespace XSharp
         public override string ToString() => _date == null ? "  .  .    " : _date.Value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The VO PSZ: a zero-terminated string, here held as text.</summary>
-    public struct __Psz
+    /// <summary>The VO PSZ: a pointer to a zero-terminated ANSI string in unmanaged memory.</summary>
+    public unsafe struct __Psz
     {
-        private readonly string _text;
-        public __Psz(string text) { _text = text; }
-        public __Psz(IntPtr p) { _text = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(p); }
-        public static implicit operator string(__Psz p) => p._text ?? "";
+        private readonly IntPtr _ptr;
+        /// <summary>A new zero-terminated copy of the text (not freed, as String2Psz's copies are freed by their list).</summary>
+        public __Psz(string text) { _ptr = text == null ? IntPtr.Zero : RT.Functions.AllocAnsi(text); }
+        public __Psz(IntPtr p) { _ptr = p; }
+        public IntPtr Address => _ptr;
+        public bool IsNull => _ptr == IntPtr.Zero;
+        public static implicit operator string(__Psz p) => RT.Functions.ReadAnsi(p._ptr, -1);
         public static implicit operator __Psz(string s) => new __Psz(s);
-        public static implicit operator __Usual(__Psz p) => p._text ?? "";
-        public override string ToString() => _text ?? "";
+        public static implicit operator __Usual(__Psz p) => RT.Functions.ReadAnsi(p._ptr, -1);
+        public static implicit operator IntPtr(__Psz p) => p._ptr;
+        public static explicit operator void*(__Psz p) => (void*)p._ptr;
+        public static explicit operator byte*(__Psz p) => (byte*)p._ptr;
+        public static explicit operator int(__Psz p) => (int)(long)p._ptr;
+        public static explicit operator uint(__Psz p) => (uint)(long)p._ptr;
+        public static explicit operator __Psz(void* p) => new __Psz((IntPtr)p);
+        /// <summary>PSZs compare by their text.</summary>
+        public static bool operator ==(__Psz a, __Psz b) => string.Equals((string)a, (string)b, StringComparison.Ordinal);
+        public static bool operator !=(__Psz a, __Psz b) => !(a == b);
+        public override bool Equals(object obj) => obj is __Psz p && p == this;
+        public override int GetHashCode() => ((string)this).GetHashCode();
+        public override string ToString() => RT.Functions.ReadAnsi(_ptr, -1);
     }
 
     /// <summary>The VO ARRAY: a growable list of usuals with a 0-based C# indexer.</summary>
@@ -379,6 +406,7 @@ namespace XSharp
         public __Array(__Usual[] items) { Items = new List<__Usual>(items ?? new __Usual[0]); }
         public __Array(IEnumerable<__Usual> items) { Items = new List<__Usual>(items); }
         public __Array(uint count) { Items = new List<__Usual>(new __Usual[count]); }
+        public __Array(object[] items) { Items = new List<__Usual>((items ?? new object[0]).Select(o => new __Usual(o))); }
         public __Usual this[int index]
         {
             get => Items[index];
@@ -402,19 +430,25 @@ namespace XSharp
         public __Usual[] ToArray() => Items.ToArray();
         public IEnumerator<__Usual> GetEnumerator() => Items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Items.GetEnumerator();
+        /// <summary>A new array of the given dimensions (each element of the last one NIL).</summary>
+        public static __Array __ArrayNew(params int[] dims)
+        {
+            if (dims == null || dims.Length == 0) return new __Array();
+            return RT.Functions.ArrayNew(dims.Select(d => (__Usual)d).ToArray());
+        }
         public static implicit operator __Array(__Usual[] items) => new __Array(items);
         public static implicit operator __Usual(__Array a) => new __Usual(a);
     }
 
     /// <summary>A code block: a compiled delegate together with its source text.</summary>
-    public class CodeBlock
+    public class CodeBlock : Codeblock
     {
         private readonly Delegate _body;
         public readonly string Source;
-        public CodeBlock(Delegate body, string source) { _body = body; Source = source; }
+        public CodeBlock(Delegate body, string source) : base(0) { _body = body; Source = source; }
         public CodeBlock(Delegate body) : this(body, "") { }
-        public int PCount() => _body.Method.GetParameters().Length;
-        public virtual __Usual Eval(params __Usual[] args)
+        public override int PCount() => _body.Method.GetParameters().Length;
+        public override __Usual Eval(params __Usual[] args)
         {
             var invoke = _body.GetType().GetMethod("Invoke").GetParameters();
             object[] call = new object[invoke.Length];
