@@ -370,12 +370,94 @@ namespace XSharp.RT
 
         private static string Pad(__Usual u, __Usual nLen, __Usual cFill, bool left)
         {
-            string s = u.IsString ? (string)u : (u.IsNumeric ? Core.Functions.AllTrim(Str(u)) : (u.IsNil ? "" : AsString(u)));
+            string s = PadText(u);
             int n = (int)nLen;
             char fill = cFill.IsString && ((string)cFill).Length > 0 ? ((string)cFill)[0] : ' ';
             if (s.Length >= n) return s.Substring(0, Math.Max(0, n));
             return left ? s.PadLeft(n, fill) : s.PadRight(n, fill);
         }
+
+        private static string PadText(__Usual u) => u.IsString ? (string)u : (u.IsNumeric ? Core.Functions.AllTrim(Str(u)) : (u.IsNil ? "" : AsString(u)));
+
+        public static string Pad(__Usual u, __Usual nLen, __Usual cFill) => Pad(u, nLen, cFill, false);
+        public static string Pad(__Usual u, __Usual nLen) => Pad(u, nLen, " ", false);
+
+        /// <summary>The value centred in nLen characters.</summary>
+        public static string PadC(__Usual u, __Usual nLen, __Usual cFill)
+        {
+            string s = PadText(u);
+            int n = (int)nLen;
+            char fill = cFill.IsString && ((string)cFill).Length > 0 ? ((string)cFill)[0] : ' ';
+            if (s.Length >= n) return s.Substring(0, Math.Max(0, n));
+            int left = (n - s.Length) / 2;
+            return new string(fill, left) + s + new string(fill, n - s.Length - left);
+        }
+        public static string PadC(__Usual u, __Usual nLen) => PadC(u, nLen, " ");
+
+        /// <summary>A value whose order is the reverse of the value's (for descending keys).</summary>
+        public static __Usual Descend(__Usual u)
+        {
+            if (u.IsString) return new string(((string)u).Select(c => (char)(c <= 0xFF ? 0xFF - c : 0xFFFF - c)).ToArray());
+            if (u.IsNumeric) return -u;
+            if (u.IsDate) return 5231808 - ((__Date)u).JulianDay;
+            if (u.IsLogic) return !(bool)u;
+            return u;
+        }
+
+        /// <summary>Soft carriage returns (8Dh 0Ah) made hard (0Dh 0Ah).</summary>
+        public static string HardCR(string c) => (c ?? "").Replace("\u008D\n", "\r\n");
+
+        /// <summary>The text with its hard line ends replaced by cHard and its soft ones by cSoft.</summary>
+        public static string MemoTran(string c, __Usual cHard, __Usual cSoft)
+        {
+            string hard = cHard.IsNil ? ";" : (string)cHard, soft = cSoft.IsNil ? " " : (string)cSoft;
+            return (c ?? "").Replace("\r\n", hard).Replace("\u008D\n", soft);
+        }
+        public static string MemoTran(string c) => MemoTran(c, __Usual._NIL, __Usual._NIL);
+
+        /// <summary>The lines of a text wrapped at nWidth (words kept whole where they fit).</summary>
+        private static List<string> MemoLines(string c, int width)
+        {
+            var lines = new List<string>();
+            if (width <= 0) width = 79;
+            foreach (string para in (c ?? "").Replace("\u008D\n", " ").Replace("\r\n", "\n").Split('\n'))
+            {
+                string rest = para;
+                if (rest.Length == 0) { lines.Add(""); continue; }
+                while (rest.Length > width)
+                {
+                    int cut = rest.LastIndexOf(' ', width);
+                    if (cut <= 0) cut = width;
+                    lines.Add(rest.Substring(0, cut));
+                    rest = rest.Substring(cut).TrimStart(' ');
+                }
+                lines.Add(rest);
+            }
+            if (lines.Count > 0 && (c ?? "").EndsWith("\n", StringComparison.Ordinal) && lines[lines.Count - 1].Length == 0) lines.RemoveAt(lines.Count - 1);
+            return lines;
+        }
+
+        public static uint MLCount(string c, __Usual nWidth) => (uint)MemoLines(c, nWidth.IsNil ? 79 : (int)nWidth).Count;
+        public static uint MLCount(string c) => MLCount(c, __Usual._NIL);
+
+        /// <summary>The nth (1-based) wrapped line of a text, padded to the width.</summary>
+        public static string MemoLine(string c, __Usual nWidth, __Usual nLine)
+        {
+            int width = nWidth.IsNil ? 79 : (int)nWidth;
+            int n = nLine.IsNil ? 1 : (int)nLine;
+            var lines = MemoLines(c, width);
+            return n >= 1 && n <= lines.Count ? lines[n - 1].PadRight(width) : new string(' ', width);
+        }
+
+        private static Random _random = new Random();
+
+        /// <summary>A random number from 0 up to 1; a seed starts a new sequence.</summary>
+        public static __Float Rand(__Usual nSeed)
+        {
+            if (!nSeed.IsNil) _random = new Random((int)nSeed);
+            return new __Float(_random.NextDouble());
+        }
+        public static __Float Rand() => Rand(__Usual._NIL);
 
         /// <summary>How many times cSearch occurs in cTarget.</summary>
         public static uint Occurs(string cSearch, string cTarget)

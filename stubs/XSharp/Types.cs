@@ -52,7 +52,6 @@ namespace XSharp
     public delegate TResult UnaryFunction<T, TResult>(T arg);
     public delegate TResult BinaryFunction<T1, T2, TResult>(T1 arg1, T2 arg2);
     public delegate TResult TernaryFunction<T1, T2, T3, TResult>(T1 arg1, T2 arg2, T3 arg3);
-    public delegate TResult ValueConverter<T, TResult>(T arg);
 
     /// <summary>The Win32 BOOL in a VO structure: four bytes, non-zero is true.</summary>
     [Serializable]

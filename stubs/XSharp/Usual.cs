@@ -359,16 +359,19 @@ namespace XSharp
         public static bool operator >(__Date a, __Date b) => a.JulianDay > b.JulianDay;
         public override bool Equals(object obj) => obj is __Date d && d._date == _date;
         public override int GetHashCode() => _date?.GetHashCode() ?? 0;
-        /// <summary>Reads a date in the dd.mm.yyyy form that the program sets (SetDateFormat), or yyyymmdd.</summary>
+        /// <summary>Reads a date in the SetDateFormat form (dd.mm.yyyy unless set), or yyyymmdd and a few other forms.</summary>
         public static __Date FromText(string s)
         {
             s = (s ?? "").Trim();
             if (s.Length == 8 && long.TryParse(s, out _))
                 return DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime d8) ? new __Date(d8) : default(__Date);
+            __Date byFormat = RT.Functions.DateOfText(s);
+            if (!byFormat.IsEmpty) return byFormat;
             string[] formats = { "d.M.yyyy", "d.M.yy", "yyyy-MM-dd", "d/M/yyyy", "M/d/yyyy", "yyyy.MM.dd" };
             return DateTime.TryParseExact(s, formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime d) ? new __Date(d) : default(__Date);
         }
-        public override string ToString() => _date == null ? "  .  .    " : _date.Value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+        /// <summary>The date in the SetDateFormat form (dd.mm.yyyy unless set).</summary>
+        public override string ToString() => RT.Functions.DateText(this);
     }
 
     /// <summary>The VO PSZ: a pointer to a zero-terminated ANSI string in unmanaged memory.</summary>
@@ -477,12 +480,12 @@ namespace XSharp
 
 namespace XSharp.Internal
 {
-    /// <summary>The compiler's helpers for PSZ arguments: zero-terminated copies of strings, freed together.</summary>
+    /// <summary>The compiler's helpers for PSZ arguments: zero-terminated ANSI copies of strings, freed together.</summary>
     public static class CompilerServices
     {
         public static IntPtr String2Psz(string s, System.Collections.Generic.List<IntPtr> pszList)
         {
-            IntPtr p = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(s);
+            IntPtr p = RT.Functions.AllocAnsi(s ?? "");
             pszList.Add(p);
             return p;
         }
