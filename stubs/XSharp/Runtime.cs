@@ -67,21 +67,15 @@ namespace XSharp.Core
             return c.Substring(0, start) + (cInsert ?? "") + c.Substring(start + del);
         }
 
-        /// <summary>A 4-byte little-endian binary text as a number (each character one byte).</summary>
+        /// <summary>A 4-byte little-endian binary text as a number (each character one byte of the ANSI code page).</summary>
         public static int Bin2L(string c)
         {
             byte[] b = new byte[4];
-            for (int i = 0; i < 4 && c != null && i < c.Length; i++) b[i] = (byte)c[i];
+            byte[] t = RT.Functions.AnsiEncoding.GetBytes(c ?? "");
+            Array.Copy(t, b, Math.Min(4, t.Length));
             return BitConverter.ToInt32(b, 0);
         }
-        public static string L2Bin(int n)
-        {
-            byte[] b = BitConverter.GetBytes(n);
-            return new string(b.Select(x => (char)x).ToArray());
-        }
-        public static short Bin2W(string c) => (short)(Bin2L((c ?? "") + "\0\0") & 0xFFFF);
-        public static string W2Bin(ushort n) => L2Bin(n).Substring(0, 2);
-
+        public static string L2Bin(int n) => RT.Functions.AnsiEncoding.GetString(BitConverter.GetBytes(n));
         /// <summary>Seconds since midnight.</summary>
         public static double Seconds() => Math.Round(DateTime.Now.TimeOfDay.TotalSeconds, 2);
 
@@ -91,7 +85,6 @@ namespace XSharp.Core
 
         private static readonly Dictionary<long, FileStream> _files = new Dictionary<long, FileStream>();
         private static long _nextHandle = 0x100;
-        private static uint _fError;
 
         /// <summary>The stream of a handle of FOpen/FCreate (also for the Win32 ReadFile/WriteFile stand-ins).</summary>
         public static FileStream FileOfHandle(IntPtr h)
@@ -116,35 +109,31 @@ namespace XSharp.Core
             {
                 FileAccess access = (kMode & 3) == 0 ? FileAccess.Read : ((kMode & 3) == 1 ? FileAccess.Write : FileAccess.ReadWrite);
                 var fs = new FileStream(RT.Functions.LocalPath(cFile), FileMode.Open, access, FileShare.ReadWrite);
-                _fError = 0;
+                RT.Functions.DosError(0);
                 return NewHandle(fs);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
             {
-                _fError = e is FileNotFoundException ? 2u : 5u;
+                RT.Functions.DosError(e is FileNotFoundException ? 2u : 5u);
                 return F_ERROR;
             }
         }
         public static IntPtr FOpen(string cFile) => FOpen(cFile, 0);
-        public static IntPtr FOpen2(string cFile, uint kMode) => FOpen(cFile, kMode);
-
         /// <summary>Creates (or empties) a file for writing.</summary>
         public static IntPtr FCreate2(string cFile, uint kAttributes)
         {
             try
             {
                 var fs = new FileStream(RT.Functions.LocalPath(cFile), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-                _fError = 0;
+                RT.Functions.DosError(0);
                 return NewHandle(fs);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
             {
-                _fError = e is DirectoryNotFoundException ? 3u : 5u;
+                RT.Functions.DosError(e is DirectoryNotFoundException ? 3u : 5u);
                 return F_ERROR;
             }
         }
-        public static IntPtr FCreate(string cFile) => FCreate2(cFile, 0);
-
         public static bool FClose(IntPtr hFile)
         {
             FileStream fs;
@@ -167,17 +156,6 @@ namespace XSharp.Core
             fs.Flush();
             return nCount;
         }
-        public static uint FWrite(IntPtr hFile, string c) => FWrite(hFile, c, (uint)(c ?? "").Length);
-        public static uint FWrite(IntPtr hFile, string c, uint nCount)
-        {
-            FileStream fs = FileOfHandle(hFile);
-            if (fs == null) return 0;
-            byte[] b = RT.Functions.AnsiEncoding.GetBytes((c ?? "").Length > nCount ? c.Substring(0, (int)nCount) : (c ?? ""));
-            fs.Write(b, 0, b.Length);
-            fs.Flush();
-            return (uint)b.Length;
-        }
-
         public static uint FRead3(IntPtr hFile, IntPtr pBuffer, uint nCount)
         {
             FileStream fs = FileOfHandle(hFile);
@@ -196,8 +174,6 @@ namespace XSharp.Core
             return (int)fs.Seek(nOffset, kOrigin == 1 ? SeekOrigin.Current : (kOrigin == 2 ? SeekOrigin.End : SeekOrigin.Begin));
         }
 
-        /// <summary>The error code of the last file function (DOS numbers: 2 not found, 3 no path, 5 denied).</summary>
-        public static uint FError() => _fError;
     }
 }
 
@@ -256,7 +232,6 @@ namespace XSharp.RT
         public static __Psz StringAlloc(string c) => new __Psz(AllocAnsi(c ?? ""));
 
         public static string Psz2String(__Psz p) => p.IsNull ? "" : (string)p;
-        public static __Psz String2Psz(string c) => new __Psz(c ?? "");
 
         internal static IntPtr AllocAnsi(string text)
         {
@@ -333,7 +308,6 @@ namespace XSharp.RT
         // ---------- symbols and classes ----------
         public static __Symbol String2Symbol(string c) => new __Symbol(c);
         public static string Symbol2String(__Symbol s) => s.ToString();
-        public static __Symbol AsSymbol(__Usual u) => u.IsSymbol ? (__Symbol)u : new __Symbol((string)u);
 
         /// <summary>The class name of an object, as an upper-case symbol.</summary>
         public static __Symbol ClassName(object o)
@@ -496,7 +470,6 @@ namespace XSharp.RT
 
         // ---------- numbers ----------
         public static __Usual Ceil(__Usual n) => n.IsLong ? n : (__Usual)(long)Math.Ceiling((double)n);
-        public static __Usual Floor(__Usual n) => n.IsLong ? n : (__Usual)(long)Math.Floor((double)n);
         public static __Float Cos(__Usual n) => new __Float(Math.Cos((double)n));
         public static __Float Sin(__Usual n) => new __Float(Math.Sin((double)n));
         public static __Float Tan(__Usual n) => new __Float(Math.Tan((double)n));
@@ -504,20 +477,17 @@ namespace XSharp.RT
         public static __Float Pow(__Usual x, __Usual y) => new __Float(Math.Pow((double)x, (double)y));
         public static __Float Sqrt(__Usual n) => new __Float(Math.Sqrt((double)n));
         public static __Float Log(__Usual n) => new __Float(Math.Log((double)n));
-        public static __Float Exp(__Usual n) => new __Float(Math.Exp((double)n));
 
-        private static uint _decimals = 2, _digits = 10, _epoch = 1900;
+        private static uint _digits = 10, _epoch = 1900;
         private static bool _century = true;
-        private static char _decimalSep = '.', _thousandSep = ',';
+        private static char _decimalSep = '.';
 
         public static uint SetDecimal() => (uint)SetDecimalValue;
-        public static uint SetDecimal(uint n) { uint old = (uint)SetDecimalValue; SetDecimalValue = (int)n; _decimals = n; return old; }
+        public static uint SetDecimal(uint n) { uint old = (uint)SetDecimalValue; SetDecimalValue = (int)n; return old; }
         public static uint SetDigit() => _digits;
         public static uint SetDigit(uint n) { uint old = _digits; _digits = n; return old; }
         public static uint SetDecimalSep() => _decimalSep;
         public static uint SetDecimalSep(uint n) { uint old = _decimalSep; _decimalSep = (char)n; return old; }
-        public static uint SetThousandSep() => _thousandSep;
-        public static uint SetThousandSep(uint n) { uint old = _thousandSep; _thousandSep = (char)n; return old; }
 
         // ---------- dates and times ----------
         /// <summary>Four-digit years in DToC (on) or two (off).</summary>
@@ -631,7 +601,6 @@ namespace XSharp.RT
         public static uint GetTickCountLow() => (uint)Environment.TickCount;
 
         public static ushort LoWord(uint n) => (ushort)(n & 0xFFFF);
-        public static ushort HiWord(uint n) => (ushort)(n >> 16);
 
         // ---------- errors ----------
         private static uint _dosError;
@@ -725,19 +694,6 @@ namespace XSharp.RT
             int offset = args.Length > 1 ? (int)args[1] : 0;
             uint origin = args.Length > 2 ? (uint)args[2] : 0u;
             return Core.Functions.FSeek3(h, offset, origin);
-        }
-
-        public static bool FErase(string cFile)
-        {
-            try
-            {
-                string p = LocalPath(cFile);
-                if (!System.IO.File.Exists(p)) return false;
-                System.IO.File.Delete(p);
-                return true;
-            }
-            catch (IOException) { return false; }
-            catch (UnauthorizedAccessException) { return false; }
         }
 
         // ---------- Transform ----------
