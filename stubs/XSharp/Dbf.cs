@@ -140,7 +140,7 @@ namespace VO
             var list = rows.ToList();
             int recLen = 1 + fields.Sum(f => f.Len);
             int headerLen = 32 + 32 * fields.Count + 1;
-            using (var fs = new FileStream(file, FileMode.Create, FileAccess.Write))
+            using (var fs = new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             using (var w = new BinaryWriter(fs))
             {
                 var now = DateTime.Now;

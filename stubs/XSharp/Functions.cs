@@ -227,7 +227,7 @@ namespace XSharp.RT
         public static bool IsLogic(__Usual u) => u.IsLogic;
         public static bool IsDate(__Usual u) => u.IsDate;
         public static bool IsSymbol(__Usual u) => u.IsSymbol;
-        public static string ValType(__Usual u) => u.IsNil ? "U" : u.IsString ? "C" : u.IsNumeric ? "N" : u.IsLogic ? "L" : u.IsDate ? "D" : u.IsArray ? "A" : u.IsSymbol ? "#" : ToObject(u) is CodeBlock ? "B" : "O";
+        public static string ValType(__Usual u) => u.IsNil ? "U" : u.IsString ? "C" : u.IsNumeric ? "N" : u.IsLogic ? "L" : u.IsDate ? "D" : u.IsArray ? "A" : u.IsSymbol ? "#" : ToObject(u) is ICodeblock ? "B" : u.IsPtr ? "P" : "O";
         private static object ToObject(__Usual u) => __Usual.ToObject(u);
 
         public static bool Empty(__Usual u)
@@ -318,7 +318,7 @@ namespace XSharp.RT
             if (arr == null) return 0;
             int start = nStart.IsNil ? 0 : Math.Max(0, (int)nStart - 1);
             int end = nCount.IsNil ? arr.Length : Math.Min(arr.Length, start + (int)nCount);
-            var cb = ToObject(value) as CodeBlock;
+            var cb = ToObject(value) as ICodeblock;
             for (int i = start; i < end; i++)
             {
                 if (cb != null ? (bool)cb.Eval(arr[i]) : __Usual.__InexactEquals(arr[i], value))
@@ -334,30 +334,34 @@ namespace XSharp.RT
         {
             var arr = (__Array)a;
             if (arr == null) return 0;
-            var cb = ToObject(value) as CodeBlock;
+            var cb = ToObject(value) as ICodeblock;
             for (int i = 0; i < arr.Length; i++)
                 if (cb != null ? (bool)cb.Eval(arr[i]) : arr[i] == value) return (uint)(i + 1);
             return 0;
         }
+        /// <summary>Sorts nCount elements from the 1-based nStart (default all); a block tells whether its first argument goes first.</summary>
         public static __Array ASort(__Usual a, __Usual nStart, __Usual nCount, __Usual cb)
         {
             var arr = (__Array)a;
-            var block = ToObject(cb) as CodeBlock;
-            var list = arr.ToList();
+            var block = ToObject(cb) as ICodeblock;
+            int start = nStart.IsNil ? 0 : Math.Max(0, (int)nStart - 1);
+            int count = nCount.IsNil ? arr.Length - start : Math.Min((int)nCount, arr.Length - start);
+            if (count <= 1) return arr;
+            var list = arr.Skip(start).Take(count).ToList();
             Comparison<__Usual> cmp = block == null ? (Comparison<__Usual>)__Usual.Compare
                 : (x, y) => (bool)block.Eval(x, y) ? -1 : ((bool)block.Eval(y, x) ? 1 : 0);
             var sorted = list.OrderBy(x => x, Comparer<__Usual>.Create(cmp)).ToList();
-            for (int i = 0; i < sorted.Count; i++) arr[i] = sorted[i];
+            for (int i = 0; i < sorted.Count; i++) arr[start + i] = sorted[i];
             return arr;
         }
         public static __Array ASort(__Usual a) => ASort(a, __Usual._NIL, __Usual._NIL, __Usual._NIL);
         public static __Usual AEval(__Usual a, __Usual cb)
         {
-            var block = (CodeBlock)ToObject(cb);
+            var block = (ICodeblock)ToObject(cb);
             foreach (var e in ((__Array)a).ToArray()) block.Eval(e);
             return a;
         }
-        public static __Usual Eval(__Usual cb, params __Usual[] args) => ((CodeBlock)ToObject(cb)).Eval(args);
+        public static __Usual Eval(__Usual cb, params __Usual[] args) => ((ICodeblock)ToObject(cb)).Eval(args);
 
         // ---------- late binding ----------
         public static __Usual Send(object o, string method, params object[] args) => Late.Call(Target(o), method, Late.Args(args));

@@ -316,11 +316,14 @@ namespace XSharp.RT
             return o == null ? new __Symbol("") : new __Symbol(o.GetType().Name);
         }
 
-        /// <summary>Calls a function by name (found as the macro compiler finds it) with the array's elements as arguments.</summary>
+        /// <summary>
+        /// Calls a function by name (found as the macro compiler finds it) with the array's elements
+        /// as arguments; NIL when no loaded assembly has it (the library's optional callbacks).
+        /// </summary>
         public static __Usual _CallClipFunc(string cName, __Array aArgs)
         {
             MethodInfo m = Macro.FindFunction(cName);
-            if (m == null) throw new Error("_CallClipFunc", "Function not found: " + cName);
+            if (m == null) return __Usual._NIL;
             return Late.Invoke(m, null, aArgs == null ? new __Usual[0] : aArgs.ToArray());
         }
 
