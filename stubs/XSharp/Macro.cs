@@ -637,6 +637,14 @@ namespace XSharp
                 if (IsOp("->"))
                 {
                     _i++;
+                    if (Accept("("))
+                    {
+                        // ALIAS->(expression): the expression run in the alias's area
+                        Node inner = ParseList(frame);
+                        Expect(T.Op, ")");
+                        if (upper == "FIELD" || upper == "_FIELD") return inner;
+                        return env => WithAlias(name, () => inner(env));
+                    }
                     Token f = Next();
                     if (f.Kind != T.Ident) throw SyntaxError(_src, f.Pos, "expected a field name");
                     string field = f.Text;
