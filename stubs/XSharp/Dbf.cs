@@ -140,7 +140,7 @@ namespace VO
             var list = rows.ToList();
             int recLen = 1 + fields.Sum(f => f.Len);
             int headerLen = 32 + 32 * fields.Count + 1;
-            using (var fs = new FileStream(file, FileMode.Create, FileAccess.Write))
+            using (var fs = new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             using (var w = new BinaryWriter(fs))
             {
                 var now = DateTime.Now;
@@ -190,13 +190,5 @@ namespace VO
             Write(XSharp.RT.Functions.LocalPath(file), fields, new __Usual[0][]);
             return true;
         }
-    }
-}
-
-namespace XSharp.RT
-{
-    public static partial class Functions
-    {
-        public static bool DbCreate(__Usual file, __Usual structure, params __Usual[] rest) => global::VO.DbServer.Create((string)file, (__Array)structure);
     }
 }

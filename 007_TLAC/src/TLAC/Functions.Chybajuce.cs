@@ -57,7 +57,7 @@ namespace TLAC
             {
                 try
                 {
-                    Directory.CreateDirectory(LocalPath("c:\\tlac"));
+                    System.IO.Directory.CreateDirectory(LocalPath("c:\\tlac"));
                     System.IO.File.Copy(LocalPath(cVzor), LocalPath("c:\\tlac\\vzor_" + cMeno), true);
                 }
                 catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
