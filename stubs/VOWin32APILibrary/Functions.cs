@@ -8,7 +8,7 @@ using XSharp;
 
 namespace VOWin32APILibrary
 {
-    public static class Functions
+    public static partial class Functions
     {
         /// <summary>The files opened, in order (unattended runs only record them).</summary>
         public static readonly List<string> Otvorene = new List<string>();

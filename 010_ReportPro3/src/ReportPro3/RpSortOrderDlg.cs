@@ -13,7 +13,7 @@ namespace ReportPro3
     /// Dialog that edits a data source's sort order; the caller reads Order and Unique after
     /// InitParams returns true.
     /// </summary>
-    public class rpSortOrderDlg : rpDialog
+    public partial class rpSortOrderDlg : rpDialog
     {
 
         protected Classmate.cTextControl oDCFieldText;

@@ -16,7 +16,7 @@ namespace ReportPro3
 	/// Lets the user pick one index of a table listed in the data dictionary. Each list item's
 	/// value is the comma-separated index entry from the dictionary.
 	/// </summary>
-	public class rpDDIndexSelectDlg : rpDialog
+	public partial class rpDDIndexSelectDlg : rpDialog
 	{
 		protected cListBox oDCIndexList;
 		protected cPushButton oCCOkBtn;

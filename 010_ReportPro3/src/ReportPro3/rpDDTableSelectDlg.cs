@@ -15,7 +15,7 @@ namespace ReportPro3
 	/// Lets the user pick a table from the TABLES section of the data dictionary, optionally
 	/// filtered by driver and technology.
 	/// </summary>
-	public class rpDDTableSelectDlg : rpDialog
+	public partial class rpDDTableSelectDlg : rpDialog
 	{
 		protected cListBox oDCTableList;
 		protected cPushButton oCCOkBtn;

@@ -12,7 +12,7 @@ namespace ReportPro3
     /// summary column. The row area holds one record per row and column pair plus an optional
     /// per-row summary. Both are read through separate cursors.
     /// </summary>
-    public class rpDataSourceCT : rpDataSource
+    public partial class rpDataSourceCT : rpDataSource
 	{
         private const uint RPFUNCTION_AVERAGE = 1;
         private const uint RPFUNCTION_COUNT = 2;

@@ -17,7 +17,7 @@ namespace ReportPro3
 	/// Base dialog that maps OK to result 1 and Cancel/Close to result 0. It also holds the shared
 	/// drag-and-drop state.
 	/// </summary>
-	public class rpDialog : cDialog
+	public partial class rpDialog : cDialog
 	{
 		unsafe protected int nCBFormat;
 		unsafe protected bool lGoodDrag;

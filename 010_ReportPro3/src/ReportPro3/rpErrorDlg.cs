@@ -19,7 +19,7 @@ namespace ReportPro3
 	/// Shows a report error with options to copy the text and, when allowed, to suppress later
 	/// errors.
 	/// </summary>
-	public class rpErrorDlg : rpDialog
+	public partial class rpErrorDlg : rpDialog
 	{
 		protected cIconControl oDCWarningIcon;
 		protected cTextControl oDCErrorMsgText;

@@ -8,7 +8,7 @@ namespace ReportPro3
     /// <summary>
     /// Base class for the expression builder tabs, giving each tab the owning builder.
     /// </summary>
-    public class rpExpBldrBaseTab : cDialog
+    public partial class rpExpBldrBaseTab : cDialog
     {
         protected rpExpBuilderDlg oExpBldr ;
 

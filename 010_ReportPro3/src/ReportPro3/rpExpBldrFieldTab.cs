@@ -10,7 +10,7 @@ namespace ReportPro3
 	/// Tab of the expression builder that lists table fields, optionally filtered by table, and
 	/// inserts the absolute field name into the expression.
 	/// </summary>
-	public class rpExpBldrFieldTab : rpExpBldrBaseTab
+	public partial class rpExpBldrFieldTab : rpExpBldrBaseTab
 	{
 		protected cDragDropListBox oDCFieldListBox;
 		protected cSpeedButton oCCBrowseBtn;

@@ -9,7 +9,7 @@ namespace ReportPro3
 	/// <summary>
 	/// Tab that lists functions and inserts the chosen name as it appears in the list.
 	/// </summary>
-	public class rpExpBldrFunctionTab : rpExpBldrBaseTab
+	public partial class rpExpBldrFunctionTab : rpExpBldrBaseTab
 	{
 		protected cDragDropListBox oDCFunctionListBox;
 

@@ -9,7 +9,7 @@ namespace ReportPro3
 	/// <summary>
 	/// Tab that lists report parameters. Names are inserted wrapped in "%", as in "%NAME%".
 	/// </summary>
-	public class rpExpBldrParamsTab : rpExpBldrBaseTab
+	public partial class rpExpBldrParamsTab : rpExpBldrBaseTab
 	{
 		protected cDragDropListBox oDCParamListBox;
 

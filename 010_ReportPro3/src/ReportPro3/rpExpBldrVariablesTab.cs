@@ -10,7 +10,7 @@ namespace ReportPro3
 	/// Tab that lists report variables and inserts the bare variable name, without the "%" used for
 	/// parameters.
 	/// </summary>
-	public class rpExpBldrVariablesTab : rpExpBldrBaseTab
+	public partial class rpExpBldrVariablesTab : rpExpBldrBaseTab
 	{
 		protected cDragDropListBox oDCVariableListBox;
 

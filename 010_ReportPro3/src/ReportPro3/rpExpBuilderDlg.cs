@@ -16,7 +16,7 @@ namespace ReportPro3
 	/// Expression builder dialog. Operator buttons, tabs and drops all insert text at the edit
 	/// box's caret or selection.
 	/// </summary>
-	public class rpExpBuilderDlg : rpDialog
+	public partial class rpExpBuilderDlg : rpDialog
 	{
 		protected cTabControl oDCTabControl;
 		protected cMultiLineEdit oDCExpEditBox;

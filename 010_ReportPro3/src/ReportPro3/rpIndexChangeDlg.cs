@@ -8,7 +8,7 @@ namespace ReportPro3
 	/// Lets the user pick an index file and tag for a table. The tag button is only enabled for
 	/// drivers whose name ends in CDX or MDX.
 	/// </summary>
-	public class rpIndexChangeDlg : rpDialog
+	public partial class rpIndexChangeDlg : rpDialog
 	{
 		protected cGroupBox oDCIndexGroupBox;
 		protected cSpeedButton oCCIndexNameBtn;

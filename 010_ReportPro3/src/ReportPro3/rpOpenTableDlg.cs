@@ -8,7 +8,7 @@ namespace ReportPro3
 	/// Open-file dialog that passes the chosen file and the current driver to bValid and keeps the
 	/// returned driver.
 	/// </summary>
-	public class rpOpenTableDlg : cOpenFileDialog
+	public partial class rpOpenTableDlg : cOpenFileDialog
 	{
 		protected string cDriver;
 

@@ -13,7 +13,7 @@ namespace ReportPro3
 	/// navigation methods recurse down the tree and every workarea switch is undone before
 	/// returning.
 	/// </summary>
-	public class rpRDDTable : rpBaseDataSourceItem
+	public partial class rpRDDTable : rpBaseDataSourceItem
 	{
 		public UInt32 nID;                     // Unique item identifier
 		public rpDataSource oDataSource;       // Reference to data source

@@ -275,7 +275,7 @@ namespace ReportPro3
 		
 	}
 	
-	public class rpHierarchicalListBox : Classmate.cDragDropListBox
+	public partial class rpHierarchicalListBox : Classmate.cDragDropListBox
 	{
 
 		protected XSharp.__Array aHierarchy;
@@ -824,7 +824,7 @@ namespace ReportPro3
 		}
 	}
 	
-	public class rpBaseSectionCFGDlg : ReportPro3.rpDialog
+	public partial class rpBaseSectionCFGDlg : ReportPro3.rpDialog
 	{
 
 		//////////////////////////////////////////////////////
@@ -851,7 +851,7 @@ namespace ReportPro3
 		
 	}
 	
-	public class rpDatePicker : ReportPro3.rpDialog
+	public partial class rpDatePicker : ReportPro3.rpDialog
 	{
 
 		protected Classmate.cMonthCalendar oDCCalendar; 
@@ -887,7 +887,7 @@ namespace ReportPro3
 		
 	}
 	
-	public class rpDBDriverDlg : ReportPro3.rpDialog
+	public partial class rpDBDriverDlg : ReportPro3.rpDialog
 	{
 
 		protected Classmate.cListBox oDCRddListBox; 
