@@ -76,9 +76,10 @@ namespace Classmate
             notify.pszFile = ofn.lpstrFile;
             var oEvent = new cControlNotifyEvent((IntPtr)(&notify));
             oEvent.hWnd = (void*)hWnd;
-            if (OnNotify(oEvent) != 0) return false;
-            File = cFile;
-            return true;
+            bool lAccepted = OnNotify(oEvent) == 0;
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(ofn.lpstrFile);
+            if (lAccepted) File = cFile;
+            return lAccepted;
         }
 
         /// <summary>CDN_FILEOK: the file is refused (1) when CBValid answers false.</summary>

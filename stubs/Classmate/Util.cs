@@ -19,9 +19,16 @@ namespace Classmate
     {
         private readonly string _file;
 
+        /// <summary>The INI file of the name; an existing file whose name differs only in case is taken, as on Windows.</summary>
         public cIniFile(string cFile)
         {
             _file = XSharp.RT.Functions.LocalPath(cFile ?? "");
+            string cDir = Path.GetDirectoryName(Path.GetFullPath(_file.Length > 0 ? _file : "."));
+            if (!File.Exists(_file) && Directory.Exists(cDir))
+            {
+                string cName = Path.GetFileName(_file);
+                _file = Directory.GetFiles(cDir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase)) ?? _file;
+            }
         }
 
         private List<KeyValuePair<string, List<KeyValuePair<string, string>>>> Read()

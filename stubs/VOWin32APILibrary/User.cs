@@ -70,14 +70,15 @@ namespace VOWin32APILibrary
         /// </summary>
         public static int CompareString(uint Locale, uint dwCmpFlags, __Psz lpString1, int cchCount1, __Psz lpString2, int cchCount2)
         {
-            string s1 = Part((string)lpString1, cchCount1);
-            string s2 = Part((string)lpString2, cchCount2);
+            string s1 = Text(lpString1, cchCount1);
+            string s2 = Text(lpString2, cchCount2);
             var options = (dwCmpFlags & 1) != 0 ? CompareOptions.IgnoreCase : CompareOptions.None;
             int r = CultureInfo.CurrentCulture.CompareInfo.Compare(s1, s2, options);
             return r < 0 ? 1 : (r == 0 ? 2 : 3);
         }
 
-        private static string Part(string s, int n) => n < 0 || n >= s.Length ? s : s.Substring(0, n);
+        /// <summary>The first n characters at the pointer; up to its zero byte when n is negative.</summary>
+        private static string Text(__Psz p, int n) => n < 0 ? (string)p : XSharp.RT.Functions.Mem2String(p, (uint)n);
 
         /// <summary>No module here holds Win32 string resources: nothing is copied and 0 is returned.</summary>
         public static unsafe int LoadString(void* hInstance, uint uID, __Psz lpBuffer, int nBufferMax) => 0;

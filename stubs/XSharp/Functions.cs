@@ -50,10 +50,10 @@ namespace XSharp.Core
         }
         public static uint At2(string cSearch, string c) => At(cSearch, c);
 
-        /// <summary>As At, starting the search at the 1-based position nStart (0 counts as 1).</summary>
-        public static uint At3(string cSearch, string c, uint nStart)
+        /// <summary>As At, after skipping the first nOffset characters (VO's AT3; the report library's TokenNext relies on it).</summary>
+        public static uint At3(string cSearch, string c, uint nOffset)
         {
-            int from = nStart == 0 ? 0 : (int)nStart - 1;
+            int from = (int)nOffset;
             if (string.IsNullOrEmpty(cSearch) || c == null || from >= c.Length) return 0;
             return (uint)(c.IndexOf(cSearch, from, StringComparison.Ordinal) + 1);
         }

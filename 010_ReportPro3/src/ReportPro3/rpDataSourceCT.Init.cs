@@ -24,15 +24,15 @@ namespace ReportPro3
             cFunctionDisplayPicture = "";
             nFunction = RPFUNCTION_TOTAL;
             nCTDataField = _Field.TOTAL;
-            nColArea = CreateTempTable("SUMMARYFLAG+COLVALUE", out cColTableName, out cColIndexName);
-            nRowArea = CreateTempTable("VALUE+SUMMARYFLAG+COLVALUE", out cRowTableName, out cRowIndexName);
+            nColArea = CreateTempTable("SUMFLAG+COLVALUE", out cColTableName, out cColIndexName);
+            nRowArea = CreateTempTable("VALUE+SUMFLAG+COLVALUE", out cRowTableName, out cRowIndexName);
         }
 
         /// <summary>Creates, opens and indexes one temporary cross-tab table; returns its work area.</summary>
         private uint CreateTempTable(string cKey, out string cTableName, out string cIndexName)
         {
             __Array aStruct = new __Array(new __Usual[] {
-                new __Array(new __Usual[] { "SUMMARYFLAG", "C", 1, 0 }),
+                new __Array(new __Usual[] { "SUMFLAG", "C", 1, 0 }),
                 new __Array(new __Usual[] { "VALUE", "C", Functions.CT_KEY_SIZE, 0 }),
                 new __Array(new __Usual[] { "COLVALUE", "C", Functions.CT_KEY_SIZE, 0 }),
                 new __Array(new __Usual[] { "LABEL", "C", 128, 0 }),

@@ -64,7 +64,7 @@ namespace ReportPro3
 			}
 			// Without an error object only the state message is shown. With one, the object's text
 			// follows a colon and a line break.
-			lFlag = ((__Usual)(object)oError) == __Usual._NIL;
+			lFlag = ((__Usual)oError) == __Usual._NIL;
 			if (lFlag)
 			{
 				cString = ((rpLangString(4041u) + cTemp));
