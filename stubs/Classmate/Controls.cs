@@ -19,7 +19,13 @@ namespace Classmate
         /// <summary>The name of the owner's method that a click on this control runs.</summary>
         public string NameSym { get; set; } = "";
         /// <summary>The next control starts a new line of the owner's layout.</summary>
-        internal bool BreakAfter;
+        internal bool BreakAfter
+        {
+            set
+            {
+                if (Parent?.oLayout != null) Parent.oLayout.SetFlowBreak(oNative, value);
+            }
+        }
         /// <summary>Set while the code changes the control, so that no event is raised.</summary>
         protected bool lQuiet;
 

@@ -19,16 +19,23 @@ namespace Classmate
     {
         private readonly string _file;
 
-        /// <summary>The INI file of the name; an existing file whose name differs only in case is taken, as on Windows.</summary>
+        /// <summary>The INI file of the name; an existing path that differs only in case is taken, as on Windows.</summary>
         public cIniFile(string cFile)
         {
             _file = XSharp.RT.Functions.LocalPath(cFile ?? "");
-            string cDir = Path.GetDirectoryName(Path.GetFullPath(_file.Length > 0 ? _file : "."));
-            if (!File.Exists(_file) && Directory.Exists(cDir))
-            {
-                string cName = Path.GetFileName(_file);
-                _file = Directory.GetFiles(cDir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase)) ?? _file;
-            }
+            if (_file.Length > 0 && !File.Exists(_file)) _file = ExistingCase(Path.GetFullPath(_file));
+        }
+
+        /// <summary>The path with each folder and the file named as they exist, ignoring case; as given where none fits.</summary>
+        private static string ExistingCase(string cPath)
+        {
+            string cParent = Path.GetDirectoryName(cPath);
+            if (cParent == null) return cPath;
+            if (!Directory.Exists(cParent)) cParent = ExistingCase(cParent);
+            string cName = Path.GetFileName(cPath);
+            if (!Directory.Exists(cParent)) return Path.Combine(cParent, cName);
+            string cFound = Directory.GetFileSystemEntries(cParent).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase));
+            return cFound ?? Path.Combine(cParent, cName);
         }
 
         private List<KeyValuePair<string, List<KeyValuePair<string, string>>>> Read()
