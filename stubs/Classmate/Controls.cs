@@ -76,12 +76,6 @@ namespace Classmate
                 }
             }
         }
-
-        /// <summary>Clicks the control as the user would.</summary>
-        public void Click() => Parent?.OnControlClick(new cControlClickEvent(this, false, true));
-
-        /// <summary>Double-clicks the control as the user would.</summary>
-        public void DoubleClick() => Parent?.OnControlClick(new cControlClickEvent(this, true, true));
     }
 
     public class cTextControl : cControl
