@@ -3,8 +3,8 @@
 // Each call is handed on to this machine's ODBC driver manager (unixODBC, libodbc.so.2) by P/Invoke,
 // so the statements run on the server through its driver. What the driver lacks it reports, and the
 // caller's own fallback runs. The 64-bit driver manager takes lengths as SQLLEN/SQLULEN (8 bytes)
-// where VO passes 4-byte values; this file converts them. Also GetActiveWindow, which finds no
-// Win32 window here. SQLAllocStmt, SQLPrepare, SQLExecDirect and SQLNumResultCols serve the
+// where VO passes 4-byte values; this file converts them. SQLDriverConnect passes no window to the
+// driver manager (unixODBC reads a window as its prompt plug-in's data). SQLAllocStmt, SQLPrepare, SQLExecDirect and SQLNumResultCols serve the
 // library's statement and result-set halves and the Classmate SQL calls they go through.
 using System;
 using System.Collections.Generic;
@@ -115,12 +115,6 @@ namespace VOWin32APILibrary
         [DllImport(ODBC, EntryPoint = "SQLRowCount")] private static extern short OdbcRowCount(void* hstmt, nint* pcrow);
         [DllImport(ODBC, EntryPoint = "SQLCancel")] private static extern short OdbcCancel(void* hstmt);
         [DllImport(ODBC, EntryPoint = "SQLError")] private static extern short OdbcError(void* henv, void* hdbc, void* hstmt, IntPtr szSqlState, int* pfNativeError, IntPtr szErrorMsg, short cbErrorMsgMax, short* pcbErrorMsg);
-
-        /// <summary>The active window of the calling thread: no Win32 window exists here, so null.</summary>
-        public static void* GetActiveWindow()
-        {
-            return null;
-        }
 
         public static short SQLAllocEnv(void* phenv)
         {

@@ -19,7 +19,7 @@ namespace ReportPro3
 	/// Shows a report error with options to copy the text and, when allowed, to suppress later
 	/// errors.
 	/// </summary>
-	public class rpErrorDlg : rpDialog
+	public partial class rpErrorDlg : rpDialog
 	{
 		protected cIconControl oDCWarningIcon;
 		protected cTextControl oDCErrorMsgText;
@@ -64,7 +64,7 @@ namespace ReportPro3
 			}
 			// Without an error object only the state message is shown. With one, the object's text
 			// follows a colon and a line break.
-			lFlag = ((__Usual)(object)oError) == __Usual._NIL;
+			lFlag = ((__Usual)oError) == __Usual._NIL;
 			if (lFlag)
 			{
 				cString = ((rpLangString(4041u) + cTemp));
