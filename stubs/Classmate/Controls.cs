@@ -102,10 +102,11 @@ namespace Classmate
         protected override WF.Control CreateNative() => new WF.PictureBox { Image = SD.SystemIcons.Warning.ToBitmap(), Width = 36, Height = 36 };
     }
 
-    public class cSingleLineEdit : cControl
+    public class cSingleLineEdit : cTextControl
     {
         public cSingleLineEdit(params __Usual[] args) : base(args)
         {
+            BreakAfter = false;
             oNative.TextChanged += (s, e) => Parent?.OnEditChange(new cControlEvent(this));
         }
 
@@ -415,11 +416,12 @@ namespace Classmate
     }
 
     /// <summary>Tabs, each holding a dialog as its page.</summary>
-    public class cTabControl : cControl
+    public partial class cTabControl : cControl
     {
         public cTabControl(params __Usual[] args) : base(args)
         {
             BreakAfter = true;
+            HookSelection();
         }
 
         protected override WF.Control CreateNative() => new WF.TabControl { Width = 620, Height = 230 };
@@ -427,7 +429,7 @@ namespace Classmate
         /// <summary>Adds a page: the dialog's controls move into a new tab of the caption.</summary>
         public bool AddTab(string cCaption, cWindow oPage, int nImage)
         {
-            var tab = new WF.TabPage(cCaption ?? "");
+            var tab = new WF.TabPage(cCaption ?? "") { Tag = oPage };
             WF.Control layout = oPage.oNative.Controls.OfType<WF.FlowLayoutPanel>().FirstOrDefault();
             if (layout != null) tab.Controls.Add(layout);
             ((WF.TabControl)oNative).TabPages.Add(tab);

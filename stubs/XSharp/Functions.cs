@@ -73,7 +73,7 @@ namespace XSharp.Core
         {
             if (string.IsNullOrEmpty(cFile)) return false;
             string p = RT.Functions.LocalPath(cFile);
-            return System.IO.File.Exists(p) || Directory.Exists(p);
+            return System.IO.File.Exists(p) || Directory.Exists(p) || ExistsIgnoringCase(p);
         }
         public static string MemoRead(string cFile)
         {

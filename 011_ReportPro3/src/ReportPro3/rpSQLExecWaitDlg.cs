@@ -1,7 +1,7 @@
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static Classmate.Gui.Functions;
+using static Classmate_Gui.Functions;
 using static ReportPro3_Rdd.Functions;
 using Classmate;
 using ReportPro3_Rdd;
@@ -13,7 +13,7 @@ namespace ReportPro3
 /// Modal wait dialog that polls an asynchronous statement once a second, cycles the mouse pointer
 /// and lets the user cancel.
 /// </summary>
-public unsafe class rpSQLExecWaitDlg : rpDialog
+public unsafe partial class rpSQLExecWaitDlg : rpDialog
 {
 	protected cTextControl oDCMessage;
 	protected cPushButton oCCCancelBtn;

@@ -1,7 +1,7 @@
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static Classmate.Gui.Functions;
+using static Classmate_Gui.Functions;
 using static ReportPro3_Rdd.Functions;
 using Classmate;
 using ReportPro3_Rdd;
@@ -13,7 +13,7 @@ namespace ReportPro3
 /// Login dialog that shows the query's stored credentials and, when lConnect is set, connects to
 /// the database before closing.
 /// </summary>
-public unsafe class rpSQLLoginDlg : rpDialog
+public unsafe partial class rpSQLLoginDlg : rpDialog
 {
 	private const string ENCRYPT_KEY = "ENCRYPTION_KEY_PLACEHOLDER";
 

@@ -66,7 +66,7 @@ namespace ReportPro3
     /// TagUsedFields          Marks used fields in the parameter expressions.
     /// UpdateSQLStatement     Adjust the FROM and WHERE clause according to database design.
     /// </remarks>
-    public unsafe class rpSQLQuery : rpRDDTable
+    public unsafe partial class rpSQLQuery : rpRDDTable
     {
         public rpSQLConnection oConnection;
         protected rpSQLStatement oStmt;
@@ -439,8 +439,8 @@ namespace ReportPro3
             {
                 return false;
             }
-            RT.AEval(aFlds, (XSharp.ICodeblock)new AddToListCodeBlock(
-                new ValueConverter<XSharp.__Usual, XSharp.__Usual>(x => RT.AAdd(aList, x)), "{|x| AAdd(aList,x)}"));
+            RT.AEval(aFlds, (XSharp.ICodeblock)new XSharp.CodeBlock2(
+                new XSharp.UnaryFunction<XSharp.__Usual, XSharp.__Usual>(x => RT.AAdd(aList, x)), "{|x| AAdd(aList,x)}"));
             return true;
         }
 
@@ -878,7 +878,7 @@ namespace ReportPro3
             if ((oConnection = (rpSQLConnection)SqlFunctions.rpFindSQLConnection(cDriver)) == null)
             {
                 oConnection = new rpSQLConnection(new XSharp.__Usual[0]);
-                oConnection.SetConnectOption(101, 1);
+                oConnection.SetConnectOption(101, (void*)1);
                 SqlFunctions.rpAddSQLConnection(oConnection);
             }
 
@@ -1561,7 +1561,7 @@ namespace ReportPro3
             rpSQLParameter oParam;
             rpRDDTable oTable;
 
-            bWhileBlk = new XSharp.__Usual((object)new TextCodeBlock(new ValueProducer<XSharp.__Usual>(() => true), "{|| TRUE}"));
+            bWhileBlk = new XSharp.__Usual((object)new XSharp.CodeBlock(new XSharp.ResultFunction<XSharp.__Usual>(() => true), "{|| TRUE}"));
             if (oParent != null)
             {
                 cPExp = "(" + cParentExp + ")";
@@ -1578,8 +1578,8 @@ namespace ReportPro3
                 }
                 if (lErr)
                 {
-                    bSeek = new XSharp.__Usual((object)new TextCodeBlock(new ValueProducer<XSharp.__Usual>(() => XSharp.__Usual._NIL), "{|| NIL }"));
-                    bRelEval = new XSharp.__Usual((object)new TextCodeBlock(new ValueProducer<XSharp.__Usual>(() => true), "{|| TRUE}"));
+                    bSeek = new XSharp.__Usual((object)new XSharp.CodeBlock(new XSharp.ResultFunction<XSharp.__Usual>(() => XSharp.__Usual._NIL), "{|| NIL }"));
+                    bRelEval = new XSharp.__Usual((object)new XSharp.CodeBlock(new XSharp.ResultFunction<XSharp.__Usual>(() => true), "{|| TRUE}"));
                     oErr = new RpError();
                     oErr.Description = RddFunctions.rpLangString(4031u) + oParent.cAbsName + " " + RddFunctions.rpLangString(4001u) + " " + cAbsName;
                     RddFunctions.ShowErrorDlg(oErr, true);
@@ -1762,7 +1762,7 @@ namespace ReportPro3
             string cPWD;
 
             oT = new rpSQLConnection(new XSharp.__Usual[0]);
-            oT.SetConnectOption(101, 1);
+            oT.SetConnectOption(101, (void*)1);
             cConnectString = "DSN=; ";
             cConnectString = Core.AllTrim(cConnectString);
             nRet = oT.DriverConnect((Classmate.cWindow)XSharp.__Usual.ToObject(oWindow), cConnectString, 3);
@@ -2141,7 +2141,7 @@ namespace ReportPro3
             if ((cDriver == "") || ((oConnection = (rpSQLConnection)SqlFunctions.rpFindSQLConnection(cDriver)) == null))
             {
                 oConnection = new rpSQLConnection(new XSharp.__Usual[0]);
-                oConnection.SetConnectOption(101, 1);
+                oConnection.SetConnectOption(101, (void*)1);
                 cConnectOut = "";
                 vTemp = RT._CallClipFunc("RP3SQLCALLBACK", new XSharp.__Array(new XSharp.__Usual[] { 1, cDriver }));
                 if (RT.IsString(vTemp) && Core.SLen((string)vTemp) != 0u)

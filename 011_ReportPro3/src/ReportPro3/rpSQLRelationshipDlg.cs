@@ -1,7 +1,7 @@
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static Classmate.Gui.Functions;
+using static Classmate_Gui.Functions;
 using static ReportPro3_Rdd.Functions;
 using static ReportPro3_Sql.Functions;
 using Classmate;
@@ -14,7 +14,7 @@ namespace ReportPro3
 /// Join editor for a parent/child table pair. Three parallel list boxes hold parent column,
 /// operator and child column, and must stay the same length and on the same row.
 /// </summary>
-public unsafe class rpSQLRelationshipDlg : rpDialog
+public unsafe partial class rpSQLRelationshipDlg : rpDialog
 {
 	protected cGroupBox oDCJoinGroup;
 	protected cTextControl oDCParentText;

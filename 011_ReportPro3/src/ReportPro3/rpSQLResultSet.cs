@@ -10,7 +10,7 @@ namespace ReportPro3
     /// Append, Delete and FieldPut return false, and locks always succeed. Moves use
     /// SQLExtendedFetch, then _FetchData reads the unbound columns.
     /// </summary>
-    public class rpSQLResultSet : IDataServer
+    public partial class rpSQLResultSet : IDataServer
     {
         protected rpSQLStatement oStatement;
         protected __Array aCols;

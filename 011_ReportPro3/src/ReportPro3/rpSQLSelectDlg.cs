@@ -7,7 +7,7 @@ using Classmate;
 namespace ReportPro3
 {
 	// rpSQLSelectDlg
-	public class rpSQLSelectDlg : rpDialog
+	public partial class rpSQLSelectDlg : rpDialog
 	{
         protected cTabControl oDCTabControl;
         protected rpSQLSelectTab oTPRPSQLSELECTTAB;

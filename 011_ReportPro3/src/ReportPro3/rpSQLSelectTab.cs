@@ -1,7 +1,7 @@
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static Classmate.Gui.Functions;
+using static Classmate_Gui.Functions;
 using static ReportPro3_Rdd.Functions;
 using static ReportPro3_Sql.Functions;
 using Classmate;
@@ -14,7 +14,7 @@ namespace ReportPro3
 /// Query tab of the SQL select dialog; each button opens the expression builder on one clause and
 /// writes the accepted text back into its edit control.
 /// </summary>
-public unsafe class rpSQLSelectTab : rpDialog
+public unsafe partial class rpSQLSelectTab : rpDialog
 {
 	public cPushButton oCCSelectBtn;
 	public cMultiLineEdit oDCColEdit;

@@ -1,7 +1,7 @@
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static Classmate.Gui.Functions;
+using static Classmate_Gui.Functions;
 using Classmate;
 using ReportPro3_Rdd;
 using ReportPro3_Sql;
@@ -11,7 +11,7 @@ namespace ReportPro3
 /// <summary>
 /// Read-only tab that displays the generated SQL in oDCSQLEdit.
 /// </summary>
-public unsafe class rpSQLShowSQLTab : rpDialog
+public unsafe partial class rpSQLShowSQLTab : rpDialog
 {
 	public cMultiLineEdit oDCSQLEdit;
 

@@ -8,7 +8,7 @@ using Classmate;
 namespace ReportPro3
 {
 	// rpSQLTablesDlg
-	public class rpSQLTablesDlg : rpDialog
+	public partial class rpSQLTablesDlg : rpDialog
 	{
         protected cTextControl oDCConnectionText;
         protected cTextControl oDCConnectionNameText;

@@ -63,7 +63,7 @@ namespace ReportPro3
         public const int SQLPARAMDEFAULT = -9999;
     }
 
-    public unsafe class rpSQLField : rpRDDField
+    public unsafe partial class rpSQLField : rpRDDField
     {
         public rpSQLTable oSQLTable;
         public uint Id;
@@ -300,7 +300,7 @@ namespace ReportPro3
         }
     }
 
-    public class rpSQLListColumns : rpSQLResultSet
+    public partial class rpSQLListColumns : rpSQLResultSet
     {
         /*
         the table name must be a pointer variable and the length variable must be specified
@@ -404,7 +404,7 @@ namespace ReportPro3
         }
     }
 
-    public class rpSQLListTables : rpSQLResultSet
+    public partial class rpSQLListTables : rpSQLResultSet
     {
         /*
         the table name must be a pointer variable and the length variable must be specified
@@ -492,7 +492,7 @@ namespace ReportPro3
         }
     }
 
-    public unsafe class rpSQLParameter : rpRDDParameter
+    public unsafe partial class rpSQLParameter : rpRDDParameter
     {
         public static XSharp.Error LastBindError;
 

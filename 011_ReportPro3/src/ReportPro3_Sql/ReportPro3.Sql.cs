@@ -549,7 +549,7 @@ namespace ReportPro3_Sql
 		public static void rpAddSQLConnection(ReportPro3.rpSQLConnection oConnection) {
 			// Each registry entry is a pair of {connection, reference count}, and a new entry
 			// starts at 1.
-			XSharp.RT.Functions.AAdd(SqlConnectionRegistry.aSQLConnections,new XSharp.__Array(new XSharp.__Usual[] {(XSharp.__Usual)(object)oConnection,(XSharp.__Usual)1}));
+			XSharp.RT.Functions.AAdd(SqlConnectionRegistry.aSQLConnections,new XSharp.__Array(new XSharp.__Usual[] {(XSharp.__Usual)oConnection,(XSharp.__Usual)1}));
 		}
 		/// <summary>
 		/// Decrements the reference count and returns the new count. At zero, or when lForce is
@@ -563,7 +563,7 @@ namespace ReportPro3_Sql
 			System.Int32 nRetVal;
 			for (nPos=1; nPos<=nLen; nPos++)
 			{
-				if ((XSharp.__Usual)(object)oConn==SqlConnectionRegistry.aSQLConnections[(System.Int32)nPos-1,0])
+				if ((XSharp.__Usual)oConn==SqlConnectionRegistry.aSQLConnections[(System.Int32)nPos-1,0])
 				{
 					SqlConnectionRegistry.aSQLConnections[(System.Int32)nPos-1, 1] -= 1;
 					if ((nRetVal=(Int32)SqlConnectionRegistry.aSQLConnections[(System.Int32)nPos-1,1])<1 || lForce)

@@ -1,0 +1,100 @@
+// Stand-in for the members of Classmate's windows and controls that only the report library's
+// SQL data source (011) calls: a window's owner (oParent), handle and timer, the tab control's
+// pages and its selection event, and radio buttons. Written from the library's calls; not
+// Classmate itself.
+using System;
+using XSharp;
+using WF = System.Windows.Forms;
+
+namespace Classmate
+{
+    /// <summary>The base of every window: its Win32 handle.</summary>
+    public abstract unsafe class cBaseWindow
+    {
+        public abstract void* Handle(uint nType);
+    }
+
+    public unsafe partial class cWindow : cBaseWindow
+    {
+        private WF.Timer oTimer;
+
+        /// <summary>The window that owns this one.</summary>
+        protected cWindow oParent => Parent;
+
+        public override void* Handle(uint nType) => (void*)hWnd;
+
+        /// <summary>Starts a timer that calls OnTimer every nMilliseconds.</summary>
+        public void SetTimer(int nMilliseconds)
+        {
+            KillTimer();
+            oTimer = new WF.Timer { Interval = Math.Max(1, nMilliseconds) };
+            oTimer.Tick += (s, e) => OnTimer(new cEvent());
+            oTimer.Start();
+        }
+
+        public void KillTimer()
+        {
+            if (oTimer != null)
+            {
+                oTimer.Stop();
+                oTimer.Dispose();
+                oTimer = null;
+            }
+        }
+
+        public virtual int OnTimer(cEvent oEvent) => 0;
+
+        public virtual int OnTabControlSelectionChange(cTabControlSelectionChangeEvent oEvent) => 0;
+    }
+
+    /// <summary>Another tab is being selected (IsChanging) or has been selected.</summary>
+    public class cTabControlSelectionChangeEvent : cControlEvent
+    {
+        public bool IsChanging { get; }
+
+        public cTabControlSelectionChangeEvent(cControl oControl, bool lChanging) : base(oControl)
+        {
+            IsChanging = lChanging;
+        }
+    }
+
+    public partial class cTabControl
+    {
+        private WF.TabControl Tc => (WF.TabControl)oNative;
+
+        /// <summary>The dialog shown as the selected tab's page.</summary>
+        public cWindow SelectedTabPage => Tc.SelectedTab?.Tag as cWindow;
+
+        /// <summary>Sets the caption of tab nTab (0-based).</summary>
+        public bool SetTabCaption(uint nTab, string cCaption)
+        {
+            if (nTab >= Tc.TabPages.Count)
+            {
+                return false;
+            }
+            Tc.TabPages[(int)nTab].Text = cCaption ?? "";
+            return true;
+        }
+
+        /// <summary>A change of tab reaches the owner's OnTabControlSelectionChange before and after it.</summary>
+        private void HookSelection()
+        {
+            Tc.Selecting += (s, e) => Parent?.OnTabControlSelectionChange(new cTabControlSelectionChangeEvent(this, true));
+            Tc.SelectedIndexChanged += (s, e) => Parent?.OnTabControlSelectionChange(new cTabControlSelectionChangeEvent(this, false));
+        }
+    }
+
+    /// <summary>One of a group of option buttons; Pressed is its state.</summary>
+    public class cRadioButton : cButton
+    {
+        public cRadioButton(params __Usual[] args) : base(args) { }
+
+        protected override WF.Control CreateNative() => new WF.RadioButton { AutoSize = true };
+
+        public bool Pressed
+        {
+            get => ((WF.RadioButton)oNative).Checked;
+            set => ((WF.RadioButton)oNative).Checked = value;
+        }
+    }
+}
