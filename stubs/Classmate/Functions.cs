@@ -16,12 +16,14 @@ namespace Classmate_Function
 
         public static string Int2Str(int n) => n.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-        /// <summary>Deletes the file; false when it could not be deleted.</summary>
+        /// <summary>Deletes the file (its name in any case, as on Windows); false when it could not be deleted.</summary>
         public static bool cmDeleteFile(string cFile)
         {
             string p = XSharp.RT.Functions.LocalPath(cFile);
             try
             {
+                if (!File.Exists(p) && Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(p))))
+                    p = Array.Find(Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(p))), f => string.Equals(Path.GetFileName(f), Path.GetFileName(p), StringComparison.OrdinalIgnoreCase)) ?? p;
                 if (!File.Exists(p)) return false;
                 File.Delete(p);
                 return true;

@@ -427,9 +427,7 @@ namespace VOWin32APILibrary
             {
                 cText = cText.Substring(0, cbText);
             }
-            IntPtr p = Marshal.StringToHGlobalAnsi(cText);
-            aFree.Add(p);
-            return p;
+            return XSharp.Internal.CompilerServices.String2Psz(cText, aFree);
         }
 
         /// <summary>The length that goes with Text: zero-terminated, or nothing for a null PSZ.</summary>

@@ -12,13 +12,13 @@ namespace ReportPro3
 /// </summary>
 public class rpSQLParamTab : rpDialog
 {
-	protected cListBox oDCParamListBox;
-	protected cTextControl oDCNameText;
-	protected cSingleLineEdit oDCNameEdit;
-	protected cTextControl oDCExpText;
-	protected cSingleLineEdit oDCExpEdit;
-	protected cPushButton oCCAddBtn;
-	protected cPushButton oCCDeleteBtn;
+	public cListBox oDCParamListBox;
+	public cTextControl oDCNameText;
+	public cSingleLineEdit oDCNameEdit;
+	public cTextControl oDCExpText;
+	public cSingleLineEdit oDCExpEdit;
+	public cPushButton oCCAddBtn;
+	public cPushButton oCCDeleteBtn;
 	protected __Array aParams;
 	/// <summary>False while a parameter is shown in the edits, so their change events do not write it back.</summary>
 	protected bool lStable;

@@ -821,7 +821,7 @@ namespace ReportPro3
             if (!RT.Empty(cTable))
             {
                 CmFunctions.cmDeleteFile(cTable);
-                CmFunctions.cmDeleteFile(CmFunctions.cmParseAllWoExt(cTable) + ".DBT");
+                CmFunctions.cmDeleteFile(CmFunctions.cmParseAllWoExt(cTable) + ".FPT");
             }
 
             return true;
@@ -993,7 +993,7 @@ namespace ReportPro3
                 if (nLen != -1)
                 {
                     cVal = (string)RT.__AreaEval<XSharp.__Usual>(nArea, () => RT.FieldGet(nField));
-                    pszVal = Marshal.StringToHGlobalAnsi(cVal);
+                    pszVal = (System.IntPtr)RT.StringAlloc(cVal);
                     try
                     {
                         RT.MemCopy((nint)oFld.ptrValue, pszVal, (uint)(oFld.nLength + 1));
@@ -1016,7 +1016,7 @@ namespace ReportPro3
                     if (nLen != -1)
                     {
                         cVal = (string)RT.__AreaEval<XSharp.__Usual>(nArea, () => RT.FieldGet(nField));
-                        pszVal = Marshal.StringToHGlobalAnsi(cVal);
+                        pszVal = (System.IntPtr)RT.StringAlloc(cVal);
                         try
                         {
                             RT.MemCopy((nint)oFld.ptrValue, pszVal, (uint)(oFld.nLength + 1));
@@ -1591,7 +1591,7 @@ namespace ReportPro3
                 oParam = (rpSQLParameter)XSharp.__Usual.ToObject(aSQLParams[(int)x - 1]);
                 oParam.InitExpressions(oSection, aFlds, nFlds, aVars, nVars);
             }
-            for (uint x = 1u; x <= nChildTables; x++)
+            for (uint x = 1u; x <= RT.ALen(aChildTables); x++)
             {
                 oTable = (rpRDDTable)XSharp.__Usual.ToObject(aChildTables[(int)x - 1]);
                 oTable.InitExpressions(oSection, aFlds, nFlds, aVars, nVars);
@@ -1935,7 +1935,7 @@ namespace ReportPro3
                 RT.DbCloseArea();
                 RT.__popWorkarea();
                 CmFunctions.cmDeleteFile(cTable);
-                CmFunctions.cmDeleteFile(CmFunctions.cmParseAllWoExt(cTable) + ".DBT");
+                CmFunctions.cmDeleteFile(CmFunctions.cmParseAllWoExt(cTable) + ".FPT");
             }
 
             nArea = 0;

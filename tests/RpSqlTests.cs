@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using ReportPro3;
+using Xunit;
+using XSharp;
+using WF = System.Windows.Forms;
+using RT = XSharp.RT.Functions;
+using Rdd = ReportPro3_Rdd.Functions;
+
+/// <summary>
+/// The report library's SQL data source (011) over tables the tests create in the local database
+/// (customers and their orders, with Slovak names), reached through a user DSN the tests write
+/// (ODBCINI) and through the program's own connection. Queries are designed as the designer
+/// designs them, from a data dictionary's SQL table, and walked as the print walks them.
+/// </summary>
+public abstract class RpSqlTestBase : RddTestBase
+{
+    /// <summary>The DSN of the tests' user ODBC settings file.</summary>
+    protected const string DSN = "rp011";
+    private static bool _lTables;
+
+    protected RpSqlTestBase()
+    {
+        Prostredie.Spusti();
+        if (!_lTables)
+        {
+            CreateTables();
+            _lTables = true;
+        }
+        File.WriteAllText(cDir + "DICT.INI", "[TABLES]\r\nSQL1=Customer,dbo.sqlcustomer,dbo.sqlcustomer," + DSN + "\r\n");
+    }
+
+    /// <summary>The tables, and the user DSN on the same database, which hands text over in the runtime's code page 1250.</summary>
+    private static void CreateTables()
+    {
+        string cConnect = Global.Functions.SQL_ODBC;
+        Func<string, string> Part = cKey => Regex.Match(cConnect, "(?i)(?:^|;)\\s*" + cKey + "\\s*=([^;]*)").Groups[1].Value;
+        string cIni = Path.Combine(Path.GetTempPath(), "rp011_odbc.ini");
+        File.WriteAllText(cIni, "[" + DSN + "]\nDriver=PostgreSQL Unicode\nServername=" + Part("Server") + "\nPort=" + Part("Port") + "\nDatabase=" + Part("Database")
+            + "\nUsername=" + Part("Uid") + "\nPassword=" + Part("Pwd") + "\nConnSettings=SET client_encoding TO 'WIN1250'\n");
+        Environment.SetEnvironmentVariable("ODBCINI", cIni);
+        using (var oConn = new OdbcConnection(cConnect))
+        {
+            oConn.Open();
+            foreach (string cSQL in new[]
+            {
+                "DROP TABLE IF EXISTS dbo.sqlorders", "DROP TABLE IF EXISTS dbo.sqlcustomer",
+                "CREATE TABLE dbo.sqlcustomer (custno integer, name varchar(20), city varchar(15), since date, rating numeric(6,2))",
+                "INSERT INTO dbo.sqlcustomer VALUES (1, 'Novák', 'Bratislava', '2020-01-15', 1.5), (2, 'Horváth', 'Košice', NULL, NULL), (3, 'Kováč', 'Bratislava', '2021-03-01', 2.25), (4, 'Tóth', 'Žilina', '2019-11-30', 0)",
+                "CREATE TABLE dbo.sqlorders (ordno integer, custno integer, amount numeric(10,2), note text)",
+                "INSERT INTO dbo.sqlorders VALUES (101, 1, 50, 'prvá'), (102, 3, 20, NULL), (103, 1, 75.5, NULL), (104, 2, 10, 'ďalšia'), (105, 3, 99.9, NULL), (106, 1, 5, NULL)",
+            })
+            {
+                using (var oCmd = new OdbcCommand(cSQL, oConn))
+                {
+                    oCmd.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+
+    /// <summary>The designer's section: the customers' SQL table from the data dictionary, as a query on the DSN.</summary>
+    protected rpBaseSection SqlSection(__Array aNames)
+    {
+        var oSection = Section();
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpDDTableSelectDlg oDlg) oDlg.OkBtn();
+        };
+        Assert.True(oSection.SelectSource(null, cDir + "DICT.INI", aNames, true));
+        Classmate.Unattended.Respond = null;
+        return oSection;
+    }
+
+    /// <summary>The print's walk of the section over the given fields, the report's expressions tagging the fields it prints.</summary>
+    protected List<string> Print(rpBaseSection oSection, params string[] aFields)
+    {
+        var aFlds = oSection.Fields;
+        oSection.TagUsedFields(aFlds, RT.ALen(aFlds));
+        Rdd.TagUsedFields(aFlds, RT.ALen(aFlds), string.Join("+", aFields));
+        return Walk(oSection, aFields);
+    }
+}
+
+public class RpSqlQueryTests : RpSqlTestBase
+{
+    private static T Field<T>(object o, string cName) => (T)o.GetType().GetField(cName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+    private static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
+
+    /// <summary>The user's answer to the table picker: the table of the name.</summary>
+    private static void PickTable(string cTable)
+    {
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpSQLTablesDlg oDlg)
+            {
+                WF.ListBox oList = WF.Control.FromHandle(oDlg.hWnd).Controls[0].Controls.OfType<WF.ListBox>().First();
+                oList.SelectedItem = cTable;
+                oDlg.OkBtn();
+            }
+        };
+    }
+
+    /// <summary>The rows from the data source's current record to its end.</summary>
+    private List<string> Rows(rpBaseSection oSection, params string[] aFields)
+    {
+        var aRows = new List<string>();
+        if (oSection.oDataSource.EOF) return aRows;
+        do
+        {
+            aRows.Add(string.Join("|", aFields.Select(c => Value(oSection, c))));
+        } while (oSection.oDataSource.SkipNext(oPrinter));
+        return aRows;
+    }
+
+    [Fact]
+    public void QueryOfJoinedTablesWithParameterFilterWalksItsRowsAndRefreshesWhenTheParameterChanges()
+    {
+        var aNames = new __Array();
+        var oSection = SqlSection(aNames);
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        PickTable("dbo.sqlorders");
+        oQuery.oPrimary.Menu_AddSQLTable(__Usual._NIL, aNames);
+        var oCity = new rpVariable(oSection.Id) { cName = "Mesto", nIniPos = 1 };
+        RT.AAdd(oSection.aVars, oCity);
+        Classmate.Unattended.Respond = w =>
+        {
+            if (!(w is rpSQLSelectDlg oDlg)) return;
+            Field<rpSQLSelectTab>(oDlg, "oTPRPSQLSELECTTAB").oDCFilterEdit.TextValue = "\"sqlcustomer\".\"city\" = %MESTO%";
+            var oParams = Field<rpSQLParamTab>(oDlg, "oTPRPSQLPARAMTAB");
+            oParams.oDCNameEdit.TextValue = "Mesto";
+            oParams.oDCExpEdit.TextValue = "Mesto";
+            oParams.AddBtn();
+            oDlg.OkBtn();
+        };
+        oQuery.Menu_SetSQL(__Usual._NIL, aNames);
+        Classmate.Unattended.Respond = null;
+        oSection.oDataSource.SortOrderText = "Sqlorders.Amount desc";
+        string[] aBefore = TempFiles();
+
+        oCity.uValue = "Bratislava";
+        var aRows = Print(oSection, "Customer.Name", "Customer.City", "Sqlorders.Amount");
+        oCity.uValue = "Košice";
+        bool lRefreshed = oSection.RefreshDataOnTrigger(oPrinter);
+        var aKosice = Rows(oSection, "Customer.Name", "Customer.City", "Sqlorders.Amount");
+        oSection.Destroy(aNames);
+
+        Assert.Equal("\"dbo\".\"sqlcustomer\", \"dbo\".\"sqlorders\"", oQuery.cSQLFrom);
+        Assert.Equal("\"dbo\".\"sqlcustomer\".\"custno\" = \"dbo\".\"sqlorders\".\"custno\"", oQuery.cSQLWhere);
+        Assert.Equal(new[] { "Kováč|Bratislava|99.90", "Novák|Bratislava|75.50", "Novák|Bratislava|50", "Kováč|Bratislava|20", "Novák|Bratislava|5" }, aRows);
+        Assert.True(lRefreshed);
+        Assert.Equal(new[] { "Horváth|Košice|10" }, aKosice);
+        Assert.Empty(TempFiles().Except(aBefore));
+    }
+
+    [Fact]
+    public void ChildQueryFollowsItsParentThroughItsRelationIndex()
+    {
+        var aNames = new __Array();
+        var oSection = SqlSection(aNames);
+        File.WriteAllText(cDir + "DICT.INI", "[TABLES]\r\nSQL2=Orders,dbo.sqlorders,dbo.sqlorders," + DSN + "\r\n");
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpDDTableSelectDlg oDlg) oDlg.OkBtn();
+        };
+        oSection.oDataSource.oPrimary.Menu_AddTable(__Usual._NIL, aNames);
+        Classmate.Unattended.Respond = null;
+        var oOrders = (rpSQLQuery)__Usual.ToObject(oSection.oDataSource.oPrimary.aChildTables[0]);
+        string[] aBefore = TempFiles();
+
+        var aRows = Print(oSection, "Customer.Name", "Orders.Ordno", "Orders.Note");
+        oSection.Destroy(aNames);
+
+        Assert.Equal("Orders.Custno", oOrders.cRelationExp);
+        Assert.Equal(new[] { "Novák|101|prvá", "Novák|103|NIL", "Novák|106|NIL", "Horváth|104|ďalšia", "Kováč|102|NIL", "Kováč|105|NIL", "Tóth|NIL|NIL" }, aRows);
+        Assert.Empty(TempFiles().Except(aBefore));
+    }
+}
