@@ -31,7 +31,6 @@ public abstract class RpSqlTestBase : RddTestBase
             CreateTables();
             _lTables = true;
         }
-        File.WriteAllText(cDir + "DICT.INI", "[TABLES]\r\nSQL1=Customer,dbo.sqlcustomer,dbo.sqlcustomer," + DSN + "\r\n");
     }
 
     /// <summary>The tables, and the user DSN on the same database, which hands text over in the runtime's code page 1250.</summary>
@@ -64,8 +63,9 @@ public abstract class RpSqlTestBase : RddTestBase
     }
 
     /// <summary>The designer's section: the customers' SQL table from the data dictionary, as a query on the DSN.</summary>
-    protected rpBaseSection SqlSection(__Array aNames)
+    protected rpBaseSection SqlSection(__Array aNames, string cDriver = DSN)
     {
+        File.WriteAllText(cDir + "DICT.INI", "[TABLES]\r\nSQL1=Customer,dbo.sqlcustomer,dbo.sqlcustomer," + cDriver + "\r\n");
         var oSection = Section();
         Classmate.Unattended.Respond = w =>
         {
@@ -180,4 +180,95 @@ public class RpSqlQueryTests : RpSqlTestBase
         Assert.Equal(new[] { "Novák|101|prvá", "Novák|103|NIL", "Novák|106|NIL", "Horváth|104|ďalšia", "Kováč|102|NIL", "Kováč|105|NIL", "Tóth|NIL|NIL" }, aRows);
         Assert.Empty(TempFiles().Except(aBefore));
     }
+
+    /// <summary>The rows of the query from its current one on: the fields of the names, its first user column and its record number.</summary>
+    private static List<string> QueryRows(rpSQLQuery oQuery, Func<bool> bNext, params string[] aFields)
+    {
+        var aIds = aFields.Select(c => (int)oQuery.aFlds.Select(f => (rpSQLField)__Usual.ToObject(f)).First(f => f.cName == c).Id).ToArray();
+        var aRows = new List<string>();
+        do
+        {
+            aRows.Add(string.Join("|", aIds.Select(n => RT.AsString(oQuery.FieldGet(n)))) + "|" + RT.AsString(oQuery.FieldGet(-1)) + "|" + RT.AsString(oQuery.FieldGet(0)));
+        } while (bNext());
+        return aRows;
+    }
+
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void QueryMovesThroughItsRowsInEachBuffer(bool lScrollable, bool lNullAsDefault)
+    {
+        var aNames = new __Array();
+        var oSection = Section();
+        var oSource = new rpDataSource(oSection, "");
+        oSection.oDataSource = oSource;
+        oSection.nDSID = Rdd.RegisterObject(oSource);
+        var oQuery = lScrollable ? new rpSQLQuery(oSource, "", "", __Usual._NIL) : new ForwardOnlySQLQuery(oSource, "", "", __Usual._NIL);
+        Assert.True(oQuery.SelectSource(null, DSN, "dbo.sqlcustomer", "Customer", aNames));
+        oSource.oPrimary = oQuery;
+        oSource.RebuildTableList();
+        oQuery.SetStringAttribute(2012, "length(\"sqlcustomer\".\"city\")");
+        oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"custno\"");
+        oQuery.SetStringAttribute(2009, lNullAsDefault ? "Y" : "N");
+        Rdd.TagUsedFields(oSource.Fields, RT.ALen(oSource.Fields), "Customer.Name+Customer.Since+Customer.Rating");
+        string[] aBefore = TempFiles();
+
+        Assert.True(oQuery.PrepareData(false, "", false));
+        Assert.True(oQuery.GoTop());
+        var aRows = QueryRows(oQuery, () => oQuery.SkipNext(true), "name", "since", "rating");
+        oQuery.SkipPrior();
+        var aBack = QueryRows(oQuery, () => false, "name");
+        oQuery.GoTo(2);
+        var aSecond = QueryRows(oQuery, () => false, "name");
+        oSection.Destroy(aNames);
+
+        // Texts come padded to their column's width; Horváth has no date and no rating.
+        string cNull = lNullAsDefault ? "  .  .    |0" : "NIL|NIL";
+        Assert.Equal(new[] { "Novák".PadRight(20) + "|15.01.2020|1.50|10|1", "Horváth".PadRight(20) + "|" + cNull + "|6|2", "Kováč".PadRight(20) + "|01.03.2021|2.25|10|3", "Tóth".PadRight(20) + "|30.11.2019|0|6|4" }, aRows);
+        Assert.Equal(new[] { "Tóth".PadRight(20) + "|6|4" }, aBack);
+        Assert.Equal(new[] { "Horváth".PadRight(20) + "|6|2" }, aSecond);
+        Assert.Empty(TempFiles().Except(aBefore));
+    }
 }
+
+/// <summary>The query as on a driver that can't scroll back (no SQLExtendedFetch): its rows are cached in its temporary table.</summary>
+public class ForwardOnlySQLQuery : rpSQLQuery
+{
+    public ForwardOnlySQLQuery(params __Usual[] args) : base(args) { }
+
+    public override bool Scrollable => false;
+}
+
+public class RpSqlConnectionTests : RpSqlTestBase
+{
+    private const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+    /// <summary>The ODBC environment and connection handles of the program's connection, as the program hands them to the library.</summary>
+    private static IntPtr[] ProgramHandles()
+    {
+        var oConn = (OdbcConnection)typeof(VO.SQLConnection).GetField("_conn", Private).GetValue(Global.Functions.oSpojenie1);
+        var oDbc = (System.Runtime.InteropServices.SafeHandle)typeof(OdbcConnection).GetField("_connectionHandle", Private).GetValue(oConn);
+        var oEnv = (System.Runtime.InteropServices.SafeHandle)oDbc.GetType().BaseType.GetField("_parentHandle", Private).GetValue(oDbc);
+        return new[] { oEnv.DangerousGetHandle(), oDbc.DangerousGetHandle() };
+    }
+
+    [Fact]
+    public void ProgramsConnectionHandedToTheLibraryRunsItsQueries()
+    {
+        IntPtr[] aHandles = ProgramHandles();
+        Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", aHandles[0], aHandles[1]));
+        var aNames = new __Array();
+        var oSection = SqlSection(aNames, "DANE");
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"custno\"");
+
+        var aRows = Print(oSection, "Customer.Custno", "Customer.Rating");
+        oSection.Destroy(aNames);
+        Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", IntPtr.Zero, IntPtr.Zero));
+
+        Assert.Equal("Dane", oQuery.cDriver);
+        Assert.Equal(new[] { "1|1.50", "2|NIL", "3|2.25", "4|0" }, aRows);
+        Assert.Equal(4, (int)Prostredie.Hodnota("select count(*) from dbo.sqlcustomer"));
+    }
+}
+
