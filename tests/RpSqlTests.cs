@@ -76,6 +76,39 @@ public abstract class RpSqlTestBase : RddTestBase
         return oSection;
     }
 
+    /// <summary>A control field of a dialog (most are protected).</summary>
+    protected static T Field<T>(object o, string cName) => (T)o.GetType().GetField(cName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+    protected static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
+
+    /// <summary>The dialog's WinForms controls, from its window down.</summary>
+    protected static IEnumerable<WF.Control> Controls(Classmate.cWindow oWindow) => All(WF.Control.FromHandle(oWindow.hWnd));
+
+    private static IEnumerable<WF.Control> All(WF.Control oControl) => oControl.Controls.Cast<WF.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+    /// <summary>The user's answer to the table picker: the table of the name.</summary>
+    protected static void PickTable(string cTable)
+    {
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpSQLTablesDlg oDlg)
+            {
+                Controls(oDlg).OfType<WF.ListBox>().First().SelectedItem = cTable;
+                oDlg.OkBtn();
+            }
+        };
+    }
+
+    /// <summary>The designer's query of the customers with their orders joined by their common column.</summary>
+    protected rpBaseSection JoinedSection(__Array aNames)
+    {
+        var oSection = SqlSection(aNames);
+        PickTable("dbo.sqlorders");
+        ((rpSQLQuery)oSection.oDataSource.oPrimary).oPrimary.Menu_AddSQLTable(__Usual._NIL, aNames);
+        Classmate.Unattended.Respond = null;
+        return oSection;
+    }
+
     /// <summary>The print's walk of the section over the given fields, the report's expressions tagging the fields it prints.</summary>
     protected List<string> Print(rpBaseSection oSection, params string[] aFields)
     {
@@ -88,23 +121,6 @@ public abstract class RpSqlTestBase : RddTestBase
 
 public class RpSqlQueryTests : RpSqlTestBase
 {
-    private static T Field<T>(object o, string cName) => (T)o.GetType().GetField(cName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
-
-    private static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
-
-    /// <summary>The user's answer to the table picker: the table of the name.</summary>
-    private static void PickTable(string cTable)
-    {
-        Classmate.Unattended.Respond = w =>
-        {
-            if (w is rpSQLTablesDlg oDlg)
-            {
-                WF.ListBox oList = WF.Control.FromHandle(oDlg.hWnd).Controls[0].Controls.OfType<WF.ListBox>().First();
-                oList.SelectedItem = cTable;
-                oDlg.OkBtn();
-            }
-        };
-    }
 
     /// <summary>The rows from the data source's current record to its end.</summary>
     private List<string> Rows(rpBaseSection oSection, params string[] aFields)
@@ -269,6 +285,117 @@ public class RpSqlConnectionTests : RpSqlTestBase
         Assert.Equal("Dane", oQuery.cDriver);
         Assert.Equal(new[] { "1|1.50", "2|NIL", "3|2.25", "4|0" }, aRows);
         Assert.Equal(4, (int)Prostredie.Hodnota("select count(*) from dbo.sqlcustomer"));
+    }
+}
+
+public class RpSqlDesignTests : RpSqlTestBase
+{
+    [Fact]
+    public void JoinEditorMakesAnOuterJoinThatKeepsCustomersWithoutOrders()
+    {
+        var aNames = new __Array();
+        var oSection = JoinedSection(aNames);
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        var oOrders = (rpSQLTable)__Usual.ToObject(oQuery.oPrimary.aChildTables[0]);
+        var aPairs = new List<string>();
+        Classmate.Unattended.Respond = w =>
+        {
+            if (!(w is rpSQLRelationshipDlg oDlg)) return;
+            var aLists = Controls(oDlg).OfType<WF.ListBox>().ToList();
+            aPairs.Add(string.Join(" ", aLists.Select(l => (string)l.Items[0])));
+            Field<Classmate.cRadioButton>(oDlg, "oCCLOuterBtn").Pressed = true;
+            oDlg.OkBtn();
+        };
+        oOrders.Menu_SetRelationship(__Usual._NIL, aNames);
+        Classmate.Unattended.Respond = null;
+        oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"custno\", \"sqlorders\".\"ordno\"");
+        string cSelect = "";
+
+        var aRows = Print(oSection, "Customer.Name", "Sqlorders.Ordno");
+        oQuery.GetStringAttribute(2015, ref cSelect);
+        oSection.Destroy(aNames);
+
+        Assert.Equal(new[] { "Custno = Custno" }, aPairs);
+        Assert.Equal("4", oOrders.cJoinType);
+        Assert.Equal("\"dbo\".\"sqlcustomer\" LEFT OUTER JOIN \"dbo\".\"sqlorders\" ON (\"dbo\".\"sqlcustomer\".\"custno\" = \"dbo\".\"sqlorders\".\"custno\")", oQuery.cSQLFrom);
+        Assert.Equal("", oQuery.cSQLWhere);
+        Assert.Equal("SELECT \"dbo\".\"sqlcustomer\".\"name\", \"dbo\".\"sqlorders\".\"ordno\" FROM " + oQuery.cSQLFrom + " ORDER BY \"sqlcustomer\".\"custno\", \"sqlorders\".\"ordno\"", cSelect);
+        Assert.Equal(new[] { "Novák|101", "Novák|103", "Novák|106", "Horváth|104", "Kováč|102", "Kováč|105", "Tóth|NIL" }, aRows);
+    }
+
+    [Fact]
+    public void DialogsOpenWithTheirControlsAndActOnTheQuery()
+    {
+        var aNames = new __Array();
+        var oSection = JoinedSection(aNames);
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        var aTables = new List<string>();
+        Classmate.Unattended.Respond = w =>
+        {
+            if (!(w is rpSQLTablesDlg oDlg)) return;
+            aTables.AddRange(Controls(oDlg).OfType<WF.ListBox>().First().Items.Cast<string>());
+            oDlg.CancelBtn();
+        };
+        rpSQLTable oNotAdded = oQuery.AddSQLTable(null, oQuery.oPrimary, "", "", aNames);
+        string cShownUser = null;
+        Classmate.Unattended.Respond = w =>
+        {
+            if (!(w is rpSQLLoginDlg oDlg)) return;
+            var aEdits = Controls(oDlg).OfType<WF.TextBox>().ToList();
+            cShownUser = aEdits[0].Text;
+            aEdits[0].Text = "report";
+            aEdits[1].Text = "secret";
+            oDlg.OkBtn();
+        };
+        oQuery.Menu_SetLogin(__Usual._NIL, aNames);
+        int nTabs = 0;
+        string cShownSQL = null;
+        Classmate.Unattended.Respond = w =>
+        {
+            if (!(w is rpSQLSelectDlg oDlg)) return;
+            var oTabs = Controls(oDlg).OfType<WF.TabControl>().Single();
+            var oQueryTab = Field<rpSQLSelectTab>(oDlg, "oTPRPSQLSELECTTAB");
+            nTabs = oTabs.TabPages.Count;
+            oQueryTab.oDCFilterEdit.TextValue = "\"nosuch\" = 1";
+            oDlg.TestBtn();
+            oQueryTab.oDCFilterEdit.TextValue = "\"sqlorders\".\"amount\" > 20";
+            oDlg.TestBtn();
+            oTabs.SelectedIndex = 2;
+            cShownSQL = Field<rpSQLShowSQLTab>(oDlg, "oTPRPSQLSHOWSQLTAB").oDCSQLEdit.TextValue;
+            oDlg.OkBtn();
+        };
+        Classmate.Unattended.Messages.Clear();
+        oQuery.Menu_SetSQL(__Usual._NIL, aNames);
+        var aMessages = Classmate.Unattended.Messages.ToList();
+        var oStatement = new rpSQLStatement(oQuery.oConnection);
+        Assert.True(oStatement.Prepare("select count(*) from dbo.sqlcustomer", new __Array()));
+        var oWait = new rpSQLExecWaitDlg(__Usual._NIL);
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpSQLExecWaitDlg oDlg) oDlg.OnTimer(new Classmate.cEvent());
+        };
+        oWait.InitParams(oStatement);
+        Classmate.Unattended.Respond = null;
+        oStatement.Close();
+        oSection.oDataSource.SortOrderText = "Sqlorders.Amount";
+
+        var aRows = Print(oSection, "Customer.Name", "Sqlorders.Amount");
+        oSection.Destroy(aNames);
+
+        Assert.Null(oNotAdded);
+        Assert.Contains("dbo.sqlcustomer", aTables);
+        Assert.Contains("dbo.sqlorders", aTables);
+        Assert.Equal("dane", cShownUser);
+        Assert.Equal("report", oQuery.cUserID);
+        Assert.Equal("secret", oQuery.cPassword);
+        Assert.Equal(3, nTabs);
+        Assert.Equal(2, aMessages.Count);
+        Assert.Contains("column \"nosuch\" does not exist", aMessages[0]);
+        Assert.Equal(": ", aMessages[1]);
+        Assert.StartsWith("SELECT * \r\nFROM \"dbo\".\"sqlcustomer\", \"dbo\".\"sqlorders\" \r\nWHERE (", cShownSQL);
+        Assert.Contains("\r\nAND (\"sqlorders\".\"amount\" > 20)", cShownSQL);
+        Assert.Equal(0, oWait.Result);
+        Assert.Equal(new[] { "Novák|50", "Novák|75.50", "Kováč|99.90" }, aRows);
     }
 }
 
