@@ -282,6 +282,7 @@ public class RpSqlConnectionTests : RpSqlTestBase
         oSection.Destroy(aNames);
         Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", IntPtr.Zero, IntPtr.Zero));
 
+        Assert.Contains(Rdd.aDataSourceList, x => (string)((__Array)x)[0] == "SQL Data Source");
         Assert.Equal("Dane", oQuery.cDriver);
         Assert.Equal(new[] { "1|1.50", "2|NIL", "3|2.25", "4|0" }, aRows);
         Assert.Equal(4, (int)Prostredie.Hodnota("select count(*) from dbo.sqlcustomer"));
@@ -396,6 +397,77 @@ public class RpSqlDesignTests : RpSqlTestBase
         Assert.Contains("\r\nAND (\"sqlorders\".\"amount\" > 20)", cShownSQL);
         Assert.Equal(0, oWait.Result);
         Assert.Equal(new[] { "Novák|50", "Novák|75.50", "Kováč|99.90" }, aRows);
+    }
+
+    [Fact]
+    public void SavedQueryLoadsConnectsAndWalksTheSame()
+    {
+        var aNames = new __Array();
+        var oSection = JoinedSection(aNames);
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        oQuery.SetStringAttribute(2004, "\"sqlcustomer\".\"city\" = %MESTO%");
+        RT.AAdd(oQuery.aSQLParams, new rpSQLParameter("MESTO", "'Bratislava'"));
+        oSection.oDataSource.SortOrderText = "Sqlorders.Ordno desc";
+        var oIO = new rpFileIO();
+        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 1));
+        oSection.ExportCfg(oIO);
+        oIO.FileClose();
+        var aRows = Print(oSection, "Customer.Name", "Sqlorders.Ordno");
+        oSection.Destroy(aNames);
+
+        var oLoaded = Section();
+        oIO = new rpFileIO();
+        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 0));
+        oLoaded.ImportCfg(oIO, 1, 1, cDir, cDir, "");
+        oIO.FileClose();
+        var aLoadedNames = new __Array();
+        Assert.True(oLoaded.Connect2Source(null, cDir, cDir, aLoadedNames));
+        string cConnected = string.Join(",", aLoadedNames.Select(x => (string)x));
+        Assert.True(oIO.FileOpen(cDir + "AGAIN.RPT", 1));
+        oLoaded.ExportCfg(oIO);
+        oIO.FileClose();
+        var aLoadedRows = Print(oLoaded, "Customer.Name", "Sqlorders.Ordno");
+        oLoaded.Destroy(aLoadedNames);
+
+        Assert.Equal(File.ReadAllText(cDir + "SAVED.RPT"), File.ReadAllText(cDir + "AGAIN.RPT"));
+        Assert.Contains("rpSQLQuery03    4dane    4dane", File.ReadAllText(cDir + "SAVED.RPT"));
+        Assert.Equal("RP011,CUSTOMER,SQLORDERS", cConnected);
+        Assert.Equal(new[] { "Novák|106", "Kováč|105", "Novák|103", "Kováč|102", "Novák|101" }, aRows);
+        Assert.Equal(aRows, aLoadedRows);
+    }
+
+    [Fact]
+    public void AttributesGiveAndSetTheQuerysDefinition()
+    {
+        var aNames = new __Array();
+        var oSection = JoinedSection(aNames);
+        var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        string cClass = "", cSource = "", cPrimary = "", cDelimiter = "", cWhere = "", cSelect = "";
+        int nValue = 0;
+
+        Assert.True(oQuery.GetStringAttribute(1011, ref cClass));
+        Assert.True(oQuery.GetStringAttribute(2000, ref cSource));
+        Assert.True(oQuery.GetStringAttribute(2014, ref cPrimary));
+        Assert.True(oQuery.GetStringAttribute(2002, ref cDelimiter));
+        Assert.True(oQuery.GetStringAttribute(2010, ref cWhere));
+        Assert.False(oQuery.GetIntAttribute(2003, ref nValue));
+        Assert.True(oQuery.SetStringAttribute(2004, "\"sqlcustomer\".\"city\" <> 'Košice'"));
+        Assert.True(oQuery.SetStringAttribute(2003, "Y"));
+        Assert.True(oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"name\""));
+        Assert.True(oQuery.SetStringAttribute(2013, "report"));
+        Assert.False(oQuery.SetIntAttribute(2003, 1));
+        var aRows = Print(oSection, "Customer.Name");
+        Assert.True(oQuery.GetStringAttribute(2015, ref cSelect));
+        oSection.Destroy(aNames);
+
+        Assert.Equal("rpSQLQuery", cClass);
+        Assert.Equal("rp011", cSource);
+        Assert.Equal("Customer", cPrimary);
+        Assert.Equal("\"", cDelimiter);
+        Assert.Equal("\"dbo\".\"sqlcustomer\".\"custno\" = \"dbo\".\"sqlorders\".\"custno\"", cWhere);
+        Assert.Equal("report", oQuery.cUserID);
+        Assert.Equal("SELECT DISTINCT \"dbo\".\"sqlcustomer\".\"name\" FROM " + oQuery.cSQLFrom + " WHERE (" + cWhere + ") AND (\"sqlcustomer\".\"city\" <> 'Košice') ORDER BY \"sqlcustomer\".\"name\"", cSelect);
+        Assert.Equal(new[] { "Kováč", "Novák" }, aRows);
     }
 }
 
