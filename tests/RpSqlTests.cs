@@ -121,7 +121,6 @@ public abstract class RpSqlTestBase : RddTestBase
 
 public class RpSqlQueryTests : RpSqlTestBase
 {
-
     /// <summary>The rows from the data source's current record to its end.</summary>
     private List<string> Rows(rpBaseSection oSection, params string[] aFields)
     {
@@ -138,10 +137,8 @@ public class RpSqlQueryTests : RpSqlTestBase
     public void QueryOfJoinedTablesWithParameterFilterWalksItsRowsAndRefreshesWhenTheParameterChanges()
     {
         var aNames = new __Array();
-        var oSection = SqlSection(aNames);
+        var oSection = JoinedSection(aNames);
         var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
-        PickTable("dbo.sqlorders");
-        oQuery.oPrimary.Menu_AddSQLTable(__Usual._NIL, aNames);
         var oCity = new rpVariable(oSection.Id) { cName = "Mesto", nIniPos = 1 };
         RT.AAdd(oSection.aVars, oCity);
         Classmate.Unattended.Respond = w =>
