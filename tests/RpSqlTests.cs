@@ -370,7 +370,7 @@ public class RpSqlDesignTests : RpSqlTestBase
         var oWait = new rpSQLExecWaitDlg(__Usual._NIL);
         Classmate.Unattended.Respond = w =>
         {
-            if (w is rpSQLExecWaitDlg oDlg) oDlg.OnTimer(new Classmate.cEvent());
+            if (w is rpSQLExecWaitDlg oDlg && oDlg.IsVisible()) oDlg.OnTimer(new Classmate.cEvent());
         };
         oWait.InitParams(oStatement);
         Classmate.Unattended.Respond = null;

@@ -22,8 +22,7 @@ namespace Classmate_Function
             string p = XSharp.RT.Functions.LocalPath(cFile);
             try
             {
-                if (!File.Exists(p) && Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(p))))
-                    p = Array.Find(Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(p))), f => string.Equals(Path.GetFileName(f), Path.GetFileName(p), StringComparison.OrdinalIgnoreCase)) ?? p;
+                if (!File.Exists(p)) p = ExistingCase(p);
                 if (!File.Exists(p)) return false;
                 File.Delete(p);
                 return true;
@@ -36,6 +35,14 @@ namespace Classmate_Function
             {
                 return false;
             }
+        }
+
+        /// <summary>The file of the path's folder whose name differs from the path's only in case; the path when there is none.</summary>
+        private static string ExistingCase(string p)
+        {
+            string cFolder = Path.GetDirectoryName(Path.GetFullPath(p));
+            if (!Directory.Exists(cFolder)) return p;
+            return Array.Find(Directory.GetFiles(cFolder), f => string.Equals(Path.GetFileName(f), Path.GetFileName(p), StringComparison.OrdinalIgnoreCase)) ?? p;
         }
 
         private static int NameStart(string c) => Math.Max(c.LastIndexOf('\\'), Math.Max(c.LastIndexOf('/'), c.LastIndexOf(':'))) + 1;
