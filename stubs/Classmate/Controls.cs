@@ -12,7 +12,7 @@ using SD = System.Drawing;
 namespace Classmate
 {
     /// <summary>A control of a window, identified by its ControlID; NameSym names the owner's handler of its clicks.</summary>
-    public unsafe class cControl : cWindow
+    public unsafe partial class cControl : cWindow
     {
         private static WF.ToolTip _toolTip;
         public int ControlID { get; }
@@ -102,7 +102,7 @@ namespace Classmate
         protected override WF.Control CreateNative() => new WF.PictureBox { Image = SD.SystemIcons.Warning.ToBitmap(), Width = 36, Height = 36 };
     }
 
-    public class cSingleLineEdit : cControl
+    public partial class cSingleLineEdit : cControl
     {
         public cSingleLineEdit(params __Usual[] args) : base(args)
         {
@@ -339,7 +339,7 @@ namespace Classmate
     }
 
     /// <summary>A list box whose items can be dragged; the drag start reaches the owner's OnControlItemDrag.</summary>
-    public class cDragDropListBox : cListBox
+    public partial class cDragDropListBox : cListBox
     {
         private SD.Point _down;
         private int _downItem = -1;
@@ -373,7 +373,7 @@ namespace Classmate
     }
 
     /// <summary>A drop-down list of texts, each with a value.</summary>
-    public class cComboBox : cControl
+    public partial class cComboBox : cControl
     {
         private readonly List<__Usual> aValues = new List<__Usual>();
 
@@ -409,13 +409,18 @@ namespace Classmate
             }
         }
 
-        public string CurrentItem => Cb.SelectedIndex < 0 ? "" : (string)Cb.Items[Cb.SelectedIndex];
+        /// <summary>The text of the selected item; setting it selects the item of that text.</summary>
+        public string CurrentItem
+        {
+            get => Cb.SelectedIndex < 0 ? "" : (string)Cb.Items[Cb.SelectedIndex];
+            set => CurrentItemNo = Cb.Items.IndexOf(value ?? "");
+        }
 
         public __Usual CurrentItemValue => Cb.SelectedIndex < 0 ? __Usual._NIL : aValues[Cb.SelectedIndex];
     }
 
     /// <summary>Tabs, each holding a dialog as its page.</summary>
-    public class cTabControl : cControl
+    public partial class cTabControl : cControl
     {
         public cTabControl(params __Usual[] args) : base(args)
         {

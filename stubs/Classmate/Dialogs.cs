@@ -57,7 +57,7 @@ namespace Classmate
             }
         }
 
-        private string FilterText()
+        protected string FilterText()
         {
             if (_filters == null) return "";
             var parts = _filters.Where(f => f.IsArray && !string.IsNullOrEmpty((string)f[1]))

@@ -10,7 +10,7 @@ using WF = System.Windows.Forms;
 
 namespace Classmate_Function
 {
-    public static class Functions
+    public static partial class Functions
     {
         public static string UpperTrim(string c) => (c ?? "").Trim().ToUpper();
 
@@ -95,7 +95,7 @@ namespace Classmate_Function
 
 namespace Classmate_Gui
 {
-    public static class Functions
+    public static partial class Functions
     {
         private static IntPtr _dragText;
 
@@ -157,7 +157,7 @@ namespace Classmate_Gui
 
 namespace Classmate_Ole
 {
-    public static class Functions
+    public static partial class Functions
     {
         /// <summary>The interface id of OLE's IDataObject.</summary>
         public const string IID_IDataObject = "{0000010E-0000-0000-C000-000000000046}";

@@ -1,5 +1,5 @@
 // Stand-in for the Classmate utility classes the report library uses: INI files (read and
-// written as real files), the error class, the printer's cancel flag, bitmaps, and the drag and
+// written as real files), the error class, bitmaps, and the drag and
 // drop data (a data object of one registered clipboard format, also seen by COM as IDataObject).
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ using SD = System.Drawing;
 namespace Classmate
 {
     /// <summary>An INI file: [sections] of key=value lines, names without regard to case.</summary>
-    public class cIniFile
+    public partial class cIniFile
     {
         private readonly string _file;
 
@@ -99,6 +99,12 @@ namespace Classmate
             var entry = new KeyValuePair<string, string>(cKey, cValue ?? "");
             if (n < 0) entries.Add(entry);
             else entries[n] = entry;
+            Write(sections);
+            return true;
+        }
+
+        private void Write(List<KeyValuePair<string, List<KeyValuePair<string, string>>>> sections)
+        {
             var sb = new StringBuilder();
             foreach (var s in sections)
             {
@@ -107,7 +113,6 @@ namespace Classmate
                 sb.Append("\r\n");
             }
             File.WriteAllText(_file, sb.ToString(), XSharp.RT.Functions.FileEncoding);
-            return true;
         }
     }
 
@@ -115,12 +120,6 @@ namespace Classmate
     public class CmError : XSharp.Error
     {
         public CmError() : base() { }
-    }
-
-    /// <summary>The printer; Quit is set when the user cancels the print job.</summary>
-    public class cPrinter
-    {
-        public virtual bool Quit { get; set; }
     }
 
     /// <summary>A bitmap, drawn on a device context.</summary>

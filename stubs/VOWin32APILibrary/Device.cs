@@ -756,10 +756,21 @@ namespace VOWin32APILibrary
             return (void*)DeviceContexts.Add(oFont);
         }
 
-        /// <summary>Fills the LOGFONT of a font (up to cbBuffer bytes); with no buffer, returns its size.</summary>
+        /// <summary>Fills the LOGFONT of a font, LOGPEN of a pen or LOGBRUSH of a brush (up to cbBuffer bytes); with no buffer, returns its size.</summary>
         public static unsafe int GetObject(void* hgdiobj, int cbBuffer, void* lpvObject)
         {
-            var oFont = DeviceContexts.Get<GdiFont>(hgdiobj);
+            object oObject = DeviceContexts.Get((IntPtr)hgdiobj);
+            if (oObject is GdiPen oPen)
+            {
+                _winLOGPEN sPen = new _winLOGPEN { lopnStyle = (uint)oPen.Style, lopnWidth = new _winPOINT { x = oPen.Width }, lopnColor = oPen.Color };
+                return CopyObject(&sPen, sizeof(_winLOGPEN), cbBuffer, lpvObject);
+            }
+            if (oObject is GdiBrush oBrush)
+            {
+                _winLOGBRUSH sBrush = new _winLOGBRUSH { lbStyle = (uint)oBrush.Style, lbColor = oBrush.Color, lbHatch = (IntPtr)oBrush.Hatch };
+                return CopyObject(&sBrush, sizeof(_winLOGBRUSH), cbBuffer, lpvObject);
+            }
+            var oFont = oObject as GdiFont;
             if (oFont == null)
             {
                 return 0;
@@ -786,6 +797,17 @@ namespace VOWin32APILibrary
             Marshal.Copy(aFace, 0, (IntPtr)sFont.lfFaceName, Math.Min(aFace.Length, 31));
             int nCopy = Math.Min(cbBuffer, sizeof(_winLOGFONT));
             Buffer.MemoryCopy(&sFont, lpvObject, nCopy, nCopy);
+            return nCopy;
+        }
+
+        private static unsafe int CopyObject(void* pObject, int nSize, int cbBuffer, void* lpvObject)
+        {
+            if (lpvObject == null)
+            {
+                return nSize;
+            }
+            int nCopy = Math.Min(cbBuffer, nSize);
+            Buffer.MemoryCopy(pObject, lpvObject, nCopy, nCopy);
             return nCopy;
         }
 
@@ -1126,10 +1148,10 @@ namespace VOWin32APILibrary
             return Text(hdc, X, Y, fuOptions, lprc, cText.Length > cbCount ? cText.Substring(0, (int)cbCount) : cText, lpDx);
         }
 
-        /// <summary>gdi32's ExtTextOutA: lpString points to nCount bytes of ANSI text. ETO_OPAQUE 2, ETO_CLIPPED 4.</summary>
+        /// <summary>gdi32's ExtTextOutA: lpString points to nCount bytes of ANSI text (the program's code page 1250). ETO_OPAQUE 2, ETO_CLIPPED 4.</summary>
         public static unsafe bool ExtTextOutA(void* hdc, int X, int Y, uint fOptions, void* lprc, void* lpString, uint nCount, int* lpDx)
         {
-            return Text(hdc, X, Y, fOptions, (_winRECT*)lprc, lpString == null ? "" : Marshal.PtrToStringAnsi((IntPtr)lpString, (int)nCount), lpDx);
+            return Text(hdc, X, Y, fOptions, (_winRECT*)lprc, lpString == null ? "" : XSharp.RT.Functions.AnsiEncoding.GetString((byte*)lpString, (int)nCount), lpDx);
         }
 
         /// <summary>gdi32's TextOutA: lpString points to nCount bytes of ANSI text.</summary>

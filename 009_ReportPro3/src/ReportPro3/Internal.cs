@@ -145,6 +145,13 @@ namespace ReportPro3
 		public struct ParaTabBuffer
 		{
 			public int FixedElementField;
+
+			/// <summary>The tab stop nIndex (0-based) of the 20.</summary>
+			public unsafe int this[int nIndex]
+			{
+				get { fixed (int* p = &FixedElementField) return p[nIndex]; }
+				set { fixed (int* p = &FixedElementField) p[nIndex] = value; }
+			}
 		}
 	}
 	[VoStruct(20, 4)]

@@ -10,13 +10,13 @@ namespace ReportPro3
 		#region DEFINES
 		private const int MAX_TAB_COUNT = 19;
 
-		private const uint RTF_STATE_SIZE = 236;
-		private const int CHAR_PROP_SIZE = 44;
-		private const int PARA_PROP_SIZE = 120;
-		private const int SECT_PROP_SIZE = 20;
+		private static readonly uint RTF_STATE_SIZE = (uint)sizeof(RTFState);
+		private static readonly int CHAR_PROP_SIZE = sizeof(DFTCharProp);
+		private static readonly int PARA_PROP_SIZE = sizeof(DFTParaProp);
+		private static readonly int SECT_PROP_SIZE = sizeof(DFTSectProp);
 		private const int TAB_SIZE = 4;
-		private const uint FONT_TABLE_SIZE = 52;
-		private const uint COLOR_TABLE_SIZE = 8;
+		private static readonly uint FONT_TABLE_SIZE = (uint)sizeof(DFTFontTable);
+		private static readonly uint COLOR_TABLE_SIZE = (uint)sizeof(DFTColorTable);
 		private const int FONT_NAME_OFFSET = 16;
 
 		// GMEM_MOVEABLE | GMEM_NODISCARD
@@ -474,7 +474,7 @@ namespace ReportPro3
 				if (ptrGlobal != null)
 				{
 					ptrRTF = Win32.GlobalLock(ptrGlobal);
-					byte[] aSource = System.Text.Encoding.Default.GetBytes(cString);
+					byte[] aSource = RT.AnsiEncoding.GetBytes(cString);
 					fixed (byte* ptrSource = aSource)
 					{
 						Win32.RtlCopyMemory(ptrRTF, ptrSource, nRTFSize);

@@ -957,7 +957,7 @@ namespace ReportPro3
         }
     }
 
-    public class rpGroup
+    public partial class rpGroup
     {
         public string cName;
         public string cOldName;
@@ -1047,7 +1047,7 @@ namespace ReportPro3
         }
     }
 
-    public class rpLine : rpRectangle
+    public partial class rpLine : rpRectangle
     {
         public int ArrowStyle;
 

@@ -105,7 +105,7 @@ public class rpAPrintServer : cPrintServer
         // returns, so the native callback pointer stays valid.
         fnEMFEnumProc = ReportPro3_Designer.MetafileRecordPlayer.rpAMFEnumerator;
         fnAMFEnumeratorPtr = Marshal.GetFunctionPointerForDelegate(fnEMFEnumProc);
-        EnumEnhMetaFile(((DeviceContext)oPrinter).DeviceContext, PageExport->hMetaFile, (void*)fnAMFEnumeratorPtr, 0, (VO._winRECT*)&(emh.rclBounds));
+        EnumEnhMetaFile(((DeviceContext)oPrinter).DeviceContext, PageExport->hMetaFile, (void*)fnAMFEnumeratorPtr, null, (VO._winRECT*)&(emh.rclBounds));
         GC.KeepAlive(fnEMFEnumProc);
         // Returns -2 after the last page and -1 to continue.
         if (nPageNo == oViewerControl.LastPageNo)

@@ -13,7 +13,7 @@ namespace ReportPro3;
 /// width with a vertical scroll bar, and 2 is full size with both scroll bars. Scroll positions are
 /// in quarter-inch steps, and nPixels2Left/nPixels2Top are the pixel offsets of the visible part.
 /// </summary>
-public class rpAViewerPage : cCustomControl
+public partial class rpAViewerPage : cCustomControl
 {
 
     protected rpArchiveViewerControl oViewer;

@@ -7,7 +7,7 @@ namespace ReportPro3
     /// <summary>
     /// Preview toolbar whose button order is fixed by the sequence of AddItem calls below.
     /// </summary>
-    public class rpAViewerToolBar : cPreviewToolBar
+    public partial class rpAViewerToolBar : cPreviewToolBar
     {
         public override void AddToolbarItems()
         {

@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.RT;
 
 namespace ReportPro3 {
-    public class rpColField : rpFixedField {
+    public partial class rpColField : rpFixedField {
         protected rpDataSourceCT oDataSource;
         #region Constructor
 

@@ -1,6 +1,6 @@
 namespace ReportPro3
 {
-    public class rpCrossTabSection : ReportPro3.rpSection
+    public partial class rpCrossTabSection : ReportPro3.rpSection
     {
         public override string AbstractName
         {

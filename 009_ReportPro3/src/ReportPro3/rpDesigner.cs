@@ -143,6 +143,7 @@ namespace ReportPro3
             int __pcount = _p_args != null ? _p_args.Length : 0;
             XSharp.__Usual oParent = __pcount >= 1 ? _p_args[0] : XSharp.__Usual._NIL;
             XSharp.__Usual nStyle = __pcount >= 2 ? _p_args[1] : XSharp.__Usual._NIL;
+            this.aUndo = XSharp.RT.Functions.ArrayNew(10u);
         }
         public virtual bool _NewReport(int nReportType, string cDataDict)
         {
@@ -164,9 +165,9 @@ namespace ReportPro3
             // ADel(aUndo, 1)                      
             XSharp.RT.Functions.ADel(this.aUndo,1u);
             // aUndo[10] := TempFile("UND")       
-            this.aUndo[10] = ReportPro3_Rdd.Functions.TempFile("UND");
+            this.aUndo[9] = ReportPro3_Rdd.Functions.TempFile("UND");
             // oRpReport:WriteRpt2File(aUndo[10])  
-            this.oRpReport.WriteRpt2File(((string) this.aUndo[10]));
+            this.oRpReport.WriteRpt2File(((string) this.aUndo[9]));
         }
         public override bool Destroy()
         {

@@ -3,7 +3,7 @@ namespace ReportPro3
     /// <summary>
     /// Ellipse drawn inside a rectangle's borders, with an optional shadow drawn underneath it.
     /// </summary>
-    public class rpEllipse : ReportPro3.rpRectangle
+    public partial class rpEllipse : ReportPro3.rpRectangle
     {
         public override XSharp.__Array Attributes
         {
@@ -36,7 +36,7 @@ namespace ReportPro3
         /// Returns the bottom edge of the border so the band can track how tall it has grown; a
         /// reprint returns 0 and draws nothing.
         /// </summary>
-        public override int Print(ReportPro3.rpPrinter oDC, int nXOffset, int nYOffset, int nMaxPos, bool lRePrint, string cReserved)
+        public override unsafe int Print(ReportPro3.rpPrinter oDC, int nXOffset, int nYOffset, int nMaxPos, bool lRePrint, string cReserved)
         {
             int hOldRop;
             int nX1;

@@ -4,7 +4,7 @@ namespace ReportPro3
     /// Cross-tab section printed inside a box on another report's page, starting from the position
     /// given in PrintInit.
     /// </summary>
-    public class rpEmbeddedCTSection : ReportPro3.rpCrossTabSection
+    public partial class rpEmbeddedCTSection : ReportPro3.rpCrossTabSection
     {
         public ReportPro3.rpEmbeddedSectionObj oOwnerObj;
         protected int nYPosition;

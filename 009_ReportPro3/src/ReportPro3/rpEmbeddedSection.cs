@@ -3,7 +3,7 @@ namespace ReportPro3
     /// <summary>
     /// Sub-report section printed inside an embedded object box on the parent page.
     /// </summary>
-    public class rpEmbeddedSection : ReportPro3.rpSection
+    public partial class rpEmbeddedSection : ReportPro3.rpSection
     {
         protected ReportPro3.rpEmbeddedSectionObj oOwnerObj;
         protected int nYPosition;

@@ -10,7 +10,7 @@ namespace ReportPro3
 	/// Hosts a sub-report section inside a layout; the nested section is created on load, added to
 	/// the report's section list and printed into this object's client rectangle.
 	/// </summary>
-	public class rpEmbeddedSectionObj : rpRectangle
+	public partial class rpEmbeddedSectionObj : rpRectangle
 	{
 		public rpEmbeddedSection oSection;
 

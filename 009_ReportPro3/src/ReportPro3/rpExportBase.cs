@@ -160,7 +160,7 @@ namespace ReportPro3
 					// sSelf is passed as the callback data so the enumerator can find this
 					// instance through its GC handle; exceptions from the callbacks count as
 					// failure.
-					lResult = EnumEnhMetaFile(_hMemDC, hMetaFile, (void*)pExport, (int)sSelf, (_winRECT*)&lpENHMETAHEADER.rclBounds);
+					lResult = EnumEnhMetaFile(_hMemDC, hMetaFile, (void*)pExport, sSelf, (_winRECT*)&lpENHMETAHEADER.rclBounds);
 				}
 				catch
 				{

@@ -13,7 +13,7 @@ namespace ReportPro3
 	/// Writes pages as HTML, placing text records in tables with cell widths converted from page
 	/// units to pixels.
 	/// </summary>
-	public class rpExportHTML : rpExportBase
+	public partial class rpExportHTML : rpExportBase
 	{
 		protected int nAvgCharWidth;
 		protected int nAvgCharHeight;
@@ -106,7 +106,7 @@ namespace ReportPro3
 		{
 			_winLOGFONT lpLOGFONT;
 			GetObject(hFont, sizeof(_winLOGFONT), &lpLOGFONT);
-			cFontName = Psz2String(lpLOGFONT.lfFaceName);
+			cFontName = Psz2String(new __Psz((System.IntPtr)lpLOGFONT.lfFaceName));
 			nFontSize = (int)Abs(lpLOGFONT.lfHeight);
 			lBold = lpLOGFONT.lfWeight > FW_NORMAL;
 			lItalic = lpLOGFONT.lfItalic != 0;

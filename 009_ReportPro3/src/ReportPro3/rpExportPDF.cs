@@ -72,7 +72,7 @@ namespace ReportPro3
             nLeft = sPED->nLeftMargin / 20;
             nTop = sPED->nTopMargin / 20;
             // A landscape page is started with a rotation of 90, otherwise 0.
-            liPage = WPDF_StartPageEx(liPDF, (int)Integer(nWidth), (int)Integer(nHeight), sPED->lLandscape ? 90 : 0);
+            WPDF_StartPageEx(liPDF, (int)Integer(nWidth), (int)Integer(nHeight), sPED->lLandscape ? 90 : 0);
             // The picture is drawn from the top-left margin up to the full paper edge, so its size
             // is the paper size minus the left or top margin.
             WPDF_DrawMetafile(liPDF, hMetaFile, (int)Integer(nLeft), (int)Integer(nTop), (int)Integer(nWidth - nLeft), (int)Integer(nHeight - nTop));

@@ -16,7 +16,7 @@ namespace ReportPro3
     /// Exports report pages to a compound storage archive with one stream per page, named PAGE
     /// followed by the page number.
     /// </summary>
-    public class rpExportRPA : rpExportBase
+    public partial class rpExportRPA : rpExportBase
     {
         private const uint STGM_WRITE = 0x00000001;
         private const uint STGM_READWRITE = 0x00000002;

@@ -35,7 +35,7 @@ namespace ReportPro3
     /// SetTextAlign(USUAL)<br/>
     /// TagUsedFields(ARRAY, DWORD)<br/>
     /// </summary>
-    public class rpField : ReportPro3.rpRectangle
+    public partial class rpField : ReportPro3.rpRectangle
     {
         /// <summary>
         /// The Expression field

@@ -384,7 +384,7 @@ namespace ReportPro3
     /// <summary>
     /// The rpPrintGoPageDlg class.
     /// </summary>
-    public class rpPrintGoPageDlg : Classmate.cPrintGoPageDialog
+    public partial class rpPrintGoPageDlg : Classmate.cPrintGoPageDialog
     {
         
         public override int OnCommand(Classmate.cEvent oEvent)
@@ -410,7 +410,7 @@ namespace ReportPro3
     /// <summary>
     /// The rpPrintMsgDlg class.
     /// </summary>
-    public class rpPrintMsgDlg : Classmate.cPrintMsgDialog
+    public partial class rpPrintMsgDlg : Classmate.cPrintMsgDialog
     {
         
         public override Classmate.cWindow PostInit(Classmate.cWindow oParent, XSharp.__Usual uExtra)
@@ -539,7 +539,7 @@ namespace ReportPro3
     /// <summary>
     /// The rpReportLogDlg class.
     /// </summary>
-    public class rpReportLogDlg : rpDialog
+    public partial class rpReportLogDlg : rpDialog
     {
 
         #region ("variables")

@@ -5,7 +5,7 @@ using XSharp;
 
 namespace ReportPro3
 {
-	public class rpPrintPreviewDlg : cPrintPreviewDialog
+	public partial class rpPrintPreviewDlg : cPrintPreviewDialog
 	{
 		public override int OnInitDialog(cEvent oEvent) {
 
@@ -34,7 +34,7 @@ namespace ReportPro3
 	/// MDI preview window. Designer menu commands have empty handlers here, so they do nothing in
 	/// preview.
 	/// </summary>
-	public class rpPrintPreviewMDIChild : cPrintPreviewMDIChild
+	public partial class rpPrintPreviewMDIChild : cPrintPreviewMDIChild
 	{
 	public virtual __Usual Menu_CrossTabReportWizard() {
 		return __Usual._NIL; 

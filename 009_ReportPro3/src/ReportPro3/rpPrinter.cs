@@ -2,6 +2,7 @@ using System;
 using XSharp;
 using Classmate;
 using static XSharp.RT.Functions;
+using ReportPro3_Designer;
 
 namespace ReportPro3
 {

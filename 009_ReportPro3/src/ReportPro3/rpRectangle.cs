@@ -7,7 +7,7 @@ using static ReportPro3_Designer.Functions;
 using static ReportPro3_Rdd.Functions;
 namespace ReportPro3
 {
-    public class rpRectangle : cBoundingBox
+    public partial class rpRectangle : cBoundingBox
     {
         public rpBand Owner;
         public bool Selected;

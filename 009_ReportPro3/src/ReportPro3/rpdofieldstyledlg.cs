@@ -1,7 +1,3 @@
-using static XSharp.Windows.Functions;
-using Xide.Macros;
-using PrintingControl;
-using PrinterLib;
 using XSharp;
 using static XSharp.RT.Functions;
 using Classmate;

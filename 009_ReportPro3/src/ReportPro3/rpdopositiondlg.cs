@@ -1,10 +1,6 @@
 using System;
-using Xide.Macros;
 using static XSharp.RT.Functions;
-using PrintingControl;
-using PrinterLib;
 using XSharp;
-using static XSharp.Windows.Functions;
 using Classmate;
 using Classmate_Function;
 

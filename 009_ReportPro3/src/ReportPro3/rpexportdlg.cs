@@ -1,7 +1,3 @@
-using static XSharp.Windows.Functions;
-using Xide.Macros;
-using PrintingControl;
-using PrinterLib;
 using Classmate;
 using XSharp;
 using XSharp.Internal;
@@ -16,7 +12,7 @@ namespace ReportPro3
     /// Progress dialog for an export; the export starts from a timer so the window is drawn before
     /// any work begins.
     /// </summary>
-    public class rpExportDlg : rpDialog
+    public partial class rpExportDlg : rpDialog
     {
         protected cTextControl oDCUserText;
         protected cTextControl oDCPageNo;

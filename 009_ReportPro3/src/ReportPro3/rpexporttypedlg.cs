@@ -1,20 +1,15 @@
 using System.Text;
-using static XSharp.Windows.Functions;
 using static XSharp.RT.Functions;
-using Xide.Macros;
-using PrintingControl;
-using PrinterLib;
 using ReportPro3_Rdd;
 using XSharp;
 using Classmate;
-using JalnoVan;
 
 namespace ReportPro3
 {
     /// <summary>
     /// Dialog that picks an export format and remembers the last choice in RpWin.INI.
     /// </summary>
-    public class rpExportTypeDlg : rpDialog
+    public partial class rpExportTypeDlg : rpDialog
     {
         protected cTextControl oDCMessage;
         protected cComboBox oDCExportType;

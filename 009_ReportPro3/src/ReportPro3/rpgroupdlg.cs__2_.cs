@@ -1,8 +1,4 @@
-using static XSharp.Windows.Functions;
 using static XSharp.RT.Functions;
-using Xide.Macros;
-using PrintingControl;
-using PrinterLib;
 using Classmate;
 using ReportPro3_Rdd;
 using XSharp;

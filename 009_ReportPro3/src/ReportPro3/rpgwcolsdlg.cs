@@ -1,10 +1,6 @@
-using static XSharp.Windows.Functions;
 using static XSharp.RT.Functions;
-using PrinterLib;
-using PrintingControl;
 using Classmate;
 using ReportPro3_Rdd;
-using Xide.Macros;
 using XSharp;
 using XSharp.Internal;
 using Classmate_Function;

@@ -1,12 +1,7 @@
-using static XSharp.Windows.Functions;
 using static XSharp.RT.Functions;
-using Xide.Macros;
-using PrintingControl;
-using PrinterLib;
 using Classmate;
 using XSharp;
 using ReportPro3_Rdd;
-using JalnoVan;
 
 namespace ReportPro3
 {

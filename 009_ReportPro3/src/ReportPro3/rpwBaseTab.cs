@@ -6,8 +6,6 @@ using Classmate_Function;
 using VOWin32APILibrary;
 using Classmate_Util;
 using Classmate_Gui;
-using VoEditors_PaintLib;
-using rpBandRowMajor = ReportPro3.rpbandpartRowMajorOrder;
 using ReportPro3;
 namespace ReportPro3
 {

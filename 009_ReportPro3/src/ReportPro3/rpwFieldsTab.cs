@@ -8,7 +8,6 @@ using Classmate_Gui;
 using VOWin32APILibrary;
 using Classmate_Util;
 using ReportPro3;
-using rpBandRowMajor = ReportPro3.rpbandpartRowMajorOrder;
 using Classmate_Ole;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

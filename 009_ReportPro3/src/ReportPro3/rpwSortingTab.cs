@@ -6,7 +6,6 @@ using Classmate_Gui;
 using VOWin32APILibrary;
 using Classmate_Util;
 using ReportPro3;
-using rpBandRowMajor = ReportPro3.rpbandpartRowMajorOrder;
 using System.Runtime.CompilerServices;
 using ReportPro3_Compression;
 namespace ReportPro3

@@ -19,8 +19,8 @@ namespace ReportPro3_Designer
                 (*sMFR).sEMRStretchDIBits.cxDest, (*sMFR).sEMRStretchDIBits.cyDest, 
                 (*sMFR).sEMRStretchDIBits.xSrc, (*sMFR).sEMRStretchDIBits.ySrc, 
                 (*sMFR).sEMRStretchDIBits.cxSrc, (*sMFR).sEMRStretchDIBits.cySrc, 
-                (int)((int)sMFR + (*sMFR).sEMRStretchDIBits.offBitsSrc), 
-                (int)((int)sMFR + (*sMFR).sEMRStretchDIBits.offBmiSrc), 
+                (byte*)sMFR + (*sMFR).sEMRStretchDIBits.offBitsSrc, 
+                (_WINBITMAPINFO*)((byte*)sMFR + (*sMFR).sEMRStretchDIBits.offBmiSrc), 
                 (*sMFR).sEMRStretchDIBits.iUsageSrc, (*sMFR).sEMRStretchDIBits.dwRop);
             }
             else {

@@ -52,7 +52,7 @@ namespace ReportPro3_Designer
             }
 
             cOut = "";
-            aBytes = Encoding.Default.GetBytes(cString ?? "");
+            aBytes = XSharp.RT.Functions.AnsiEncoding.GetBytes(cString ?? "");
 
             for (i = 1; i <= nSLen; i++)
             {
