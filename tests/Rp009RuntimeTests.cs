@@ -69,9 +69,9 @@ public static class Rpt
     private static string Font(int nPoints, bool lBold) => Fields("00", "Arial", -nPoints * 20, 0, lBold, false, false, false, 0, 0, "\0", "\0", 0);
 
     /// <summary>A field of an expression (with a picture), aligned 0 left, 1 centre, 2 right.</summary>
-    public static string Field(int nLeft, int nTop, int nWidth, string cExpression, string cPicture = "", int nAlign = 0, bool lRTF = false)
+    public static string Field(int nLeft, int nTop, int nWidth, string cExpression, string cPicture = "", int nAlign = 0, bool lRTF = false, int nHeight = 300)
     {
-        return Len(2, 5) + Box(nLeft, nTop, nWidth, 300) + Record("03", Fields(cExpression, cPicture, nAlign, true, false, lRTF) + Font(10, false), 5);
+        return Len(2, 5) + Box(nLeft, nTop, nWidth, nHeight) + Record("03", Fields(cExpression, cPicture, nAlign, true, false, lRTF) + Font(10, false), 5);
     }
 
     public static string Text(int nLeft, int nTop, int nWidth, string cText, bool lBold = false)
@@ -153,27 +153,35 @@ public class Rp009RuntimeTests : IDisposable
         return cFile;
     }
 
-    /// <summary>The texts drawn on a page of the device, top to bottom and left to right.</summary>
-    private static unsafe List<string> Texts(IntPtr hPage)
+    /// <summary>The texts drawn on a page of the device with their top, left and colour, top to bottom and left to right.</summary>
+    private static unsafe List<Tuple<int, int, string, uint>> Runs(IntPtr hPage)
     {
-        var aTexts = new List<Tuple<int, int, string>>();
+        var aTexts = new List<Tuple<int, int, string, uint>>();
         uint nSize = VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, 0, null);
         byte[] aBits = new byte[nSize];
+        uint nColor = 0;
         fixed (byte* pBits = aBits)
         {
             VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, nSize, pBits);
             for (byte* p = pBits; p < pBits + nSize;)
             {
                 var pRecord = (VO._winEMREXTTEXTOUT*)p;
-                if (pRecord->emr.iType == 84)
+                if (pRecord->emr.iType == 24)
                 {
-                    aTexts.Add(Tuple.Create(pRecord->rclBounds.top / 100, pRecord->rclBounds.left, new string((char*)(p + pRecord->emrtext.offString), 0, (int)pRecord->emrtext.nChars).Trim()));
+                    nColor = ((VO._winEMRSETTEXTCOLOR*)p)->crColor;
+                }
+                else if (pRecord->emr.iType == 84)
+                {
+                    aTexts.Add(Tuple.Create(pRecord->rclBounds.top, pRecord->rclBounds.left, new string((char*)(p + pRecord->emrtext.offString), 0, (int)pRecord->emrtext.nChars).Trim(), nColor));
                 }
                 p += pRecord->emr.nSize;
             }
         }
-        return aTexts.OrderBy(t => t.Item1).ThenBy(t => t.Item2).Select(t => t.Item3).ToList();
+        return aTexts.OrderBy(t => t.Item1 / 100).ThenBy(t => t.Item2).ToList();
     }
+
+    /// <summary>The texts drawn on a page of the device, top to bottom and left to right.</summary>
+    private static List<string> Texts(IntPtr hPage) => Runs(hPage).Select(t => t.Item3).ToList();
 
     [Fact]
     public void ReportPrintsItsGroupsTotalsAndPageNumbersOnTheRightPages()
@@ -189,5 +197,157 @@ public class Rp009RuntimeTests : IDisposable
         List<string> aPage2 = Texts(DeviceContexts.PrintedPages[1]);
         Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac", "20.00", "Novak", "50.00", "Spolu mesto", "70.00", "Kosice", "Baran", "5.00", "Strana 1/2" }, aPage1);
         Assert.Equal(new[] { "Prehlad platieb", "Horvath", "10.00", "Spolu mesto", "15.00", "Nitra", "Toth", "99.90", "Spolu mesto", "99.90", "Celkom", "184.90", "Strana 2/2" }, aPage2);
+    }
+
+    /// <summary>Exports the report through the filter of the class to the file, as the export's progress window runs it.</summary>
+    private string Export(string cFilterClass, string cFile)
+    {
+        var oReport = new rpReport(null, PaymentsReport(4000), cDir);
+        oReport.oPrinter.ExportFilterClass = RT.String2Symbol(cFilterClass);
+        oReport.oPrinter.ExportFileName = cDir + cFile;
+        Assert.True(oReport.oPrinter.PrintExport());
+        oReport.Destroy();
+        return File.ReadAllText(cDir + cFile, Encoding.GetEncoding(1250));
+    }
+
+    [Fact]
+    public void ExportsWriteTheRowsToTextHtmlAndRtf()
+    {
+        string cText = Export("rpExportASCII", "PLATBY.TXT");
+        string cHtml = Export("rpExportHTML", "PLATBY.HTM");
+        string cRtf = Export("rpExportRTF", "PLATBY.RTF");
+
+        string[] aLines = cText.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(c => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac 20.00", "Novak 50.00", "Spolu mesto 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
+            "Prehlad platieb", "Horvath 10.00", "Spolu mesto 15.00", "Nitra", "Toth 99.90", "Spolu mesto 99.90", "Celkom 184.90", "Strana 2/2" }, aLines);
+        Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kovac</font></td>", cHtml);
+        Assert.Contains("align=\"right\"><font face=\"Arial\" size=\"2\" color=\"#000000\">    184.90</font>", cHtml);
+        Assert.EndsWith("</html>\r\n", cHtml);
+        Assert.StartsWith("{\\rtf1\\ansi\\ansicpg1250", cRtf);
+        Assert.Contains("\\ql\\plain\\f0\\fs20\\cf1 Kovac\\par}", cRtf);
+        Assert.Contains("\\qr\\plain\\f0\\fs20\\cf1     184.90\\par}", cRtf);
+        Assert.Contains("\\sect \\sectd", cRtf);
+    }
+
+    [Fact]
+    public void PreviewShowsThePagesAndExportsThemFromItsToolbar()
+    {
+        var oReport = new rpReport(null, PaymentsReport(4000), cDir);
+        oReport.oPrinter.ExportFilterClass = RT.String2Symbol("rpExportASCII");
+        int nPages = 0;
+        int nPageNo = 0;
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpPrintPreviewDlg oPreview)
+            {
+                nPages = oPreview.PreviewControl.PageCount;
+                oPreview.PreviewControl.OnToolbarNextPage();
+                nPageNo = oPreview.PreviewControl.PageNo;
+                ((rpPreviewControl)oPreview.PreviewControl).OnToolbarExport();
+            }
+            else if (w is Classmate.cSaveFileDialog oSave)
+            {
+                oSave.File = cDir + "NAHLAD.TXT";
+            }
+        };
+
+        Assert.True(oReport.Preview(null, false));
+        int nMode = oReport.oPrinter.Mode;
+        oReport.Destroy();
+
+        Assert.Equal(2, nPages);
+        Assert.Equal(2, nPageNo);
+        Assert.Equal(0, nMode);
+        Assert.Contains("Celkom", File.ReadAllText(cDir + "NAHLAD.TXT"));
+        Assert.Empty(DeviceContexts.PrintedPages);
+    }
+
+    [Fact]
+    public void PreviewAsAChildOfTheShellEndsFromItsMenu()
+    {
+        var oShell = new Classmate.cMDIShell();
+        oShell.Show();
+        var oReport = new rpReport(oShell, PaymentsReport(4000), cDir);
+
+        Assert.True(oReport.Preview(oShell, true));
+        var oChild = (rpPrintPreviewMDIChild)oReport.oPrinter.oPrintWin;
+        int nModeShown = oReport.oPrinter.Mode;
+        bool lVisible = oChild.IsVisible();
+        oChild.Menu_FileClose();
+        int nModeClosed = oReport.oPrinter.Mode;
+        oReport.Destroy();
+        oShell.EndWindow();
+
+        Assert.Equal(2, nModeShown);
+        Assert.True(lVisible);
+        Assert.Equal(0, nModeClosed);
+    }
+
+    [Fact]
+    public void CallersFilterAndOrderChooseAndSortTheRecords()
+    {
+        var oReport = new rpReport(null, PaymentsReport(400, "Platby.Suma > 8"), cDir);
+        Assert.True(oReport.Connect2Source());
+        Assert.True(oReport.SetFilter("Platby.Mesto <> \"Nitra\""));
+        Assert.True(oReport.SetSortOrder("Platby.Suma desc"));
+
+        Assert.True(oReport.Print(false));
+        oReport.Destroy();
+
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Novak", "50.00", "Kovac", "20.00", "Spolu mesto", "70.00",
+            "Kosice", "Horvath", "10.00", "Spolu mesto", "10.00", "Celkom", "80.00", "Strana 1/1" }, Texts(DeviceContexts.PrintedPages.Single()));
+    }
+
+    [Fact]
+    public void TheLibrarysFunctionsWorkInReportExpressions()
+    {
+        string[] aExpressions =
+        {
+            "DToS(AddMonth(MakeDate(2024, 1, 31), 1))",
+            "DToS(EndOfMonth(MakeDate(2023, 2, 10)))",
+            "DToS(BeginningOfMonth(MakeDate(2023, 2, 10)))",
+            "Properize(\"jan NOVAK\")",
+            "NumTrim(Modulus(17, 5)) + \" \" + NumTrim(Power(2, 10)) + \" \" + NumTrim(Ceiling(4.2))",
+            "NumTrim(AtNoCase(\"VAK\", Platby.Meno)) + \" \" + NumTrim(OccursIn(\"a\", \"banana\"))",
+            "IIf(IsBetween(Platby.Suma, 10, 60), \"medzi\", \"mimo\")",
+            "ElapsedTime(\"10:00:00\", \"11:30:15\")",
+            "XForm(Platby.Suma, \"999.9\") + \"|\" + DefaultValue(NIL, \"prazdne\")",
+            "DeleteTrailingWhiteSpace(Platby.Meno) + \"|\"",
+            "IIf(InPrint(), \"tlac\", \"nahlad\") + IIf(InPreview(), \"!\", \"\")",
+        };
+        string cFile = cDir + "FUNKCIE.RPT";
+        Rpt.Write(cFile, Rpt.Report("Funkcie", false,
+            Rpt.Section("PLATBY.DBF", "Platby", "Platby.Meno = \"Novak\"", new string[0], new string[0], new[] { Rpt.Group("Mesto", "Platby.Mesto") },
+                Rpt.Band(rpSection.BAND_BODY, 400 * aExpressions.Length, aExpressions.Select((c, i) => Rpt.Field(0, i * 400, 6000, c)).ToArray()),
+                Rpt.Band(rpSection.BAND_GROUPFOOTERS - 1, 400, Rpt.Field(0, 0, 6000, "\"clenov \" + NTrim(GroupMembers(1))")),
+                Rpt.Band(rpSection.BAND_SUMMARY, 400, Rpt.Field(0, 0, 6000, "IIf(RpEOF(), \"koniec\", \"\")")))));
+        var oReport = new rpReport(null, cFile, cDir);
+
+        Assert.True(oReport.Print(false));
+        oReport.Destroy();
+
+        Assert.Equal(new[] { "20240229", "20230228", "20230201", "Jan Novak", "2 1024 5", "3 3", "medzi", "01:30:15", "50.0|prazdne", "Novak|", "tlac", "clenov 1", "koniec" },
+            Texts(DeviceContexts.PrintedPages.Single()));
+    }
+
+    [Fact]
+    public void RtfFieldsKeepTheirRunsAndLinesAndPlainTextWrapsInItsBox()
+    {
+        string cRtf = "\"{\\rtf1\\ansi{\\fonttbl{\\f0\\fswiss Arial;}}{\\colortbl;\\red255\\green0\\blue0;}\\f0\\fs20 Meno: {\\b\\cf1 \" + Trim(Platby.Meno) + \"}\\par Druhy riadok\\par}\"";
+        string cFile = cDir + "RTF.RPT";
+        Rpt.Write(cFile, Rpt.Report("RTF", false,
+            Rpt.Section("PLATBY.DBF", "Platby", "Platby.Meno = \"Novak\"", new string[0], new string[0], new string[0],
+                Rpt.Band(rpSection.BAND_BODY, 2000, Rpt.Field(0, 0, 6000, cRtf, "", 0, true, 800), Rpt.Field(0, 1000, 1000, "\"jeden dva tri styri pat\"", "", 0, false, 900)))));
+        var oReport = new rpReport(null, cFile, cDir);
+
+        Assert.True(oReport.Print(false));
+        oReport.Destroy();
+
+        var aRuns = Runs(DeviceContexts.PrintedPages.Single());
+        Assert.Equal(new[] { "Meno:", "Novak", "Druhy riadok", "jeden dva", "tri styri pat" }, aRuns.Select(r => r.Item3));
+        Assert.Equal(aRuns[0].Item1, aRuns[1].Item1);
+        Assert.True(aRuns[2].Item1 > aRuns[1].Item1);
+        Assert.Equal(0x0000FFu, aRuns[1].Item4);
+        Assert.Equal(0u, aRuns[2].Item4);
     }
 }

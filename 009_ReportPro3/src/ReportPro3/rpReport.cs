@@ -159,8 +159,8 @@ namespace ReportPro3
             oPrinter.PrintJobTitle = oPrinter.ReportTitle;
             oPrinter.ExportCaption = rpLangString(5071u) + oPrinter.ReportTitle;
             oPrinter.ExportMessage = rpLangString(4739u);
-            oPrinter.ExportFileName = Empty(PrintFileName) ? cmParseAllWoExt(cFileName) : PrintFileName;
-            oPrinter.Print2FileName = oPrinter.ExportFileName + ".PRN";
+            oPrinter.ExportFileName = PrintFileName;
+            oPrinter.Print2FileName = cmParseAllWoExt(cFileName) + ".PRN";
             if (!Empty(cPassword))
             {
                 rpReportLogDlg oLogDlg = new rpReportLogDlg(oOwner);
