@@ -30,9 +30,12 @@ public static class Rpt
     private static string Named(string cClass) => Len(cClass.Length, 5) + cClass;
 
     /// <summary>The report file: its properties, no printer setup (the default printer), its sections.</summary>
-    public static string Report(string cTitle, bool lCountPages, params string[] aSections)
+    public static string Report(string cTitle, bool lCountPages, params string[] aSections) => Report(cTitle, "", lCountPages, aSections);
+
+    /// <summary>A report file with a password.</summary>
+    public static string Report(string cTitle, string cPassword, bool lCountPages, params string[] aSections)
     {
-        return "RPW" + Rdd.RP_VERSION + SEP + Record("01", Fields(cTitle, "", "", "", lCountPages, 0, 0), 10) + "00" + Len(0, 5)
+        return "RPW" + Rdd.RP_VERSION + SEP + Record("01", Fields(cTitle, "", cPassword, "", lCountPages, 0, 0), 10) + "00" + Len(0, 5)
             + Len(aSections.Length, 5) + string.Concat(aSections);
     }
 
@@ -349,5 +352,103 @@ public class Rp009RuntimeTests : IDisposable
         Assert.True(aRuns[2].Item1 > aRuns[1].Item1);
         Assert.Equal(0x0000FFu, aRuns[1].Item4);
         Assert.Equal(0u, aRuns[2].Item4);
+    }
+
+    [Fact]
+    public void AWrongPasswordIsAskedForThreeTimesThenTheReportIsRefused()
+    {
+        string cFile = cDir + "HESLO.RPT";
+        Rpt.Write(cFile, Rpt.Report("Heslo", "TAJNE", false, Rpt.Section("PLATBY.DBF", "Platby", "", new string[0], new string[0], new string[0], Rpt.Band(rpSection.BAND_BODY, 300))));
+        int nTries = 0;
+        Classmate.Unattended.Respond = w =>
+        {
+            while (w.IsVisible() && nTries < 5)
+            {
+                nTries++;
+                ((rpReportLogDlg)w).OkBtn();
+            }
+        };
+
+        var oReport = new rpReport(null, cFile, cDir);
+
+        Assert.False(oReport.IsValid);
+        Assert.Equal(3, nTries);
+    }
+
+    [Fact]
+    public void TheLibraryStartsOnceAndTakesItsEnvironmentFromRpWinIni()
+    {
+        string cIni = XSharp.Core.Functions.WorkDir() + "RpWin.INI";
+        string cShipped = File.Exists(cIni) ? File.ReadAllText(cIni) : null;
+        bool lCentury = RT.SetCentury();
+        uint nEpoch = RT.SetEpoch();
+        bool lDeleted = RT.SetDeleted();
+        File.WriteAllText(cIni, "[Environment]\r\nLanguageDLL=\r\nSetCentury=Y\r\nSetEpoch=1980\r\nSetDeleted=N\r\nUnitofMeasure=cm\r\n[Default Font]\r\nFontName=Courier New\r\nFontSize=12\r\nFontBold=Y\r\nFontColorRed=300\r\n");
+        try
+        {
+            Rp.ReportProInit();
+            bool lSecondKept = Rp.aClipboard != null;
+            Rp.ReportProUnInit();
+            bool lStillUp = Rp.aClipboard != null;
+            Rp.InitDBFEnvironment();
+            Rp.InitDesignerEnvironment();
+
+            Assert.True(lSecondKept);
+            Assert.True(lStillUp);
+            Assert.True(RT.SetCentury());
+            Assert.Equal(1980u, RT.SetEpoch());
+            Assert.False(RT.SetDeleted());
+            Assert.Equal("Courier New", Rp.oDefaultFont.FaceName);
+            Assert.Equal(-240, Rp.oDefaultFont.Height);
+            Assert.True(Rp.oDefaultFont.Bold);
+            Assert.Equal(44u, Rp.nDefaultFontColor);
+            Assert.Equal(Rp.UM_CM, Rp.nUnitOfMeasure);
+            Assert.Equal(567.0, (double)Rp.nTwipPixelsPerUnit);
+            Assert.Contains("UnitOfMeasure=CM", File.ReadAllText(cIni));
+        }
+        finally
+        {
+            RT.SetCentury(lCentury);
+            RT.SetEpoch(nEpoch);
+            RT.SetDeleted(lDeleted);
+            if (cShipped == null)
+            {
+                File.Delete(cIni);
+            }
+            else
+            {
+                File.WriteAllText(cIni, cShipped);
+            }
+        }
+    }
+
+    [Fact]
+    public void AFileThatIsNoReportOrAMissingTablePrintsNothing()
+    {
+        File.WriteAllText(cDir + "INE.RPT", "nie je zostava");
+        string cMissing = cDir + "CHYBA.RPT";
+        Rpt.Write(cMissing, Rpt.Report("Chyba", false, Rpt.Section("CHYBA.DBF", "Chyba", "", new string[0], new string[0], new string[0], Rpt.Band(rpSection.BAND_BODY, 300))));
+        var aAsked = new List<string>();
+        Classmate.Unattended.Respond = w =>
+        {
+            if (w is rpOpenTableDlg oOpen)
+            {
+                aAsked.Add(oOpen.File);
+                oOpen.File = "";
+            }
+        };
+
+        var oNoReport = new rpReport(null, cDir + "INE.RPT", cDir);
+        var oReport = new rpReport(null, cMissing, cDir);
+        bool lLoaded = oReport.IsValid;
+        oReport.Print(false);
+        int nMode = oReport.oPrinter.Mode;
+        oReport.Destroy();
+
+        Assert.False(oNoReport.IsValid);
+        Assert.True(lLoaded);
+        Assert.Equal(new[] { "CHYBA.DBF" }, aAsked);
+        Assert.Empty(DeviceContexts.PrintedPages);
+        Assert.Equal(0, nMode);
     }
 }
