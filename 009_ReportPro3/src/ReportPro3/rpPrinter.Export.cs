@@ -28,6 +28,7 @@ namespace ReportPro3
 			sFrame.top = 0;
 			sFrame.right = sPED.nPaperWidth * 2540 / 1440;
 			sFrame.bottom = sPED.nPaperLength * 2540 / 1440;
+			Exception oError = null;
 			try
 			{
 				lOK = ExportFilter.StartDoc(ExportFileName, ReportTitle);
@@ -50,6 +51,10 @@ namespace ReportPro3
 					}
 					ReportPro3_Designer.Functions.ApplicationExecWhileBusy();
 				}
+				if (lOK && !Quit)
+				{
+					lOK = ExportFilter.EndDoc();
+				}
 			}
 			catch (XSharp.Internal.WrappedException)
 			{
@@ -59,7 +64,7 @@ namespace ReportPro3
 			}
 			catch (Exception oException)
 			{
-				ReportPro3_Rdd.Functions.ShowErrorDlg(XSharp.Error.WrapRawException(oException), true);
+				oError = oException;
 				lOK = false;
 			}
 			finally
@@ -67,14 +72,21 @@ namespace ReportPro3
 				hDC = hPrinterDC;
 				nBusy = nBusy - 1;
 			}
-			if (lOK && !Quit)
+			if (!lOK || Quit)
 			{
-				lOK = ExportFilter.EndDoc();
-			}
-			else
-			{
-				ExportFilter.AbortDoc();
+				try
+				{
+					ExportFilter.AbortDoc();
+				}
+				catch (Exception oException)
+				{
+					oError = oError ?? oException;
+				}
 				lOK = false;
+			}
+			if (oError != null)
+			{
+				ReportPro3_Rdd.Functions.ShowErrorDlg(XSharp.Error.WrapRawException(oError), true);
 			}
 			return lOK;
 		}

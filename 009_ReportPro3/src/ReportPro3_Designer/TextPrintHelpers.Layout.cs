@@ -293,8 +293,8 @@ namespace ReportPro3_Designer
         /// <summary>
         /// Draws a text object's text in the box: RTF when lRTF is set and it parses (the RTF object
         /// is kept in oRTF), else plain text in the object's font, colour and alignment (0 left,
-        /// 1 centre, 2 right, else justified). A comment before and after marks the text block for
-        /// the exporters. Returns the bottom of the last line drawn.
+        /// 1 centre, 2 right, else justified), over what is behind it. A comment before and after
+        /// marks the text block for the exporters. Returns the bottom of the last line drawn.
         /// </summary>
         unsafe internal static int DrawText(DeviceContext oDC, string cText, bool lRTF, ref RTF oRTF, Classmate.cFont oFont, uint nColor, uint nAlignment, int nLeft, int nTop, int nRight, int nBottom)
         {
@@ -379,10 +379,13 @@ namespace ReportPro3_Designer
                 sField.nWidth = nRight - nLeft;
                 sField.nHeight = nBottom - nTop;
                 GdiComment(oDC.hDC, (uint)sizeof(rpFieldStructGDI), (byte*)&sField);
+                // The text is drawn over what is behind it (TRANSPARENT), and the mode put back after.
+                int nOldBkMode = SetBkMode(oDC.hDC, 1);
                 if (sDFT.nChars > 0)
                 {
                     Functions.DrawFormattedText(oDC, &sDFT);
                 }
+                SetBkMode(oDC.hDC, nOldBkMode);
                 uint nEndID = Functions.RP_TEXTBOUNDRY_END;
                 GdiComment(oDC.hDC, 4u, (byte*)&nEndID);
                 nY = sDFT.nY;
