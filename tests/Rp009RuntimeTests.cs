@@ -276,6 +276,8 @@ public class Rp009RuntimeTests : IDisposable
         var oChild = (rpPrintPreviewMDIChild)oReport.oPrinter.oPrintWin;
         int nModeShown = oReport.oPrinter.Mode;
         bool lVisible = oChild.IsVisible();
+        oChild.Menu_PageNext();
+        int nPageNo = oChild.PreviewControl.PageNo;
         oChild.Menu_FileClose();
         int nModeClosed = oReport.oPrinter.Mode;
         oReport.Destroy();
@@ -283,6 +285,7 @@ public class Rp009RuntimeTests : IDisposable
 
         Assert.Equal(2, nModeShown);
         Assert.True(lVisible);
+        Assert.Equal(2, nPageNo);
         Assert.Equal(0, nModeClosed);
     }
 

@@ -150,8 +150,19 @@ namespace Classmate_Gui
             return true;
         }
 
-        /// <summary>The window object of a window handle, or null.</summary>
-        public static cWindow WindowObjectFromHandle(IntPtr hWnd) => WF.Control.FromHandle(hWnd)?.Tag as cWindow;
+        /// <summary>
+        /// The window object of a window handle, or null; a window the library did not make (the
+        /// host program's) gets a window object standing for it, so that it can own the library's windows.
+        /// </summary>
+        public static cWindow WindowObjectFromHandle(IntPtr hWnd)
+        {
+            WF.Control oControl = WF.Control.FromHandle(hWnd);
+            if (oControl == null)
+            {
+                return null;
+            }
+            return oControl.Tag as cWindow ?? new cWindow(oControl, true);
+        }
     }
 }
 

@@ -23,6 +23,7 @@ namespace Classmate
 
         private readonly List<Item> aItems = new List<Item>();
         private cWindow oOwner;
+        private cMenu oParentMenu;
         internal WF.MenuStrip oStrip;
 
         /// <summary>Whether choosing an item also updates the owner's toolbar; kept, the toolbar here has its own state.</summary>
@@ -43,6 +44,7 @@ namespace Classmate
         /// <summary>Adds a sub-menu.</summary>
         public bool AppendItem(cMenu oSubMenu, string cCaption)
         {
+            oSubMenu.oParentMenu = this;
             aItems.Add(new Item { cCaption = cCaption ?? "", oSubMenu = oSubMenu });
             Rebuild();
             return true;
@@ -107,10 +109,12 @@ namespace Classmate
             Rebuild();
         }
 
+        /// <summary>Builds the menu strip again (a sub-menu's change rebuilds the menu it is in).</summary>
         private void Rebuild()
         {
             if (oStrip == null)
             {
+                oParentMenu?.Rebuild();
                 return;
             }
             oStrip.Items.Clear();
