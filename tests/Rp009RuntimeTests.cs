@@ -39,13 +39,30 @@ public static class Rpt
             + Len(aSections.Length, 5) + string.Concat(aSections);
     }
 
+    /// <summary>A data source on one DBF table: its file, alias, filter and sort fields.</summary>
+    private static string Source(string cTable, string cAlias, string cFilter, string[] aSort)
+    {
+        string cTableRecord = Named("rpRDDTable") + Record("02", Fields("DBFCDX", cTable, cAlias, cAlias, "", "", 0, "", "", "", "", "", ""), 10) + Len(0, 5);
+        return "Y" + Named("rpDataSource") + Record("02", Fields(cFilter, false), 10)
+            + Len(aSort.Length, 5) + string.Concat(aSort.Select(s => Record("", Fields(s, false), 10))) + Len(1, 5) + cTableRecord;
+    }
+
     /// <summary>A section on one DBF table (its file, alias, filter and sort fields), its variables, groups and bands.</summary>
     public static string Section(string cTable, string cAlias, string cFilter, string[] aSort, string[] aVariables, string[] aGroups, params string[] aBands)
     {
-        string cTableRecord = Named("rpRDDTable") + Record("02", Fields("DBFCDX", cTable, cAlias, cAlias, "", "", 0, "", "", "", "", "", ""), 10) + Len(0, 5);
-        string cSource = "Y" + Named("rpDataSource") + Record("02", Fields(cFilter, false), 10)
-            + Len(aSort.Length, 5) + string.Concat(aSort.Select(s => Record("", Fields(s, false), 10))) + Len(1, 5) + cTableRecord;
-        return Named("rpSection") + Record("02", Fields(0, 1, false, "", 0, 0), 10) + cSource
+        return Named("rpSection") + SectionRecord(Source(cTable, cAlias, cFilter, aSort), aVariables, aGroups, aBands);
+    }
+
+    /// <summary>An object holding a section of its own table, printed in its box for each record of the band it is in.</summary>
+    public static string Embedded(int nLeft, int nTop, int nWidth, int nHeight, string cTable, string cAlias, string cFilter, params string[] aBands)
+    {
+        return Len(7, 5) + Box(nLeft, nTop, nWidth, nHeight) + "01" + Named("rpEmbeddedSection")
+            + SectionRecord(Source(cTable, cAlias, cFilter, new string[0]), new string[0], new string[0], aBands);
+    }
+
+    private static string SectionRecord(string cSource, string[] aVariables, string[] aGroups, string[] aBands)
+    {
+        return Record("02", Fields(0, 1, false, "", 0, 0), 10) + cSource
             + Len(aVariables.Length, 5) + string.Concat(aVariables) + Len(aGroups.Length, 5) + string.Concat(aGroups)
             + Len(aBands.Length, 5) + string.Concat(aBands);
     }
@@ -150,7 +167,7 @@ public class Rp009RuntimeTests : IDisposable
                 Rpt.Band(rpSection.BAND_PAGEHEADER, 600, Rpt.Text(0, 0, 5000, "Prehlad platieb", true), Rpt.Line(0, 400, 9000)),
                 Rpt.Band(1, 400, Rpt.Field(0, 0, 4000, "Trim(Platby.Mesto)")),
                 Rpt.Band(rpSection.BAND_BODY, nBodyHeight, Rpt.Field(500, 0, 3000, "Trim(Platby.Meno)"), Rpt.Field(4000, 0, 2000, "Platby.Suma", "999,999.99", 2)),
-                Rpt.Band(rpSection.BAND_GROUPFOOTERS - 1, 400, Rpt.Text(500, 0, 3000, "Spolu mesto"), Rpt.Field(4000, 0, 2000, "Mestom", "999,999.99", 2)),
+                Rpt.Band(rpSection.BAND_GROUPFOOTERS - 1, 400, Rpt.Text(500, 0, 1400, "Spolu mesto"), Rpt.Field(2000, 0, 1800, "Trim(Platby.Mesto)"), Rpt.Field(4000, 0, 2000, "Mestom", "999,999.99", 2)),
                 Rpt.Band(rpSection.BAND_SUMMARY, 400, Rpt.Text(0, 0, 3000, "Celkom"), Rpt.Field(4000, 0, 2000, "Spolu", "999,999.99", 2)),
                 Rpt.Band(rpSection.BAND_PAGEFOOTER, 400, Rpt.Field(0, 0, 4000, "\"Strana \" + NTrim(PgNo()) + \"/\" + NTrim(PgCount())")))));
         return cFile;
@@ -198,8 +215,8 @@ public class Rp009RuntimeTests : IDisposable
         Assert.Equal(2, DeviceContexts.PrintedPages.Count);
         List<string> aPage1 = Texts(DeviceContexts.PrintedPages[0]);
         List<string> aPage2 = Texts(DeviceContexts.PrintedPages[1]);
-        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac", "20.00", "Novak", "50.00", "Spolu mesto", "70.00", "Kosice", "Baran", "5.00", "Strana 1/2" }, aPage1);
-        Assert.Equal(new[] { "Prehlad platieb", "Horvath", "10.00", "Spolu mesto", "15.00", "Nitra", "Toth", "99.90", "Spolu mesto", "99.90", "Celkom", "184.90", "Strana 2/2" }, aPage2);
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac", "20.00", "Novak", "50.00", "Spolu mesto", "Bratislava", "70.00", "Kosice", "Baran", "5.00", "Strana 1/2" }, aPage1);
+        Assert.Equal(new[] { "Prehlad platieb", "Horvath", "10.00", "Spolu mesto", "Kosice", "15.00", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Celkom", "184.90", "Strana 2/2" }, aPage2);
     }
 
     /// <summary>Exports the report through the filter of the class to the file, as the export's progress window runs it.</summary>
@@ -221,8 +238,8 @@ public class Rp009RuntimeTests : IDisposable
         string cRtf = Export("rpExportRTF", "PLATBY.RTF");
 
         string[] aLines = cText.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(c => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
-        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac 20.00", "Novak 50.00", "Spolu mesto 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
-            "Prehlad platieb", "Horvath 10.00", "Spolu mesto 15.00", "Nitra", "Toth 99.90", "Spolu mesto 99.90", "Celkom 184.90", "Strana 2/2" }, aLines);
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac 20.00", "Novak 50.00", "Spolu mesto Bratislava 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
+            "Prehlad platieb", "Horvath 10.00", "Spolu mesto Kosice 15.00", "Nitra", "Toth 99.90", "Spolu mesto Nitra 99.90", "Celkom 184.90", "Strana 2/2" }, aLines);
         Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kovac</font></td>", cHtml);
         Assert.Contains("align=\"right\"><font face=\"Arial\" size=\"2\" color=\"#000000\">    184.90</font>", cHtml);
         Assert.EndsWith("</html>\r\n", cHtml);
@@ -294,14 +311,14 @@ public class Rp009RuntimeTests : IDisposable
     {
         var oReport = new rpReport(null, PaymentsReport(400, "Platby.Suma > 8"), cDir);
         Assert.True(oReport.Connect2Source());
-        Assert.True(oReport.SetFilter("Platby.Mesto <> \"Nitra\""));
+        Assert.True(oReport.SetFilter("Platby.Mesto <> \"Kosice\""));
         Assert.True(oReport.SetSortOrder("Platby.Suma desc"));
 
         Assert.True(oReport.Print(false));
         oReport.Destroy();
 
-        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Novak", "50.00", "Kovac", "20.00", "Spolu mesto", "70.00",
-            "Kosice", "Horvath", "10.00", "Spolu mesto", "10.00", "Celkom", "80.00", "Strana 1/1" }, Texts(DeviceContexts.PrintedPages.Single()));
+        Assert.Equal(new[] { "Prehlad platieb", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Bratislava", "Novak", "50.00", "Kovac", "20.00",
+            "Spolu mesto", "Bratislava", "70.00", "Celkom", "169.90", "Strana 1/1" }, Texts(DeviceContexts.PrintedPages.Single()));
     }
 
     [Fact]
@@ -453,5 +470,31 @@ public class Rp009RuntimeTests : IDisposable
         Assert.Equal(new[] { "CHYBA.DBF" }, aAsked);
         Assert.Empty(DeviceContexts.PrintedPages);
         Assert.Equal(0, nMode);
+    }
+
+    [Fact]
+    public void AnEmbeddedSectionPrintsItsOwnRecordsInItsBoxForEachRecord()
+    {
+        RT.DbCreate(cDir + "KRAJE.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("KRAJ", "C", 15, 0) }), "DBFCDX");
+        Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "KRAJE.DBF", "", false, false));
+        foreach (string[] aRow in new[] { new[] { "Kosice", "Kosicky" }, new[] { "Bratislava", "Bratislavsky" }, new[] { "Kosice", "vychod" } })
+        {
+            RT.VoDbAppend(true);
+            RT.VoDbFieldPut(1, aRow[0]);
+            RT.VoDbFieldPut(2, aRow[1]);
+        }
+        RT.VoDbCloseArea();
+        string cFile = cDir + "KRAJE.RPT";
+        Rpt.Write(cFile, Rpt.Report("Kraje", false,
+            Rpt.Section("PLATBY.DBF", "Platby", "Platby.Suma < 60", new[] { "Platby.Meno" }, new string[0], new string[0],
+                Rpt.Band(rpSection.BAND_BODY, 900, Rpt.Field(0, 0, 3000, "Trim(Platby.Meno)"),
+                    Rpt.Embedded(3000, 0, 4000, 800, "KRAJE.DBF", "Kraje", "Kraje.Mesto = Platby.Mesto", Rpt.Band(rpSection.BAND_BODY, 300, Rpt.Field(0, 0, 3000, "Trim(Kraje.Kraj)")))))));
+        var oReport = new rpReport(null, cFile, cDir);
+
+        Assert.True(oReport.Print(false));
+        oReport.Destroy();
+
+        Assert.Equal(new[] { "Baran", "Kosicky", "vychod", "Horvath", "Kosicky", "vychod", "Kovac", "Bratislavsky", "Novak", "Bratislavsky" },
+            Texts(DeviceContexts.PrintedPages.Single()));
     }
 }

@@ -533,7 +533,10 @@ namespace ReportPro3
             }
             if (!oBodyBand.lBackedUp && oDataSource != null)
             {
-                oDataSource.SkipPrior();
+                // Back to the last record that passed the filter (the group's last).
+                while (oDataSource.SkipPrior() && !(bool)ExecuteCodeBlock(oDataSource.bFilterBlk))
+                {
+                }
                 oBodyBand.lBackedUp = true;
             }
             for (int n = nGroups; n >= 1; n--)
