@@ -32,7 +32,6 @@ namespace Classmate
     public unsafe partial class cWindow
     {
         public const int ICON_SMALL = 0;
-        public const int ICON_BIG = 1;
         public const int MODELESS = 0;
         public const int OK = 1;
         public const int ALIGN_SIZEALL = 6;
@@ -322,15 +321,7 @@ namespace Classmate
         public cPoint Position => new cPoint((int)((long)lParam & 0xFFFF), (int)(((long)lParam >> 16) & 0xFFFF));
     }
 
-    public class cKeyEvent : cEvent
-    {
-        public int KeyCode { get; }
-
-        public cKeyEvent(int nKeyCode)
-        {
-            KeyCode = nKeyCode;
-        }
-    }
+    public class cKeyEvent : cEvent { }
 
     /// <summary>A scroll bar moved to ToPosition; Position of the bar is still the old one.</summary>
     public class cScrollBarChangeEvent : cEvent

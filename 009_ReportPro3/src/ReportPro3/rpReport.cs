@@ -205,7 +205,8 @@ namespace ReportPro3
 
         /// <summary>
         /// Adds a condition to the report's own: only the main section's records for which the
-        /// expression (of its tables' fields, TABLE.FIELD) is true print. The report must be connected.
+        /// expression (of its tables' fields, TABLE.FIELD) is true print. On a connected report it
+        /// is checked at once, else when the print starts.
         /// </summary>
         public virtual bool SetFilter(string cFilter)
         {
