@@ -10,7 +10,7 @@ using WF = System.Windows.Forms;
 
 namespace Classmate_Function
 {
-    public static class Functions
+    public static partial class Functions
     {
         public static string UpperTrim(string c) => (c ?? "").Trim().ToUpper();
 
@@ -104,7 +104,7 @@ namespace Classmate_Function
 
 namespace Classmate_Gui
 {
-    public static class Functions
+    public static partial class Functions
     {
         private static IntPtr _dragText;
 
@@ -159,14 +159,25 @@ namespace Classmate_Gui
             return true;
         }
 
-        /// <summary>The window object of a window handle, or null.</summary>
-        public static cWindow WindowObjectFromHandle(IntPtr hWnd) => WF.Control.FromHandle(hWnd)?.Tag as cWindow;
+        /// <summary>
+        /// The window object of a window handle, or null; a window the library did not make (the
+        /// host program's) gets a window object standing for it, so that it can own the library's windows.
+        /// </summary>
+        public static cWindow WindowObjectFromHandle(IntPtr hWnd)
+        {
+            WF.Control oControl = WF.Control.FromHandle(hWnd);
+            if (oControl == null)
+            {
+                return null;
+            }
+            return oControl.Tag as cWindow ?? new cWindow(oControl, true);
+        }
     }
 }
 
 namespace Classmate_Ole
 {
-    public static class Functions
+    public static partial class Functions
     {
         /// <summary>The interface id of OLE's IDataObject.</summary>
         public const string IID_IDataObject = "{0000010E-0000-0000-C000-000000000046}";

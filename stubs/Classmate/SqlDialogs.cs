@@ -1,7 +1,6 @@
 // Stand-in for the members of Classmate's windows and controls that only the report library's
-// SQL data source (011) calls: a window's owner (oParent), handle and timer, the tab control's
-// pages and its selection event, and radio buttons. Written from the library's calls; not
-// Classmate itself.
+// SQL data source (011) calls: a window's handle, the tab control's pages and its selection
+// event. Written from the library's calls; not Classmate itself.
 using System;
 using XSharp;
 using WF = System.Windows.Forms;
@@ -12,39 +11,13 @@ namespace Classmate
     public abstract unsafe class cBaseWindow
     {
         public abstract void* Handle(uint nType);
+
+        public abstract bool Repaint();
     }
 
     public unsafe partial class cWindow : cBaseWindow
     {
-        private WF.Timer oTimer;
-
-        /// <summary>The window that owns this one.</summary>
-        protected cWindow oParent => Parent;
-
         public override void* Handle(uint nType) => (void*)hWnd;
-
-        /// <summary>Starts a timer that calls OnTimer every nMilliseconds.</summary>
-        public void SetTimer(int nMilliseconds)
-        {
-            KillTimer();
-            oTimer = new WF.Timer { Interval = Math.Max(1, nMilliseconds) };
-            oTimer.Tick += (s, e) => OnTimer(new cEvent());
-            oTimer.Start();
-        }
-
-        public void KillTimer()
-        {
-            if (oTimer != null)
-            {
-                oTimer.Stop();
-                oTimer.Dispose();
-                oTimer = null;
-            }
-        }
-
-        public virtual int OnTimer(cEvent oEvent) => 0;
-
-        public virtual int OnTabControlSelectionChange(cTabControlSelectionChangeEvent oEvent) => 0;
     }
 
     /// <summary>Another tab is being selected (IsChanging) or has been selected.</summary>
@@ -52,7 +25,7 @@ namespace Classmate
     {
         public bool IsChanging { get; }
 
-        public cTabControlSelectionChangeEvent(cControl oControl, bool lChanging) : base(oControl)
+        public cTabControlSelectionChangeEvent(cControl oControl, bool lChanging = false) : base(oControl)
         {
             IsChanging = lChanging;
         }
@@ -81,20 +54,6 @@ namespace Classmate
         {
             Tc.Selecting += (s, e) => Parent?.OnTabControlSelectionChange(new cTabControlSelectionChangeEvent(this, true));
             Tc.SelectedIndexChanged += (s, e) => Parent?.OnTabControlSelectionChange(new cTabControlSelectionChangeEvent(this, false));
-        }
-    }
-
-    /// <summary>One of a group of option buttons; Pressed is its state.</summary>
-    public class cRadioButton : cButton
-    {
-        public cRadioButton(params __Usual[] args) : base(args) { }
-
-        protected override WF.Control CreateNative() => new WF.RadioButton { AutoSize = true };
-
-        public bool Pressed
-        {
-            get => ((WF.RadioButton)oNative).Checked;
-            set => ((WF.RadioButton)oNative).Checked = value;
         }
     }
 }
