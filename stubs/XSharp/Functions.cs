@@ -90,11 +90,9 @@ namespace XSharp.Core
         public static string Chr(uint n) => ((char)n).ToString();
         public static uint Asc(string c) => string.IsNullOrEmpty(c) ? 0u : c[0];
         public static string Proper(string s) => CultureInfo.CurrentCulture.TextInfo.ToTitleCase((s ?? "").ToLower());
-        public static string StrZero(long n, uint nLen) => n.ToString(CultureInfo.InvariantCulture).PadLeft((int)nLen, '0');
         public static string PadL(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadLeft((int)n);
         public static string PadR(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadRight((int)n);
         public static string CurDir() => Directory.GetCurrentDirectory();
-        public static string GetEnv(string name) => Environment.GetEnvironmentVariable(name) ?? "";
     }
 }
 
@@ -159,11 +157,8 @@ namespace XSharp.RT
         }
         public static string Str(__Usual n) => Str(n, __Usual._NIL, __Usual._NIL);
         public static string Str(__Usual n, __Usual nLen) => Str(n, nLen, __Usual._NIL);
-        public static string Str1(__Usual n) => Str(n);
-        public static string Str2(__Usual n, uint nLen) => Str(n, nLen, __Usual._NIL);
         public static string Str3(__Usual n, uint nLen, uint nDec) => Str(n, nLen, nDec);
         public static string NTrim(__Usual n) => Core.Functions.AllTrim(Str(n));
-        public static string StrZero(__Usual n, __Usual nLen, __Usual nDec) => Str(n, nLen, nDec).Replace(' ', '0');
 
         internal static double ValText(string s)
         {
@@ -215,18 +210,11 @@ namespace XSharp.RT
             if (a.Length < b.Length) return false;
             return string.CompareOrdinal(a, 0, b, 0, b.Length) == 0;
         }
-        public static bool __StringNotEquals(string a, string b) => !__StringEquals(a, b);
         public static int __StringCompare(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
 
         // ---------- types ----------
         public static bool IsNil(__Usual u) => u.IsNil;
         public static bool IsString(__Usual u) => u.IsString;
-        public static bool IsNumeric(__Usual u) => u.IsNumeric;
-        public static bool IsArray(__Usual u) => u.IsArray;
-        public static bool IsObject(__Usual u) => u.IsObject;
-        public static bool IsLogic(__Usual u) => u.IsLogic;
-        public static bool IsDate(__Usual u) => u.IsDate;
-        public static bool IsSymbol(__Usual u) => u.IsSymbol;
         public static string ValType(__Usual u) => u.IsNil ? "U" : u.IsString ? "C" : u.IsNumeric ? "N" : u.IsLogic ? "L" : u.IsDate ? "D" : u.IsArray ? "A" : u.IsSymbol ? "#" : ToObject(u) is ICodeblock ? "B" : u.IsPtr ? "P" : "O";
         private static object ToObject(__Usual u) => __Usual.ToObject(u);
 
@@ -304,12 +292,6 @@ namespace XSharp.RT
             var x = (__Array)a;
             return x == null ? null : new __Array(x.Select(e => e.IsArray ? (__Usual)AClone(e) : e));
         }
-        public static __Array ACopy(__Usual src, __Usual dst)
-        {
-            var s = (__Array)src; var d = (__Array)dst;
-            for (int i = 0; i < s.Length && i < d.Length; i++) d[i] = s[i];
-            return d;
-        }
 
         /// <summary>1-based index of the first element equal (with "=") to the value, or for which the code block is true.</summary>
         public static uint AScan(__Usual a, __Usual value, __Usual nStart, __Usual nCount)
@@ -327,7 +309,6 @@ namespace XSharp.RT
             return 0;
         }
         public static uint AScan(__Usual a, __Usual value) => AScan(a, value, __Usual._NIL, __Usual._NIL);
-        public static uint AScan(__Usual a, __Usual value, __Usual nStart) => AScan(a, value, nStart, __Usual._NIL);
 
         /// <summary>As AScan, comparing with "==".</summary>
         public static uint AScanExact(__Usual a, __Usual value)
@@ -354,13 +335,6 @@ namespace XSharp.RT
             for (int i = 0; i < sorted.Count; i++) arr[start + i] = sorted[i];
             return arr;
         }
-        public static __Array ASort(__Usual a) => ASort(a, __Usual._NIL, __Usual._NIL, __Usual._NIL);
-        public static __Usual AEval(__Usual a, __Usual cb)
-        {
-            var block = (ICodeblock)ToObject(cb);
-            foreach (var e in ((__Array)a).ToArray()) block.Eval(e);
-            return a;
-        }
         public static __Usual Eval(__Usual cb, params __Usual[] args) => ((ICodeblock)ToObject(cb)).Eval(args);
 
         // ---------- late binding ----------
@@ -370,8 +344,6 @@ namespace XSharp.RT
         public static __Usual IVarPut(object o, string name, object value) { var v = Late.Args(new[] { value })[0]; Late.Put(Target(o), name, v); return v; }
         /// <summary>The object a late-bound call goes to: a usual passed as object is opened.</summary>
         private static object Target(object o) => o is __Usual u ? ToObject(u) : o;
-        public static bool IsMethod(object o, string name) => Late.HasMethod(Target(o), name);
-        public static bool IsAccess(object o, string name) => Late.HasMember(Target(o), name);
         public static bool IsInstanceOf(__Usual o, string className) => ToObject(o) != null && Late.IsOfClass(ToObject(o).GetType(), className);
         public static __Usual CreateInstance(__Usual className, params __Usual[] args) => Late.Create((string)className, args);
     }

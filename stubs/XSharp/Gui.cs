@@ -25,7 +25,6 @@ namespace VO
     {
         public int X { get; set; }
         public int Y { get; set; }
-        public Point() { }
         public Point(__Usual x, __Usual y) { X = (int)x; Y = (int)y; }
         public static implicit operator __Usual(Point p) => new __Usual(p);
     }
@@ -34,7 +33,6 @@ namespace VO
     {
         public int Width { get; set; }
         public int Height { get; set; }
-        public Dimension() { }
         public Dimension(__Usual w, __Usual h) { Width = (int)w; Height = (int)h; }
         public static implicit operator __Usual(Dimension d) => new __Usual(d);
     }
@@ -116,8 +114,6 @@ namespace VO
         public virtual __Usual Hide(params __Usual[] args) { Form.Hide(); return __Usual._NIL; }
         public virtual __Usual Close(params __Usual[] args) { Form.Close(); return true; }
         public virtual __Usual EndWindow(params __Usual[] args) { Form.Close(); return __Usual._NIL; }
-        public virtual __Usual Destroy(params __Usual[] args) { Form.Dispose(); return __Usual._NIL; }
-        public virtual __Usual SetFocus(params __Usual[] args) { Form.Activate(); return __Usual._NIL; }
         public virtual __Usual QueryClose(params __Usual[] args) => true;
         public virtual __Usual PostInit(params __Usual[] args) => __Usual._NIL;
 
@@ -290,12 +286,8 @@ namespace VO
         public Dimension Size { get => new Dimension(Native.Width, Native.Height); set => Native.Size = new SD.Size(value.Width, value.Height); }
         public virtual __Usual Show(params __Usual[] args) { Native.Show(); return __Usual._NIL; }
         public virtual __Usual Hide(params __Usual[] args) { Native.Hide(); return __Usual._NIL; }
-        public virtual __Usual Enable(params __Usual[] args) { Native.Enabled = true; return __Usual._NIL; }
-        public virtual __Usual Disable(params __Usual[] args) { Native.Enabled = false; return __Usual._NIL; }
         public virtual __Usual SetFocus(params __Usual[] args) { Native.Focus(); return __Usual._NIL; }
-        public bool IsEnabled() => Native.Enabled;
         public bool IsVisible() => Native.Visible;
-        public WF.Control WinFormsControl => Native;
     }
 
     public class TextControl : Control
@@ -324,17 +316,6 @@ namespace VO
         }
         /// <summary>Types text as the user would.</summary>
         public void Type(string text) { Native.Text = text; _edited = true; }
-    }
-
-    public class MultiLineEdit : SingleLineEdit
-    {
-        public MultiLineEdit(params __Usual[] args) : base(args) { }
-        protected override WF.Control CreateNative()
-        {
-            var t = new WF.TextBox { Multiline = true, Width = 400, Height = 120, ScrollBars = WF.ScrollBars.Vertical };
-            t.TextChanged += (s, e) => { if (t.Focused || t.Modified) _edited = true; };
-            return t;
-        }
     }
 
     public class Button : TextControl
@@ -420,16 +401,7 @@ namespace VO
             return true;
         }
 
-        public __Usual SelectTab(__Usual name)
-        {
-            var tc = (WF.TabControl)Native;
-            var tab = tc.TabPages.Cast<WF.TabPage>().FirstOrDefault(t => string.Equals(t.Name, (string)name, StringComparison.OrdinalIgnoreCase));
-            if (tab != null) tc.SelectedTab = tab;
-            return tab != null;
-        }
-
         public Window GetPage(__Usual name) => _pages.TryGetValue((string)name, out var w) ? w : null;
-        public __Usual CurrentPage => new __Usual(GetPage(((WF.TabControl)Native).SelectedTab?.Name ?? ""));
     }
 
     public class ListViewColumn
@@ -452,7 +424,6 @@ namespace VO
         internal readonly Dictionary<string, __Usual> Values = new Dictionary<string, __Usual>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<string, string> Texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public int ItemIndex { get; set; }
-        public bool Selected { get; set; }
         public ListViewItem(params __Usual[] args) { }
         public static implicit operator __Usual(ListViewItem i) => new __Usual(i);
 
@@ -466,7 +437,6 @@ namespace VO
             return value;
         }
         public __Usual GetValue(__Usual sym) => Values.TryGetValue(Key(sym), out var v) ? v : __Usual._NIL;
-        public __Usual SetText(params __Usual[] args) { Texts[Key(args.Length > 1 ? args[1] : __Usual._NIL)] = (string)args[0]; return args[0]; }
         public string GetText(__Usual sym)
         {
             if (Texts.TryGetValue(Key(sym), out var t)) return t;
@@ -535,24 +505,7 @@ namespace VO
             return true;
         }
 
-        public __Usual DeleteItem(__Usual nItem)
-        {
-            int i = (int)nItem - 1;
-            if (i < 0 || i >= _items.Count) return false;
-            _items.RemoveAt(i);
-            Lv.Items.RemoveAt(i);
-            for (int k = 0; k < _items.Count; k++) _items[k].ItemIndex = k + 1;
-            return true;
-        }
-
         public int ItemCount => _items.Count;
-        public int SelectedCount => Lv.SelectedIndices.Count;
-
-        public __Usual GetItemAttributes(__Usual nItem)
-        {
-            int i = (int)nItem - 1;
-            return i >= 0 && i < _items.Count ? new __Usual(_items[i]) : __Usual._NIL;
-        }
 
         /// <summary>The selected row, or NULL_OBJECT when none is selected.</summary>
         public __Usual GetSelectedItem()
@@ -628,11 +581,6 @@ namespace VO
     public class InfoBox : TextBox
     {
         public InfoBox(__Usual owner, __Usual caption, __Usual text) : base(owner, caption, text, 0x40) { }
-    }
-
-    public class WarningBox : TextBox
-    {
-        public WarningBox(__Usual owner, __Usual caption, __Usual text) : base(owner, caption, text, 0x30) { }
     }
 
     public class ErrorBox : TextBox

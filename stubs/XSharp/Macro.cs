@@ -1,4 +1,4 @@
-// Stand-in for the X# macro compiler (Evaluate, MCompile, the & operator): compiles the xBase
+// Stand-in for the X# macro compiler (Evaluate, the & operator): compiles the xBase
 // expressions the report library builds into code blocks and runs them. Functions are found by
 // name, without regard to case, in the static Functions classes of the loaded assemblies.
 // Written from the callers; not the X# runtime itself.
@@ -68,10 +68,6 @@ namespace XSharp.RT
     {
         /// <summary>Compiles and runs an expression; a code block's text "{|..| ...}" gives the code block.</summary>
         public static __Usual Evaluate(string cExpression) => Macro.Compile(cExpression)(null);
-        public static __Usual Evaluate(string cExpression, bool lAllowSingleQuotes) => Evaluate(cExpression);
-        /// <summary>Compiles an expression into a code block of no parameters.</summary>
-        public static CodeBlock MCompile(string cExpression) => (CodeBlock)Macro.CompileBlock(cExpression);
-        public static __Usual MExec(__Usual cb) => Eval(cb);
     }
 }
 
@@ -84,16 +80,13 @@ namespace XSharp
     public sealed class MacroCodeBlock : CodeBlock
     {
         private readonly Func<__Usual[], __Usual> _run;
-        private readonly int _pCount;
 
-        internal MacroCodeBlock(Func<__Usual[], __Usual> run, int pCount, string source) : base(run, source)
+        internal MacroCodeBlock(Func<__Usual[], __Usual> run, string source) : base(run, source)
         {
             _run = run;
-            _pCount = pCount;
         }
 
         public override __Usual Eval(params __Usual[] args) => _run(args ?? new __Usual[0]);
-        public override int PCount() => _pCount;
     }
 
     public static partial class Macro
@@ -151,7 +144,7 @@ namespace XSharp
             if (s.StartsWith("{", StringComparison.Ordinal) && s.Substring(1).TrimStart().StartsWith("|", StringComparison.Ordinal))
                 return (ICodeblock)__Usual.ToObject(Compile(s)(null));
             var f = Compile(s);
-            return new MacroCodeBlock(args => f(args), 0, "{|| " + s + " }");
+            return new MacroCodeBlock(args => f(args), "{|| " + s + " }");
         }
 
         private static Error SyntaxError(string source, int pos, string what)
@@ -590,7 +583,7 @@ namespace XSharp
                         var values = new __Usual[Math.Max(count, args.Length)];
                         Array.Copy(args, values, args.Length);
                         return body(new Env(values, env));
-                    }, count, source);
+                    }, source);
                 }
                 var items = new List<Node>();
                 if (!Accept("}"))

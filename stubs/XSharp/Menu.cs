@@ -52,7 +52,6 @@ namespace VO
         }
 
         public __Usual DisableItem(__Usual nID) { if (_items.TryGetValue((int)nID, out var i)) i.Enabled = false; return __Usual._NIL; }
-        public __Usual EnableItem(__Usual nID) { if (_items.TryGetValue((int)nID, out var i)) i.Enabled = true; return __Usual._NIL; }
 
         /// <summary>The item of the given caption, as the user finds it.</summary>
         public WF.ToolStripMenuItem Item(string caption) => Polozky(Strip.Items).FirstOrDefault(i => i.Text == caption);

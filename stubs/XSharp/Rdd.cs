@@ -627,8 +627,6 @@ namespace XSharp.RDD
             UpdateOrders();
         }
 
-        public bool Deleted => !Eof && Record[0] == (byte)'*';
-
         public void Delete()
         {
             if (Eof) return;
@@ -1171,10 +1169,7 @@ namespace XSharp.RT
         public static bool VoDbBof() => Rdd.Current?.Bof ?? true;
         public static bool VoDbFound() => Rdd.Current?.Found ?? false;
         public static uint VoDbRecno() => Rdd.Current?.RecNo ?? 0;
-        public static bool DbGoTop() => VoDbGoTop();
-        public static bool DbGoBottom() => VoDbGoBottom();
         public static bool DbGoto(__Usual uRecord) => VoDbGoto(uRecord);
-        public static bool DbSkip(params __Usual[] args) => VoDbSkip(args.Length > 0 && !args[0].IsNil ? (int)args[0] : 1);
         public static bool DbSeek(params __Usual[] args)
         {
             VoDbSeek(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 && (bool)args[1], args.Length > 2 && (bool)args[2]);
@@ -1185,7 +1180,6 @@ namespace XSharp.RT
         public static bool Found() => VoDbFound();
         public static uint RecNo() => VoDbRecno();
         public static uint LastRec() => Rdd.Current?.File.RecCount ?? 0;
-        public static uint RecCount() => LastRec();
 
         // ---------- fields and records ----------
         public static uint FCount() => (uint)(Rdd.Current?.File.Fields.Count ?? 0);
@@ -1249,12 +1243,7 @@ namespace XSharp.RT
             a.Append();
             return true;
         }
-        public static bool DbAppend(params __Usual[] args) => VoDbAppend(true);
         public static bool VoDbZap() { var a = Rdd.Current; if (a == null) return false; a.Zap(); return true; }
-        public static bool DbZap() => VoDbZap();
-        public static bool VoDbDelete() { var a = Rdd.Current; if (a == null) return false; a.Delete(); return true; }
-        public static bool VoDbDeleted() => Rdd.Current?.Deleted ?? false;
-        public static bool Deleted() => VoDbDeleted();
 
         // ---------- filters ----------
         /// <summary>Records for which the block is false are skipped from now on.</summary>
@@ -1275,9 +1264,6 @@ namespace XSharp.RT
             a.FilterText = "";
             return true;
         }
-        public static bool DbSetFilter(__Usual cbFilter, __Usual cFilter) => VoDbSetFilter(cbFilter, cFilter.IsNil ? "" : (string)cFilter);
-        public static bool DbClearFilter() => VoDbClearFilter();
-        public static string DbFilter() => Rdd.Current?.FilterText ?? "";
 
         // ---------- orders ----------
         private static IndexBag BagOf(WorkArea a, __Usual file)
@@ -1354,7 +1340,7 @@ namespace XSharp.RT
             return true;
         }
 
-        /// <summary>Order information by DBOI_* number (see DbOrder_Info): args bag name, order; the value goes to uValue.</summary>
+        /// <summary>Order information by DBOI_* number (see DbOrderInfo): args bag name, order; the value goes to uValue.</summary>
         public static bool VoDbOrderInfo(uint nOrdinal, string cBagName, __Usual uOrder, ref __Usual uValue)
         {
             if (Rdd.Current == null) return false;
@@ -1427,7 +1413,8 @@ namespace XSharp.RT
             return true;
         }
 
-        /// <summary>Args: DBOI_* number, index file, order, new setting.</summary>
+        /// <summary>Args: DBOI_* number (1 condition, 2 key, 3 position, 4 record, 5 tag, 6 order number, 7 bag, 8 index
+        /// extension, 9 order count, 11 conditional, 12 descending, 13 unique, 20 full path, 26 key count), index file, order, new setting.</summary>
         public static __Usual DbOrderInfo(params __Usual[] args)
         {
             var a = Rdd.Current;
@@ -1497,7 +1484,6 @@ namespace XSharp.RT
 
         /// <summary>Closes the area's index files but the structural one.</summary>
         public static bool OrdListClear(params __Usual[] args) => DbClearIndex(__Usual._NIL, args.Length > 0 ? args[0] : __Usual._NIL);
-        public static bool OrdListAdd(params __Usual[] args) => DbSetIndex(args);
 
         /// <summary>The key expression of an order (0 the controlling one); "" when there is none.</summary>
         public static string IndexKey(params __Usual[] args)
@@ -1510,7 +1496,6 @@ namespace XSharp.RT
         }
 
         public static int IndexOrd() { var a = Rdd.Current; return a == null ? 0 : a.OrderNumber(a.Current); }
-        public static string IndexExt() => Rdd.Current?.IndexExt ?? ".NTX";
 
         // ---------- relations ----------
         /// <summary>Args: child alias or area, key block, key text. The child follows each move of the selected area.</summary>

@@ -156,15 +156,6 @@ namespace XSharp.Core
             fs.Flush();
             return nCount;
         }
-        public static uint FRead3(IntPtr hFile, IntPtr pBuffer, uint nCount)
-        {
-            FileStream fs = FileOfHandle(hFile);
-            if (fs == null || pBuffer == IntPtr.Zero) return 0;
-            byte[] b = new byte[nCount];
-            int n = fs.Read(b, 0, b.Length);
-            Marshal.Copy(b, 0, pBuffer, n);
-            return (uint)n;
-        }
 
         /// <summary>Moves the file pointer: origin 0 start, 1 current, 2 end; gives the new position.</summary>
         public static int FSeek3(IntPtr hFile, int nOffset, uint kOrigin)
@@ -258,7 +249,6 @@ namespace XSharp.RT
 
         // ---------- types and values ----------
         public static bool IsPtr(__Usual u) => u.IsPtr;
-        public static bool IsCodeBlock(__Usual u) => ToObject(u) is ICodeblock;
 
         /// <summary>The VO type number of the value (see __UsualType).</summary>
         public static uint UsualType(__Usual u)
@@ -339,7 +329,6 @@ namespace XSharp.RT
             for (int i = start; i < end; i++) arr[i] = uValue;
             return arr;
         }
-        public static __Array AFill(__Usual a, __Usual uValue) => AFill(a, uValue, __Usual._NIL, __Usual._NIL);
 
         // ---------- strings ----------
         public static string PadR(__Usual u, __Usual nLen, __Usual cFill) => Pad(u, nLen, cFill, false);
@@ -486,11 +475,8 @@ namespace XSharp.RT
         private static char _decimalSep = '.';
 
         public static uint SetDecimal() => (uint)SetDecimalValue;
-        public static uint SetDecimal(uint n) { uint old = (uint)SetDecimalValue; SetDecimalValue = (int)n; return old; }
         public static uint SetDigit() => _digits;
-        public static uint SetDigit(uint n) { uint old = _digits; _digits = n; return old; }
         public static uint SetDecimalSep() => _decimalSep;
-        public static uint SetDecimalSep(uint n) { uint old = _decimalSep; _decimalSep = (char)n; return old; }
 
         // ---------- dates and times ----------
         /// <summary>Four-digit years in DToC (on) or two (off).</summary>

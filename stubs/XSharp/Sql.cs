@@ -16,7 +16,6 @@ namespace VO
         public string Name { get; set; }
         public string Caption { get; set; }
         public string Description { get; set; }
-        public string HelpContext { get; set; }
         public HyperLabel(string name, string caption = null, string description = null)
         {
             Name = name; Caption = caption ?? name; Description = description ?? caption ?? name;
@@ -34,7 +33,6 @@ namespace VO
         public __Usual Status { get; internal set; }
         public string ErrorMessage => Status.IsNil ? "" : ((HyperLabel)__Usual.ToObject(Status)).Description;
 
-        public SQLConnection() { }
         public static implicit operator __Usual(SQLConnection c) => new __Usual(c);
         public SQLConnection(string connectString) { ConnectString = connectString; }
 
@@ -215,7 +213,6 @@ namespace VO
         public virtual bool EoF => Position >= Rows.Count;
         public virtual bool BoF => Rows.Count == 0 || BeforeFirst;
         public virtual int RecCount => Rows.Count;
-        public virtual int LastRec => Rows.Count;
         public virtual int RecNo => Math.Min(Position, Rows.Count) + 1;
         public virtual int FCount => FieldNames.Count;
         public __Usual Status { get; protected set; }
@@ -270,8 +267,6 @@ namespace VO
             if (_conn != null && SQLString.Length > 0 && SQLString.IndexOf('?') < 0) Execute();
         }
 
-        public SQLSelect(__Usual sql) : this(sql, __Usual._NIL) { }
-
         public virtual bool Execute(params __Usual[] args)
         {
             Rows = new List<object[]>();
@@ -306,8 +301,6 @@ namespace VO
         }
 
         public override bool Refresh() => Execute();
-
-        public string ErrInfo => Status.IsNil ? "" : ((HyperLabel)__Usual.ToObject(Status)).Description;
 
         /// <summary>Pairs of two columns for up to nMax rows from the current one on.</summary>
         public __Usual GetLookupTable(__Usual nMax, __Usual field1, __Usual field2 = default(__Usual))

@@ -11,19 +11,15 @@ namespace XSharp
     public interface ICodeblock
     {
         __Usual Eval(params __Usual[] args);
-        int PCount();
     }
 
-    /// <summary>The code block base class: subclasses give Eval; the parameter count is fixed on creation.</summary>
+    /// <summary>The code block base class: subclasses give Eval.</summary>
     public abstract class Codeblock : ICodeblock
     {
-        private readonly int _pCount;
-
-        protected Codeblock(int pCount) { _pCount = pCount; }
+        /// <summary>pCount: the block's parameter count, as the library's own blocks pass it; nothing reads it.</summary>
+        protected Codeblock(int pCount) { }
 
         public abstract __Usual Eval(params __Usual[] args);
-
-        public virtual int PCount() => _pCount;
 
         public static implicit operator __Usual(Codeblock c) => new __Usual(c);
     }
@@ -39,7 +35,6 @@ namespace XSharp
     public class CodeBlock3 : CodeBlock
     {
         public CodeBlock3(Delegate body, string source) : base(body, source) { }
-        public CodeBlock3(Func<__Usual, __Usual, __Usual> body, string source) : base(body, source) { }
     }
 
     /// <summary>A code block over a delegate of any arity, as the converter writes it.</summary>
@@ -96,11 +91,7 @@ namespace XSharp
 
     /// <summary>Marks an assembly built by the X# compiler: its module holds RunInitProcs.</summary>
     [AttributeUsage(AttributeTargets.Assembly)]
-    public sealed class CompilerVersionAttribute : Attribute
-    {
-        public string Version { get; }
-        public CompilerVersionAttribute(string version) { Version = version; }
-    }
+    public sealed class CompilerVersionAttribute : Attribute { }
 }
 
 namespace XSharp.Internal
@@ -142,30 +133,8 @@ namespace XSharp.Internal
     }
 }
 
-namespace XSharp.RDD
-{
-    /// <summary>The RDD namespace; its types stand in Rdd.cs.</summary>
-    internal static class NamespaceMarker { }
-}
-
 namespace XSharp.RDD.Enums
 {
-    /// <summary>DbOrderInfo's request numbers.</summary>
-    public enum DbOrder_Info
-    {
-        DBOI_CONDITION = 1,
-        DBOI_EXPRESSION = 2,
-        DBOI_POSITION = 3,
-        DBOI_RECNO = 4,
-        DBOI_NAME = 5,
-        DBOI_NUMBER = 6,
-        DBOI_BAGNAME = 7,
-        DBOI_BAGEXT = 8,
-        DBOI_ORDERCOUNT = 9,
-        DBOI_ISCOND = 11,
-        DBOI_ISDESC = 12,
-        DBOI_UNIQUE = 13,
-        DBOI_FULLPATH = 20,
-        DBOI_KEYCOUNT = 26,
-    }
+    /// <summary>The namespace of the RDD's enums; the report library names it only in using directives.</summary>
+    internal static class NamespaceMarker { }
 }

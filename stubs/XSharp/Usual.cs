@@ -59,7 +59,6 @@ namespace XSharp
         public bool IsFloat => _value is __Float;
         public bool IsNumeric => IsLong || IsFloat;
         public bool IsPtr => _value is IntPtr;
-        public bool IsObject => _value != null && !IsPtr && !IsString && !IsLogic && !IsDate && !IsSymbol && !IsArray && !IsNumeric;
 
         public static object ToObject(__Usual u) => u._value;
 
@@ -453,8 +452,6 @@ namespace XSharp
         private readonly Delegate _body;
         public readonly string Source;
         public CodeBlock(Delegate body, string source) : base(0) { _body = body; Source = source; }
-        public CodeBlock(Delegate body) : this(body, "") { }
-        public override int PCount() => _body.Method.GetParameters().Length;
         public override __Usual Eval(params __Usual[] args)
         {
             var invoke = _body.GetType().GetMethod("Invoke").GetParameters();
