@@ -1,8 +1,8 @@
 // Stand-in for the Classmate controls that the report library's preview, archive viewer and
 // designer dialogs use beyond the plain ones of Controls.cs: the owner-painted custom control
-// (painted through the drawing device), scroll bars, the split bar, and the designer's radio
-// buttons, masked edits, sliders, spinners, grid and bitmap control. Written from the library's
-// calls.
+// (painted through the drawing device), scroll bars, the split bar, the designer's radio
+// buttons, and the types of the masked edits, sliders, spinners, grid and bitmap control that its
+// dialogs declare (no built dialog creates one). Written from the library's calls.
 using System;
 using System.Linq;
 using XSharp;
@@ -197,41 +197,16 @@ namespace Classmate
         }
     }
 
-    public class cMaskedEdit : cSingleLineEdit
-    {
-        public cMaskedEdit(params __Usual[] args) : base(args) { }
-    }
+    /// <summary>Controls the library's designer dialogs declare but no built dialog creates.</summary>
+    public class cMaskedEdit : cSingleLineEdit { }
 
-    public class cHorizontalSlider : cControl
-    {
-        public cHorizontalSlider(params __Usual[] args) : base(args)
-        {
-            ((WF.TrackBar)oNative).ValueChanged += (s, e) => Parent?.OnSliderChange(new cSliderChangeEvent(this));
-        }
+    public class cHorizontalSlider : cControl { }
 
-        protected override WF.Control CreateNative() => new WF.TrackBar { Width = 200 };
-    }
+    public class cVerticalSpinner : cControl { }
 
-    public class cVerticalSpinner : cControl
-    {
-        public cVerticalSpinner(params __Usual[] args) : base(args) { }
+    public class cGrid : cControl { }
 
-        protected override WF.Control CreateNative() => new WF.VScrollBar { Height = 24 };
-    }
-
-    public class cGrid : cControl
-    {
-        public cGrid(params __Usual[] args) : base(args) { }
-
-        protected override WF.Control CreateNative() => new WF.Panel { Width = 300, Height = 200, BorderStyle = WF.BorderStyle.FixedSingle };
-    }
-
-    public class cBitmapControl : cControl
-    {
-        public cBitmapControl(params __Usual[] args) : base(args) { }
-
-        protected override WF.Control CreateNative() => new WF.PictureBox { Width = 100, Height = 100 };
-    }
+    public class cBitmapControl : cControl { }
 
     public partial class cSingleLineEdit
     {

@@ -153,11 +153,8 @@ namespace Classmate
         }
     }
 
-    /// <summary>A context menu.</summary>
-    public class cPopupMenu : cMenu
-    {
-        public cPopupMenu(params __Usual[] args) : base(args) { }
-    }
+    /// <summary>A context menu; only the designer's bands, which no built code shows, take one.</summary>
+    public class cPopupMenu : cMenu { }
 
     /// <summary>Accelerator keys: a key (with Ctrl) runs the menu item of its id.</summary>
     public class cAccelerator
