@@ -363,13 +363,9 @@ namespace Classmate
             };
         }
 
-        /// <summary>The item a drop would be inserted before, -1 when none.</summary>
-        public int nInsertArrow = -1;
-
-        /// <summary>Marks where a drop would insert (-1: nowhere); the mark is kept, no arrow is drawn.</summary>
+        /// <summary>Marks where a drop would insert (-1: nowhere); no arrow is drawn here.</summary>
         public void DrawInsertArrow(int nItem)
         {
-            nInsertArrow = nItem;
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the VO DBF classes (DbServer) and the RDD's DbCreate: real dBASE III files
+// Stand-in for the VO DBF class DbServer: real dBASE III files
 // (fields C, N, D, L), read into memory when opened and written back when changed.
 using System;
 using System.Collections.Generic;
@@ -127,14 +127,6 @@ namespace VO
             return base.Close();
         }
 
-        public bool Zap()
-        {
-            Rows.Clear();
-            Position = 0;
-            _dirty = true;
-            return true;
-        }
-
         internal static void Write(string file, List<Field> fields, IEnumerable<__Usual[]> rows)
         {
             var list = rows.ToList();
@@ -169,26 +161,6 @@ namespace VO
                 }
                 w.Write((byte)0x1A);
             }
-        }
-
-        /// <summary>Creates an empty table from a structure {{name, type, length, decimals}, ...}.</summary>
-        public static bool Create(string file, __Array structure)
-        {
-            if (string.IsNullOrEmpty(Path.GetExtension(file))) file += ".dbf";
-            var fields = structure.Select(s => new Field
-            {
-                Name = (string)s[0],
-                Type = ((string)s[1]).ToUpperInvariant()[0],
-                Len = (int)s[2],
-                Dec = s.IsArray && ((__Array)s).Length > 3 ? (int)s[3] : 0,
-            }).ToList();
-            foreach (var f in fields)
-            {
-                if (f.Type == 'D') f.Len = 8;
-                if (f.Type == 'L') f.Len = 1;
-            }
-            Write(XSharp.RT.Functions.LocalPath(file), fields, new __Usual[0][]);
-            return true;
         }
     }
 }

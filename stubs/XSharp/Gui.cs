@@ -283,7 +283,6 @@ namespace VO
         }
 
         public Point Origin { get => new Point(Native.Left, Native.Top); set => Native.Location = new SD.Point(value.X, value.Y); }
-        public Dimension Size { get => new Dimension(Native.Width, Native.Height); set => Native.Size = new SD.Size(value.Width, value.Height); }
         public virtual __Usual Show(params __Usual[] args) { Native.Show(); return __Usual._NIL; }
         public virtual __Usual Hide(params __Usual[] args) { Native.Hide(); return __Usual._NIL; }
         public virtual __Usual SetFocus(params __Usual[] args) { Native.Focus(); return __Usual._NIL; }

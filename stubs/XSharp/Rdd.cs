@@ -574,7 +574,6 @@ namespace XSharp.RDD
         public readonly List<IndexBag> Bags = new List<IndexBag>();
         public Order Current;
         public ICodeblock Filter;
-        public string FilterText = "";
         public readonly List<Relation> Relations = new List<Relation>();
         private byte[] _rec;
         private uint _recOf;
@@ -625,14 +624,6 @@ namespace XSharp.RDD
             File.PutValue(f, rec, v);
             File.WriteRecord(RecNo, rec);
             UpdateOrders();
-        }
-
-        public void Delete()
-        {
-            if (Eof) return;
-            byte[] rec = Record;
-            rec[0] = (byte)'*';
-            File.WriteRecord(RecNo, rec);
         }
 
         public void Append()
@@ -1146,7 +1137,6 @@ namespace XSharp.RT
             if (!string.IsNullOrWhiteSpace(cCollation)) Rdd.Collation = cCollation.Trim().ToUpperInvariant();
             return old;
         }
-        public static string SetCollation() => Rdd.Collation;
 
         /// <summary>Whether deleted records are skipped.</summary>
         public static bool SetDeleted() => Rdd.Deleted;
@@ -1170,11 +1160,6 @@ namespace XSharp.RT
         public static bool VoDbFound() => Rdd.Current?.Found ?? false;
         public static uint VoDbRecno() => Rdd.Current?.RecNo ?? 0;
         public static bool DbGoto(__Usual uRecord) => VoDbGoto(uRecord);
-        public static bool DbSeek(params __Usual[] args)
-        {
-            VoDbSeek(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 && (bool)args[1], args.Length > 2 && (bool)args[2]);
-            return VoDbFound();
-        }
         public static bool Eof() => VoDbEof();
         public static bool Bof() => VoDbBof();
         public static bool Found() => VoDbFound();
@@ -1183,7 +1168,6 @@ namespace XSharp.RT
 
         // ---------- fields and records ----------
         public static uint FCount() => (uint)(Rdd.Current?.File.Fields.Count ?? 0);
-        public static string FieldName(uint nPos) => Rdd.Current?.Field(nPos)?.Name ?? "";
         public static uint FieldPos(string cName) => Rdd.Current?.FieldPos(cName) ?? 0;
         public static uint FieldPosSym(__Symbol sName) => FieldPos(sName.ToString());
 
@@ -1203,7 +1187,6 @@ namespace XSharp.RT
             a.PutValue(n, uValue);
             return uValue;
         }
-        public static __Usual FieldGetSym(__Symbol sName) => FieldGet(FieldPos(sName.ToString()));
 
         public static bool VoDbFieldGet(uint nPos, ref __Usual uValue)
         {
@@ -1253,7 +1236,6 @@ namespace XSharp.RT
             if (a == null) return false;
             a.Filter = __Usual.ToObject(cbFilter) as ICodeblock;
             if (a.Filter == null && !string.IsNullOrWhiteSpace(cFilter)) a.Filter = Macro.CompileBlock(cFilter);
-            a.FilterText = cFilter ?? "";
             return true;
         }
         public static bool VoDbClearFilter()
@@ -1261,7 +1243,6 @@ namespace XSharp.RT
             var a = Rdd.Current;
             if (a == null) return false;
             a.Filter = null;
-            a.FilterText = "";
             return true;
         }
 

@@ -674,7 +674,6 @@ namespace XSharp.RT
             }
             return result;
         }
-        public static __Array Directory(string cMask) => Directory(cMask, "");
 
         /// <summary>Moves the pointer of a file handle (clipper form: handle, offset, origin).</summary>
         public static int FSeek(params __Usual[] args)

@@ -172,7 +172,6 @@ namespace VO
         private readonly SQLConnection _conn;
         public string SQLString { get; set; }
         public __Usual Status { get; private set; }
-        public int NumSuccessfulRows { get; private set; }
 
         public SQLStatement(__Usual sql, __Usual conn)
         {
@@ -187,7 +186,7 @@ namespace VO
                 using (var cmd = _conn.Command(SQLString, true))
                 {
                     SQLConnection.AddParameters(cmd, args);
-                    NumSuccessfulRows = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
                 Status = __Usual._NIL;
                 return true;

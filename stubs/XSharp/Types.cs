@@ -1,8 +1,8 @@
 // Stand-in for the X# runtime's smaller types that the report library (009-011) uses: the code
 // block base class and its converted forms (CodeBlock2/3, LambdaCodeblock and their delegates),
 // the Win32 BOOL, the attributes the converter writes (VoStruct, ActualType, DefaultParameterValue,
-// CompilerVersion), WrappedException and the usual-type numbers. Written from the callers; not the
-// X# runtime itself.
+// CompilerVersion: plain marks, their values are not kept), WrappedException and the usual-type
+// numbers. Written from the callers; not the X# runtime itself.
 using System;
 
 namespace XSharp
@@ -100,26 +100,21 @@ namespace XSharp.Internal
     [AttributeUsage(AttributeTargets.Struct | AttributeTargets.Class)]
     public sealed class VoStructAttribute : Attribute
     {
-        public int Size { get; }
-        public int LargestMember { get; }
-        public VoStructAttribute(int size, int largestMember) { Size = size; LargestMember = largestMember; }
+        public VoStructAttribute(int size, int largestMember) { }
     }
 
     /// <summary>The VO type a parameter had (PSZ passed as a pointer).</summary>
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Field | AttributeTargets.ReturnValue)]
     public sealed class ActualTypeAttribute : Attribute
     {
-        public Type Value { get; }
-        public ActualTypeAttribute(Type value) { Value = value; }
+        public ActualTypeAttribute(Type value) { }
     }
 
     /// <summary>A VO default parameter value; kind 0 is a plain value.</summary>
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class DefaultParameterValueAttribute : Attribute
     {
-        public object Value { get; }
-        public int Flag { get; }
-        public DefaultParameterValueAttribute(object value, int flag) { Value = value; Flag = flag; }
+        public DefaultParameterValueAttribute(object value, int flag) { }
     }
 
     /// <summary>A value thrown as an exception (VO's BREAK of a non-exception value).</summary>

@@ -48,7 +48,6 @@ namespace XSharp
             return new __Float((double)m, 0, scale);
         }
 
-        public object Value => _value;
         public bool IsNil => _value == null;
         public bool IsString => _value is string;
         public bool IsLogic => _value is bool;
@@ -424,7 +423,6 @@ namespace XSharp
             set { var a = (IIndexer)Items[index]; a[index2] = value; }
         }
         public int Length => Items.Count;
-        public int Count => Items.Count;
         public void Add(__Usual u) => Items.Add(u);
         public void Insert(int index, __Usual u) => Items.Insert(index, u);
         public void RemoveAt(int index) => Items.RemoveAt(index);
@@ -506,8 +504,7 @@ namespace XSharp.Internal
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor, AllowMultiple = false)]
     public sealed class ClipperCallingConventionAttribute : Attribute
     {
-        public string[] ParameterNames { get; }
-        public ClipperCallingConventionAttribute(string[] parameterNames) { ParameterNames = parameterNames; }
+        public ClipperCallingConventionAttribute(string[] parameterNames) { }
     }
 }
 

@@ -12,9 +12,6 @@ namespace vs2008lib
     [ProgId("vs2008lib.vsclass")]
     public class vsclass
     {
-        /// <summary>Why the last message was not sent ("" after a success).</summary>
-        public string LastError { get; private set; } = "";
-
         /// <summary>
         /// Sends one plain-text message; cPrilohy lists the attached files separated by ";". Returns
         /// true when the server (or the pickup folder) took the message. The last flag (the program
@@ -44,12 +41,10 @@ namespace vs2008lib
                     }
                     oKlient.Send(oSprava);
                 }
-                LastError = "";
                 return true;
             }
             catch (Exception e) when (e is SmtpException || e is FormatException || e is ArgumentException || e is IOException || e is InvalidOperationException)
             {
-                LastError = e.Message;
                 return false;
             }
         }
