@@ -1,7 +1,7 @@
 // Stand-in for the COM library vs2012lib's document store (DMS), its login and database objects,
 // its file helper, its e-form parser and its code generator. The store keeps each file with its
 // metadata in the replacement's folder (see Portal.cs): dms/<id>/ holds the file and metadata.txt.
-// The logins are kept and no server is ever called.
+// The logins go nowhere: no server is ever called.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -105,21 +105,19 @@ namespace vs2012lib
         }
     }
 
-    /// <summary>The databases a login may use, by alias.</summary>
+    /// <summary>The databases a login may use, by alias; with no server to log in to, they go nowhere.</summary>
     [ProgId("vs2012lib.trimel.sql.databazy")]
     public class databazy
     {
-        public readonly Dictionary<string, string> Aliasy = new Dictionary<string, string>();
-        public void Pridaj(string cAlias, string cDatabaza) => Aliasy[cAlias] = cDatabaza;
+        public void Pridaj(string cAlias, string cDatabaza) { }
     }
     [ProgId("vs2012lib.fenrevia.sql.databazy")] public class FenreviaDatabazy : databazy { }
 
-    /// <summary>The library's SQL login; it is kept, and no server is called.</summary>
+    /// <summary>The library's SQL login; no server is called.</summary>
     [ProgId("vs2012lib.trimel.trimel")]
     public class trimel
     {
-        public string Server { get; private set; } = "";
-        public void NastavPrihlasovacieUdaje(string cServer, string cMeno, string cHeslo, object oDatabazy) => Server = cServer;
+        public void NastavPrihlasovacieUdaje(string cServer, string cMeno, string cHeslo, object oDatabazy) { }
     }
     [ProgId("vs2012lib.fenrevia.fenrevia")] public partial class fenrevia : trimel { }
 

@@ -10,7 +10,7 @@
 //   schranky.txt               the eDesk mailboxes, one a line:
 //                              URI;FO|PO;given name;family name;name;rc;ico;status;street;number
 //   notifikacie/               the notifications sent, one file each
-// The address and login the program gives are kept, and no server is ever called.
+// The address and login the program gives go nowhere: no server is ever called.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -183,11 +183,8 @@ namespace vs2012lib
     /// <summary>The portal's service: filings, mailboxes, notifications and the form's visualisation.</summary>
     public class Sluzba
     {
-        public string Adresa { get; private set; } = "";
-        public string Meno { get; private set; } = "";
-
-        public Vysledok VytvorKlienta(string cAdresa) { Adresa = cAdresa; return new Vysledok(); }
-        public Vysledok NastavPrihlasovacieUdaje(string cMeno, string cHeslo) { Meno = cMeno; return new Vysledok(); }
+        public Vysledok VytvorKlienta(string cAdresa) => new Vysledok();
+        public Vysledok NastavPrihlasovacieUdaje(string cMeno, string cHeslo) => new Vysledok();
 
         /// <summary>The ids of the filings waiting under a form.</summary>
         public virtual object ZistiSpravy(object typ) => new Vysledok { Result = new Zoznam(Podanie.Cakajuce(typ)) };
