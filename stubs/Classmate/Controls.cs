@@ -2,6 +2,7 @@
 // (owner, id, origin, size, text) and takes its place in the owner's layout; its events reach
 // the owner's On... methods. Changing a selection in code raises no event, as in Win32.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -182,11 +183,70 @@ namespace Classmate
         }
     }
 
-    /// <summary>A list of texts, each with a value; item numbers are 0-based, -1 is none.</summary>
-    public unsafe class cListBox : cControl
+    /// <summary>The items of a list box or a combo box: texts, each with a value; item numbers are 0-based, -1 is none.</summary>
+    public abstract class cListControl : cControl
     {
         protected readonly List<__Usual> aValues = new List<__Usual>();
 
+        protected cListControl(params __Usual[] args) : base(args) { }
+
+        /// <summary>The native control's items.</summary>
+        protected abstract IList Items { get; }
+
+        private WF.ListControl Lc => (WF.ListControl)oNative;
+
+        public int AddItem(string cItem, __Usual uValue)
+        {
+            lQuiet = true;
+            aValues.Add(uValue);
+            int n = Items.Add(cItem ?? "");
+            lQuiet = false;
+            return n;
+        }
+
+        public int CurrentItemNo
+        {
+            get => Lc.SelectedIndex;
+            set
+            {
+                lQuiet = true;
+                Lc.SelectedIndex = value >= 0 && value < Items.Count ? value : -1;
+                lQuiet = false;
+            }
+        }
+
+        /// <summary>The text of the selected item; setting it selects the item of that text.</summary>
+        public string CurrentItem
+        {
+            get => Lc.SelectedIndex < 0 ? "" : (string)Items[Lc.SelectedIndex];
+            set => CurrentItemNo = Items.IndexOf(value ?? "");
+        }
+
+        public __Usual CurrentItemValue => Lc.SelectedIndex < 0 ? __Usual._NIL : aValues[Lc.SelectedIndex];
+
+        public void Clear()
+        {
+            lQuiet = true;
+            aValues.Clear();
+            Items.Clear();
+            lQuiet = false;
+        }
+
+        /// <summary>Replaces the items by the array's: texts, or {text, value} pairs.</summary>
+        public void FillUsing(__Array aItems)
+        {
+            Clear();
+            foreach (__Usual u in aItems)
+            {
+                if (u.IsArray) AddItem((string)u[0], ((__Array)u).Length > 1 ? u[1] : u[0]);
+                else AddItem((string)u, u);
+            }
+        }
+    }
+
+    /// <summary>A list of texts, each with a value.</summary>
+    public unsafe class cListBox : cListControl
+    {
         public cListBox(params __Usual[] args) : base(args)
         {
             var lb = (WF.ListBox)oNative;
@@ -212,6 +272,8 @@ namespace Classmate
 
         private WF.ListBox Lb => (WF.ListBox)oNative;
 
+        protected override IList Items => Lb.Items;
+
         /// <summary>Hands one item's painting to OnOwnerDraw_DrawItem, with a device context on the item's surface.</summary>
         private void DrawItem(object sender, WF.DrawItemEventArgs e)
         {
@@ -236,39 +298,10 @@ namespace Classmate
 
         public int ItemCount => Lb.Items.Count;
 
-        public int CurrentItemNo
-        {
-            get => Lb.SelectedIndex;
-            set
-            {
-                lQuiet = true;
-                Lb.SelectedIndex = value >= 0 && value < Lb.Items.Count ? value : -1;
-                lQuiet = false;
-            }
-        }
-
-        /// <summary>The text of the selected item; setting it selects the item of that text.</summary>
-        public string CurrentItem
-        {
-            get => Lb.SelectedIndex < 0 ? "" : (string)Lb.Items[Lb.SelectedIndex];
-            set => CurrentItemNo = Lb.Items.IndexOf(value ?? "");
-        }
-
-        public __Usual CurrentItemValue => Lb.SelectedIndex < 0 ? __Usual._NIL : aValues[Lb.SelectedIndex];
-
         public int TopItemNo
         {
             get => Lb.TopIndex;
             set => Lb.TopIndex = Math.Max(0, value);
-        }
-
-        public int AddItem(string cItem, __Usual uValue)
-        {
-            lQuiet = true;
-            aValues.Add(uValue);
-            int n = Lb.Items.Add(cItem ?? "");
-            lQuiet = false;
-            return n;
         }
 
         /// <summary>Inserts before item nItem; a negative or too large number appends.</summary>
@@ -290,25 +323,6 @@ namespace Classmate
             Lb.Items.RemoveAt((int)nItem);
             lQuiet = false;
             return true;
-        }
-
-        public void Clear()
-        {
-            lQuiet = true;
-            aValues.Clear();
-            Lb.Items.Clear();
-            lQuiet = false;
-        }
-
-        /// <summary>Replaces the items by the array's: texts, or {text, value} pairs.</summary>
-        public void FillUsing(__Array aItems)
-        {
-            Clear();
-            foreach (__Usual u in aItems)
-            {
-                if (u.IsArray) AddItem((string)u[0], ((__Array)u).Length > 1 ? u[1] : u[0]);
-                else AddItem((string)u, u);
-            }
         }
 
         public __Usual GetItemValue(uint nItem) => nItem < aValues.Count ? aValues[(int)nItem] : __Usual._NIL;
@@ -370,10 +384,8 @@ namespace Classmate
     }
 
     /// <summary>A drop-down list of texts, each with a value.</summary>
-    public partial class cComboBox : cControl
+    public class cComboBox : cListControl
     {
-        private readonly List<__Usual> aValues = new List<__Usual>();
-
         public cComboBox(params __Usual[] args) : base(args)
         {
             ((WF.ComboBox)oNative).SelectedIndexChanged += (s, e) =>
@@ -384,36 +396,7 @@ namespace Classmate
 
         protected override WF.Control CreateNative() => new WF.ComboBox { DropDownStyle = WF.ComboBoxStyle.DropDownList, Width = 200 };
 
-        private WF.ComboBox Cb => (WF.ComboBox)oNative;
-
-        public int AddItem(string cItem, __Usual uValue)
-        {
-            lQuiet = true;
-            aValues.Add(uValue);
-            int n = Cb.Items.Add(cItem ?? "");
-            lQuiet = false;
-            return n;
-        }
-
-        public int CurrentItemNo
-        {
-            get => Cb.SelectedIndex;
-            set
-            {
-                lQuiet = true;
-                Cb.SelectedIndex = value >= 0 && value < Cb.Items.Count ? value : -1;
-                lQuiet = false;
-            }
-        }
-
-        /// <summary>The text of the selected item; setting it selects the item of that text.</summary>
-        public string CurrentItem
-        {
-            get => Cb.SelectedIndex < 0 ? "" : (string)Cb.Items[Cb.SelectedIndex];
-            set => CurrentItemNo = Cb.Items.IndexOf(value ?? "");
-        }
-
-        public __Usual CurrentItemValue => Cb.SelectedIndex < 0 ? __Usual._NIL : aValues[Cb.SelectedIndex];
+        protected override IList Items => ((WF.ComboBox)oNative).Items;
     }
 
     /// <summary>Tabs, each holding a dialog as its page.</summary>

@@ -216,34 +216,6 @@ namespace Classmate
         }
     }
 
-    public partial class cComboBox
-    {
-        public void Clear()
-        {
-            lQuiet = true;
-            aValues.Clear();
-            ((WF.ComboBox)oNative).Items.Clear();
-            lQuiet = false;
-        }
-
-        /// <summary>Replaces the items by the array's: texts, or {text, value} pairs.</summary>
-        public void FillUsing(__Array aItems)
-        {
-            Clear();
-            foreach (__Usual u in aItems)
-            {
-                if (u.IsArray)
-                {
-                    AddItem((string)u[0], ((__Array)u).Length > 1 ? u[1] : u[0]);
-                }
-                else
-                {
-                    AddItem((string)u, u);
-                }
-            }
-        }
-    }
-
     public partial class cDragDropListBox
     {
         /// <summary>The numbers (1-based) of the selected items.</summary>
