@@ -382,8 +382,8 @@ namespace Classmate
             return oBox.Show() == 1;
         }
 
-        /// <summary>Prints the print server's pages; the progress window (PrintWindowClass, or cPrintMsgDialog) runs the job.</summary>
-        public virtual bool Print()
+        /// <summary>Whether a job can start: the printer is valid and idle; nError tells why not.</summary>
+        private bool _CanStartJob()
         {
             if (!lIsValid)
             {
@@ -393,6 +393,16 @@ namespace Classmate
             if (nMode != 0)
             {
                 nError = 536870920u;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Prints the print server's pages; the progress window (PrintWindowClass, or cPrintMsgDialog) runs the job.</summary>
+        public virtual bool Print()
+        {
+            if (!_CanStartJob())
+            {
                 return false;
             }
             if (PrintWindowClass == default(__Symbol))
@@ -410,14 +420,8 @@ namespace Classmate
         /// <summary>Shows the print server's pages in a preview window (PreviewWindowClass, or cPrintPreviewDialog).</summary>
         public virtual bool Preview()
         {
-            if (!lIsValid)
+            if (!_CanStartJob())
             {
-                nError = 536870919u;
-                return false;
-            }
-            if (nMode != 0)
-            {
-                nError = 536870920u;
                 return false;
             }
             if (!_PreviewStart())
