@@ -1,7 +1,7 @@
 // Stand-in for the Classmate menus the report library's preview windows use: a menu of items
 // and sub-menus on a WinForms menu strip, whose items run the owner window's method of their
-// name (Menu_PageNext ...), the context menu, and accelerator keys that run a menu item by its
-// id. An item without a caption (the language DLL gives none here) shows its method's name.
+// name (Menu_PageNext ...), the context menu's type, and accelerator keys that run a menu item by
+// its id. An item without a caption (the language DLL gives none here) shows its method's name.
 using System;
 using System.Collections.Generic;
 using System.Linq;
