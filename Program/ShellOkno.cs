@@ -71,13 +71,9 @@ public partial class ShellOkno : ShellWindow
 
     public virtual __Usual Commit(params __Usual[] x) => Global.Functions.oSpojenie1.Commit();
 
-    /// <summary>The last report handed to PrezeranieZostavy.</summary>
-    public string cZostava = "";
-
     /// <summary>
-    /// Shows a report (.rpt) over the rows a job wrote into GENRPT, through the printing part's
-    /// PrezeranieZostavy. The preview joins with the report library; until then the report's name
-    /// is kept.
+    /// Shows a report (.rpt) over the rows a job wrote into GENRPT in the report library's
+    /// preview, through the printing part's PrezeranieZostavy.
     /// </summary>
     [XSharp.Internal.ClipperCallingConvention(new string[] { "cRpt" })]
     public virtual __Usual PrezeranieZostavy(params __Usual[] x) => TLAC.Functions.PrezeranieZostavy(x);

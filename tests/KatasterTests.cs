@@ -5,12 +5,14 @@ using System.Linq;
 using Xunit;
 using XSharp;
 using G = Global.Functions;
+using Rp = ReportPro3_Designer.Functions;
 using WF = System.Windows.Forms;
 
 /// <summary>
 /// The cadastre part (001): each job from the shell's menu or its caller, on a small cadastre of
 /// its own (kataster 970, taxpayers 970001 Novák and 970002 Agro) that each test puts in and
-/// takes out again.
+/// takes out again. The report library is up, as the program's start has it; a report a job
+/// hands to the shell opens in its preview (the report's name and its pages' lines are kept).
 /// </summary>
 public class KatasterTests : IDisposable
 {
@@ -31,6 +33,9 @@ public class KatasterTests : IDisposable
         G.G_RODCIS = Novak;
         Kataster06.Functions.LvCodeText = Kataster06.Functions.ElCodeText = "";
         VO.Unattended.Reply = 6;
+        Classmate.Unattended.On = true;
+        Classmate.Unattended.Respond = Nahlad;
+        Rp.ReportProInit();
         Zmaz();
         Sql("insert into evidpopl (rodcis,priezvisko,meno,ulica,rc,prav,psc,obec,nazov) values (970001,'Novák','Ján','Hlavná 1','700101/1234','.F.','90301','Senec','Senec')",
             "insert into evidpopl (rodcis,priezvisko,ulica,prav,ico,nazov) values (970002,'Agro','Poľná 2','.T.',31111111,'Senec')",
@@ -54,6 +59,8 @@ public class KatasterTests : IDisposable
 
     public void Dispose()
     {
+        Classmate.Unattended.Respond = null;
+        Rp.ReportProUnInit();
         foreach (WF.Form f in WF.Application.OpenForms.Cast<WF.Form>().Where(f => f != G.oShellOkno.WinFormsForm).ToList()) f.Hide();
         Zmaz();
     }
@@ -77,6 +84,8 @@ public class KatasterTests : IDisposable
 
     static VO.Window Vlastnik(WF.Control c) => c.Controls.Cast<WF.Control>().Select(x => (x.Tag as VO.Control)?.Owner ?? Vlastnik(x)).FirstOrDefault(w => w != null);
 
+    static IEnumerable<WF.Control> Vsetky(WF.Control c) => c.Controls.Cast<WF.Control>().SelectMany(x => new[] { x }.Concat(Vsetky(x)));
+
     static T Ctl<T>(VO.Window w, int id) where T : VO.Control => (T)w.Controls.First(c => c.ControlID == id);
 
     static List<string> Riadky(VO.Window w, int id, string sym) => Ctl<VO.ListView>(w, id).Items.Select(i => i.GetText(sym)).ToList();
@@ -96,6 +105,43 @@ public class KatasterTests : IDisposable
         db.Close();
         return r;
     }
+
+    /// <summary>The report shown in the preview last (its caption, the report's name) and the lines of its pages.</summary>
+    string cZostava = "";
+    List<string> aStrany = new List<string>();
+    /// <summary>What a user does in a dialog of the report library, set by a test; the preview is read before it.</summary>
+    Action<Classmate.cWindow> Pouzivatel;
+
+    unsafe void Nahlad(Classmate.cWindow w)
+    {
+        if (w is ReportPro3.rpPrintPreviewDlg oNahlad)
+        {
+            cZostava = oNahlad.Caption;
+            aStrany.Clear();
+            for (int n = 1; n <= oNahlad.PreviewControl.PageCount; n++) aStrany.AddRange(Strana(Rp.icPrinter._PreviewPage(n)));
+        }
+        Pouzivatel?.Invoke(w);
+    }
+
+    /// <summary>The lines of text drawn on a page (the texts of one top joined left to right), spaces collapsed.</summary>
+    static unsafe List<string> Strana(void* hPage)
+    {
+        var aTexty = new List<Tuple<int, int, string>>();
+        uint nSize = VOWin32APILibrary.Functions.GetEnhMetaFileBits(hPage, 0, null);
+        byte[] aBits = new byte[nSize];
+        fixed (byte* pBits = aBits)
+        {
+            VOWin32APILibrary.Functions.GetEnhMetaFileBits(hPage, nSize, pBits);
+            for (byte* p = pBits; p < pBits + nSize; p += ((VO._winEMREXTTEXTOUT*)p)->emr.nSize)
+            {
+                var r = (VO._winEMREXTTEXTOUT*)p;
+                if (r->emr.iType == 84) aTexty.Add(Tuple.Create(r->rclBounds.top, r->rclBounds.left, new string((char*)(p + r->emrtext.offString), 0, (int)r->emrtext.nChars)));
+            }
+        }
+        return aTexty.GroupBy(t => t.Item1).OrderBy(g => g.Key).Select(g => Medzery(string.Join(" ", g.OrderBy(t => t.Item2).Select(t => t.Item3)))).ToList();
+    }
+
+    static string Medzery(string c) => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 
     static DlgKataster OtvorKataster(string parcela)
     {
@@ -147,24 +193,56 @@ public class KatasterTests : IDisposable
     }
 
     [Fact]
-    public void PrintButtonsWriteTheListsIntoGenrptAndHandTheReportToTheShell()
+    public void PrintButtonsShowTheListsInThePreviewWhichExportsThemToText()
     {
         var dlg = OtvorKataster("97001");
         Klik(dlg, 121);
-        Assert.EndsWith(@"kataster\rp2zost2.rpt", ((ShellOkno)G.oShellOkno).cZostava);
+        Assert.Equal("rp2zost2", cZostava);
         var r = Genrpt();
+        // The preview's page: the job's heading and header, its rows, the page's number.
+        Assert.Equal(new[] { "Tlač katastra", "Databáza parciel PA" }.Concat(r.Select(Medzery).Where(x => x != "")).Concat(new[] { "Strana 1" }), aStrany);
         Assert.Equal("Databáza parciel PA", G.G_TLAC_RP2HLAV);
         Assert.StartsWith("   97001 register C", r[3]);
         Assert.Contains("Novák Ján, Hlavná 1", r[3]);
         Assert.Contains(r, x => x.StartsWith("   97001") && x.EndsWith("rodinný dom"));
         Assert.Contains(r, x => x.StartsWith(" 9701    101      3     65"));
+        string cTxt = Path.Combine(G.G_TEMP_TXT, "NAHLAD.TXT");
+        Pouzivatel = w =>
+        {
+            if (w is ReportPro3.rpPrintPreviewDlg oNahlad)
+                ((ReportPro3.rpPreviewControl)oNahlad.PreviewControl).OnToolbarExport();
+            else if (w is ReportPro3.rpExportTypeDlg oTyp)
+            {
+                // Without the language DLL the exports have no names: the third is the text export.
+                Vsetky(WF.Control.FromHandle(oTyp.hWnd)).OfType<WF.ComboBox>().Single().SelectedIndex = 2;
+                oTyp.OkBtn();
+            }
+            else if (w is Classmate.cSaveFileDialog oSubor)
+                oSubor.File = cTxt;
+        };
         Klik(dlg, 122);
         r = Genrpt();
+        // The text export from the preview keeps the rows' columns.
+        Assert.Equal(new[] { "Tlač DzN", "Pozemky,Stavby" }.Concat(r.Select(x => x.Trim()).Where(x => x != "")).Concat(new[] { "Strana 1" }),
+            File.ReadAllLines(cTxt, System.Text.Encoding.GetEncoding(1250)).Select(x => x.Trim()).Where(x => x != ""));
         Assert.Equal("Tlač DzN", G.G_TLAC_RP2NADPIS);
         Assert.Equal(new[] { "   97001 STA  dom", "   97001 POZ  záhrada", "   97001 BYT  byt" }, r.Skip(4).Take(3).Select(x => x.Substring(0, 26).TrimEnd()));
         Assert.StartsWith("   97001    101      3    65    65", r[r.Count - 1]);
         Klik(dlg, 110);
         Assert.False(dlg.IsVisible());
+    }
+
+    [Fact]
+    public void AMissingOrBrokenReportIsToldToTheUserAndNoPreviewOpens()
+    {
+        Directory.CreateDirectory(G.G_TEMP_TXT);
+        string cChybna = Path.Combine(G.G_TEMP_TXT, "CHYBNA.RPT");
+        File.WriteAllText(cChybna, "nie je zostava");
+        XSharp.RT.Functions.Send(G.oShellOkno, "PrezeranieZostavy", @"tlacvzor\kataster\CHYBA.rpt");
+        Assert.Equal(@"Neexistuje zostava: tlacvzor\kataster\CHYBA.rpt", VO.Unattended.Messages.Last());
+        XSharp.RT.Functions.Send(G.oShellOkno, "PrezeranieZostavy", cChybna);
+        Assert.Equal("Chybná zostava: " + cChybna, VO.Unattended.Messages.Last());
+        Assert.Equal("", cZostava);
     }
 
     static DlgVyberVlastnik_external_class OtvorVyber(DlgKataster dlg)
@@ -339,15 +417,15 @@ public class KatasterTests : IDisposable
         return ((VO.TabControl)Ctl<VO.Control>(Okno<DlgZostavy_external_class>(), 101)).GetPage(stranka);
     }
 
-    /// <summary>Runs the report of the radio button on the reports dialog's page; the report it hands to the shell.</summary>
-    static string Zostava(string stranka, int radio, params int[] boxes)
+    /// <summary>Runs the report of the radio button on the reports dialog's page; the report it shows in the preview.</summary>
+    string Zostava(string stranka, int radio, params int[] boxes)
     {
         var page = Stranka(stranka);
         Ctl<VO.RadioButton>(page, radio).Pressed = true;
         foreach (int b in boxes) Ctl<VO.CheckBox>(page, b).Checked = !Ctl<VO.CheckBox>(page, b).Checked;
-        ((ShellOkno)G.oShellOkno).cZostava = "";
+        cZostava = "";
         Klik(page, stranka == "ZALOZKAKAT" ? 102 : 100);
-        return ((ShellOkno)G.oShellOkno).cZostava;
+        return cZostava;
     }
 
     [Theory]
@@ -360,17 +438,18 @@ public class KatasterTests : IDisposable
     [InlineData("ZALOZKADZN", 118, "DZNICO", "            970003 Horák Peter,Dlhá 3             Dlhá 3, 90301 Senec")]
     [InlineData("ZALOZKADZN", 115, "DZNParcely", "97001       Stavby    970001  9701")]
     [InlineData("ZALOZKADZN", 112, "DZNByty", "970001 700101/1234 Novák Ján,Hlavná 1                           3         101       9701")]
-    public void EachReportWritesItsRowsIntoGenrptAndHandsItsReportToTheShell(string stranka, int radio, string rpt, string riadok)
+    public void EachReportWritesItsRowsIntoGenrptAndShowsThemInItsPreview(string stranka, int radio, string rpt, string riadok)
     {
         Sql("insert into byt select * from byt2024 where rodcis=970001");
-        Assert.Equal(@"tlacvzor\kataster\" + rpt + ".rpt", Zostava(stranka, radio));
+        Assert.Equal(rpt, Zostava(stranka, radio));
         Assert.Equal(riadok, Genrpt()[0]);
+        Assert.Contains(Medzery(riadok), aStrany);
     }
 
     [Fact]
     public void OwnersReportAddsTheSheetsFlatsParcelsAndBuildingsWhenAsked()
     {
-        Assert.EndsWith("KNICO.rpt", Zostava("ZALOZKAKAT", 125, 106, 110));
+        Assert.Equal("KNICO", Zostava("ZALOZKAKAT", 125, 106, 110));
         var r = Genrpt();
         Assert.Equal(new[] {
             " 9701  970      2   0            Nováková Mária, Hlavná 1",

@@ -131,8 +131,11 @@ namespace Global
             System.Windows.Forms.Application.EnableVisualStyles();
             if (!Start())
                 return 1;
+            // The report library (the reports' preview) is up while the shell is.
+            ReportPro3_Designer.Functions.ReportProInit();
             oShellOkno.Show();
             System.Windows.Forms.Application.Run(oShellOkno.WinFormsForm);
+            ReportPro3_Designer.Functions.ReportProUnInit();
             oSpojenie1.Disconnect();
             return 0;
         }

@@ -58,6 +58,20 @@ namespace VO
             }
         }
 
+        /// <summary>The ODBC environment (henv) and connection (hdbc) handles of the open connection, as VO gives them to libraries that share it; null when not connected.</summary>
+        public IntPtr EnvHandle => Connected ? OdbcHandle(_conn, true) : IntPtr.Zero;
+        public IntPtr ConnHandle => Connected ? OdbcHandle(_conn, false) : IntPtr.Zero;
+
+        /// <summary>The handle held by System.Data.Odbc of Mono: the connection's, or its parent environment's.</summary>
+        private static IntPtr OdbcHandle(OdbcConnection conn, bool env)
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var dbc = (System.Runtime.InteropServices.SafeHandle)typeof(OdbcConnection).GetField("_connectionHandle", Private).GetValue(conn);
+            if (!env) return dbc.DangerousGetHandle();
+            var henv = (System.Runtime.InteropServices.SafeHandle)dbc.GetType().BaseType.GetField("_parentHandle", Private).GetValue(dbc);
+            return henv.DangerousGetHandle();
+        }
+
         public bool Disconnect()
         {
             Rollback();

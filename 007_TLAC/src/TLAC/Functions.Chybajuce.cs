@@ -70,15 +70,56 @@ namespace TLAC
         }
 
         /// <summary>
-        /// Shows a report (.rpt) of the report library over the database: its rows chosen by the
-        /// filter and ordered by the order, with the shell as the preview's owner (lTlac: printed at
-        /// once). The preview joins with the report library (009-011); until then the shell only
-        /// keeps the report's name (ShellOkno.cZostava).
+        /// Shows a report (.rpt) of the report library in its preview, owned by the shell (lTlac:
+        /// printed instead, after the print dialog). The program's connection is handed to the
+        /// library under the database's name (SQL_DATABAZA) for the report's SQL queries; the
+        /// report's tables are looked for in G_TEMP_TXT first (GENRPT, where the jobs write their
+        /// rows); the filter (an expression of the tables' fields) chooses its rows and the order
+        /// (TABLE.FIELD [DESC], ...; without one the job's G_TLAC_RP2ORDER) sorts them. A missing
+        /// or invalid report is told to the user; false then.
         /// </summary>
-        public static __Usual PrintReport(SQLConnection oSpojenie, string cZostava, string cFilter, string cPoradie, ShellWindow oShell, bool lTlac)
+        public static unsafe __Usual PrintReport(SQLConnection oSpojenie, string cZostava, string cFilter, string cPoradie, ShellWindow oShell, bool lTlac)
         {
-            IVarPut(oShell, "cZostava", cZostava);
-            return __Usual._NIL;
+            if (!File(cZostava))
+            {
+                OZT("Neexistuje zostava", cZostava);
+                return false;
+            }
+            ReportPro3_Designer.Functions.ReportProSetConnection(ReportPro3_Rdd.Functions.CONNECTION_ODBC, SQL_DATABAZA, (void*)oSpojenie.EnvHandle, (void*)oSpojenie.ConnHandle);
+            Classmate.cWindow oOkno = Classmate_Gui.Functions.WindowObjectFromHandle(oShell.WinFormsForm.Handle);
+            ReportPro3.rpReport oZostava = new ReportPro3.rpReport(oOkno, cZostava, G_TEMP_TXT + "\\");
+            bool lOk = oZostava.IsValid;
+            if (!lOk)
+            {
+                OZT("Chybná zostava", cZostava);
+            }
+            else
+            {
+                oZostava.SetFilter(cFilter);
+                oZostava.SetSortOrder(Empty(cPoradie) ? G_TLAC_RP2ORDER : cPoradie);
+                lOk = lTlac ? oZostava.Print(true) : oZostava.Preview(oOkno, false);
+            }
+            oZostava.Destroy();
+            ReportPro3_Designer.Functions.ReportProSetConnection(ReportPro3_Rdd.Functions.CONNECTION_ODBC, SQL_DATABAZA, null, null);
+            return lOk;
+        }
+
+        /// <summary>
+        /// The texts of the report a job prints, for the report's expressions (the report library
+        /// finds this function by name): ZostavaText("NADPIS"), "HLAV" or "SUCET" give the heading,
+        /// header or sum line the job set (G_TLAC_RP2NADPIS, G_TLAC_RP2HLAV, G_TLAC_RP2SUCET).
+        /// </summary>
+        public static string ZostavaText(string cCo)
+        {
+            switch (Upper(cCo))
+            {
+                case "NADPIS":
+                    return G_TLAC_RP2NADPIS;
+                case "HLAV":
+                    return G_TLAC_RP2HLAV;
+                default:
+                    return G_TLAC_RP2SUCET;
+            }
         }
     }
 
