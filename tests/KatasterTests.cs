@@ -443,7 +443,9 @@ public class KatasterTests : IDisposable
         Sql("insert into byt select * from byt2024 where rodcis=970001");
         Assert.Equal(rpt, Zostava(stranka, radio));
         Assert.Equal(riadok, Genrpt()[0]);
+        Assert.Equal(Medzery(G.G_TLAC_RP2NADPIS), aStrany[0]);
         Assert.Contains(Medzery(riadok), aStrany);
+        Assert.Contains(Medzery(G.G_TLAC_RP2SUCET), aStrany);
     }
 
     [Fact]
