@@ -117,8 +117,10 @@ namespace TLAC
                     return G_TLAC_RP2NADPIS;
                 case "HLAV":
                     return G_TLAC_RP2HLAV;
-                default:
+                case "SUCET":
                     return G_TLAC_RP2SUCET;
+                default:
+                    return "";
             }
         }
     }
