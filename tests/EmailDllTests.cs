@@ -193,6 +193,7 @@ public class EmailDllTests : UpvsZaklad
         Assert.Equal("ico://sk/22222222 Nie", (string)a[0][1] + " " + (string)a[1][1]);
         a = (__Array)E.VratIdentitu("", "", "Firma", "", "", 1);
         Assert.Equal("XXX", (string)a[1][1]);
+        System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Last(f => f.Text == "Zoznam eDesk").Close();
     }
 
     [Fact]
