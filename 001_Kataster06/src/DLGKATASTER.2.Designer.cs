@@ -20,11 +20,9 @@ public partial class DlgKataster : DialogWindow
         }
         string query = "";
         SQLSelect parcelSelect;
-        SQLSelect payerSelect;
         string parcela = "";
         ListViewItem item;
         string parcelNo = "";
-        string payerName = "";
         string rodcis = "";
         uint pos;
         __Array tables = new __Array(new __Usual[] { "stavby", "pozemky" });
