@@ -127,7 +127,7 @@ public class Rp009RuntimeTests : IDisposable
         Directory.CreateDirectory(cDir);
         RT.DbCreate(cDir + "PLATBY.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("MENO", "C", 20, 0), Col("SUMA", "N", 10, 2) }), "DBFCDX");
         Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "PLATBY.DBF", "", false, false));
-        foreach (object[] aRow in new[] { new object[] { "Bratislava", "Novak", 50.0 }, new object[] { "Kosice", "Horvath", 10.0 }, new object[] { "Bratislava", "Kovac", 20.0 }, new object[] { "Nitra", "Toth", 99.9 }, new object[] { "Kosice", "Baran", 5.0 } })
+        foreach (object[] aRow in new[] { new object[] { "Bratislava", "Novak", 50.0 }, new object[] { "Kosice", "Horvath", 10.0 }, new object[] { "Bratislava", "Kováč", 20.0 }, new object[] { "Nitra", "Toth", 99.9 }, new object[] { "Kosice", "Baran", 5.0 } })
         {
             RT.VoDbAppend(true);
             for (int i = 0; i < aRow.Length; i++)
@@ -215,7 +215,7 @@ public class Rp009RuntimeTests : IDisposable
         Assert.Equal(2, DeviceContexts.PrintedPages.Count);
         List<string> aPage1 = Texts(DeviceContexts.PrintedPages[0]);
         List<string> aPage2 = Texts(DeviceContexts.PrintedPages[1]);
-        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac", "20.00", "Novak", "50.00", "Spolu mesto", "Bratislava", "70.00", "Kosice", "Baran", "5.00", "Strana 1/2" }, aPage1);
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kováč", "20.00", "Novak", "50.00", "Spolu mesto", "Bratislava", "70.00", "Kosice", "Baran", "5.00", "Strana 1/2" }, aPage1);
         Assert.Equal(new[] { "Prehlad platieb", "Horvath", "10.00", "Spolu mesto", "Kosice", "15.00", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Celkom", "184.90", "Strana 2/2" }, aPage2);
     }
 
@@ -238,13 +238,13 @@ public class Rp009RuntimeTests : IDisposable
         string cRtf = Export("rpExportRTF", "PLATBY.RTF");
 
         string[] aLines = cText.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(c => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
-        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kovac 20.00", "Novak 50.00", "Spolu mesto Bratislava 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
+        Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kováč 20.00", "Novak 50.00", "Spolu mesto Bratislava 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
             "Prehlad platieb", "Horvath 10.00", "Spolu mesto Kosice 15.00", "Nitra", "Toth 99.90", "Spolu mesto Nitra 99.90", "Celkom 184.90", "Strana 2/2" }, aLines);
-        Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kovac</font></td>", cHtml);
+        Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kov&#225;&#232;</font></td>", cHtml);
         Assert.Contains("align=\"right\"><font face=\"Arial\" size=\"2\" color=\"#000000\">    184.90</font>", cHtml);
         Assert.EndsWith("</html>\r\n", cHtml);
         Assert.StartsWith("{\\rtf1\\ansi\\ansicpg1250", cRtf);
-        Assert.Contains("\\ql\\plain\\f0\\fs20\\cf1 Kovac\\par}", cRtf);
+        Assert.Contains("\\ql\\plain\\f0\\fs20\\cf1 Kov\\'E1\\'E8\\par}", cRtf);
         Assert.Contains("\\qr\\plain\\f0\\fs20\\cf1     184.90\\par}", cRtf);
         Assert.Contains("\\sect \\sectd", cRtf);
     }
@@ -317,7 +317,7 @@ public class Rp009RuntimeTests : IDisposable
         Assert.True(oReport.Print(false));
         oReport.Destroy();
 
-        Assert.Equal(new[] { "Prehlad platieb", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Bratislava", "Novak", "50.00", "Kovac", "20.00",
+        Assert.Equal(new[] { "Prehlad platieb", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Bratislava", "Novak", "50.00", "Kováč", "20.00",
             "Spolu mesto", "Bratislava", "70.00", "Celkom", "169.90", "Strana 1/1" }, Texts(DeviceContexts.PrintedPages.Single()));
     }
 
@@ -494,7 +494,7 @@ public class Rp009RuntimeTests : IDisposable
         Assert.True(oReport.Print(false));
         oReport.Destroy();
 
-        Assert.Equal(new[] { "Baran", "Kosicky", "vychod", "Horvath", "Kosicky", "vychod", "Kovac", "Bratislavsky", "Novak", "Bratislavsky" },
+        Assert.Equal(new[] { "Baran", "Kosicky", "vychod", "Horvath", "Kosicky", "vychod", "Kováč", "Bratislavsky", "Novak", "Bratislavsky" },
             Texts(DeviceContexts.PrintedPages.Single()));
     }
 }

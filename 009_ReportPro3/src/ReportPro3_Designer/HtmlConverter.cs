@@ -84,8 +84,8 @@ namespace ReportPro3_Designer
         }
 
         /// <summary>
-        /// Walks the text as bytes in the default ANSI code page, so each byte above 127 becomes
-        /// one numeric entity, e.g. byte 233 gives "&amp;#233;".
+        /// Walks the text as bytes in the runtime's ANSI code page (1250), so each byte above 127
+        /// becomes one numeric entity, e.g. byte 233 gives "&amp;#233;".
         /// </summary>
         internal static String rpProcessHTMLString(String cString)
         {
@@ -95,10 +95,8 @@ namespace ReportPro3_Designer
             Byte nChar;
             Byte[] aBytes;
 
-            // The loop bound is the string's length, while the bytes come from the encoding; the
-            // two match only for single-byte code pages.
             nSLen = SLen(cString);
-            aBytes = Encoding.Default.GetBytes(cString ?? "");
+            aBytes = AnsiEncoding.GetBytes(cString ?? "");
 
             cOut = "";
 
