@@ -273,15 +273,16 @@ public class RpSqlConnectionTests : RpSqlTestBase
         var aNames = new __Array();
         var oSection = SqlSection(aNames, "DANE");
         var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
+        oQuery.SetStringAttribute(2004, "\"sqlcustomer\".\"city\" <> 'Žilina'");
         oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"custno\"");
 
-        var aRows = Print(oSection, "Customer.Custno", "Customer.Rating");
+        var aRows = Print(oSection, "Customer.Custno", "Customer.Name", "Customer.Rating");
         oSection.Destroy(aNames);
         Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", IntPtr.Zero, IntPtr.Zero));
 
         Assert.Contains(Rdd.aDataSourceList, x => (string)((__Array)x)[0] == "SQL Data Source");
         Assert.Equal("Dane", oQuery.cDriver);
-        Assert.Equal(new[] { "1|1.50", "2|NIL", "3|2.25", "4|0" }, aRows);
+        Assert.Equal(new[] { "1|Novák|1.50", "2|Horváth|NIL", "3|Kováč|2.25" }, aRows);
         Assert.Equal(4, (int)Prostredie.Hodnota("select count(*) from dbo.sqlcustomer"));
     }
 }

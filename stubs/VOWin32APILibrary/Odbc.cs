@@ -6,6 +6,11 @@
 // where VO passes 4-byte values; this file converts them. SQLDriverConnect passes no window to the
 // driver manager (unixODBC reads a window as its prompt plug-in's data). SQLAllocStmt, SQLPrepare, SQLExecDirect and SQLNumResultCols serve the
 // library's statement and result-set halves and the Classmate SQL calls they go through.
+// psqlODBC takes the ANSI text of a connection opened through its ANSI calls as it is (in the client
+// encoding of the DSN's ConnSettings), but that of a connection opened through its Unicode calls, as
+// the program's System.Data.Odbc opens it, in the locale's encoding. So on a connection the library
+// did not open itself, the SQL text goes to the driver as UTF-16, and character columns and
+// parameters are bound as UTF-16 text that this file turns into and from the runtime's code page 1250.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -68,6 +73,7 @@ namespace VOWin32APILibrary
     {
         private const string ODBC = "libodbc.so.2";
         private const short SQL_NTS = -3;
+        private const short SQL_C_WCHAR = -8;
         private const ushort SQL_UNBIND = 2;
 
         /// <summary>
@@ -79,11 +85,19 @@ namespace VOWin32APILibrary
             public ushort Number;
             public IntPtr Vo;
             public IntPtr Native;
+            /// <summary>A character binding of a wide statement: the UTF-16 buffer the driver uses, the caller's buffer and its size in bytes.</summary>
+            public IntPtr Wide;
+            public IntPtr Value;
+            public int Max;
         }
 
         /// <summary>Bound result columns and bound parameters, by statement handle.</summary>
         private static readonly Dictionary<IntPtr, List<Indicator>> aColumns = new Dictionary<IntPtr, List<Indicator>>();
         private static readonly Dictionary<IntPtr, List<Indicator>> aParameters = new Dictionary<IntPtr, List<Indicator>>();
+
+        /// <summary>The connections the library opened itself, and the statements on the others (wide statements).</summary>
+        private static readonly HashSet<IntPtr> aOwnConnections = new HashSet<IntPtr>();
+        private static readonly HashSet<IntPtr> aWideStatements = new HashSet<IntPtr>();
 
         [DllImport(ODBC, EntryPoint = "SQLAllocEnv")] private static extern short OdbcAllocEnv(void* phenv);
         [DllImport(ODBC, EntryPoint = "SQLAllocConnect")] private static extern short OdbcAllocConnect(void* henv, void* phdbc);
@@ -105,6 +119,8 @@ namespace VOWin32APILibrary
         [DllImport(ODBC, EntryPoint = "SQLPrepare")] private static extern short OdbcPrepare(void* hstmt, IntPtr szSqlStr, int cbSqlStr);
         [DllImport(ODBC, EntryPoint = "SQLExecute")] private static extern short OdbcExecute(void* hstmt);
         [DllImport(ODBC, EntryPoint = "SQLExecDirect")] private static extern short OdbcExecDirect(void* hstmt, IntPtr szSqlStr, int cbSqlStr);
+        [DllImport(ODBC, EntryPoint = "SQLPrepareW", CharSet = CharSet.Unicode)] private static extern short OdbcPrepareW(void* hstmt, string szSqlStr, int cbSqlStr);
+        [DllImport(ODBC, EntryPoint = "SQLExecDirectW", CharSet = CharSet.Unicode)] private static extern short OdbcExecDirectW(void* hstmt, string szSqlStr, int cbSqlStr);
         [DllImport(ODBC, EntryPoint = "SQLNumResultCols")] private static extern short OdbcNumResultCols(void* hstmt, short* pccol);
         [DllImport(ODBC, EntryPoint = "SQLDescribeCol")] private static extern short OdbcDescribeCol(void* hstmt, ushort icol, IntPtr szColName, short cbColNameMax, short* pcbColName, short* pfSqlType, nuint* pcbColDef, short* pibScale, short* pfNullable);
         [DllImport(ODBC, EntryPoint = "SQLBindCol")] private static extern short OdbcBindCol(void* hstmt, ushort icol, short fCType, void* rgbValue, nint cbValueMax, nint* pcbValue);
@@ -135,6 +151,14 @@ namespace VOWin32APILibrary
                 void* hstmt = *(void**)phstmt;
                 Release(aColumns, hstmt, 0);
                 Release(aParameters, hstmt, 0);
+                if (aOwnConnections.Contains((IntPtr)hdbc))
+                {
+                    aWideStatements.Remove((IntPtr)hstmt);
+                }
+                else
+                {
+                    aWideStatements.Add((IntPtr)hstmt);
+                }
             }
             return nRet;
         }
@@ -163,6 +187,10 @@ namespace VOWin32APILibrary
                 {
                     Release(aParameters, hstmt, 0);
                 }
+                if (fOption == Constants.SQL_DROP)
+                {
+                    aWideStatements.Remove((IntPtr)hstmt);
+                }
             }
             return nRet;
         }
@@ -172,8 +200,10 @@ namespace VOWin32APILibrary
             List<IntPtr> aFree = new List<IntPtr>();
             try
             {
-                return OdbcConnect(hdbc, Text(szDSN, cbDSN, aFree), Length(szDSN), Text(szUID, cbUID, aFree), Length(szUID),
+                short nRet = OdbcConnect(hdbc, Text(szDSN, cbDSN, aFree), Length(szDSN), Text(szUID, cbUID, aFree), Length(szUID),
                     Text(szAuthStr, cbAuthStr, aFree), Length(szAuthStr));
+                Own(hdbc, nRet);
+                return nRet;
             }
             finally
             {
@@ -191,8 +221,10 @@ namespace VOWin32APILibrary
             List<IntPtr> aFree = new List<IntPtr>();
             try
             {
-                return OdbcDriverConnect(hdbc, null, Text(szConnStrIn, cbConnStrIn, aFree), Length(szConnStrIn), szConnStrOut.Address,
+                short nRet = OdbcDriverConnect(hdbc, null, Text(szConnStrIn, cbConnStrIn, aFree), Length(szConnStrIn), szConnStrOut.Address,
                     cbConnStrOutMax, pcbConnStrOut, fDriverCompletion);
+                Own(hdbc, nRet);
+                return nRet;
             }
             finally
             {
@@ -200,8 +232,18 @@ namespace VOWin32APILibrary
             }
         }
 
+        /// <summary>A connection the library opened: its statements' text goes to the driver as ANSI text.</summary>
+        private static void Own(void* hdbc, short nRet)
+        {
+            if (nRet == 0 || nRet == 1)
+            {
+                aOwnConnections.Add((IntPtr)hdbc);
+            }
+        }
+
         public static short SQLDisconnect(void* hdbc)
         {
+            aOwnConnections.Remove((IntPtr)hdbc);
             return OdbcDisconnect(hdbc);
         }
 
@@ -273,6 +315,10 @@ namespace VOWin32APILibrary
             List<IntPtr> aFree = new List<IntPtr>();
             try
             {
+                if (aWideStatements.Contains((IntPtr)hstmt))
+                {
+                    return OdbcPrepareW(hstmt, Cut(szSqlStr, cbSqlStr), SQL_NTS);
+                }
                 return OdbcPrepare(hstmt, Text(szSqlStr, cbSqlStr, aFree), SQL_NTS);
             }
             finally
@@ -296,7 +342,15 @@ namespace VOWin32APILibrary
             try
             {
                 ToNative(aParameters, hstmt);
-                short nRet = OdbcExecDirect(hstmt, Text(szSqlStr, cbSqlStr, aFree), SQL_NTS);
+                short nRet;
+                if (aWideStatements.Contains((IntPtr)hstmt))
+                {
+                    nRet = OdbcExecDirectW(hstmt, Cut(szSqlStr, cbSqlStr), SQL_NTS);
+                }
+                else
+                {
+                    nRet = OdbcExecDirect(hstmt, Text(szSqlStr, cbSqlStr, aFree), SQL_NTS);
+                }
                 ToVo(aParameters, hstmt);
                 return nRet;
             }
@@ -326,11 +380,20 @@ namespace VOWin32APILibrary
         /// <summary>
         /// The driver writes the column's length on every fetch; it writes it into a word of its
         /// own size, which the fetch functions copy into pcbValue. One row a fetch (rowset size 1).
+        /// A character column of a wide statement is fetched as UTF-16 and copied into rgbValue.
         /// </summary>
         public static short SQLBindCol(void* hstmt, ushort icol, short fCType, void* rgbValue, int cbValueMax, int* pcbValue)
         {
-            nint* pNative = Bind(aColumns, hstmt, icol, pcbValue);
-            short nRet = OdbcBindCol(hstmt, icol, fCType, rgbValue, cbValueMax, pNative);
+            Indicator oInd = Bind(aColumns, hstmt, icol, pcbValue, fCType, rgbValue, cbValueMax);
+            short nRet;
+            if (oInd.Wide != IntPtr.Zero)
+            {
+                nRet = OdbcBindCol(hstmt, icol, SQL_C_WCHAR, (void*)oInd.Wide, cbValueMax * 2, (nint*)oInd.Native);
+            }
+            else
+            {
+                nRet = OdbcBindCol(hstmt, icol, fCType, rgbValue, cbValueMax, (nint*)oInd.Native);
+            }
             if (!(nRet == 0 || nRet == 1) || rgbValue == null)
             {
                 Release(aColumns, hstmt, icol);
@@ -338,12 +401,20 @@ namespace VOWin32APILibrary
             return nRet;
         }
 
-        /// <summary>The driver reads the parameter's length at SQLExecute/SQLExecDirect (see there).</summary>
+        /// <summary>The driver reads the parameter's length (and a wide statement's text) at SQLExecute/SQLExecDirect (see there).</summary>
         public static short SQLBindParameter(void* hstmt, ushort ipar, short fParamType, short fCType, short fSqlType, uint cbColDef, short ibScale,
             void* rgbValue, int cbValueMax, int* pcbValue)
         {
-            nint* pNative = Bind(aParameters, hstmt, ipar, pcbValue);
-            short nRet = OdbcBindParameter(hstmt, ipar, fParamType, fCType, fSqlType, cbColDef, ibScale, rgbValue, cbValueMax, pNative);
+            Indicator oInd = Bind(aParameters, hstmt, ipar, pcbValue, fCType, rgbValue, cbValueMax);
+            short nRet;
+            if (oInd.Wide != IntPtr.Zero)
+            {
+                nRet = OdbcBindParameter(hstmt, ipar, fParamType, SQL_C_WCHAR, fSqlType, cbColDef, ibScale, (void*)oInd.Wide, cbValueMax * 2, (nint*)oInd.Native);
+            }
+            else
+            {
+                nRet = OdbcBindParameter(hstmt, ipar, fParamType, fCType, fSqlType, cbColDef, ibScale, rgbValue, cbValueMax, (nint*)oInd.Native);
+            }
             if (!(nRet == 0 || nRet == 1))
             {
                 Release(aParameters, hstmt, ipar);
@@ -418,16 +489,22 @@ namespace VOWin32APILibrary
         /// </summary>
         private static IntPtr Text(__Psz psz, int cbText, List<IntPtr> aFree)
         {
-            string cText = psz;
-            if (psz.Address == IntPtr.Zero && cText == "")
+            if (psz.Address == IntPtr.Zero && (string)psz == "")
             {
                 return IntPtr.Zero;
             }
+            return XSharp.Internal.CompilerServices.String2Psz(Cut(psz, cbText), aFree);
+        }
+
+        /// <summary>The caller's string, cut to cbText characters when that is given.</summary>
+        private static string Cut(__Psz psz, int cbText)
+        {
+            string cText = psz;
             if (cbText >= 0 && cbText < cText.Length)
             {
                 cText = cText.Substring(0, cbText);
             }
-            return XSharp.Internal.CompilerServices.String2Psz(cText, aFree);
+            return cText;
         }
 
         /// <summary>The length that goes with Text: zero-terminated, or nothing for a null PSZ.</summary>
@@ -448,19 +525,29 @@ namespace VOWin32APILibrary
             }
         }
 
-        /// <summary>The driver's length word for the caller's pcbValue of binding nNumber; null stays null.</summary>
-        private static nint* Bind(Dictionary<IntPtr, List<Indicator>> aBound, void* hstmt, ushort nNumber, int* pcbValue)
+        /// <summary>
+        /// The driver's length word for the caller's pcbValue of binding nNumber (none for a null
+        /// pcbValue), and for character data of a wide statement its UTF-16 buffer.
+        /// </summary>
+        private static Indicator Bind(Dictionary<IntPtr, List<Indicator>> aBound, void* hstmt, ushort nNumber, int* pcbValue, short fCType, void* rgbValue, int cbValueMax)
         {
             Release(aBound, hstmt, nNumber);
-            if (pcbValue == null)
-            {
-                return null;
-            }
             Indicator oInd = new Indicator();
+            bool lWide = fCType == Constants.SQL_C_CHAR && rgbValue != null && aWideStatements.Contains((IntPtr)hstmt);
+            if (pcbValue == null && !lWide)
+            {
+                return oInd;
+            }
             oInd.Number = nNumber;
             oInd.Vo = (IntPtr)pcbValue;
             oInd.Native = Marshal.AllocHGlobal(sizeof(nint));
-            *(nint*)oInd.Native = *pcbValue;
+            *(nint*)oInd.Native = pcbValue == null ? SQL_NTS : *pcbValue;
+            if (lWide)
+            {
+                oInd.Wide = Marshal.AllocHGlobal(cbValueMax * 2 + 2);
+                oInd.Value = (IntPtr)rgbValue;
+                oInd.Max = cbValueMax;
+            }
             List<Indicator> aList;
             if (!aBound.TryGetValue((IntPtr)hstmt, out aList))
             {
@@ -468,7 +555,7 @@ namespace VOWin32APILibrary
                 aBound[(IntPtr)hstmt] = aList;
             }
             aList.Add(oInd);
-            return (nint*)oInd.Native;
+            return oInd;
         }
 
         /// <summary>Frees the length word of binding nNumber of the statement, or of all its bindings when nNumber is 0.</summary>
@@ -484,6 +571,7 @@ namespace VOWin32APILibrary
                 if (nNumber == 0 || aList[i].Number == nNumber)
                 {
                     Marshal.FreeHGlobal(aList[i].Native);
+                    Marshal.FreeHGlobal(aList[i].Wide);
                     aList.RemoveAt(i);
                 }
             }
@@ -500,7 +588,15 @@ namespace VOWin32APILibrary
             {
                 foreach (Indicator oInd in aList)
                 {
-                    *(nint*)oInd.Native = *(int*)oInd.Vo;
+                    nint nLength = oInd.Vo == IntPtr.Zero ? SQL_NTS : *(int*)oInd.Vo;
+                    if (oInd.Wide != IntPtr.Zero && (nLength >= 0 || nLength == SQL_NTS))
+                    {
+                        // The caller's text in code page 1250, as UTF-16 for the driver.
+                        string cText = nLength == SQL_NTS ? (string)new __Psz(oInd.Value) : XSharp.RT.Functions.Mem2String(oInd.Value, (uint)nLength);
+                        Marshal.Copy((cText + "\0").ToCharArray(), 0, oInd.Wide, cText.Length + 1);
+                        nLength = cText.Length * 2;
+                    }
+                    *(nint*)oInd.Native = nLength;
                 }
             }
         }
@@ -512,7 +608,23 @@ namespace VOWin32APILibrary
             {
                 foreach (Indicator oInd in aList)
                 {
-                    *(int*)oInd.Vo = (int)*(nint*)oInd.Native;
+                    int nLength = (int)*(nint*)oInd.Native;
+                    if (oInd.Wide != IntPtr.Zero && nLength >= 0)
+                    {
+                        if (aBound == aColumns)
+                        {
+                            // The fetched UTF-16 text (cut to the caller's buffer) in code page 1250.
+                            byte[] aText = XSharp.RT.Functions.AnsiEncoding.GetBytes(Marshal.PtrToStringUni(oInd.Wide, Math.Min(nLength / 2, oInd.Max - 1)));
+                            Marshal.Copy(aText, 0, oInd.Value, aText.Length);
+                            ((byte*)oInd.Value)[aText.Length] = 0;
+                        }
+                        // A length in characters, one byte each in code page 1250.
+                        nLength /= 2;
+                    }
+                    if (oInd.Vo != IntPtr.Zero)
+                    {
+                        *(int*)oInd.Vo = nLength;
+                    }
                 }
             }
         }
