@@ -106,9 +106,10 @@ public class KatasterTests : IDisposable
         return r;
     }
 
-    /// <summary>The report shown in the preview last (its caption, the report's name) and the lines of its pages.</summary>
+    /// <summary>The report shown in the preview last (its caption, the report's name), the lines of its pages and the job's heading, header and sum line then.</summary>
     string cZostava = "";
     List<string> aStrany = new List<string>();
+    string[] aTexty;
     /// <summary>What a user does in a dialog of the report library, set by a test; the preview is read before it.</summary>
     Action<Classmate.cWindow> Pouzivatel;
 
@@ -117,6 +118,7 @@ public class KatasterTests : IDisposable
         if (w is ReportPro3.rpPrintPreviewDlg oNahlad)
         {
             cZostava = oNahlad.Caption;
+            aTexty = new[] { G.G_TLAC_RP2NADPIS, G.G_TLAC_RP2HLAV, G.G_TLAC_RP2SUCET };
             aStrany.Clear();
             for (int n = 1; n <= oNahlad.PreviewControl.PageCount; n++) aStrany.AddRange(Strana(Rp.icPrinter._PreviewPage(n)));
         }
@@ -195,13 +197,14 @@ public class KatasterTests : IDisposable
     [Fact]
     public void PrintButtonsShowTheListsInThePreviewWhichExportsThemToText()
     {
+        Assert.Equal("KNParcely", Zostava("ZALOZKAKAT", 123));
         var dlg = OtvorKataster("97001");
         Klik(dlg, 121);
         Assert.Equal("rp2zost2", cZostava);
         var r = Genrpt();
-        // The preview's page: the job's heading and header, its rows, the page's number.
+        // The preview's page: the job's heading and header, its rows, the page's number (no sum line of the report before).
         Assert.Equal(new[] { "Tlač katastra", "Databáza parciel PA" }.Concat(r.Select(Medzery).Where(x => x != "")).Concat(new[] { "Strana 1" }), aStrany);
-        Assert.Equal("Databáza parciel PA", G.G_TLAC_RP2HLAV);
+        Assert.Equal("Databáza parciel PA", aTexty[1]);
         Assert.StartsWith("   97001 register C", r[3]);
         Assert.Contains("Novák Ján, Hlavná 1", r[3]);
         Assert.Contains(r, x => x.StartsWith("   97001") && x.EndsWith("rodinný dom"));
@@ -225,7 +228,7 @@ public class KatasterTests : IDisposable
         // The text export from the preview keeps the rows' columns.
         Assert.Equal(new[] { "Tlač DzN", "Pozemky,Stavby" }.Concat(r.Select(x => x.Trim()).Where(x => x != "")).Concat(new[] { "Strana 1" }),
             File.ReadAllLines(cTxt, System.Text.Encoding.GetEncoding(1250)).Select(x => x.Trim()).Where(x => x != ""));
-        Assert.Equal("Tlač DzN", G.G_TLAC_RP2NADPIS);
+        Assert.Equal("Tlač DzN", aTexty[0]);
         Assert.Equal(new[] { "   97001 STA  dom", "   97001 POZ  záhrada", "   97001 BYT  byt" }, r.Skip(4).Take(3).Select(x => x.Substring(0, 26).TrimEnd()));
         Assert.StartsWith("   97001    101      3    65    65", r[r.Count - 1]);
         Klik(dlg, 110);
@@ -443,9 +446,9 @@ public class KatasterTests : IDisposable
         Sql("insert into byt select * from byt2024 where rodcis=970001");
         Assert.Equal(rpt, Zostava(stranka, radio));
         Assert.Equal(riadok, Genrpt()[0]);
-        Assert.Equal(Medzery(G.G_TLAC_RP2NADPIS), aStrany[0]);
+        Assert.Equal(Medzery(aTexty[0]), aStrany[0]);
         Assert.Contains(Medzery(riadok), aStrany);
-        Assert.Contains(Medzery(G.G_TLAC_RP2SUCET), aStrany);
+        Assert.Contains(Medzery(aTexty[2]), aStrany);
     }
 
     [Fact]

@@ -55,7 +55,8 @@ public class TlacTests : IDisposable
         "delete from uhrady where rodcis between 980001 and 980009", "delete from eo_ulica where obec in ('Seltelor', 'Iná obec')",
         "delete from byt2024 where rodcis between 980001 and 980009", "delete from stavby2024 where rodcis between 980001 and 980009",
         "delete from pozemky2024 where rodcis between 980001 and 980009", "delete from odpady2024 where rodcis between 980001 and 980009",
-        "delete from sub_pes2024 where rodcis between 980001 and 980009", "delete from cispristup_opbk where format='NEEXISTUJE'");
+        "delete from sub_pes2024 where rodcis between 980001 and 980009", "delete from cispristup_opbk where format='NEEXISTUJE'",
+        "delete from cisbanucet where datplatod='02.01.1999'");
 
     private static void Sql(params string[] stmts)
     {
@@ -266,7 +267,6 @@ public class TlacTests : IDisposable
     [Fact]
     public void PayBySquareStringHoldsThePaymentCompressedWithItsChecksum()
     {
-        EmailDLL.Functions.CreateOleObjectFenreVia();
         string cQR = (string)T.QRCode_PayBySquare("SK31 1200 0000 1987 4263 7541", "SUBASKBX", "980001", "0558", 37.8);
         var aBity = cQR.SelectMany(c => Enumerable.Range(0, 5).Select(k => ("0123456789ABCDEFGHIJKLMNOPQRSTUV".IndexOf(c) >> (4 - k)) & 1)).ToArray();
         byte[] aData = Enumerable.Range(0, aBity.Length / 8).Select(n => (byte)Enumerable.Range(0, 8).Aggregate(0, (a, k) => a * 2 + aBity[n * 8 + k])).ToArray();
@@ -278,6 +278,9 @@ public class TlacTests : IDisposable
         Assert.Equal(cPlatba, Encoding.UTF8.GetString(aText, 4, aText.Length - 4));
         uint nCrc = Encoding.UTF8.GetBytes(cPlatba).Aggregate(0xFFFFFFFF, (c, b) => Enumerable.Range(0, 8).Aggregate(c ^ b, (x, k) => (x & 1) != 0 ? (x >> 1) ^ 0xEDB88320 : x >> 1));
         Assert.Equal(~nCrc, BitConverter.ToUInt32(aText, 0));
+        // Without the account: the municipality's account of the fee type and year from CisBanUcet.
+        Sql("insert into cisbanucet (ks, rozdel, datplatod, datplatdo, iban, bic, konsym) values ('02', 2, '02.01.1999', '', 'SK31 1200 0000 1987 4263 7541', 'SUBASKBX', '0558')");
+        Assert.Equal(cQR, (string)T.QRCode_PayBySquare(__Usual._NIL, __Usual._NIL, "980001", __Usual._NIL, 37.8));
         Assert.Equal("", (string)T.QRCode_PayBySquare("SK00 1200 0000 1987 4263 7541", "SUBASKBX", "980001", "0558", 37.8));
         Assert.True(Sprava("Chyba: Neplatný IBAN SK0012000000198742637541"));
     }

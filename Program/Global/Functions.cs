@@ -105,8 +105,9 @@ namespace Global
         }
 
         /// <summary>
-        /// The start: connects to the database, creates the shell and the two shared windows.
-        /// Returns false, after telling the user, when the database can't be reached.
+        /// The start: connects to the database, makes the shared portal login, creates the shell
+        /// and the two shared windows. Returns false, after telling the user, when the database
+        /// can't be reached.
         /// </summary>
         public static bool Start()
         {
@@ -116,6 +117,7 @@ namespace Global
                 new ErrorBox(__Usual._NIL, G_NazovProgramu, "Nie je spojenie s databázou: " + oSpojenie1.ErrorMessage).Show();
                 return false;
             }
+            EmailDLL.Functions.CreateOleObjectFenreVia();
             oShellOkno = new ShellOkno_external_class(__Usual._NIL);
             oHodinyOkno = new HodinyOkno(oShellOkno);
             oInfoOkno = new HodinyOkno(oShellOkno);

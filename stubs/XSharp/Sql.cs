@@ -100,10 +100,11 @@ namespace VO
         /// an identifier in square brackets, [name], into "name" (in lower case, as PostgreSQL keeps
         /// unquoted names), and a select-list alias, name=expression, into expression as name; and
         /// T-SQL's convert(datetime, text, style) into a call of the schema's function
-        /// convert_datetime(text, style).
+        /// convert_datetime(text, style); a statement's select top n ... into select ... limit n.
         /// </summary>
         internal static string PostgreSql(string sql)
         {
+            sql = Regex.Replace(sql, @"^(\s*select\s+)top\s+(\d+)\s+(.*)$", "$1$3 limit $2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\[((?:[^\]]|\]\])*)\]", QuotedName);
             sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\bconvert\s*\(\s*datetime\s*,", m => m.Value[0] == '\'' ? m.Value : "convert_datetime(", RegexOptions.IgnoreCase);
             // The statement with its string literals blanked out, so that only the SQL itself is read.

@@ -76,7 +76,8 @@ namespace TLAC
         /// report's tables are looked for in G_TEMP_TXT first (GENRPT, where the jobs write their
         /// rows); the filter (an expression of the tables' fields) chooses its rows and the order
         /// (TABLE.FIELD [DESC], ...; without one the job's G_TLAC_RP2ORDER) sorts them. A missing
-        /// or invalid report is told to the user; false then.
+        /// or invalid report is told to the user; false then. The job's report texts are emptied
+        /// once the report is done.
         /// </summary>
         public static unsafe __Usual PrintReport(SQLConnection oSpojenie, string cZostava, string cFilter, string cPoradie, ShellWindow oShell, bool lTlac)
         {
@@ -101,6 +102,10 @@ namespace TLAC
             }
             oZostava.Destroy();
             ReportPro3_Designer.Functions.ReportProSetConnection(ReportPro3_Rdd.Functions.CONNECTION_ODBC, SQL_DATABAZA, null, null);
+            // The next report shows only the texts its own job sets.
+            G_TLAC_RP2NADPIS = "";
+            G_TLAC_RP2HLAV = "";
+            G_TLAC_RP2SUCET = "";
             return lOk;
         }
 
