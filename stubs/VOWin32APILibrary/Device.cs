@@ -1154,12 +1154,6 @@ namespace VOWin32APILibrary
             return Text(hdc, X, Y, fOptions, (_winRECT*)lprc, lpString == null ? "" : XSharp.RT.Functions.AnsiEncoding.GetString((byte*)lpString, (int)nCount), lpDx);
         }
 
-        /// <summary>gdi32's TextOutA: lpString points to nCount bytes of ANSI text.</summary>
-        public static unsafe bool TextOutA(void* hdc, int X, int Y, void* lpString, uint nCount)
-        {
-            return ExtTextOutA(hdc, X, Y, 0, null, lpString, nCount, null);
-        }
-
         public static unsafe bool GetTextExtentPoint32(void* hdc, __Psz lpString, int c, _winSIZE* lpSize)
         {
             Dc dc = DeviceContexts.Find(hdc);

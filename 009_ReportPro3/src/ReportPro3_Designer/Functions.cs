@@ -684,7 +684,8 @@ namespace ReportPro3_Designer
 		/// bytes.
 		/// </summary>
 		public static unsafe Boolean ExtTextOut( void* hdc,int X,int Y,UInt32 fOptions,void* lprc,void* lpString, UInt32 nCount,Int32* lpDx) => VOWin32APILibrary.Functions.ExtTextOutA(hdc, X, Y, fOptions, lprc, lpString, nCount, lpDx);
-		public static unsafe Boolean TextOut(void* hdc,Int32 X,Int32 Y,void* lpString,UInt32 nCount) => VOWin32APILibrary.Functions.TextOutA(hdc, X, Y, lpString, nCount);
+		[DllImport("gdi32.dll", EntryPoint="TextOut", SetLastError=true)]
+		public static extern unsafe Boolean TextOut(void* hdc,Int32 X,Int32 Y,void* lpString,UInt32 nCount);
 		[DllImport("LLB32", ExactSpelling=true, EntryPoint="bDateTime2Value", CharSet=CharSet.Auto, SetLastError=true)]
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		public static extern unsafe void bDateTime2Value(Double* r8DateTime, IntPtr pszDateTime);
