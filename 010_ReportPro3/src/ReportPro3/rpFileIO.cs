@@ -16,8 +16,6 @@ namespace ReportPro3
         /// <summary>The text a report file starts with.</summary>
         protected const string FILE_SIGNATURE = "RPW" + Rdd.RP_VERSION + Rdd.FILE_TOKENSEP;
 
-        private static readonly Encoding oEncoding = Encoding.GetEncoding(1250);
-
         protected string cFileName = "";
         protected string cData = "";
         protected int nPos;
@@ -45,7 +43,7 @@ namespace ReportPro3
                 }
                 try
                 {
-                    cData = File.ReadAllText(cFileName, oEncoding);
+                    cData = File.ReadAllText(cFileName, XSharp.RT.Functions.AnsiEncoding);
                 }
                 catch (IOException)
                 {
@@ -72,7 +70,7 @@ namespace ReportPro3
             {
                 try
                 {
-                    File.WriteAllText(cFileName, oOutput.ToString(), oEncoding);
+                    File.WriteAllText(cFileName, oOutput.ToString(), XSharp.RT.Functions.AnsiEncoding);
                 }
                 catch (IOException)
                 {
