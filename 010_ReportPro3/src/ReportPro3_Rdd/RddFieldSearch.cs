@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ReportPro3;
 
 namespace ReportPro3_Rdd
 {
