@@ -19,10 +19,9 @@ namespace Classmate_Function
         /// <summary>Deletes the file (its name in any case, as on Windows); false when it could not be deleted.</summary>
         public static bool cmDeleteFile(string cFile)
         {
-            string p = XSharp.RT.Functions.LocalPath(cFile);
             try
             {
-                if (!File.Exists(p)) p = ExistingCase(p);
+                string p = XSharp.RT.Functions.FindFile(cFile);
                 if (!File.Exists(p)) return false;
                 File.Delete(p);
                 return true;
@@ -35,14 +34,6 @@ namespace Classmate_Function
             {
                 return false;
             }
-        }
-
-        /// <summary>The file of the path's folder whose name differs from the path's only in case; the path when there is none.</summary>
-        private static string ExistingCase(string p)
-        {
-            string cFolder = Path.GetDirectoryName(Path.GetFullPath(p));
-            if (!Directory.Exists(cFolder)) return p;
-            return Array.Find(Directory.GetFiles(cFolder), f => string.Equals(Path.GetFileName(f), Path.GetFileName(p), StringComparison.OrdinalIgnoreCase)) ?? p;
         }
 
         private static int NameStart(string c) => Math.Max(c.LastIndexOf('\\'), Math.Max(c.LastIndexOf('/'), c.LastIndexOf(':'))) + 1;

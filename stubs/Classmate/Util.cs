@@ -23,19 +23,7 @@ namespace Classmate
         public cIniFile(string cFile)
         {
             _file = XSharp.RT.Functions.LocalPath(cFile ?? "");
-            if (_file.Length > 0 && !File.Exists(_file)) _file = ExistingCase(Path.GetFullPath(_file));
-        }
-
-        /// <summary>The path with each folder and the file named as they exist, ignoring case; as given where none fits.</summary>
-        private static string ExistingCase(string cPath)
-        {
-            string cParent = Path.GetDirectoryName(cPath);
-            if (cParent == null) return cPath;
-            if (!Directory.Exists(cParent)) cParent = ExistingCase(cParent);
-            string cName = Path.GetFileName(cPath);
-            if (!Directory.Exists(cParent)) return Path.Combine(cParent, cName);
-            string cFound = Directory.GetFileSystemEntries(cParent).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase));
-            return cFound ?? Path.Combine(cParent, cName);
+            if (_file.Length > 0 && !File.Exists(_file)) _file = XSharp.RT.Functions.FindFile(Path.GetFullPath(_file));
         }
 
         private List<KeyValuePair<string, List<KeyValuePair<string, string>>>> Read()

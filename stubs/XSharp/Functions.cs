@@ -69,11 +69,12 @@ namespace XSharp.Core
             if (string.IsNullOrEmpty(cSearch) || c == null) return 0;
             return (uint)(c.LastIndexOf(cSearch, StringComparison.Ordinal) + 1);
         }
+        /// <summary>The file or folder exists; its name may differ in case, as on Windows (010 looks for "ReportPro3.Sql.DLL").</summary>
         public static bool File(string cFile)
         {
             if (string.IsNullOrEmpty(cFile)) return false;
             string p = RT.Functions.LocalPath(cFile);
-            return System.IO.File.Exists(p) || Directory.Exists(p) || ExistsIgnoringCase(p);
+            return System.IO.File.Exists(p) || Directory.Exists(p) || System.IO.File.Exists(RT.Functions.FindFile(p));
         }
         public static string MemoRead(string cFile)
         {
@@ -110,6 +111,21 @@ namespace XSharp.RT
         {
             if (string.IsNullOrEmpty(p) || Path.DirectorySeparatorChar == '\\') return p ?? "";
             return p.Replace('\\', '/');
+        }
+
+        /// <summary>The path with each folder and the file named as they exist, ignoring case, as on Windows; as given where none fits.</summary>
+        public static string FindFile(string cPath)
+        {
+            cPath = LocalPath(cPath);
+            if (System.IO.File.Exists(cPath)) return cPath;
+            string cParent = Path.GetDirectoryName(cPath);
+            if (cParent == null) return cPath;
+            if (cParent.Length > 0 && !System.IO.Directory.Exists(cParent)) cParent = FindFile(cParent);
+            string cFolder = cParent.Length == 0 ? "." : cParent;
+            string cName = Path.GetFileName(cPath);
+            if (!System.IO.Directory.Exists(cFolder)) return Path.Combine(cParent, cName);
+            string cFound = System.IO.Directory.GetFileSystemEntries(cFolder).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase));
+            return cFound ?? Path.Combine(cParent, cName);
         }
 
         // ---------- strings ----------

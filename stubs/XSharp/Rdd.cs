@@ -936,20 +936,6 @@ namespace XSharp.RDD
             return __Usual.Compare(a, b);
         }
 
-        /// <summary>The file of the name: as given, else the one of another case in its folder.</summary>
-        public static string FindFile(string path)
-        {
-            path = RT.Functions.LocalPath(path);
-            if (File.Exists(path)) return path;
-            string dir = System.IO.Path.GetDirectoryName(path);
-            if (string.IsNullOrEmpty(dir)) dir = ".";
-            if (!Directory.Exists(dir)) return path;
-            string name = System.IO.Path.GetFileName(path);
-            foreach (string f in Directory.GetFiles(dir))
-                if (string.Equals(System.IO.Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase)) return f;
-            return path;
-        }
-
         public static string WithExtension(string file, string ext)
         {
             file = RT.Functions.LocalPath(file ?? "").Trim();
@@ -971,7 +957,7 @@ namespace XSharp.RT
         {
             string driver = string.IsNullOrEmpty(cDriver) ? "DBFNTX" : cDriver.Trim().ToUpperInvariant();
             if (driver != "DBFNTX" && driver != "DBFCDX" && driver != "DBFMDX") throw new Error("DBUSEAREA", "RDD not available: " + cDriver) { Gencode = 21 };
-            string path = Rdd.FindFile(Rdd.WithExtension(cDataFile, ".dbf"));
+            string path = RT.Functions.FindFile(Rdd.WithExtension(cDataFile, ".dbf"));
             if (!System.IO.File.Exists(path)) return false;
             string alias = string.IsNullOrWhiteSpace(cAlias) ? System.IO.Path.GetFileNameWithoutExtension(path) : cAlias.Trim();
             alias = alias.ToUpperInvariant();
@@ -987,7 +973,7 @@ namespace XSharp.RT
             if (driver != "DBFNTX")
             {
                 // the structural index of the table's name opens with it
-                string structural = Rdd.FindFile(System.IO.Path.ChangeExtension(path, area.IndexExt));
+                string structural = RT.Functions.FindFile(System.IO.Path.ChangeExtension(path, area.IndexExt));
                 if (System.IO.File.Exists(structural))
                 {
                     try
@@ -1251,7 +1237,7 @@ namespace XSharp.RT
         {
             if (file.IsNil || ((string)file).Trim().Length == 0) return null;
             string f = ((string)file).Trim();
-            string full = System.IO.Path.GetFullPath(Rdd.FindFile(Rdd.WithExtension(f, a.IndexExt)));
+            string full = System.IO.Path.GetFullPath(RT.Functions.FindFile(Rdd.WithExtension(f, a.IndexExt)));
             return a.Bags.FirstOrDefault(b => string.Equals(System.IO.Path.GetFullPath(b.Path), full, StringComparison.OrdinalIgnoreCase))
                 ?? a.Bags.FirstOrDefault(b => string.Equals(System.IO.Path.GetFileNameWithoutExtension(b.Path), System.IO.Path.GetFileNameWithoutExtension(f), StringComparison.OrdinalIgnoreCase));
         }
@@ -1301,7 +1287,7 @@ namespace XSharp.RT
             var bag = BagOf(a, path);
             if (bag == null)
             {
-                string existing = Rdd.FindFile(path);
+                string existing = RT.Functions.FindFile(path);
                 if (a.Driver != "DBFNTX" && System.IO.File.Exists(existing))
                 {
                     try { bag = IndexBag.Load(existing, a); }
@@ -1352,7 +1338,7 @@ namespace XSharp.RT
         public static bool DbSetIndex(params __Usual[] args)
         {
             var a = Rdd.Used("DBSETINDEX");
-            string path = Rdd.FindFile(Rdd.WithExtension((string)args[0], a.IndexExt));
+            string path = RT.Functions.FindFile(Rdd.WithExtension((string)args[0], a.IndexExt));
             if (!System.IO.File.Exists(path)) throw new Error("DBSETINDEX", "Open error: " + path) { Gencode = 22, OSCode = 2 };
             var bag = BagOf(a, path);
             if (bag == null)
