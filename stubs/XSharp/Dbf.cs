@@ -69,7 +69,6 @@ namespace VO
             _dirty = true;
             return value;
         }
-        public __Usual FieldPut(__Usual field, __Usual value) => FIELDPUT(field, value);
 
         /// <summary>Writes the file anew with the records in memory.</summary>
         public bool Commit()

@@ -91,8 +91,6 @@ namespace XSharp.Core
         public static string Chr(uint n) => ((char)n).ToString();
         public static uint Asc(string c) => string.IsNullOrEmpty(c) ? 0u : c[0];
         public static string Proper(string s) => CultureInfo.CurrentCulture.TextInfo.ToTitleCase((s ?? "").ToLower());
-        public static string PadL(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadLeft((int)n);
-        public static string PadR(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadRight((int)n);
         public static string CurDir() => Directory.GetCurrentDirectory();
     }
 }
@@ -214,7 +212,6 @@ namespace XSharp.RT
             if (string.IsNullOrEmpty(f)) return s;
             return s.Replace(f, cReplace.IsNil ? "" : (string)cReplace);
         }
-        public static string StrTran(__Usual c, __Usual cSearch) => StrTran(c, cSearch, "");
         /// <summary>Clipper form: text, search, replacement.</summary>
         public static string StrTran(__Usual[] args) => StrTran(args.Length > 0 ? args[0] : "", args.Length > 1 ? args[1] : "", args.Length > 2 ? args[2] : (__Usual)"");
 

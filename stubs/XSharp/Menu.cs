@@ -20,8 +20,6 @@ namespace VO
 
         public Menu(params __Usual[] args) { }
 
-        public static implicit operator __Usual(Menu m) => new __Usual(m);
-
         /// <summary>Adds an item under the top menu cTop (at the top itself when cTop is empty).</summary>
         public void RegisterItem(int nID, HyperLabel oHyperLabel, string cTop = "")
         {

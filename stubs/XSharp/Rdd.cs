@@ -12,17 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace XSharp.RDD
-{
-    /// <summary>Conditions of an order being created (VoDbOrdCreate's last argument).</summary>
-    public class DbOrderCondInfo
-    {
-        public string ForExpression;
-        public ICodeblock ForBlock;
-        public bool Descending;
-    }
-}
-
 namespace XSharp
 {
     /// <summary>Calls run inside a work area given by number (the report library's cross-tab areas).</summary>
@@ -1258,9 +1247,9 @@ namespace XSharp.RT
             return list.FirstOrDefault(o => string.Equals(o.Tag, tag, StringComparison.OrdinalIgnoreCase));
         }
 
-        private static Order NewOrder(string tag, string cExpr, __Usual cbExpr, bool lUnique, DbOrderCondInfo cond)
+        private static Order NewOrder(string tag, string cExpr, __Usual cbExpr, bool lUnique)
         {
-            var o = new Order
+            return new Order
             {
                 Tag = tag.ToUpperInvariant(),
                 KeyExpr = cExpr,
@@ -1268,22 +1257,15 @@ namespace XSharp.RT
                 Binary = Rdd.Collation == "BINARY",
                 KeyBlock = __Usual.ToObject(cbExpr) as ICodeblock,
             };
-            if (cond != null)
-            {
-                o.ForExpr = cond.ForExpression ?? "";
-                o.ForBlock = cond.ForBlock;
-                o.Descending = cond.Descending;
-            }
-            return o;
         }
 
-        /// <summary>Creates an order in an index file (added to it when the file is open or exists) and makes it the controlling one.</summary>
-        public static bool VoDbOrdCreate(string cBagName, __Usual uOrder, string cExpression, __Usual cbExpression, bool lUnique, DbOrderCondInfo oCondInfo)
+        /// <summary>Creates an order in an index file (added to it when the file is open or exists) and makes it the controlling one; oCondInfo, the conditions, is not read: its callers give none.</summary>
+        public static bool VoDbOrdCreate(string cBagName, __Usual uOrder, string cExpression, __Usual cbExpression, bool lUnique, object oCondInfo)
         {
             var a = Rdd.Used("ORDCREATE");
             string path = Rdd.WithExtension(string.IsNullOrWhiteSpace(cBagName) ? System.IO.Path.ChangeExtension(a.File.Path, a.IndexExt) : cBagName, a.IndexExt);
             string tag = uOrder.IsNil || ((string)uOrder).Trim().Length == 0 ? System.IO.Path.GetFileNameWithoutExtension(path) : ((string)uOrder).Trim();
-            var o = NewOrder(tag, cExpression, cbExpression, lUnique, oCondInfo);
+            var o = NewOrder(tag, cExpression, cbExpression, lUnique);
             var bag = BagOf(a, path);
             if (bag == null)
             {

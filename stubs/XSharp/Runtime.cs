@@ -346,7 +346,6 @@ namespace XSharp.RT
         private static string PadText(__Usual u) => u.IsString ? (string)u : (u.IsNumeric ? Core.Functions.AllTrim(Str(u)) : (u.IsNil ? "" : AsString(u)));
 
         public static string Pad(__Usual u, __Usual nLen, __Usual cFill) => Pad(u, nLen, cFill, false);
-        public static string Pad(__Usual u, __Usual nLen) => Pad(u, nLen, " ", false);
 
         /// <summary>The value centred in nLen characters.</summary>
         public static string PadC(__Usual u, __Usual nLen, __Usual cFill)
@@ -358,7 +357,6 @@ namespace XSharp.RT
             int left = (n - s.Length) / 2;
             return new string(fill, left) + s + new string(fill, n - s.Length - left);
         }
-        public static string PadC(__Usual u, __Usual nLen) => PadC(u, nLen, " ");
 
         /// <summary>A value whose order is the reverse of the value's (for descending keys).</summary>
         public static __Usual Descend(__Usual u)
@@ -379,7 +377,6 @@ namespace XSharp.RT
             string hard = cHard.IsNil ? ";" : (string)cHard, soft = cSoft.IsNil ? " " : (string)cSoft;
             return (c ?? "").Replace("\r\n", hard).Replace("\u008D\n", soft);
         }
-        public static string MemoTran(string c) => MemoTran(c, __Usual._NIL, __Usual._NIL);
 
         /// <summary>The lines of a text wrapped at nWidth (words kept whole where they fit).</summary>
         private static List<string> MemoLines(string c, int width)
@@ -404,7 +401,6 @@ namespace XSharp.RT
         }
 
         public static uint MLCount(string c, __Usual nWidth) => (uint)MemoLines(c, nWidth.IsNil ? 79 : (int)nWidth).Count;
-        public static uint MLCount(string c) => MLCount(c, __Usual._NIL);
 
         /// <summary>The nth (1-based) wrapped line of a text, padded to the width.</summary>
         public static string MemoLine(string c, __Usual nWidth, __Usual nLine)
@@ -423,7 +419,6 @@ namespace XSharp.RT
             if (!nSeed.IsNil) _random = new Random((int)nSeed);
             return new __Float(_random.NextDouble());
         }
-        public static __Float Rand() => Rand(__Usual._NIL);
 
         /// <summary>How many times cSearch occurs in cTarget.</summary>
         public static uint Occurs(string cSearch, string cTarget)

@@ -21,7 +21,6 @@ namespace VO
             Name = name; Caption = caption ?? name; Description = description ?? caption ?? name;
         }
         public override string ToString() => Description;
-        public static implicit operator __Usual(HyperLabel h) => new __Usual(h);
     }
 
     /// <summary>A connection to the SQL server. Statements run in a transaction that Commit or Rollback ends.</summary>
@@ -247,7 +246,6 @@ namespace VO
             if (EoF) return EmptyValue(n);
             return new __Usual(Rows[Position][n - 1]);
         }
-        public __Usual FieldGet(__Usual field) => FIELDGET(field);
 
         protected virtual __Usual EmptyValue(int n) => __Usual._NIL;
 

@@ -56,11 +56,6 @@ namespace XSharp
         public __WinBool(bool value) { _value = value ? 1 : 0; }
         public static implicit operator bool(__WinBool b) => b._value != 0;
         public static implicit operator __WinBool(bool b) => new __WinBool(b);
-        public static implicit operator __Usual(__WinBool b) => new __Usual(b._value != 0);
-        public static implicit operator __WinBool(__Usual u) => new __WinBool((bool)u);
-        public static bool operator true(__WinBool b) => b._value != 0;
-        public static bool operator false(__WinBool b) => b._value == 0;
-        public static __WinBool operator !(__WinBool b) => new __WinBool(b._value == 0);
         public static bool operator ==(__WinBool b, int n) => b._value == n;
         public static bool operator !=(__WinBool b, int n) => b._value != n;
         public override bool Equals(object obj) => obj is __WinBool b && b._value == _value;

@@ -70,12 +70,10 @@ namespace XSharp
         public static implicit operator __Usual(byte v) => new __Usual(v);
         public static implicit operator __Usual(double v) => new __Usual(v);
         public static implicit operator __Usual(float v) => new __Usual(v);
-        public static implicit operator __Usual(decimal v) => new __Usual(v);
         public static implicit operator __Usual(string v) => new __Usual(v);
         public static implicit operator __Usual(__Symbol v) => new __Usual(v);
         public static implicit operator __Usual(__Float v) => new __Usual(v);
         public static implicit operator __Usual(__Date v) => new __Usual(v);
-        public static implicit operator __Usual(DateTime v) => new __Usual(v);
         public static implicit operator __Usual(IntPtr v) => new __Usual(v);
         /// <summary>The runtime's conversion of any object into a usual: the build marks this method as the implicit operator (XSharp.csproj).</summary>
         public static __Usual op_Implicit(object v) => new __Usual(v);
@@ -97,12 +95,10 @@ namespace XSharp
             }
         }
         public static implicit operator double(__Usual u) => ToDouble(u._value);
-        public static implicit operator float(__Usual u) => (float)ToDouble(u._value);
         public static implicit operator decimal(__Usual u) => (decimal)ToDouble(u._value);
         public static implicit operator long(__Usual u) => ToLong(u._value);
         public static implicit operator int(__Usual u) => (int)ToLong(u._value);
         public static implicit operator uint(__Usual u) => (uint)ToLong(u._value);
-        public static implicit operator short(__Usual u) => (short)ToLong(u._value);
         public static implicit operator byte(__Usual u) => (byte)ToLong(u._value);
         public static implicit operator __Float(__Usual u) => u._value is __Float f ? f : new __Float(ToDouble(u._value));
         public static implicit operator string(__Usual u)
@@ -119,8 +115,6 @@ namespace XSharp
         public static implicit operator __Symbol(__Usual u) => u._value is __Symbol s ? s : (u._value is string str ? new __Symbol(str) : default(__Symbol));
         public static implicit operator __Date(__Usual u) => u._value is __Date d ? d : (u._value is string s ? __Date.FromText(s) : default(__Date));
         public static implicit operator DateTime(__Usual u) => ((__Date)u).ToDateTime();
-        public static implicit operator CodeBlock(__Usual u) => u._value as CodeBlock;
-        public static implicit operator Codeblock(__Usual u) => u._value as Codeblock;
         public static implicit operator IntPtr(__Usual u) => u._value is IntPtr p ? p : (u._value == null ? IntPtr.Zero : new IntPtr(ToLong(u._value)));
         public static unsafe explicit operator void*(__Usual u) => (void*)(IntPtr)u;
         public static unsafe explicit operator __Usual(void* p) => new __Usual((IntPtr)p);
@@ -248,8 +242,6 @@ namespace XSharp
         public static __Usual operator /(__Usual a, __Usual b) => Arith(a._value, b._value, 3);
         public static __Usual operator %(__Usual a, __Usual b) => Arith(a._value, b._value, 4);
         public static __Usual operator -(__Usual a) => Arith(0, a._value, 1);
-        public static __Usual operator ++(__Usual a) => a + 1;
-        public static __Usual operator --(__Usual a) => a - 1;
 
         private static __Usual Arith(object x, object y, int op)
         {
@@ -323,11 +315,8 @@ namespace XSharp
         public static implicit operator __Float(double v) => new __Float(v);
         public static implicit operator __Float(int v) => new __Float(v, 0, 0);
         public static implicit operator __Float(long v) => new __Float(v, 0, 0);
-        public static implicit operator __Float(decimal v) => new __Float((double)v);
         public static implicit operator double(__Float f) => f.Value;
         public static explicit operator int(__Float f) => (int)Math.Round(f.Value, MidpointRounding.AwayFromZero);
-        public static explicit operator long(__Float f) => (long)Math.Round(f.Value, MidpointRounding.AwayFromZero);
-        public static explicit operator decimal(__Float f) => (decimal)f.Value;
         public int CompareTo(object obj) => Value.CompareTo(obj is __Float f ? f.Value : Convert.ToDouble(obj));
         public override bool Equals(object obj) => obj is __Float f && f.Value == Value;
         public override int GetHashCode() => Value.GetHashCode();
@@ -349,8 +338,6 @@ namespace XSharp
         public long JulianDay => _date == null ? 0 : (long)(_date.Value - new DateTime(1, 1, 1)).TotalDays + 1721426;
         public DateTime ToDateTime() => _date ?? DateTime.MinValue;
         public __Date AddDays(long n) => _date == null ? this : new __Date(_date.Value.AddDays(n));
-        public static implicit operator DateTime(__Date d) => d.ToDateTime();
-        public static implicit operator __Date(DateTime d) => new __Date(d);
         public static bool operator ==(__Date a, __Date b) => a._date == b._date;
         public static bool operator !=(__Date a, __Date b) => a._date != b._date;
         public static bool operator <(__Date a, __Date b) => a.JulianDay < b.JulianDay;
@@ -387,13 +374,11 @@ namespace XSharp
         public bool IsNull => _ptr == IntPtr.Zero;
         public static implicit operator string(__Psz p) => RT.Functions.ReadAnsi(p._ptr, -1);
         public static implicit operator __Psz(string s) => new __Psz(s);
-        public static implicit operator __Usual(__Psz p) => RT.Functions.ReadAnsi(p._ptr, -1);
         public static implicit operator IntPtr(__Psz p) => p._ptr;
         public static explicit operator void*(__Psz p) => (void*)p._ptr;
         public static explicit operator byte*(__Psz p) => (byte*)p._ptr;
         public static explicit operator int(__Psz p) => (int)(long)p._ptr;
         public static explicit operator uint(__Psz p) => (uint)(long)p._ptr;
-        public static explicit operator __Psz(void* p) => new __Psz((IntPtr)p);
         /// <summary>PSZs compare by their text.</summary>
         public static bool operator ==(__Psz a, __Psz b) => string.Equals((string)a, (string)b, StringComparison.Ordinal);
         public static bool operator !=(__Psz a, __Psz b) => !(a == b);
