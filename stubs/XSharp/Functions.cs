@@ -172,6 +172,8 @@ namespace XSharp.RT
         public static string Str(__Usual n) => Str(n, __Usual._NIL, __Usual._NIL);
         public static string Str(__Usual n, __Usual nLen) => Str(n, nLen, __Usual._NIL);
         public static string Str3(__Usual n, uint nLen, uint nDec) => Str(n, nLen, nDec);
+        /// <summary>Clipper form: number, length, decimals (010's field browser calls it so).</summary>
+        public static string Str(__Usual[] args) => Str(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 ? args[1] : __Usual._NIL, args.Length > 2 ? args[2] : __Usual._NIL);
         public static string NTrim(__Usual n) => Core.Functions.AllTrim(Str(n));
 
         internal static double ValText(string s)
@@ -347,6 +349,15 @@ namespace XSharp.RT
             var sorted = list.OrderBy(x => x, Comparer<__Usual>.Create(cmp)).ToList();
             for (int i = 0; i < sorted.Count; i++) arr[start + i] = sorted[i];
             return arr;
+        }
+        /// <summary>Evaluates the code block for each element (011 passes a block typed ICodeblock).</summary>
+        public static __Array AEval(__Array aArray, ICodeblock cbBlock)
+        {
+            foreach (__Usual e in aArray.ToArray())
+            {
+                cbBlock.Eval(e);
+            }
+            return aArray;
         }
         public static __Usual Eval(__Usual cb, params __Usual[] args) => ((ICodeblock)ToObject(cb)).Eval(args);
 
