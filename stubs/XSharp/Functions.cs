@@ -69,11 +69,12 @@ namespace XSharp.Core
             if (string.IsNullOrEmpty(cSearch) || c == null) return 0;
             return (uint)(c.LastIndexOf(cSearch, StringComparison.Ordinal) + 1);
         }
+        /// <summary>The file or folder exists; its name may differ in case, as on Windows (010 looks for "ReportPro3.Sql.DLL").</summary>
         public static bool File(string cFile)
         {
             if (string.IsNullOrEmpty(cFile)) return false;
             string p = RT.Functions.LocalPath(cFile);
-            return System.IO.File.Exists(p) || Directory.Exists(p) || ExistsIgnoringCase(p);
+            return System.IO.File.Exists(p) || Directory.Exists(p) || System.IO.File.Exists(RT.Functions.FindFile(p));
         }
         public static string MemoRead(string cFile)
         {
@@ -90,8 +91,6 @@ namespace XSharp.Core
         public static string Chr(uint n) => ((char)n).ToString();
         public static uint Asc(string c) => string.IsNullOrEmpty(c) ? 0u : c[0];
         public static string Proper(string s) => CultureInfo.CurrentCulture.TextInfo.ToTitleCase((s ?? "").ToLower());
-        public static string PadL(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadLeft((int)n);
-        public static string PadR(string s, uint n) => (s ?? "").Length >= n ? (s ?? "").Substring(0, (int)n) : (s ?? "").PadRight((int)n);
         public static string CurDir() => Directory.GetCurrentDirectory();
     }
 }
@@ -110,6 +109,21 @@ namespace XSharp.RT
         {
             if (string.IsNullOrEmpty(p) || Path.DirectorySeparatorChar == '\\') return p ?? "";
             return p.Replace('\\', '/');
+        }
+
+        /// <summary>The path with each folder and the file named as they exist, ignoring case, as on Windows; as given where none fits.</summary>
+        public static string FindFile(string cPath)
+        {
+            cPath = LocalPath(cPath);
+            if (System.IO.File.Exists(cPath)) return cPath;
+            string cParent = Path.GetDirectoryName(cPath);
+            if (cParent == null) return cPath;
+            if (cParent.Length > 0 && !System.IO.Directory.Exists(cParent)) cParent = FindFile(cParent);
+            string cFolder = cParent.Length == 0 ? "." : cParent;
+            string cName = Path.GetFileName(cPath);
+            if (!System.IO.Directory.Exists(cFolder)) return Path.Combine(cParent, cName);
+            string cFound = System.IO.Directory.GetFileSystemEntries(cFolder).FirstOrDefault(f => string.Equals(Path.GetFileName(f), cName, StringComparison.OrdinalIgnoreCase));
+            return cFound ?? Path.Combine(cParent, cName);
         }
 
         // ---------- strings ----------
@@ -158,6 +172,8 @@ namespace XSharp.RT
         public static string Str(__Usual n) => Str(n, __Usual._NIL, __Usual._NIL);
         public static string Str(__Usual n, __Usual nLen) => Str(n, nLen, __Usual._NIL);
         public static string Str3(__Usual n, uint nLen, uint nDec) => Str(n, nLen, nDec);
+        /// <summary>Clipper form: number, length, decimals (010's field browser calls it so).</summary>
+        public static string Str(__Usual[] args) => Str(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 ? args[1] : __Usual._NIL, args.Length > 2 ? args[2] : __Usual._NIL);
         public static string NTrim(__Usual n) => Core.Functions.AllTrim(Str(n));
 
         internal static double ValText(string s)
@@ -198,7 +214,6 @@ namespace XSharp.RT
             if (string.IsNullOrEmpty(f)) return s;
             return s.Replace(f, cReplace.IsNil ? "" : (string)cReplace);
         }
-        public static string StrTran(__Usual c, __Usual cSearch) => StrTran(c, cSearch, "");
         /// <summary>Clipper form: text, search, replacement.</summary>
         public static string StrTran(__Usual[] args) => StrTran(args.Length > 0 ? args[0] : "", args.Length > 1 ? args[1] : "", args.Length > 2 ? args[2] : (__Usual)"");
 
@@ -334,6 +349,15 @@ namespace XSharp.RT
             var sorted = list.OrderBy(x => x, Comparer<__Usual>.Create(cmp)).ToList();
             for (int i = 0; i < sorted.Count; i++) arr[start + i] = sorted[i];
             return arr;
+        }
+        /// <summary>Evaluates the code block for each element (011 passes a block typed ICodeblock).</summary>
+        public static __Array AEval(__Array aArray, ICodeblock cbBlock)
+        {
+            foreach (__Usual e in aArray.ToArray())
+            {
+                cbBlock.Eval(e);
+            }
+            return aArray;
         }
         public static __Usual Eval(__Usual cb, params __Usual[] args) => ((ICodeblock)ToObject(cb)).Eval(args);
 

@@ -12,17 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace XSharp.RDD
-{
-    /// <summary>Conditions of an order being created (VoDbOrdCreate's last argument).</summary>
-    public class DbOrderCondInfo
-    {
-        public string ForExpression;
-        public ICodeblock ForBlock;
-        public bool Descending;
-    }
-}
-
 namespace XSharp
 {
     /// <summary>Calls run inside a work area given by number (the report library's cross-tab areas).</summary>
@@ -936,20 +925,6 @@ namespace XSharp.RDD
             return __Usual.Compare(a, b);
         }
 
-        /// <summary>The file of the name: as given, else the one of another case in its folder.</summary>
-        public static string FindFile(string path)
-        {
-            path = RT.Functions.LocalPath(path);
-            if (File.Exists(path)) return path;
-            string dir = System.IO.Path.GetDirectoryName(path);
-            if (string.IsNullOrEmpty(dir)) dir = ".";
-            if (!Directory.Exists(dir)) return path;
-            string name = System.IO.Path.GetFileName(path);
-            foreach (string f in Directory.GetFiles(dir))
-                if (string.Equals(System.IO.Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase)) return f;
-            return path;
-        }
-
         public static string WithExtension(string file, string ext)
         {
             file = RT.Functions.LocalPath(file ?? "").Trim();
@@ -971,7 +946,7 @@ namespace XSharp.RT
         {
             string driver = string.IsNullOrEmpty(cDriver) ? "DBFNTX" : cDriver.Trim().ToUpperInvariant();
             if (driver != "DBFNTX" && driver != "DBFCDX" && driver != "DBFMDX") throw new Error("DBUSEAREA", "RDD not available: " + cDriver) { Gencode = 21 };
-            string path = Rdd.FindFile(Rdd.WithExtension(cDataFile, ".dbf"));
+            string path = RT.Functions.FindFile(Rdd.WithExtension(cDataFile, ".dbf"));
             if (!System.IO.File.Exists(path)) return false;
             string alias = string.IsNullOrWhiteSpace(cAlias) ? System.IO.Path.GetFileNameWithoutExtension(path) : cAlias.Trim();
             alias = alias.ToUpperInvariant();
@@ -987,7 +962,7 @@ namespace XSharp.RT
             if (driver != "DBFNTX")
             {
                 // the structural index of the table's name opens with it
-                string structural = Rdd.FindFile(System.IO.Path.ChangeExtension(path, area.IndexExt));
+                string structural = RT.Functions.FindFile(System.IO.Path.ChangeExtension(path, area.IndexExt));
                 if (System.IO.File.Exists(structural))
                 {
                     try
@@ -1251,7 +1226,7 @@ namespace XSharp.RT
         {
             if (file.IsNil || ((string)file).Trim().Length == 0) return null;
             string f = ((string)file).Trim();
-            string full = System.IO.Path.GetFullPath(Rdd.FindFile(Rdd.WithExtension(f, a.IndexExt)));
+            string full = System.IO.Path.GetFullPath(RT.Functions.FindFile(Rdd.WithExtension(f, a.IndexExt)));
             return a.Bags.FirstOrDefault(b => string.Equals(System.IO.Path.GetFullPath(b.Path), full, StringComparison.OrdinalIgnoreCase))
                 ?? a.Bags.FirstOrDefault(b => string.Equals(System.IO.Path.GetFileNameWithoutExtension(b.Path), System.IO.Path.GetFileNameWithoutExtension(f), StringComparison.OrdinalIgnoreCase));
         }
@@ -1272,9 +1247,9 @@ namespace XSharp.RT
             return list.FirstOrDefault(o => string.Equals(o.Tag, tag, StringComparison.OrdinalIgnoreCase));
         }
 
-        private static Order NewOrder(string tag, string cExpr, __Usual cbExpr, bool lUnique, DbOrderCondInfo cond)
+        private static Order NewOrder(string tag, string cExpr, __Usual cbExpr, bool lUnique)
         {
-            var o = new Order
+            return new Order
             {
                 Tag = tag.ToUpperInvariant(),
                 KeyExpr = cExpr,
@@ -1282,26 +1257,19 @@ namespace XSharp.RT
                 Binary = Rdd.Collation == "BINARY",
                 KeyBlock = __Usual.ToObject(cbExpr) as ICodeblock,
             };
-            if (cond != null)
-            {
-                o.ForExpr = cond.ForExpression ?? "";
-                o.ForBlock = cond.ForBlock;
-                o.Descending = cond.Descending;
-            }
-            return o;
         }
 
-        /// <summary>Creates an order in an index file (added to it when the file is open or exists) and makes it the controlling one.</summary>
-        public static bool VoDbOrdCreate(string cBagName, __Usual uOrder, string cExpression, __Usual cbExpression, bool lUnique, DbOrderCondInfo oCondInfo)
+        /// <summary>Creates an order in an index file (added to it when the file is open or exists) and makes it the controlling one; oCondInfo, the conditions, is not read: its callers give none.</summary>
+        public static bool VoDbOrdCreate(string cBagName, __Usual uOrder, string cExpression, __Usual cbExpression, bool lUnique, object oCondInfo)
         {
             var a = Rdd.Used("ORDCREATE");
             string path = Rdd.WithExtension(string.IsNullOrWhiteSpace(cBagName) ? System.IO.Path.ChangeExtension(a.File.Path, a.IndexExt) : cBagName, a.IndexExt);
             string tag = uOrder.IsNil || ((string)uOrder).Trim().Length == 0 ? System.IO.Path.GetFileNameWithoutExtension(path) : ((string)uOrder).Trim();
-            var o = NewOrder(tag, cExpression, cbExpression, lUnique, oCondInfo);
+            var o = NewOrder(tag, cExpression, cbExpression, lUnique);
             var bag = BagOf(a, path);
             if (bag == null)
             {
-                string existing = Rdd.FindFile(path);
+                string existing = RT.Functions.FindFile(path);
                 if (a.Driver != "DBFNTX" && System.IO.File.Exists(existing))
                 {
                     try { bag = IndexBag.Load(existing, a); }
@@ -1352,7 +1320,7 @@ namespace XSharp.RT
         public static bool DbSetIndex(params __Usual[] args)
         {
             var a = Rdd.Used("DBSETINDEX");
-            string path = Rdd.FindFile(Rdd.WithExtension((string)args[0], a.IndexExt));
+            string path = RT.Functions.FindFile(Rdd.WithExtension((string)args[0], a.IndexExt));
             if (!System.IO.File.Exists(path)) throw new Error("DBSETINDEX", "Open error: " + path) { Gencode = 22, OSCode = 2 };
             var bag = BagOf(a, path);
             if (bag == null)
