@@ -16,8 +16,6 @@ CREATE OR REPLACE FUNCTION dbo.len(numeric) RETURNS integer LANGUAGE sql IMMUTAB
 -- STR: a number as right-aligned text, 10 wide and no decimals unless given.
 CREATE OR REPLACE FUNCTION dbo.str(numeric, integer DEFAULT 10, integer DEFAULT 0) RETURNS text LANGUAGE sql IMMUTABLE AS
   $$ SELECT lpad(round($1, $3)::text, $2) $$;
-CREATE OR REPLACE FUNCTION dbo.isnull(anyelement, anyelement) RETURNS anyelement LANGUAGE sql IMMUTABLE AS
-  $$ SELECT coalesce($1, $2) $$;
 -- "+" joins texts, as in T-SQL.
 DROP OPERATOR IF EXISTS dbo.+ (text, text);
 CREATE OPERATOR dbo.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
@@ -26,8 +24,6 @@ DROP OPERATOR IF EXISTS dbo.= (text, integer);
 CREATE OR REPLACE FUNCTION dbo.text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
   $$ SELECT $1::numeric = $2 $$;
 CREATE OPERATOR dbo.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = dbo.text_eq_int);
-CREATE OR REPLACE FUNCTION dbo.getdate() RETURNS timestamp LANGUAGE sql STABLE AS
-  $$ SELECT localtimestamp $$;
 
 -- Program parameters (code, value).
 CREATE TABLE IF NOT EXISTS paramsam (
