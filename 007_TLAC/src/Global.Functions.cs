@@ -3,7 +3,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Global
 {
-    /// <summary>The globals of the printing part (007_TLAC): its settings and the Word it drives.</summary>
+    /// <summary>The globals only the printing part (007) uses: its settings and the Word it drives.</summary>
     public static partial class Functions
     {
         // ---------- settings ----------
