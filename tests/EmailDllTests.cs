@@ -46,15 +46,6 @@ public abstract class UpvsZaklad : IDisposable
         for (int i = 0; i + 1 < subory.Length; i += 2) File.WriteAllText(Path.Combine(c, subory[i]), subory[i + 1]);
     }
 
-    /// <summary>Statements run and committed on the program's connection.</summary>
-    protected static void Sql(params string[] prikazy)
-    {
-        foreach (string p in prikazy) Assert.True((bool)G.oShellOkno.StmtExec(p), p + " " + VO.Unattended.Messages.LastOrDefault());
-        G.oShellOkno.Commit();
-    }
-
-    protected static bool Sprava(string cText) => VO.Unattended.Messages.Any(m => m.Contains(cText));
-
     public virtual void Dispose()
     {
         G.oSpojenie1.Rollback();
@@ -88,14 +79,14 @@ public class EmailDllTests : UpvsZaklad
         string cMail = File.ReadAllText(Posta.Single());
         Assert.Contains("To: obcan@obec.example", cMail);
         Assert.Contains("From: dane@obec.example", cMail);
-        Assert.True(Sprava("Email bol úspešne zaslaný"));
+        Assert.True(Prostredie.Sprava("Email bol úspešne zaslaný"));
     }
 
     [Fact]
     public void MailRefusesABadRecipientAndTestModeSendsNothing()
     {
         Assert.False((bool)E.MyRozneEmail("Predmet", G.GEmail, "obcan.obec.example", "Text"));
-        Assert.True(Sprava("Nezadaná alebo neplatná emailová adresa prijímateľa"));
+        Assert.True(Prostredie.Sprava("Nezadaná alebo neplatná emailová adresa prijímateľa"));
         G.GEmailStatus = "TEST";
         Assert.False((bool)E.MyRozneEmail("Predmet", G.GEmail, G.GEmailTo, "Text"));
         G.GEmailStatus = "NIE";
@@ -109,7 +100,7 @@ public class EmailDllTests : UpvsZaklad
         G.GEmailPassword = "";
         VO.Unattended.Reply = 7;
         Assert.False((bool)E.MyRozneEmail("Predmet", G.GEmail, G.GEmailTo, "Text"));
-        Assert.True(Sprava("Nezadané  EmailPassword"));
+        Assert.True(Prostredie.Sprava("Nezadané  EmailPassword"));
         Assert.EndsWith("posta", G.GEmailSmtp);
         Assert.Empty(Posta);
     }
@@ -145,7 +136,7 @@ public class EmailDllTests : UpvsZaklad
     [Fact]
     public void NotificationFromTheMenuGoesToTheTaxpayersMailbox()
     {
-        Sql("insert into evidpopl (rodcis, priezvisko, idgovis) values (90101, 'Malá', 'ico://sk/12345678')");
+        Prostredie.Sql("insert into evidpopl (rodcis, priezvisko, idgovis) values (90101, 'Malá', 'ico://sk/12345678')");
         try
         {
             G.G_RODCIS = 90101;
@@ -158,23 +149,23 @@ public class EmailDllTests : UpvsZaklad
             Assert.Single(Directory.GetFiles(Path.Combine(cPortal, "notifikacie")));
             G.G_RODCIS = 90199;
             Assert.False((bool)E.WS_Notifikacia("1234", "Predmet", "Text", false));
-            Assert.True(Sprava("Chýba adresa notifikácie"));
+            Assert.True(Prostredie.Sprava("Chýba adresa notifikácie"));
         }
-        finally { Sql("delete from evidpopl where rodcis=90101"); }
+        finally { Prostredie.Sql("delete from evidpopl where rodcis=90101"); }
     }
 
     [Fact]
     public void MailboxOfTheTaxpayerFromTheMenu()
     {
         File.WriteAllLines(Path.Combine(cPortal, "schranky.txt"), new[] { "rc://sk/7001011111_mala_anna;FO;Anna;Malá;;7001011111;;3;;", "rc://sk/8001011234_mala_eva;FO;Eva;Malá;;8001011234;;3;Hlavná;12" });
-        Sql("insert into evidpopl (rodcis, priezvisko, meno, rc) values (90103, 'Malá', 'Eva', '8001011234')");
+        Prostredie.Sql("insert into evidpopl (rodcis, priezvisko, meno, rc) values (90103, 'Malá', 'Eva', '8001011234')");
         try
         {
             ((VO.SingleLineEdit)G.oShellOkno.GetControl("VS")).Type("90103");
             G.oShellOkno.MenuItem("E-schránka poplatníka").PerformClick();
-            Assert.True(Sprava("E-schránka Malá: rc://sk/8001011234_mala_eva Ano"));
+            Assert.True(Prostredie.Sprava("E-schránka Malá: rc://sk/8001011234_mala_eva Ano"));
         }
-        finally { Sql("delete from evidpopl where rodcis=90103"); }
+        finally { Prostredie.Sql("delete from evidpopl where rodcis=90103"); }
         var args = new __Usual[] { "rc://sk/8001011234_mala_eva", "", "", "", "", 1, false, "", "" };
         E.VratIdentitu(args);
         Assert.Equal("MaláEva", (string)args[7]);
@@ -233,7 +224,7 @@ public class EmailDllTests : UpvsZaklad
         Assert.StartsWith("<E-form:E-form", (string)E.WS_R2Test("016"));
         Assert.StartsWith("<x>", (string)E.WS_R2Test("016", true));
         Assert.Equal("", (string)E.WS_R2Test("024"));
-        Assert.True(Sprava("Testovací súbor neexistuje"));
+        Assert.True(Prostredie.Sprava("Testovací súbor neexistuje"));
         File.WriteAllText(Path.Combine(cVzor, "formulare", "esmao_003.txt"), "<a/>");
         Assert.Equal("<a/>", (string)E.WS_R2Test_RB_TEAM("015"));
     }
@@ -249,7 +240,7 @@ public class EmailDllTests : UpvsZaklad
     [Fact]
     public void FilesAreStoredInTheDocumentStoreAndOpenedFromIt()
     {
-        Sql("insert into doklady values (2024, 'T1', 'Rozhodnutie', 90102)",
+        Prostredie.Sql("insert into doklady values (2024, 'T1', 'Rozhodnutie', 90102)",
             "insert into r_zaznam (id_zaznam, rok_dennik, evc_zaznam_rok, smer_posty, vec, pridelene_komu, pridelene_popis, interna) values ('Z1', 2024, 57, 'O', 'Vec', '77', 'Referent', 'N')");
         try
         {
@@ -277,6 +268,6 @@ public class EmailDllTests : UpvsZaklad
             G.G_IR_Work = false;
             Assert.Equal("200983", (string)E.PripojPrilohu_IRSP("Z1", cSubor));
         }
-        finally { Sql("delete from doklady where tmst='T1'", "delete from r_zaznam where id_zaznam='Z1'", "delete from dms_metadata where subor_fs='rozhodnutie.pdf'"); }
+        finally { Prostredie.Sql("delete from doklady where tmst='T1'", "delete from r_zaznam where id_zaznam='Z1'", "delete from dms_metadata where subor_fs='rozhodnutie.pdf'"); }
     }
 }

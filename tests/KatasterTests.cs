@@ -37,7 +37,7 @@ public class KatasterTests : IDisposable
         Classmate.Unattended.Respond = Nahlad;
         Rp.ReportProInit();
         Zmaz();
-        Sql("insert into evidpopl (rodcis,priezvisko,meno,ulica,rc,prav,psc,obec,nazov) values (970001,'Novák','Ján','Hlavná 1','700101/1234','.F.','90301','Senec','Senec')",
+        Prostredie.Sql("insert into evidpopl (rodcis,priezvisko,meno,ulica,rc,prav,psc,obec,nazov) values (970001,'Novák','Ján','Hlavná 1','700101/1234','.F.','90301','Senec','Senec')",
             "insert into evidpopl (rodcis,priezvisko,ulica,prav,ico,nazov) values (970002,'Agro','Poľná 2','.T.',31111111,'Senec')",
             "insert into kn_vl (clv,pcs,vla,vlabezdiakritiky,ico,rci,crc,kpv,kataster) values (9701,1,'Novák Ján, Hlavná 1','Novak Jan, Hlavna 1',0,7001011234,970001,2,970)",
             "insert into kn_vl (clv,pcs,vla,vlabezdiakritiky,ico,kpv,kataster) values (9702,1,'Agro s.r.o., Poľná 2','Agro s.r.o., Polna 2',31111111,1,970)",
@@ -65,26 +65,16 @@ public class KatasterTests : IDisposable
         Zmaz();
     }
 
-    static void Zmaz() => Sql("delete from kn_vl where kataster=970", "delete from kn_uz where kataster=970", "delete from kn_pa where kataster=970",
+    static void Zmaz() => Prostredie.Sql("delete from kn_vl where kataster=970", "delete from kn_uz where kataster=970", "delete from kn_pa where kataster=970",
         "delete from kn_cs where kataster=970", "delete from kn_bp where kataster=970", "delete from kn_drp where drp=97", "delete from kn_drs where kod=97",
         "delete from kn_pkk where id=97", "delete from pozemky2024 where rodcis>=970001 and rodcis<=970009", "delete from stavby2024 where rodcis>=970001 and rodcis<=970009",
         "delete from byt2024 where rodcis>=970001 and rodcis<=970009", "delete from byt where rodcis>=970001 and rodcis<=970009", "delete from e_skratka2024 where rodcis>=970001 and rodcis<=970009",
         "delete from kataster_ico where rodcis>=970001 and rodcis<=970009", "delete from evidpopl where rodcis>=970001 and rodcis<=970009");
 
-    static void Sql(params string[] stmts)
-    {
-        foreach (string s in stmts) Assert.True((bool)G.oShellOkno.StmtExec(s), s + " " + VO.Unattended.Messages.LastOrDefault());
-        G.oShellOkno.Commit();
-    }
-
-    static __Usual Hodnota(string sql) => Prostredie.Hodnota(sql);
-
     /// <summary>The newest open window of the class (found through its controls).</summary>
     static T Okno<T>() where T : VO.Window => WF.Application.OpenForms.Cast<WF.Form>().Reverse().Select(f => Vlastnik(f)).OfType<T>().FirstOrDefault();
 
     static VO.Window Vlastnik(WF.Control c) => c.Controls.Cast<WF.Control>().Select(x => (x.Tag as VO.Control)?.Owner ?? Vlastnik(x)).FirstOrDefault(w => w != null);
-
-    static IEnumerable<WF.Control> Vsetky(WF.Control c) => c.Controls.Cast<WF.Control>().SelectMany(x => new[] { x }.Concat(Vsetky(x)));
 
     static T Ctl<T>(VO.Window w, int id) where T : VO.Control => (T)w.Controls.First(c => c.ControlID == id);
 
@@ -217,7 +207,7 @@ public class KatasterTests : IDisposable
             else if (w is ReportPro3.rpExportTypeDlg oTyp)
             {
                 // Without the language DLL the exports have no names: the third is the text export.
-                Vsetky(WF.Control.FromHandle(oTyp.hWnd)).OfType<WF.ComboBox>().Single().SelectedIndex = 2;
+                Prostredie.Vsetky(WF.Control.FromHandle(oTyp.hWnd)).OfType<WF.ComboBox>().Single().SelectedIndex = 2;
                 oTyp.OkBtn();
             }
             else if (w is Classmate.cSaveFileDialog oSubor)
@@ -290,30 +280,30 @@ public class KatasterTests : IDisposable
         // Link the co-owner (no ICO) to the taxpayer.
         lv.SelectItem(2);
         Klik(vyber, 103);
-        Assert.Equal(Novak, (int)Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
+        Assert.Equal(Novak, (int)Prostredie.Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
         // Exempt the owner, and take the exemption back.
         lv.SelectItem(1);
         Klik(vyber, 117);
-        Assert.Equal("A", (string)Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal("A", (string)Prostredie.Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         Assert.Equal("A", lv.Items[0].GetText("IND"));
         lv.SelectItem(1);
         Klik(vyber, 117);
-        Assert.Equal("", (string)Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal("", (string)Prostredie.Hodnota("select ind from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         // VS1 of the first owner: written from the VS field, then cleared.
         ((VO.SingleLineEdit)vyber.GetControl("VS")).Type("970002");
         lv.SelectItem(1);
         Klik(vyber, 125);
-        Assert.Equal(Agro, (int)Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal(Agro, (int)Prostredie.Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         lv.SelectItem(1);
         Klik(vyber, 125);
-        Assert.Equal(0, (int)Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal(0, (int)Prostredie.Hodnota("select crc1 from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         // VS of the first owner: cleared (it has one), then the typed one written.
         lv.SelectItem(1);
         Klik(vyber, 123);
-        Assert.Equal(0, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal(0, (int)Prostredie.Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         lv.SelectItem(1);
         Klik(vyber, 123);
-        Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
+        Assert.Equal(Agro, (int)Prostredie.Hodnota("select crc from kn_vl where kataster=970 and clv=9701 and pcs=1"));
         // Search by VS.
         ((VO.SingleLineEdit)vyber.GetControl("VS")).Type("970001");
         Klik(vyber, 126);
@@ -331,11 +321,11 @@ public class KatasterTests : IDisposable
         Hladaj(vyber, "PRIEZVISKO", "Agro");
         Ctl<VO.ListView>(vyber, 100).SelectItem(1);
         Klik(vyber, 103);
-        Assert.Equal(31111111, (int)Hodnota("select icou from kataster_ico where rodcis=970002 and ks='02'"));
-        Assert.Equal(Agro, (int)Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
+        Assert.Equal(31111111, (int)Prostredie.Hodnota("select icou from kataster_ico where rodcis=970002 and ks='02'"));
+        Assert.Equal(Agro, (int)Prostredie.Hodnota("select crc from kn_vl where kataster=970 and clv=9702"));
         // The same ICO again rewrites the taxpayer's row rather than adding one.
         Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
-        Assert.Equal(1, (int)Hodnota("select count(*) from kataster_ico where rodcis=970002"));
+        Assert.Equal(1, (int)Prostredie.Hodnota("select count(*) from kataster_ico where rodcis=970002"));
     }
 
     [Fact]
@@ -381,13 +371,13 @@ public class KatasterTests : IDisposable
     [Fact]
     public void ZapisKatasterIcoStoresTheIcoOnceAndLinksTheOwnersAndUsers()
     {
-        Sql("update kn_vl set crc=0 where kataster=970", "update kn_uz set crc=0, ico=7551011234 where kataster=970", "update kn_vl set rci=7551011234 where pcs=2 and kataster=970");
+        Prostredie.Sql("update kn_vl set crc=0 where kataster=970", "update kn_uz set crc=0, ico=7551011234 where kataster=970", "update kn_vl set rci=7551011234 where pcs=2 and kataster=970");
         // A natural person: the ICO kept for the cadastre is the birth date with the woman's month back to 01-12.
         Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("7551011234"));
-        Assert.Equal("7551011234/750101", (string)Hodnota("select ico||'/'||icou from kataster_ico where rodcis=970001 and ks='02'"));
-        Assert.Equal(Novak, (int)Hodnota("select crc1 from kn_vl where kataster=970 and pcs=2"));
-        Assert.Equal(Novak, (int)Hodnota("select crc from kn_uz where kataster=970"));
-        Assert.Equal(0, (int)Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
+        Assert.Equal("7551011234/750101", (string)Prostredie.Hodnota("select ico||'/'||icou from kataster_ico where rodcis=970001 and ks='02'"));
+        Assert.Equal(Novak, (int)Prostredie.Hodnota("select crc1 from kn_vl where kataster=970 and pcs=2"));
+        Assert.Equal(Novak, (int)Prostredie.Hodnota("select crc from kn_uz where kataster=970"));
+        Assert.Equal(0, (int)Prostredie.Hodnota("select crc from kn_vl where kataster=970 and pcs=2"));
     }
 
     [Fact]
@@ -397,11 +387,11 @@ public class KatasterTests : IDisposable
         Assert.True((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
         G.G_KATASTER = true;
         Assert.False((bool)Kataster06.Functions.ZapisKatasterIco("3111 1111"));
-        Assert.Equal(0, (int)Hodnota("select count(*) from kataster_ico where rodcis=970001"));
+        Assert.Equal(0, (int)Prostredie.Hodnota("select count(*) from kataster_ico where rodcis=970001"));
         // The mapping row is in, the owner update fails: both are rolled back.
         G.G_IKNtext = "kn_chyba_";
         Assert.False((bool)Kataster06.Functions.ZapisKatasterIco("31111111"));
-        Assert.Equal(0, (int)Hodnota("select count(*) from kataster_ico where rodcis=970001"));
+        Assert.Equal(0, (int)Prostredie.Hodnota("select count(*) from kataster_ico where rodcis=970001"));
     }
 
     [Fact]
@@ -443,7 +433,7 @@ public class KatasterTests : IDisposable
     [InlineData("ZALOZKADZN", 112, "DZNByty", "970001 700101/1234 Novák Ján,Hlavná 1                           3         101       9701")]
     public void EachReportWritesItsRowsIntoGenrptAndShowsThemInItsPreview(string stranka, int radio, string rpt, string riadok)
     {
-        Sql("insert into byt select * from byt2024 where rodcis=970001");
+        Prostredie.Sql("insert into byt select * from byt2024 where rodcis=970001");
         Assert.Equal(rpt, Zostava(stranka, radio));
         Assert.Equal(riadok, Genrpt()[0]);
         Assert.Equal(Medzery(aTexty[0]), aStrany[0]);
@@ -499,7 +489,7 @@ public class KatasterTests : IDisposable
         Assert.Empty(Riadky(dlg, 112, "VS"));
         Klik(dlg, 109);
         Assert.Equal(new[] { "970003" }, Riadky(dlg, 112, "VS"));
-        Sql("insert into byt2024 (rodcis,parcela,cisbytu,supis) values (970009,97002,'7','102')");
+        Prostredie.Sql("insert into byt2024 (rodcis,parcela,cisbytu,supis) values (970009,97002,'7','102')");
         Klik(dlg, 109);
         Assert.Empty(Riadky(dlg, 113, "VS"));
         Assert.Equal("Evidencia poplatníkov: IČO pre VS 970009 sa nenašlo", VO.Unattended.Messages.Last());

@@ -26,7 +26,7 @@ public class OpbkTests : UpvsZaklad
         G.G_CCODE_podmienka = "kod='OPBK'";
         G.G_DAP_GDPR = "";
         Vycisti();
-        Sql("insert into evidpopl (rodcis, priezvisko, rc, idgovis) values (90001, 'Nováková', '8001011234', 'rc://sk/8001011234_novakova_jana')",
+        Prostredie.Sql("insert into evidpopl (rodcis, priezvisko, rc, idgovis) values (90001, 'Nováková', '8001011234', 'rc://sk/8001011234_novakova_jana')",
             "insert into e_skratka2024 values (90001, '02', 31)",
             "insert into kody values ('OPBK', 'REF1', '', '')",
             "insert into r_adresy values ('ref1', 'Referent1')",
@@ -44,7 +44,7 @@ public class OpbkTests : UpvsZaklad
     private static void Vycisti()
     {
         G.oSpojenie1.Rollback();
-        Sql("delete from evidpopl where rodcis between 90001 and 90099", "delete from e_skratka2024 where rodcis between 90001 and 90099",
+        Prostredie.Sql("delete from evidpopl where rodcis between 90001 and 90099", "delete from e_skratka2024 where rodcis between 90001 and 90099",
             "delete from kody where kod='OPBK'", "delete from r_adresy where id_zam='ref1'", "delete from r_zaznam where id_zaznam='Z1'",
             "delete from cispristup where typ_ws='016'", "delete from byt2024 where rodcis between 90001 and 90099", "delete from sub_pes2024 where id_upvs in ('P-OLD', 'P2')", "delete from spravpop_cisel2024 where tmst like 'T_'");
     }
@@ -75,7 +75,7 @@ public class OpbkTests : UpvsZaklad
         G.G_FORMAT_BEZ_ROK = new __Array(new __Usual[] { "BYT" });
         G.G_TYP_WS = new __Array(new __Usual[] { "024" });
         G.G_ROZDEL = 2;
-        Sql("insert into byt2024 (rodcis, pov_rodcis, ks, id_upvs, priezvisko, typ_ws) values (90001, 7, '02', 'B1', 'Nováková', '024')");
+        Prostredie.Sql("insert into byt2024 (rodcis, pov_rodcis, ks, id_upvs, priezvisko, typ_ws) values (90001, 7, '02', 'B1', 'Nováková', '024')");
         Podanie("B1", new[] { "MessageType=esmao.eforms.form_1132" }, "formular.xml", Formular, "priloha.pdf", "pdf");
         O.InfoUPVSInit(true);
         Assert.Equal("1|B1|90001|7|Nováková|02|BYT|024||2|", Riadky(1).Single());
@@ -108,10 +108,10 @@ public class OpbkTests : UpvsZaklad
         O.InfoUPVSInit(true);
         Assert.Null(G.oInfoUPVS);
         G.G_VERSION = "Senec";
-        Sql("update sub_pes2024 set datumnotifikacie='06.03.2024' where id_upvs='P-OLD'");
+        Prostredie.Sql("update sub_pes2024 set datumnotifikacie='06.03.2024' where id_upvs='P-OLD'");
         O.InfoUPVSInit(true);
         Assert.Null(G.oInfoUPVS);
-        Assert.True(Sprava("Žiadne podanie cez ÚPVS ani žiadne nespracované podanie"));
+        Assert.True(Prostredie.Sprava("Žiadne podanie cez ÚPVS ani žiadne nespracované podanie"));
     }
 
     [Fact]
@@ -136,19 +136,19 @@ public class OpbkTests : UpvsZaklad
         var a = new __Usual[] { "rc://sk/8001011234_novakova_jana", "P1", "" };
         Assert.Equal(90001, (int)O.HladajEvidpoplSender(a));
         Assert.Equal("", (string)a[2]);
-        Sql("insert into evidpopl (rodcis, rc) values (90002, '7001011234')", "insert into evidpopl (rodcis, rc, idgovis) values (90003, '6001011234', 'rc://sk/6001011234_iny')");
+        Prostredie.Sql("insert into evidpopl (rodcis, rc) values (90002, '7001011234')", "insert into evidpopl (rodcis, rc, idgovis) values (90003, '6001011234', 'rc://sk/6001011234_iny')");
         Assert.Equal(90002, (int)O.HladajEvidpoplSender("rc://sk/7001011234_novy", "P1"));
         Assert.Equal("rc://sk/7001011234_novy", (string)Prostredie.Hodnota("select idgovis from evidpopl where rodcis=90002"));
         a = new __Usual[] { "rc://sk/6001011234_druhy", "P1", "" };
         Assert.Equal(90003, (int)O.HladajEvidpoplSender(a));
         Assert.StartsWith("Adresa Edesk v Evidpopl", (string)a[2]);
-        Sql("update evidpopl set rc='111' where rodcis=90001");
+        Prostredie.Sql("update evidpopl set rc='111' where rodcis=90001");
         a = new __Usual[] { "rc://sk/8001011234_novakova_jana", "P1", "" };
         Assert.Equal(90001, (int)O.HladajEvidpoplSender(a));
         Assert.StartsWith("RČ/IČO:111 Evidpopl", (string)a[2]);
-        Sql("update evidpopl set idgovis='rc://sk/8001011234_novakova_jana' where rodcis=90002", "insert into e_skratka2024 values (90002, '02', 31)");
+        Prostredie.Sql("update evidpopl set idgovis='rc://sk/8001011234_novakova_jana' where rodcis=90002", "insert into e_skratka2024 values (90002, '02', 31)");
         Assert.Equal(0, (int)O.HladajEvidpoplSender("rc://sk/8001011234_novakova_jana", "P1"));
-        Assert.True(Sprava("viac adries elektronickej schránky"));
+        Assert.True(Prostredie.Sprava("viac adries elektronickej schránky"));
         Assert.Equal(0, (int)O.HladajEvidpoplSender("mailto:jana@example.sk", "P1"));
     }
 
@@ -176,13 +176,13 @@ public class OpbkTests : UpvsZaklad
         Assert.Equal("05", (string)a[1]);
         Assert.Equal(0, (int)Prostredie.Hodnota("select rozdel from e_skratka2024 where rodcis=90004 and ks='05'"));
         Assert.False((bool)O.DoplnESkratkaAdresar(90005, "02", "099"));
-        Assert.True(Sprava("Neexistujúci typ podania pre ks=02"));
+        Assert.True(Prostredie.Sprava("Neexistujúci typ podania pre ks=02"));
     }
 
     [Fact]
     public void FeeListOfAFeeAndOfADescription()
     {
-        Sql("insert into spravpop_cisel2024 values ('T2', '02', 'Pes v byte', 12), ('T1', '02', 'Pes v dome', 12), ('T3', '02', 'Iný', 5), ('T4', 'VE1_2', 'Pes v byte', 12)");
+        Prostredie.Sql("insert into spravpop_cisel2024 values ('T2', '02', 'Pes v byte', 12), ('T1', '02', 'Pes v dome', 12), ('T3', '02', 'Iný', 5), ('T4', 'VE1_2', 'Pes v byte', 12)");
         O.NaplnFillUsing_A_opbk(12);
         Assert.Equal("Pes v dome 12.00|Pes v byte 12.00", string.Join("|", G.A_FillUsing.Select(r => (string)r[0] + " " + (string)r[1])));
         var a = new __Usual[] { 0, __Usual._NIL, "Pes v byte" };
@@ -210,7 +210,7 @@ public class OpbkTests : UpvsZaklad
         Assert.Equal("PES|02", (string)O.PrevodTypNaFormat("016") + "|" + (string)O.PrevodTypNaKS("016"));
         G.G_RB_TEAM = true;
         Assert.Equal("", (string)O.PrevodTypNaKS("024"));
-        Assert.True(Sprava("Neexistujúce TYP_WS 001 v CISPRISTUP"));
+        Assert.True(Prostredie.Sprava("Neexistujúce TYP_WS 001 v CISPRISTUP"));
     }
 
     [Fact]
@@ -238,9 +238,9 @@ public class OpbkTests : UpvsZaklad
     [Fact]
     public void OfficeCodesOfTheClerkAndAnUnknownInsert()
     {
-        Sql("update kody set podmienka='[OPBK,X]' where kod='OPBK'");
+        Prostredie.Sql("update kody set podmienka='[OPBK,X]' where kod='OPBK'");
         Assert.Equal("ref1|X", string.Join("|", ((__Array)O.Napln_aKod()).Select(u => (string)u)));
         Assert.False((bool)O.Napln_A_OPBK_INSERT("999"));
-        Assert.True(Sprava("999 nie je zaradený"));
+        Assert.True(Prostredie.Sprava("999 nie je zaradený"));
     }
 }

@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Xunit;
+using WF = System.Windows.Forms;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// The tests' settings: the local database (or DANE_ODBC), and no window or message box that
-/// waits for a user. The program is started once, as Main starts it.
+/// waits for a user. The program is started once, as Main starts it. Also the helpers the test
+/// classes share.
 /// </summary>
 public static class Prostredie
 {
@@ -30,4 +35,23 @@ public static class Prostredie
         Assert.True(oSel.Execute(), sql);
         return oSel.EoF ? XSharp.__Usual._NIL : oSel.FIELDGET(1);
     }
+
+    /// <summary>Statements run and committed on the program's connection.</summary>
+    public static void Sql(params string[] prikazy)
+    {
+        foreach (string p in prikazy) Assert.True((bool)Global.Functions.oShellOkno.StmtExec(p), p + " " + VO.Unattended.Messages.LastOrDefault());
+        Global.Functions.oShellOkno.Commit();
+    }
+
+    /// <summary>A message shown to the user holds the text.</summary>
+    public static bool Sprava(string cText) => VO.Unattended.Messages.Any(m => m.Contains(cText));
+
+    /// <summary>All the WinForms controls under the control, each followed by its own.</summary>
+    public static IEnumerable<WF.Control> Vsetky(WF.Control c) => c.Controls.Cast<WF.Control>().SelectMany(x => new[] { x }.Concat(Vsetky(x)));
+
+    /// <summary>The temporary files in the temp folder (tmp*), as the report library names them.</summary>
+    public static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
+
+    /// <summary>A column of a DBF table's structure: its name, type, length and decimals.</summary>
+    public static XSharp.__Usual Col(string cName, string cType, int nLen, int nDec) => new XSharp.__Array(new XSharp.__Usual[] { cName, cType, nLen, nDec });
 }

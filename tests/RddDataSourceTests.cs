@@ -24,10 +24,10 @@ public abstract class RddTestBase : IDisposable
         Classmate.Unattended.Messages.Clear();
         cDir = Path.Combine(Path.GetTempPath(), "rp010_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         Directory.CreateDirectory(cDir);
-        Table("CUSTOMER", new[] { Field("CUSTNO", "N", 5, 0), Field("NAME", "C", 20, 0), Field("CITY", "C", 15, 0) },
+        Table("CUSTOMER", new[] { Prostredie.Col("CUSTNO", "N", 5, 0), Prostredie.Col("NAME", "C", 20, 0), Prostredie.Col("CITY", "C", 15, 0) },
             new object[] { 1, "Novak", "Bratislava" }, new object[] { 2, "Horvath", "Kosice" },
             new object[] { 3, "Kovac", "Bratislava" }, new object[] { 4, "Toth", "Nitra" });
-        Table("ORDERS", new[] { Field("ORDNO", "N", 5, 0), Field("CUSTNO", "N", 5, 0), Field("AMOUNT", "N", 10, 2), Field("KIND", "C", 1, 0) },
+        Table("ORDERS", new[] { Prostredie.Col("ORDNO", "N", 5, 0), Prostredie.Col("CUSTNO", "N", 5, 0), Prostredie.Col("AMOUNT", "N", 10, 2), Prostredie.Col("KIND", "C", 1, 0) },
             new object[] { 101, 1, 50.0, "A" }, new object[] { 102, 3, 20.0, "B" }, new object[] { 103, 1, 75.5, "B" },
             new object[] { 104, 2, 10.0, "A" }, new object[] { 105, 3, 99.9, "A" }, new object[] { 106, 1, 5.0, "A" });
         Rdd.rpDataSourceDLLInit();
@@ -40,8 +40,6 @@ public abstract class RddTestBase : IDisposable
         RT.DbCloseAll();
         try { Directory.Delete(cDir, true); } catch (IOException) { }
     }
-
-    private static __Usual Field(string cName, string cType, int nLen, int nDec) => new __Array(new __Usual[] { cName, cType, nLen, nDec });
 
     protected void Table(string cName, __Usual[] aStruct, params object[][] aRows)
     {
@@ -110,8 +108,6 @@ public abstract class RddTestBase : IDisposable
 
 public class RddDataSourceTests : RddTestBase
 {
-    private static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
-
     [Fact]
     public void DesignedSourceWalksCustomersWithTheirOrdersAndCloseDeletesTheTempFiles()
     {
@@ -121,13 +117,13 @@ public class RddDataSourceTests : RddTestBase
         Assert.Equal("Orders.Custno", oOrders.cRelationExp);
         Assert.Equal("Customer.Custno", oOrders.cParentExp);
         oSection.oDataSource.SortOrderText = "Customer.Name desc";
-        string[] aBefore = TempFiles();
+        string[] aBefore = Prostredie.TempFiles();
 
         var aRows = Walk(oSection, "Customer.Name", "Orders.Amount");
         oSection.Destroy(aNames);
 
         Assert.Equal(new[] { "Toth|0.00", "Novak|50.00", "Novak|75.50", "Novak|5.00", "Kovac|20.00", "Kovac|99.90", "Horvath|10.00" }, aRows);
-        Assert.Empty(TempFiles().Except(aBefore));
+        Assert.Empty(Prostredie.TempFiles().Except(aBefore));
     }
 
     [Fact]

@@ -11,8 +11,6 @@ public class RddDialogTests : RddTestBase
 {
     private static WF.Form FormOf(Classmate.cWindow oWindow) => WF.Application.OpenForms.Cast<WF.Form>().First(f => f.Tag == oWindow);
 
-    private static IEnumerable<WF.Control> All(WF.Control oControl) => oControl.Controls.Cast<WF.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-
     [Fact]
     public void ExpressionBuilderTestsTheExpressionAndTakesOnlyALogicalFilter()
     {
@@ -24,8 +22,8 @@ public class RddDialogTests : RddTestBase
         {
             if (!(w is rpExpBuilderDlg oDlg)) return;
             WF.Form oForm = FormOf(oDlg);
-            nTabs = All(oForm).OfType<WF.TabControl>().Single().TabPages.Count;
-            aFields.AddRange(All(oForm).OfType<WF.ListBox>().First().Items.Cast<string>());
+            nTabs = Prostredie.Vsetky(oForm).OfType<WF.TabControl>().Single().TabPages.Count;
+            aFields.AddRange(Prostredie.Vsetky(oForm).OfType<WF.ListBox>().First().Items.Cast<string>());
             oDlg.ExpEdit.TextValue = "Customer.Custno";
             oDlg.TestBtn();
             oDlg.OkBtn();
@@ -85,8 +83,8 @@ public class RddDialogTests : RddTestBase
             if (!(w is rpErrorDlg oDlg)) return;
             nShown++;
             WF.Form oForm = FormOf(oDlg);
-            cText = string.Join("\n", All(oForm).OfType<WF.Label>().Select(l => l.Text));
-            All(oForm).OfType<WF.CheckBox>().Single().Checked = true;
+            cText = string.Join("\n", Prostredie.Vsetky(oForm).OfType<WF.Label>().Select(l => l.Text));
+            Prostredie.Vsetky(oForm).OfType<WF.CheckBox>().Single().Checked = true;
             oDlg.CancelBtn();
         };
 

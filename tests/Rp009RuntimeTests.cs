@@ -125,7 +125,7 @@ public class Rp009RuntimeTests : IDisposable
         VO.Unattended.On = true;
         cDir = Path.Combine(Path.GetTempPath(), "rp009_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         Directory.CreateDirectory(cDir);
-        RT.DbCreate(cDir + "PLATBY.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("MENO", "C", 20, 0), Col("SUMA", "N", 10, 2) }), "DBFCDX");
+        RT.DbCreate(cDir + "PLATBY.DBF", new __Array(new __Usual[] { Prostredie.Col("MESTO", "C", 15, 0), Prostredie.Col("MENO", "C", 20, 0), Prostredie.Col("SUMA", "N", 10, 2) }), "DBFCDX");
         Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "PLATBY.DBF", "", false, false));
         foreach (object[] aRow in new[] { new object[] { "Bratislava", "Novak", 50.0 }, new object[] { "Kosice", "Horvath", 10.0 }, new object[] { "Bratislava", "Kováč", 20.0 }, new object[] { "Nitra", "Toth", 99.9 }, new object[] { "Kosice", "Baran", 5.0 } })
         {
@@ -153,8 +153,6 @@ public class Rp009RuntimeTests : IDisposable
         {
         }
     }
-
-    private static __Usual Col(string cName, string cType, int nLen, int nDec) => new __Array(new __Usual[] { cName, cType, nLen, nDec });
 
     /// <summary>The payments by town: a heading and rule on each page, each town's header and total, the grand total and the page numbers.</summary>
     private string PaymentsReport(int nBodyHeight, string cFilter = "")
@@ -475,7 +473,7 @@ public class Rp009RuntimeTests : IDisposable
     [Fact]
     public void AnEmbeddedSectionPrintsItsOwnRecordsInItsBoxForEachRecord()
     {
-        RT.DbCreate(cDir + "KRAJE.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("KRAJ", "C", 15, 0) }), "DBFCDX");
+        RT.DbCreate(cDir + "KRAJE.DBF", new __Array(new __Usual[] { Prostredie.Col("MESTO", "C", 15, 0), Prostredie.Col("KRAJ", "C", 15, 0) }), "DBFCDX");
         Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "KRAJE.DBF", "", false, false));
         foreach (string[] aRow in new[] { new[] { "Kosice", "Kosicky" }, new[] { "Bratislava", "Bratislavsky" }, new[] { "Kosice", "vychod" } })
         {

@@ -79,12 +79,8 @@ public abstract class RpSqlTestBase : RddTestBase
     /// <summary>A control field of a dialog (most are protected).</summary>
     protected static T Field<T>(object o, string cName) => (T)o.GetType().GetField(cName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
-    protected static string[] TempFiles() => Directory.GetFiles(Path.GetTempPath(), "tmp*").ToArray();
-
     /// <summary>The dialog's WinForms controls, from its window down.</summary>
-    protected static IEnumerable<WF.Control> Controls(Classmate.cWindow oWindow) => All(WF.Control.FromHandle(oWindow.hWnd));
-
-    private static IEnumerable<WF.Control> All(WF.Control oControl) => oControl.Controls.Cast<WF.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+    protected static IEnumerable<WF.Control> Controls(Classmate.cWindow oWindow) => Prostredie.Vsetky(WF.Control.FromHandle(oWindow.hWnd));
 
     /// <summary>The user's answer to the table picker: the table of the name.</summary>
     protected static void PickTable(string cTable)
@@ -154,7 +150,7 @@ public class RpSqlQueryTests : RpSqlTestBase
         oQuery.Menu_SetSQL(__Usual._NIL, aNames);
         Classmate.Unattended.Respond = null;
         oSection.oDataSource.SortOrderText = "Sqlorders.Amount desc";
-        string[] aBefore = TempFiles();
+        string[] aBefore = Prostredie.TempFiles();
 
         oCity.uValue = "Bratislava";
         var aRows = Print(oSection, "Customer.Name", "Customer.City", "Sqlorders.Amount");
@@ -168,7 +164,7 @@ public class RpSqlQueryTests : RpSqlTestBase
         Assert.Equal(new[] { "Kováč|Bratislava|99.90", "Novák|Bratislava|75.50", "Novák|Bratislava|50", "Kováč|Bratislava|20", "Novák|Bratislava|5" }, aRows);
         Assert.True(lRefreshed);
         Assert.Equal(new[] { "Horváth|Košice|10" }, aKosice);
-        Assert.Empty(TempFiles().Except(aBefore));
+        Assert.Empty(Prostredie.TempFiles().Except(aBefore));
     }
 
     [Fact]
@@ -184,14 +180,14 @@ public class RpSqlQueryTests : RpSqlTestBase
         oSection.oDataSource.oPrimary.Menu_AddTable(__Usual._NIL, aNames);
         Classmate.Unattended.Respond = null;
         var oOrders = (rpSQLQuery)__Usual.ToObject(oSection.oDataSource.oPrimary.aChildTables[0]);
-        string[] aBefore = TempFiles();
+        string[] aBefore = Prostredie.TempFiles();
 
         var aRows = Print(oSection, "Customer.Name", "Orders.Ordno", "Orders.Note");
         oSection.Destroy(aNames);
 
         Assert.Equal("Orders.Custno", oOrders.cRelationExp);
         Assert.Equal(new[] { "Novák|101|prvá", "Novák|103|NIL", "Novák|106|NIL", "Horváth|104|ďalšia", "Kováč|102|NIL", "Kováč|105|NIL", "Tóth|NIL|NIL" }, aRows);
-        Assert.Empty(TempFiles().Except(aBefore));
+        Assert.Empty(Prostredie.TempFiles().Except(aBefore));
     }
 
     /// <summary>The rows of the query from its current one on: the fields of the names, its first user column and its record number.</summary>
@@ -224,7 +220,7 @@ public class RpSqlQueryTests : RpSqlTestBase
         oQuery.SetStringAttribute(2008, "\"sqlcustomer\".\"custno\"");
         oQuery.SetStringAttribute(2009, lNullAsDefault ? "Y" : "N");
         Rdd.TagUsedFields(oSource.Fields, RT.ALen(oSource.Fields), "Customer.Name+Customer.Since+Customer.Rating");
-        string[] aBefore = TempFiles();
+        string[] aBefore = Prostredie.TempFiles();
 
         Assert.True(oQuery.PrepareData(false, "", false));
         Assert.True(oQuery.GoTop());
@@ -240,7 +236,7 @@ public class RpSqlQueryTests : RpSqlTestBase
         Assert.Equal(new[] { "Novák".PadRight(20) + "|15.01.2020|1.50|10|1", "Horváth".PadRight(20) + "|" + cNull + "|6|2", "Kováč".PadRight(20) + "|01.03.2021|2.25|10|3", "Tóth".PadRight(20) + "|30.11.2019|0|6|4" }, aRows);
         Assert.Equal(new[] { "Tóth".PadRight(20) + "|6|4" }, aBack);
         Assert.Equal(new[] { "Horváth".PadRight(20) + "|6|2" }, aSecond);
-        Assert.Empty(TempFiles().Except(aBefore));
+        Assert.Empty(Prostredie.TempFiles().Except(aBefore));
     }
 }
 

@@ -36,7 +36,7 @@ public class TlacTests : IDisposable
         G.EvidStmt = "select rodcis from evidpopl where rodcis between 980001 and 980009";
         VO.Unattended.Messages.Clear();
         Zmaz();
-        Sql("insert into evidpopl (tmst, rodcis, priezvisko, meno, ulica, nazov, psc, rc, prav, obecp, idgovis) values " +
+        Prostredie.Sql("insert into evidpopl (tmst, rodcis, priezvisko, meno, ulica, nazov, psc, rc, prav, obecp, idgovis) values " +
             "('T980001', 980001, 'Novák', 'Ján', 'Hlavná 12', 'Seltelor', '90081', '8001011234', '.F.', 0, 'rc://sk/8001011234_novak_jan'), " +
             "('T980002', 980002, 'Firma s.r.o.', '', 'Poľná 3/A', 'Seltelor', '90081', '12345678', '.T.', 7, '')");
     }
@@ -50,7 +50,7 @@ public class TlacTests : IDisposable
         Zmaz();
     }
 
-    private static void Zmaz() => Sql("delete from evidpopl where rodcis between 980001 and 980009", "delete from tlaclib where tmst like '%.2099 %'",
+    private static void Zmaz() => Prostredie.Sql("delete from evidpopl where rodcis between 980001 and 980009", "delete from tlaclib where tmst like '%.2099 %'",
         "delete from splatky where rodcis between 980001 and 980009", "delete from doklady where rodcis between 980001 and 980009",
         "delete from uhrady where rodcis between 980001 and 980009", "delete from eo_ulica where obec in ('Seltelor', 'Iná obec')",
         "delete from byt2024 where rodcis between 980001 and 980009", "delete from stavby2024 where rodcis between 980001 and 980009",
@@ -58,16 +58,8 @@ public class TlacTests : IDisposable
         "delete from sub_pes2024 where rodcis between 980001 and 980009", "delete from cispristup_opbk where format='NEEXISTUJE'",
         "delete from cisbanucet where datplatod='02.01.1999'");
 
-    private static void Sql(params string[] stmts)
-    {
-        foreach (string s in stmts) Assert.True((bool)G.oShellOkno.StmtExec(s), s + " " + VO.Unattended.Messages.LastOrDefault());
-        G.oShellOkno.Commit();
-    }
-
-    private static bool Sprava(string cText) => VO.Unattended.Messages.Any(m => m.Contains(cText));
-
     /// <summary>The templates: two of the format TSTF, and five the picker leaves out.</summary>
-    private static void Vzory() => Sql("insert into tlaclib (tmst, t_ks, t_kod, t_popis, t_popis1, t_rok, t_format, t_vzor, t_pocetkopii) values " +
+    private static void Vzory() => Prostredie.Sql("insert into tlaclib (tmst, t_ks, t_kod, t_popis, t_popis1, t_rok, t_format, t_vzor, t_pocetkopii) values " +
         "('10.01.2099 08:00:00', '02', null, 'B-výmer', '', '2024', 'TSTF', 'tst.docx', 2), ('11.01.2099 08:00:00', '(2)', '', 'A-výzva', '', '', 'TSTF', 'tst2.doc', 3), " +
         "('12.01.2099 08:00:00', '02', 'iny', 'C-iný užívateľ', '', '', 'TSTF', 'x.doc', 1), ('13.01.2099 08:00:00', '02', '', 'D-skrytá', '(tstkod)', '', 'TSTF', 'x.doc', 1), " +
         "('14.01.2099 08:00:00', '02', '', 'E-minulý rok', '', '2023', 'TSTF', 'x.doc', 1), ('15.01.2099 08:00:00', '31', '', 'F-iný poplatok', '', '', 'TSTF', 'x.doc', 1), " +
@@ -140,11 +132,11 @@ public class TlacTests : IDisposable
         Zoznam(o).SelectItem(Zoznam(o).Items.First(i => i.GetText("T_POPIS") == "A-výzva").ItemIndex);
         Assert.False((bool)o.btnEditVzor());
         Assert.Equal(nOtvorene, Microsoft.Office.Interop.Word.ApplicationClass.Otvorene.Count);
-        Assert.True(Sprava("Neexistuje vzor: " + cTemp + "\\tst2.doc"));
+        Assert.True(Prostredie.Sprava("Neexistuje vzor: " + cTemp + "\\tst2.doc"));
         File.WriteAllText(Path.Combine(cTemp, "tst2.doc"), "doc");
         Assert.True((bool)o.btnEditVzor());
         Assert.Equal("", o.cHrmbuf);
-        Assert.True(Sprava("Neexistuje riadiaci súbor HRM : " + cTemp + "\\tst2.hrm"));
+        Assert.True(Prostredie.Sprava("Neexistuje riadiaci súbor HRM : " + cTemp + "\\tst2.hrm"));
     }
 
     /// <summary>
@@ -152,7 +144,7 @@ public class TlacTests : IDisposable
     /// 25.03 and 17.80 on 15.09. Firma: 100 + 100 + 110, 50 overpaid, assessed 10.03 without a
     /// delivery date; it pays 30 on 20.03 (on time, a part) and 200 on 02.09 (after 25.03 and 31.08).
     /// </summary>
-    private static void Splatky() => Sql(
+    private static void Splatky() => Prostredie.Sql(
         "insert into splatky (a_rok, rodcis, ks, spl1, spl2, spl3, spl4, preplatok, datspl2, datspl3, datspl4) values " +
         "(2024, 980001, '02', 20, 17.80, 0, 0, 0, '30.09.2024', '', ''), (2024, 980002, '02', 100, 100, 110, 0, 50, '31.08.2024', '30.11.2024', '')",
         "insert into doklady (a_rok, rodcis, ks, druhdokl, datum, datdor) values (2024, 980001, '02', 'Rozhodnutie - výmer', '01.03.2024', '05.03.2024'), " +
@@ -192,14 +184,14 @@ public class TlacTests : IDisposable
     [Fact]
     public void StreetsOfThePopulationRegisterGoToErasDataProAndExcel()
     {
-        Sql("insert into eo_ulica values ('Seltelor','Hlavná',12,'',101), ('Seltelor','Hlavná',14,'a',102), ('Seltelor','Poľná',3,'A',103), ('Seltelor','.',0,'',0), ('Iná obec','Cudzia',1,'',1)");
+        Prostredie.Sql("insert into eo_ulica values ('Seltelor','Hlavná',12,'',101), ('Seltelor','Hlavná',14,'a',102), ('Seltelor','Poľná',3,'A',103), ('Seltelor','.',0,'',0), ('Iná obec','Cudzia',1,'',1)");
         T.OpenTlacSQL();
         Menu("Ulice - ErasDataPro");
         Assert.Equal("ulica\r\nHlavná\r\nPoľná\r\n", Subor("UliceErasDataPro.csv"));
         Assert.Equal(2, (int)Prostredie.Hodnota("select count(*) from dbo.UliceErasDataPro"));
         G.G_VERSION = "Senec";
         Assert.False((bool)Okno().UliceErasDataPro());
-        Assert.True(Sprava("UliceErasDataPro: Nezapojená verzia Senec"));
+        Assert.True(Prostredie.Sprava("UliceErasDataPro: Nezapojená verzia Senec"));
     }
 
     [Fact]
@@ -214,7 +206,7 @@ public class TlacTests : IDisposable
     [Fact]
     public void PopulationRegisterAddressesGoToErasDataPro()
     {
-        Sql("insert into eo_ulica values ('Seltelor','Hlavná',14,'a',102), ('Seltelor','Hlavná',12,'',101), ('Seltelor','Hlavná',12,'',101), ('Iná obec','Cudzia',1,'',1)");
+        Prostredie.Sql("insert into eo_ulica values ('Seltelor','Hlavná',14,'a',102), ('Seltelor','Hlavná',12,'',101), ('Seltelor','Hlavná',12,'',101), ('Iná obec','Cudzia',1,'',1)");
         T.OpenTlacSQL();
         Menu("Adresy EO - ErasDataPro");
         Assert.Equal("adresa_id;obec;castobce;ulica;orient_c;orient_c_znak;supis_c;psc;parcela;ku\r\n" +
@@ -225,7 +217,7 @@ public class TlacTests : IDisposable
     public void PropertyTaxObjectsWithWhatIsChargedAndPaidGoToErasDataPro()
     {
         G.G_VERSION = "Velrifen";
-        Sql("insert into byt2024 (rodcis, pov_rodcis, p_dan, cisku, parcela, lv, druh, vlastnik, ulica, supis, id_ulica, r17a) values (980001, 1, 25.50, '845', 120, 300, 'byt', '.T.', 'Hlavná 12', '101', 11, 68.5)",
+        Prostredie.Sql("insert into byt2024 (rodcis, pov_rodcis, p_dan, cisku, parcela, lv, druh, vlastnik, ulica, supis, id_ulica, r17a) values (980001, 1, 25.50, '845', 120, 300, 'byt', '.T.', 'Hlavná 12', '101', 11, 68.5)",
             "insert into stavby2024 (rodcis, pov_rodcis, p_dan, cisku, parcela, lv, druh, perc_znizenie, spravca, ulica, supis, id_ulica, r15) values (980002, 1, 310, '845', 121, 301, 'stavba', 10, '.T.', 'Poľná 3/A', '103', 12, 220)",
             "insert into pozemky2024 (rodcis, pov_rodcis, p_dan, cisku, parcela, lv, druh, vlastnik, r13) values (980001, 1, 12.30, '845', 500, 300, 'orná pôda', '.T.', 1500)",
             "insert into splatky (a_rok, rodcis, ks, suma, uhrady, pov_rodcis) values (2024, 980001, '02', 37.80, 37.80, 1), (2024, 980002, '02', 310, 230, 1), (2024, 980002, '02', 99, 99, 2)");
@@ -242,7 +234,7 @@ public class TlacTests : IDisposable
     public void WasteFeePayersWithTheirBinsAndCollectionsGoToErasDataPro()
     {
         G.G_VERSION = "Velrifen";
-        Sql("insert into odpady2024 (rodcis, ulica, id_ulica, typ_odpad, druhnadoby, p_dan, uhrp_dan) values " +
+        Prostredie.Sql("insert into odpady2024 (rodcis, ulica, id_ulica, typ_odpad, druhnadoby, p_dan, uhrp_dan) values " +
             "(980001, 'Hlavná 12', 11, 'Množstvový zber 110 l', '2/26', 45, 45), (980002, 'Poľná 3/A', 12, 'FO - vlastná nádoba', '3', 600, 0)");
         T.OpenTlacSQL();
         Menu("TKO - ErasDataPro");
@@ -255,13 +247,13 @@ public class TlacTests : IDisposable
     [Fact]
     public void UpvsStatusTableTakesTheFilingsOfTheRegistersAndSkipsARegisterThatFails()
     {
-        Sql("insert into sub_pes2024 (rodcis, rodcis1, priezvisko, id_upvs, typ_ws, popis_ws, datumpodania, caspodania, datumprevzatia) values " +
+        Prostredie.Sql("insert into sub_pes2024 (rodcis, rodcis1, priezvisko, id_upvs, typ_ws, popis_ws, datumpodania, caspodania, datumprevzatia) values " +
             "(980001, 3, 'Novák', 'UPVS-1', '016', 'Priznanie k dani za psa', '02.02.2024', '10:11:12', '03.02.2024'), (980002, 0, 'Firma', '', '', '', '', '', '')",
             "insert into cispristup_opbk values ('2024', 'NEEXISTUJE')");
         T.CreateZostavaUpvs();
         Assert.Equal("980001|3|Novák|sub_pes2024|016|UPVS-1|Priznanie k dani za psa|02.02.2024|10:11:12|03.02.2024|8001011234|rc://sk/8001011234_novak_jan",
             (string)Prostredie.Hodnota("select concat_ws('|', rodcis, rodcis1, rtrim(priezvisko), rtrim(format), typ_ws, rtrim(id_upvs), rtrim(popis_ws), datumpodania, rtrim(caspodania), datumprevzatia, rtrim(rc), rtrim(id_edesk)) from dbo.ZostavaUpvs where rodcis between 980001 and 980009"));
-        Assert.True(Sprava("NEEXISTUJE2024: select rodcis,priezvisko"));
+        Assert.True(Prostredie.Sprava("NEEXISTUJE2024: select rodcis,priezvisko"));
     }
 
     [Fact]
@@ -279,10 +271,10 @@ public class TlacTests : IDisposable
         uint nCrc = Encoding.UTF8.GetBytes(cPlatba).Aggregate(0xFFFFFFFF, (c, b) => Enumerable.Range(0, 8).Aggregate(c ^ b, (x, k) => (x & 1) != 0 ? (x >> 1) ^ 0xEDB88320 : x >> 1));
         Assert.Equal(~nCrc, BitConverter.ToUInt32(aText, 0));
         // Without the account: the municipality's account of the fee type and year from CisBanUcet.
-        Sql("insert into cisbanucet (ks, rozdel, datplatod, datplatdo, iban, bic, konsym) values ('02', 2, '02.01.1999', '', 'SK31 1200 0000 1987 4263 7541', 'SUBASKBX', '0558')");
+        Prostredie.Sql("insert into cisbanucet (ks, rozdel, datplatod, datplatdo, iban, bic, konsym) values ('02', 2, '02.01.1999', '', 'SK31 1200 0000 1987 4263 7541', 'SUBASKBX', '0558')");
         Assert.Equal(cQR, (string)T.QRCode_PayBySquare(__Usual._NIL, __Usual._NIL, "980001", __Usual._NIL, 37.8));
         Assert.Equal("", (string)T.QRCode_PayBySquare("SK00 1200 0000 1987 4263 7541", "SUBASKBX", "980001", "0558", 37.8));
-        Assert.True(Sprava("Chyba: Neplatný IBAN SK0012000000198742637541"));
+        Assert.True(Prostredie.Sprava("Chyba: Neplatný IBAN SK0012000000198742637541"));
     }
 
     [Fact]
