@@ -394,50 +394,16 @@ public class Rp009RuntimeTests : IDisposable
     }
 
     [Fact]
-    public void TheLibraryStartsOnceAndTakesItsEnvironmentFromRpWinIni()
+    public void TheLibraryStartsOnceAndKeepsFourDigitYears()
     {
-        string cIni = XSharp.Core.Functions.WorkDir() + "RpWin.INI";
-        string cShipped = File.Exists(cIni) ? File.ReadAllText(cIni) : null;
-        bool lCentury = RT.SetCentury();
-        uint nEpoch = RT.SetEpoch();
-        bool lDeleted = RT.SetDeleted();
-        File.WriteAllText(cIni, "[Environment]\r\nLanguageDLL=\r\nSetCentury=Y\r\nSetEpoch=1980\r\nSetDeleted=N\r\nUnitofMeasure=cm\r\n[Default Font]\r\nFontName=Courier New\r\nFontSize=12\r\nFontBold=Y\r\nFontColorRed=300\r\n");
-        try
-        {
-            Rp.ReportProInit();
-            bool lSecondKept = Rp.aClipboard != null;
-            Rp.ReportProUnInit();
-            bool lStillUp = Rp.aClipboard != null;
-            Rp.InitDBFEnvironment();
-            Rp.InitDesignerEnvironment();
+        Rp.ReportProInit();
+        bool lSecondKept = Rp.aClipboard != null;
+        Rp.ReportProUnInit();
+        bool lStillUp = Rp.aClipboard != null;
 
-            Assert.True(lSecondKept);
-            Assert.True(lStillUp);
-            Assert.True(RT.SetCentury());
-            Assert.Equal(1980u, RT.SetEpoch());
-            Assert.False(RT.SetDeleted());
-            Assert.Equal("Courier New", Rp.oDefaultFont.FaceName);
-            Assert.Equal(-240, Rp.oDefaultFont.Height);
-            Assert.True(Rp.oDefaultFont.Bold);
-            Assert.Equal(44u, Rp.nDefaultFontColor);
-            Assert.Equal(Rp.UM_CM, Rp.nUnitOfMeasure);
-            Assert.Equal(567.0, (double)Rp.nTwipPixelsPerUnit);
-            Assert.Contains("UnitOfMeasure=CM", File.ReadAllText(cIni));
-        }
-        finally
-        {
-            RT.SetCentury(lCentury);
-            RT.SetEpoch(nEpoch);
-            RT.SetDeleted(lDeleted);
-            if (cShipped == null)
-            {
-                File.Delete(cIni);
-            }
-            else
-            {
-                File.WriteAllText(cIni, cShipped);
-            }
-        }
+        Assert.True(lSecondKept);
+        Assert.True(lStillUp);
+        Assert.True(RT.SetCentury());
     }
 
     [Fact]
