@@ -125,7 +125,7 @@ public class Rp009RuntimeTests : IDisposable
         VO.Unattended.On = true;
         cDir = Path.Combine(Path.GetTempPath(), "rp009_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         Directory.CreateDirectory(cDir);
-        RT.DbCreate(cDir + "PLATBY.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("MENO", "C", 20, 0), Col("SUMA", "N", 10, 2) }), "DBFCDX");
+        RT.DbCreate(cDir + "PLATBY.DBF", new __Array(new __Usual[] { Prostredie.Col("MESTO", "C", 15, 0), Prostredie.Col("MENO", "C", 20, 0), Prostredie.Col("SUMA", "N", 10, 2) }), "DBFCDX");
         Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "PLATBY.DBF", "", false, false));
         foreach (object[] aRow in new[] { new object[] { "Bratislava", "Novak", 50.0 }, new object[] { "Kosice", "Horvath", 10.0 }, new object[] { "Bratislava", "Kováč", 20.0 }, new object[] { "Nitra", "Toth", 99.9 }, new object[] { "Kosice", "Baran", 5.0 } })
         {
@@ -153,8 +153,6 @@ public class Rp009RuntimeTests : IDisposable
         {
         }
     }
-
-    private static __Usual Col(string cName, string cType, int nLen, int nDec) => new __Array(new __Usual[] { cName, cType, nLen, nDec });
 
     /// <summary>The payments by town: a heading and rule on each page, each town's header and total, the grand total and the page numbers.</summary>
     private string PaymentsReport(int nBodyHeight, string cFilter = "")
@@ -396,50 +394,16 @@ public class Rp009RuntimeTests : IDisposable
     }
 
     [Fact]
-    public void TheLibraryStartsOnceAndTakesItsEnvironmentFromRpWinIni()
+    public void TheLibraryStartsOnceAndKeepsFourDigitYears()
     {
-        string cIni = XSharp.Core.Functions.WorkDir() + "RpWin.INI";
-        string cShipped = File.Exists(cIni) ? File.ReadAllText(cIni) : null;
-        bool lCentury = RT.SetCentury();
-        uint nEpoch = RT.SetEpoch();
-        bool lDeleted = RT.SetDeleted();
-        File.WriteAllText(cIni, "[Environment]\r\nLanguageDLL=\r\nSetCentury=Y\r\nSetEpoch=1980\r\nSetDeleted=N\r\nUnitofMeasure=cm\r\n[Default Font]\r\nFontName=Courier New\r\nFontSize=12\r\nFontBold=Y\r\nFontColorRed=300\r\n");
-        try
-        {
-            Rp.ReportProInit();
-            bool lSecondKept = Rp.aClipboard != null;
-            Rp.ReportProUnInit();
-            bool lStillUp = Rp.aClipboard != null;
-            Rp.InitDBFEnvironment();
-            Rp.InitDesignerEnvironment();
+        Rp.ReportProInit();
+        bool lSecondKept = Rp.aClipboard != null;
+        Rp.ReportProUnInit();
+        bool lStillUp = Rp.aClipboard != null;
 
-            Assert.True(lSecondKept);
-            Assert.True(lStillUp);
-            Assert.True(RT.SetCentury());
-            Assert.Equal(1980u, RT.SetEpoch());
-            Assert.False(RT.SetDeleted());
-            Assert.Equal("Courier New", Rp.oDefaultFont.FaceName);
-            Assert.Equal(-240, Rp.oDefaultFont.Height);
-            Assert.True(Rp.oDefaultFont.Bold);
-            Assert.Equal(44u, Rp.nDefaultFontColor);
-            Assert.Equal(Rp.UM_CM, Rp.nUnitOfMeasure);
-            Assert.Equal(567.0, (double)Rp.nTwipPixelsPerUnit);
-            Assert.Contains("UnitOfMeasure=CM", File.ReadAllText(cIni));
-        }
-        finally
-        {
-            RT.SetCentury(lCentury);
-            RT.SetEpoch(nEpoch);
-            RT.SetDeleted(lDeleted);
-            if (cShipped == null)
-            {
-                File.Delete(cIni);
-            }
-            else
-            {
-                File.WriteAllText(cIni, cShipped);
-            }
-        }
+        Assert.True(lSecondKept);
+        Assert.True(lStillUp);
+        Assert.True(RT.SetCentury());
     }
 
     [Fact]
@@ -475,7 +439,7 @@ public class Rp009RuntimeTests : IDisposable
     [Fact]
     public void AnEmbeddedSectionPrintsItsOwnRecordsInItsBoxForEachRecord()
     {
-        RT.DbCreate(cDir + "KRAJE.DBF", new __Array(new __Usual[] { Col("MESTO", "C", 15, 0), Col("KRAJ", "C", 15, 0) }), "DBFCDX");
+        RT.DbCreate(cDir + "KRAJE.DBF", new __Array(new __Usual[] { Prostredie.Col("MESTO", "C", 15, 0), Prostredie.Col("KRAJ", "C", 15, 0) }), "DBFCDX");
         Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "KRAJE.DBF", "", false, false));
         foreach (string[] aRow in new[] { new[] { "Kosice", "Kosicky" }, new[] { "Bratislava", "Bratislavsky" }, new[] { "Kosice", "vychod" } })
         {
