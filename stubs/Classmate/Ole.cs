@@ -96,7 +96,6 @@ namespace Classmate_Function
             oError.Gencode = nGenCode;
             oError.SubCode = nSubCode;
             oError.OSCode = nOSCode;
-            oError.FuncSym = cFuncSym;
             oError.Description = cDescription;
             throw oError;
         }

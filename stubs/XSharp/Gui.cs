@@ -254,7 +254,6 @@ namespace VO
         public __Symbol NameSym { get => _name; set => _name = value; }
         public HyperLabel HyperLabel
         {
-            get => new HyperLabel(_name.ToString(), Caption);
             set
             {
                 _name = new __Symbol(value.Name);
@@ -262,8 +261,8 @@ namespace VO
             }
         }
         public virtual string Caption { get => Native.Text; set => Native.Text = value ?? ""; }
-        public virtual string TextValue { get => Native.Text; set => Native.Text = value ?? ""; }
-        public string CurrentText { get => Native.Text; set => Native.Text = value ?? ""; }
+        public virtual string TextValue { get => Native.Text; }
+        public string CurrentText { get => Native.Text; }
 
         /// <summary>The value last assigned, or the text as the user changed it (a number stays a number).</summary>
         public virtual __Usual Value
@@ -478,8 +477,8 @@ namespace VO
 
         public int ColumnCount => _columns.Count;
 
-        public __Usual TextBackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } get => __Usual._NIL; }
-        public __Usual BackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } get => __Usual._NIL; }
+        public __Usual TextBackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } }
+        public __Usual BackgroundColor { set { if (__Usual.ToObject(value) is Color c) Lv.BackColor = c.Value; } }
 
         /// <summary>Adds a copy of the item, so that one item object can be filled and added for every row.</summary>
         public __Usual AddItem(__Usual item)
@@ -554,14 +553,12 @@ namespace VO
     /// <summary>A message box: Show returns the button pressed (6 Yes, 7 No, 1 OK).</summary>
     public class TextBox
     {
-        public __Usual Owner { get; }
         public string Caption { get; set; }
         public string Message { get; set; }
         public int Type { get; set; }
 
         public TextBox(__Usual owner, __Usual caption, __Usual text, __Usual type = default(__Usual))
         {
-            Owner = owner;
             Caption = caption.IsNil ? "" : (string)caption;
             Message = text.IsNil ? "" : XSharp.RT.Functions.AsString(text);
             Type = type.IsNil ? 0 : (int)type;

@@ -252,7 +252,6 @@ namespace XSharp
     /// <summary>The runtime error object.</summary>
     public class Error : Exception
     {
-        public string FuncSym { get; set; }
         public string Description { get; set; }
         public uint Gencode { get; set; }
         public uint SubCode { get; set; }
@@ -263,7 +262,7 @@ namespace XSharp
         public uint ArgNum { get; set; }
         public uint OSCode { get; set; }
         public Error() : base("Error") { }
-        public Error(string funcSym, string description) : base(description) { FuncSym = funcSym; Description = description; }
+        public Error(string funcSym, string description) : base(description) { Description = description; }
         public Error(Exception inner) : base(inner?.Message, inner) { Description = inner?.Message; }
         public override string Message => Description ?? base.Message;
         /// <summary>An exception of .NET as a runtime error.</summary>

@@ -425,7 +425,6 @@ namespace XSharp
             if (dims == null || dims.Length == 0) return new __Array();
             return RT.Functions.ArrayNew(dims.Select(d => (__Usual)d).ToArray());
         }
-        public static implicit operator __Array(__Usual[] items) => new __Array(items);
         public static implicit operator __Usual(__Array a) => new __Usual(a);
     }
 
