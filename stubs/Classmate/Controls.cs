@@ -128,13 +128,11 @@ namespace Classmate
         /// <summary>Replaces the selection (or inserts at the caret) and leaves the caret after the text.</summary>
         public string SelectedText
         {
-            get => Box.SelectedText;
             set => Box.SelectedText = value ?? "";
         }
 
         public cSelection Selection
         {
-            get => new cSelection(Box.SelectionStart + 1, Box.SelectionStart + Box.SelectionLength + 1);
             set
             {
                 Box.SelectionStart = Math.Max(0, value.Start - 1);

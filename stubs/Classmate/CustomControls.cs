@@ -69,7 +69,6 @@ namespace Classmate
         /// <summary>How the control follows its owner's size: ALIGN_SIZEALL (6) fills the owner.</summary>
         public int AlignMode
         {
-            get => oNative.Dock == WF.DockStyle.Fill ? ALIGN_SIZEALL : 0;
             set
             {
                 if (value == ALIGN_SIZEALL)

@@ -40,7 +40,6 @@ namespace Classmate
 
         public int UnitOfMeasure
         {
-            get => nUnitofMeasure;
             set => nUnitofMeasure = value;
         }
 

@@ -41,7 +41,6 @@ namespace Classmate
         private WF.Timer oTimer;
         private cMenu _menu;
         private cToolbar _toolBar;
-        private cAccelerator _accelerator;
 
         /// <summary>Wraps a window the library did not create (for example the host program's), so that it can own the library's windows.</summary>
         internal cWindow(WF.Control oExisting, bool lForeign)
@@ -54,7 +53,7 @@ namespace Classmate
 
         private void HookEvents()
         {
-            oNative.Resize += (s, e) => OnSize(new cSizeEvent(oNative.ClientSize.Width, oNative.ClientSize.Height));
+            oNative.Resize += (s, e) => OnSize(new cSizeEvent());
             if (oNative is WF.Form f)
             {
                 f.FormClosed += (s, e) => OnDestroy(new cEvent());
@@ -165,7 +164,6 @@ namespace Classmate
         /// <summary>The window's menu; its items run the window's methods of their names.</summary>
         public cMenu Menu
         {
-            get => _menu;
             set
             {
                 _menu = value;
@@ -201,10 +199,8 @@ namespace Classmate
         /// <summary>The window's accelerator keys; a key runs the menu item of its id.</summary>
         public cAccelerator Accelerator
         {
-            get => _accelerator;
             set
             {
-                _accelerator = value;
                 if (oNative is WF.Form f && value != null)
                 {
                     f.KeyDown += (s, e) =>
@@ -305,15 +301,7 @@ namespace Classmate
         public virtual void OnReportEnd(object oReport) { }
     }
 
-    public class cSizeEvent : cEvent
-    {
-        public cDimension Size { get; }
-
-        public cSizeEvent(int nWidth, int nHeight)
-        {
-            Size = new cDimension(nWidth, nHeight);
-        }
-    }
+    public class cSizeEvent : cEvent { }
 
     public partial class cMouseEvent
     {
