@@ -266,7 +266,6 @@ namespace XSharp.RT
         public static long Integer(__Usual n) => (long)Math.Truncate((double)n);
         public static __Usual Max(__Usual a, __Usual b) => a >= b ? a : b;
         public static __Usual Min(__Usual a, __Usual b) => a <= b ? a : b;
-        public static __Usual IIf(bool c, __Usual a, __Usual b) => c ? a : b;
         public static __Usual Default(ref __Usual u, __Usual value) { if (u.IsNil) u = value; return u; }
 
         // ---------- dates ----------

@@ -96,12 +96,10 @@ namespace VO
         public string Caption { get => Form.Text; set => Form.Text = value ?? ""; }
         public virtual __Usual Origin
         {
-            get => new Point(Form.Left, Form.Top);
             set { if (__Usual.ToObject(value) is Point p) Form.Location = new SD.Point(p.X, p.Y); }
         }
         public virtual __Usual Size
         {
-            get => new Dimension(Form.Width, Form.Height);
             set { if (__Usual.ToObject(value) is Dimension d) Form.Size = new SD.Size(d.Width, d.Height); }
         }
         public virtual bool IsVisible() => Form.Visible;
@@ -251,7 +249,7 @@ namespace VO
 
         protected virtual WF.Control CreateNative() => new WF.Label { AutoSize = true };
 
-        public __Symbol NameSym { get => _name; set => _name = value; }
+        public __Symbol NameSym { get => _name; }
         public HyperLabel HyperLabel
         {
             set
@@ -281,7 +279,6 @@ namespace VO
             }
         }
 
-        public Point Origin { get => new Point(Native.Left, Native.Top); set => Native.Location = new SD.Point(value.X, value.Y); }
         public virtual __Usual Show(params __Usual[] args) { Native.Show(); return __Usual._NIL; }
         public virtual __Usual Hide(params __Usual[] args) { Native.Hide(); return __Usual._NIL; }
         public virtual __Usual SetFocus(params __Usual[] args) { Native.Focus(); return __Usual._NIL; }

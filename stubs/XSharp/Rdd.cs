@@ -1114,7 +1114,6 @@ namespace XSharp.RT
         }
 
         /// <summary>Whether deleted records are skipped.</summary>
-        public static bool SetDeleted() => Rdd.Deleted;
         public static bool SetDeleted(bool lNew) { bool old = Rdd.Deleted; Rdd.Deleted = lNew; return old; }
 
         // ---------- moving ----------

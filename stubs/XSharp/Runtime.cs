@@ -486,7 +486,6 @@ namespace XSharp.RT
         }
 
         /// <summary>The first year of the century window for two-digit years.</summary>
-        public static uint SetEpoch() => _epoch;
         public static uint SetEpoch(uint nYear) { uint old = _epoch; _epoch = nYear; return old; }
 
         /// <summary>A date in the SetDateFormat format.</summary>

@@ -79,9 +79,7 @@ namespace XSharp
         Real8 = 16,
         Psz = 17,
         Ptr = 18,
-        Usual = 19,
         Int64 = 22,
-        Decimal = 27,
     }
 
     /// <summary>Marks an assembly built by the X# compiler: its module holds RunInitProcs.</summary>
