@@ -91,6 +91,28 @@ public abstract class RddTestBase : IDisposable
         return RT.AsString(oField.Value).Trim();
     }
 
+    /// <summary>The section's definition written to the file through rpFileIO, as the report saves it.</summary>
+    protected static void Save(rpBaseSection oSection, string cFile)
+    {
+        var oIO = new rpFileIO();
+        Assert.True(oIO.FileOpen(cFile, 1));
+        oSection.ExportCfg(oIO);
+        oIO.FileClose();
+    }
+
+    /// <summary>A new section loaded from the file through rpFileIO and connected to its tables (their names into aNames).</summary>
+    protected rpBaseSection Load(string cFile, __Array aNames)
+    {
+        var oLoaded = Section();
+        var oIO = new rpFileIO();
+        Assert.True(oIO.FileOpen(cFile, 0));
+        Assert.True(oIO.IsValidFormat);
+        oLoaded.ImportCfg(oIO, 1, 1, cDir, cDir, "");
+        oIO.FileClose();
+        Assert.True(oLoaded.Connect2Source(null, cDir, cDir, aNames));
+        return oLoaded;
+    }
+
     /// <summary>The print's walk: expressions compiled, data prepared, then record after record.</summary>
     protected List<string> Walk(rpBaseSection oSection, params string[] aFields)
     {
@@ -194,25 +216,14 @@ public class RddDataSourceTests : RddTestBase
         var oSection = Designed(aNames);
         oSection.oDataSource.SortOrderText = "Customer.Name desc";
         oSection.oDataSource.FilterExpression = "Orders.Amount > 10";
-        var oIO = new rpFileIO();
-        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 1));
-        oSection.ExportCfg(oIO);
-        oIO.FileClose();
+        Save(oSection, cDir + "SAVED.RPT");
         var aRows = Walk(oSection, "Customer.Name", "Orders.Amount");
         oSection.Destroy(aNames);
 
-        var oLoaded = Section();
-        oIO = new rpFileIO();
-        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 0));
-        Assert.True(oIO.IsValidFormat);
-        oLoaded.ImportCfg(oIO, 1, 1, cDir, cDir, "");
-        oIO.FileClose();
         var aLoadedNames = new __Array();
-        Assert.True(oLoaded.Connect2Source(null, cDir, cDir, aLoadedNames));
+        var oLoaded = Load(cDir + "SAVED.RPT", aLoadedNames);
         string cConnected = string.Join(",", aLoadedNames.Select(x => (string)x));
-        Assert.True(oIO.FileOpen(cDir + "AGAIN.RPT", 1));
-        oLoaded.ExportCfg(oIO);
-        oIO.FileClose();
+        Save(oLoaded, cDir + "AGAIN.RPT");
         var aLoadedRows = Walk(oLoaded, "Customer.Name", "Orders.Amount");
         oLoaded.Destroy(aLoadedNames);
 

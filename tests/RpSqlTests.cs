@@ -402,24 +402,14 @@ public class RpSqlDesignTests : RpSqlTestBase
         oQuery.SetStringAttribute(2004, "\"sqlcustomer\".\"city\" = %MESTO%");
         RT.AAdd(oQuery.aSQLParams, new rpSQLParameter("MESTO", "'Bratislava'"));
         oSection.oDataSource.SortOrderText = "Sqlorders.Ordno desc";
-        var oIO = new rpFileIO();
-        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 1));
-        oSection.ExportCfg(oIO);
-        oIO.FileClose();
+        Save(oSection, cDir + "SAVED.RPT");
         var aRows = Print(oSection, "Customer.Name", "Sqlorders.Ordno");
         oSection.Destroy(aNames);
 
-        var oLoaded = Section();
-        oIO = new rpFileIO();
-        Assert.True(oIO.FileOpen(cDir + "SAVED.RPT", 0));
-        oLoaded.ImportCfg(oIO, 1, 1, cDir, cDir, "");
-        oIO.FileClose();
         var aLoadedNames = new __Array();
-        Assert.True(oLoaded.Connect2Source(null, cDir, cDir, aLoadedNames));
+        var oLoaded = Load(cDir + "SAVED.RPT", aLoadedNames);
         string cConnected = string.Join(",", aLoadedNames.Select(x => (string)x));
-        Assert.True(oIO.FileOpen(cDir + "AGAIN.RPT", 1));
-        oLoaded.ExportCfg(oIO);
-        oIO.FileClose();
+        Save(oLoaded, cDir + "AGAIN.RPT");
         var aLoadedRows = Print(oLoaded, "Customer.Name", "Sqlorders.Ordno");
         oLoaded.Destroy(aLoadedNames);
 
