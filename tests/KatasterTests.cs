@@ -118,19 +118,7 @@ public class KatasterTests : IDisposable
     /// <summary>The lines of text drawn on a page (the texts of one top joined left to right), spaces collapsed.</summary>
     static unsafe List<string> Strana(void* hPage)
     {
-        var aTexty = new List<Tuple<int, int, string>>();
-        uint nSize = VOWin32APILibrary.Functions.GetEnhMetaFileBits(hPage, 0, null);
-        byte[] aBits = new byte[nSize];
-        fixed (byte* pBits = aBits)
-        {
-            VOWin32APILibrary.Functions.GetEnhMetaFileBits(hPage, nSize, pBits);
-            for (byte* p = pBits; p < pBits + nSize; p += ((VO._winEMREXTTEXTOUT*)p)->emr.nSize)
-            {
-                var r = (VO._winEMREXTTEXTOUT*)p;
-                if (r->emr.iType == 84) aTexty.Add(Tuple.Create(r->rclBounds.top, r->rclBounds.left, new string((char*)(p + r->emrtext.offString), 0, (int)r->emrtext.nChars)));
-            }
-        }
-        return aTexty.GroupBy(t => t.Item1).OrderBy(g => g.Key).Select(g => Medzery(string.Join(" ", g.OrderBy(t => t.Item2).Select(t => t.Item3)))).ToList();
+        return Prostredie.Runs((IntPtr)hPage).GroupBy(t => t.Item1).OrderBy(g => g.Key).Select(g => Medzery(string.Join(" ", g.OrderBy(t => t.Item2).Select(t => t.Item3)))).ToList();
     }
 
     static string Medzery(string c) => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));

@@ -54,4 +54,31 @@ public static class Prostredie
 
     /// <summary>A column of a DBF table's structure: its name, type, length and decimals.</summary>
     public static XSharp.__Usual Col(string cName, string cType, int nLen, int nDec) => new XSharp.__Array(new XSharp.__Usual[] { cName, cType, nLen, nDec });
+
+    /// <summary>The texts drawn on a page of the device with their top, left and colour, top to bottom and left to right.</summary>
+    public static unsafe List<Tuple<int, int, string, uint>> Runs(IntPtr hPage)
+    {
+        var aTexts = new List<Tuple<int, int, string, uint>>();
+        uint nSize = VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, 0, null);
+        byte[] aBits = new byte[nSize];
+        uint nColor = 0;
+        fixed (byte* pBits = aBits)
+        {
+            VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, nSize, pBits);
+            for (byte* p = pBits; p < pBits + nSize;)
+            {
+                var pRecord = (VO._winEMREXTTEXTOUT*)p;
+                if (pRecord->emr.iType == 24)
+                {
+                    nColor = ((VO._winEMRSETTEXTCOLOR*)p)->crColor;
+                }
+                else if (pRecord->emr.iType == 84)
+                {
+                    aTexts.Add(Tuple.Create(pRecord->rclBounds.top, pRecord->rclBounds.left, new string((char*)(p + pRecord->emrtext.offString), 0, (int)pRecord->emrtext.nChars).Trim(), nColor));
+                }
+                p += pRecord->emr.nSize;
+            }
+        }
+        return aTexts.OrderBy(t => t.Item1 / 100).ThenBy(t => t.Item2).ToList();
+    }
 }

@@ -171,35 +171,8 @@ public class Rp009RuntimeTests : IDisposable
         return cFile;
     }
 
-    /// <summary>The texts drawn on a page of the device with their top, left and colour, top to bottom and left to right.</summary>
-    private static unsafe List<Tuple<int, int, string, uint>> Runs(IntPtr hPage)
-    {
-        var aTexts = new List<Tuple<int, int, string, uint>>();
-        uint nSize = VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, 0, null);
-        byte[] aBits = new byte[nSize];
-        uint nColor = 0;
-        fixed (byte* pBits = aBits)
-        {
-            VOWin32APILibrary.Functions.GetEnhMetaFileBits((void*)hPage, nSize, pBits);
-            for (byte* p = pBits; p < pBits + nSize;)
-            {
-                var pRecord = (VO._winEMREXTTEXTOUT*)p;
-                if (pRecord->emr.iType == 24)
-                {
-                    nColor = ((VO._winEMRSETTEXTCOLOR*)p)->crColor;
-                }
-                else if (pRecord->emr.iType == 84)
-                {
-                    aTexts.Add(Tuple.Create(pRecord->rclBounds.top, pRecord->rclBounds.left, new string((char*)(p + pRecord->emrtext.offString), 0, (int)pRecord->emrtext.nChars).Trim(), nColor));
-                }
-                p += pRecord->emr.nSize;
-            }
-        }
-        return aTexts.OrderBy(t => t.Item1 / 100).ThenBy(t => t.Item2).ToList();
-    }
-
     /// <summary>The texts drawn on a page of the device, top to bottom and left to right.</summary>
-    private static List<string> Texts(IntPtr hPage) => Runs(hPage).Select(t => t.Item3).ToList();
+    private static List<string> Texts(IntPtr hPage) => Prostredie.Runs(hPage).Select(t => t.Item3).ToList();
 
     [Fact]
     public void ReportPrintsItsGroupsTotalsAndPageNumbersOnTheRightPages()
@@ -364,7 +337,7 @@ public class Rp009RuntimeTests : IDisposable
         Assert.True(oReport.Print(false));
         oReport.Destroy();
 
-        var aRuns = Runs(DeviceContexts.PrintedPages.Single());
+        var aRuns = Prostredie.Runs(DeviceContexts.PrintedPages.Single());
         Assert.Equal(new[] { "Meno:", "Novak", "Druhy riadok", "jeden dva", "tri styri pat" }, aRuns.Select(r => r.Item3));
         Assert.Equal(aRuns[0].Item1, aRuns[1].Item1);
         Assert.True(aRuns[2].Item1 > aRuns[1].Item1);

@@ -6,11 +6,9 @@
 // where VO passes 4-byte values; this file converts them. SQLDriverConnect passes no window to the
 // driver manager (unixODBC reads a window as its prompt plug-in's data). SQLAllocStmt, SQLPrepare, SQLExecDirect and SQLNumResultCols serve the
 // library's statement and result-set halves and the Classmate SQL calls they go through.
-// psqlODBC takes the ANSI text of a connection opened through its ANSI calls as it is (in the client
-// encoding of the DSN's ConnSettings), but that of a connection opened through its Unicode calls, as
-// the program's System.Data.Odbc opens it, in the locale's encoding. So on a connection the library
-// did not open itself, the SQL text goes to the driver as UTF-16, and character columns and
-// parameters are bound as UTF-16 text that this file turns into and from the runtime's code page 1250.
+// psqlODBC reads the ANSI text of a connection opened through its Unicode calls (the program's) in
+// the locale's encoding; on a connection the library did not open, the SQL text, character columns
+// and parameters go to the driver as UTF-16, turned into and from the runtime's code page 1250.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
