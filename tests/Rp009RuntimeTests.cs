@@ -211,7 +211,7 @@ public class Rp009RuntimeTests : IDisposable
         string[] aLines = cText.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(c => string.Join(" ", c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
         Assert.Equal(new[] { "Prehlad platieb", "Bratislava", "Kováč 20.00", "Novak 50.00", "Spolu mesto Bratislava 70.00", "Kosice", "Baran 5.00", "Strana 1/2",
             "Prehlad platieb", "Horvath 10.00", "Spolu mesto Kosice 15.00", "Nitra", "Toth 99.90", "Spolu mesto Nitra 99.90", "Celkom 184.90", "Strana 2/2" }, aLines);
-        Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kov&#225;&#232;</font></td>", cHtml);
+        Assert.Contains("<td width=\"215\" align=\"left\"><font face=\"Arial\" size=\"2\" color=\"#000000\">Kov&#225;&#269;</font></td>", cHtml);
         Assert.Contains("align=\"right\"><font face=\"Arial\" size=\"2\" color=\"#000000\">    184.90</font>", cHtml);
         Assert.EndsWith("</html>\r\n", cHtml);
         Assert.StartsWith("{\\rtf1\\ansi\\ansicpg1250", cRtf);

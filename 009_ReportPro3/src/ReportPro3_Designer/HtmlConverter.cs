@@ -84,8 +84,9 @@ namespace ReportPro3_Designer
         }
 
         /// <summary>
-        /// Walks the text as bytes in the runtime's ANSI code page (1250), so each byte above 127
-        /// becomes one numeric entity, e.g. byte 233 gives "&amp;#233;".
+        /// Walks the text as bytes in the runtime's ANSI code page (1250); each byte above 127
+        /// becomes the numeric entity of the character it stands for in that code page, e.g.
+        /// byte 232 (č) gives "&amp;#269;".
         /// </summary>
         internal static String rpProcessHTMLString(String cString)
         {
@@ -94,6 +95,7 @@ namespace ReportPro3_Designer
             String cOut;
             Byte nChar;
             Byte[] aBytes;
+            Char cChar;
 
             nSLen = SLen(cString);
             aBytes = AnsiEncoding.GetBytes(cString ?? "");
@@ -151,7 +153,8 @@ namespace ReportPro3_Designer
                 }
                 else if (nChar > 127)
                 {
-                    cOut += "&#" + LTrim(Str((__Usual)(Int32)nChar)) + ";";
+                    cChar = AnsiEncoding.GetChars(aBytes, (Int32)i - 1, 1)[0];
+                    cOut += "&#" + LTrim(Str((__Usual)(Int32)cChar)) + ";";
                 }
                 else
                 {
