@@ -270,8 +270,9 @@ public class TlacTests : IDisposable
         Assert.Equal(cPlatba, Encoding.UTF8.GetString(aText, 4, aText.Length - 4));
         uint nCrc = Encoding.UTF8.GetBytes(cPlatba).Aggregate(0xFFFFFFFF, (c, b) => Enumerable.Range(0, 8).Aggregate(c ^ b, (x, k) => (x & 1) != 0 ? (x >> 1) ^ 0xEDB88320 : x >> 1));
         Assert.Equal(~nCrc, BitConverter.ToUInt32(aText, 0));
-        // Without the account: the municipality's account of the fee type and year from CisBanUcet.
-        Prostredie.Sql("insert into cisbanucet (ks, rozdel, datplatod, datplatdo, iban, bic, konsym) values ('02', 2, '02.01.1999', '', 'SK31 1200 0000 1987 4263 7541', 'SUBASKBX', '0558')");
+        // Without the account: the division's own account of the fee type and year from CisBanUcet, not the shared one.
+        Prostredie.Sql("insert into cisbanucet (ks, rozdel, datplatod, datplatdo, iban, bic, konsym) values ('02', null, '02.01.1999', '', 'SK66 0900 0000 0050 1234 5678', 'GIBASKBX', '0308'), " +
+            "('02', 2, '02.01.1999', '', 'SK31 1200 0000 1987 4263 7541', 'SUBASKBX', '0558')");
         Assert.Equal(cQR, (string)T.QRCode_PayBySquare(__Usual._NIL, __Usual._NIL, "980001", __Usual._NIL, 37.8));
         Assert.Equal("", (string)T.QRCode_PayBySquare("SK00 1200 0000 1987 4263 7541", "SUBASKBX", "980001", "0558", 37.8));
         Assert.True(Prostredie.Sprava("Chyba: Neplatný IBAN SK0012000000198742637541"));

@@ -99,13 +99,15 @@ namespace VO
         /// an identifier in square brackets, [name], into "name" (in lower case, as PostgreSQL keeps
         /// unquoted names), and a select-list alias, name=expression, into expression as name; and
         /// T-SQL's convert(datetime, text, style) into a call of the schema's function
-        /// convert_datetime(text, style); a statement's select top n ... into select ... limit n.
+        /// convert_datetime(text, style); a statement's select top n ... into select ... limit n;
+        /// desc into desc nulls last, as the SQL server sorts NULL last in descending order.
         /// </summary>
         internal static string PostgreSql(string sql)
         {
             sql = Regex.Replace(sql, @"^(\s*select\s+)top\s+(\d+)\s+(.*)$", "$1$3 limit $2", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\[((?:[^\]]|\]\])*)\]", QuotedName);
             sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\bconvert\s*\(\s*datetime\s*,", m => m.Value[0] == '\'' ? m.Value : "convert_datetime(", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"'(?:[^']|'')*'|\bdesc\b", m => m.Value[0] == '\'' ? m.Value : m.Value + " nulls last", RegexOptions.IgnoreCase);
             // The statement with its string literals blanked out, so that only the SQL itself is read.
             string text = Regex.Replace(sql, @"'(?:[^']|'')*'", m => new string(' ', m.Length));
             // Each alias: where its name starts, the name, where its expression starts and ends.
