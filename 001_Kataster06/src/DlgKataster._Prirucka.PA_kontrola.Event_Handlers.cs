@@ -11,7 +11,7 @@ public partial class DlgKataster : VO.DialogWindow
         VO.SQLSelect sqselect = null;
         VO.ListViewItem oLVitem = new VO.ListViewItem();
         uint nPos;
-        __Array aPKK, aDRP;
+        __Array aPKK, aDRP, aKlucPA;
 
         // An unset parcel field counts as an empty filter.
         cKatuze = !__Usual.__InexactEquals(oDCparcela.Value, __Usual._NIL) ? Core.AllTrim((string)oDCparcela.Value) : "";
@@ -27,6 +27,7 @@ public partial class DlgKataster : VO.DialogWindow
         // view, before the empty-input check, so an early return still leaves them empty.
         Kataster06.Functions.aParcelaPA = new __Array(new __Usual[0]);
         Kataster06.Functions.aVymeraPA = new __Array(new __Usual[0]);
+        aKlucPA = new __Array(new __Usual[0]);
         oDCkatviewPA.DeleteAll();
         // With no parcel, sheet or element entered and no sheet or element tables loaded, there is
         // nothing to filter on, so the method returns false with the list left empty.
@@ -78,6 +79,7 @@ public partial class DlgKataster : VO.DialogWindow
                         oLVitem.SetValue(Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))), ControlSymbols.KatasterSymbol);
                         RT.AAdd(Kataster06.Functions.aParcelaPA, Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))));
                         RT.AAdd(Kataster06.Functions.aVymeraPA, sqselect.FIELDGET(ControlSymbols.VymSymbol));
+                        RT.AAdd(aKlucPA, "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
                         oLVitem.SetValue(Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CelSymbol))), ControlSymbols.ElSymbol);
                         oLVitem.SetValue(sqselect.FIELDGET(ControlSymbols.VymSymbol), ControlSymbols.VymeraSymbol);
                         oLVitem.SetValue(sqselect.FIELDGET(ControlSymbols.PecSymbol), ControlSymbols.PecSymbol);
@@ -150,10 +152,10 @@ public partial class DlgKataster : VO.DialogWindow
                 {
                     while (!(bool)sqselect.EoF)
                     {
-                        // A parcel already listed from an ownership sheet is skipped, so each
-                        // parcel number appears only once and aParcelaPA and aVymeraPA stay in
+                        // A parcel already listed in the same cadastral area is skipped, so each
+                        // parcel appears only once per area and aParcelaPA and aVymeraPA stay in
                         // step, one area per parcel.
-                        if (RT.AScan(Kataster06.Functions.aParcelaPA, Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol)))) > 0)
+                        if (RT.AScan(aKlucPA, "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|") > 0)
                         {
                             sqselect.Skip();
                             continue;
@@ -162,6 +164,7 @@ public partial class DlgKataster : VO.DialogWindow
                         oLVitem.SetValue(Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))), ControlSymbols.KatasterSymbol);
                         RT.AAdd(Kataster06.Functions.aParcelaPA, Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))));
                         RT.AAdd(Kataster06.Functions.aVymeraPA, sqselect.FIELDGET(ControlSymbols.VymSymbol));
+                        RT.AAdd(aKlucPA, "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
                         // The element number comes from the table entry, not from the row, since
                         // the query already filters on it.
                         oLVitem.SetValue(Kataster06.Functions.CelTable[(int)lnPos - 1], ControlSymbols.ElSymbol);
