@@ -21,6 +21,8 @@ public partial class DlgKataster : VO.DialogWindow
         cCEL = XSharp.Core.Functions.AllTrim((string)oDCEL.Value);
         uint i;
         uint nFound;
+        // Cadastre and parcel pairs already listed, for the duplicate check in the user loop.
+        __Array aKlucCS = new __Array(new __Usual[0]);
         __Array aVLA = (__Array)Kataster06.Functions.Napln_aDRS();
         // Both lists are reset before any check, so an early return still leaves them and the view
         // empty. Every appended parcel also appends its area, which keeps the two arrays
@@ -70,6 +72,7 @@ public partial class DlgKataster : VO.DialogWindow
                         oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))), ControlSymbols._parcela);
                         oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))), ControlSymbols._kataster);
                         XSharp.RT.Functions.AAdd(Kataster06.Functions.aParcelaCS, XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))));
+                        XSharp.RT.Functions.AAdd(aKlucCS, "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
                         XSharp.RT.Functions.AAdd(Kataster06.Functions.aVymeraCS, oSel.FIELDGET(ControlSymbols.VymSymbol));
                         oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CelSymbol))), ControlSymbols.ElSymbol);
                         oLVI.SetValue(oSel.FIELDGET(ControlSymbols.VymSymbol), ControlSymbols._vymera);
@@ -116,10 +119,10 @@ public partial class DlgKataster : VO.DialogWindow
                 {
                     while (!(bool)oSel.EoF)
                     {
-                        // aParcelaCS also works as the duplicate check. A parcel already listed by
-                        // the sheet loop or an earlier user row is skipped. The sheet loop does no
-                        // such check, so it can list a parcel twice.
-                        nFound = XSharp.RT.Functions.AScan(Kataster06.Functions.aParcelaCS, XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))));
+                        // aKlucCS works as the duplicate check. A parcel already listed in the same
+                        // cadastre by the sheet loop or an earlier user row is skipped. The sheet
+                        // loop does no such check, so it can list a parcel twice.
+                        nFound = XSharp.RT.Functions.AScan(aKlucCS, "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
                         if (nFound != 0)
                         {
                             oSel.Skip();
@@ -129,6 +132,7 @@ public partial class DlgKataster : VO.DialogWindow
                             oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))), ControlSymbols._parcela);
                             oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))), ControlSymbols._kataster);
                             XSharp.RT.Functions.AAdd(Kataster06.Functions.aParcelaCS, XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))));
+                            XSharp.RT.Functions.AAdd(aKlucCS, "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
                             XSharp.RT.Functions.AAdd(Kataster06.Functions.aVymeraCS, oSel.FIELDGET(ControlSymbols.VymSymbol));
                             // i indexes CelTable together with aUKataster, aUICO and UziTable, so
                             // those arrays must be at least as long as CelTable.
