@@ -395,7 +395,7 @@ public class KatasterTests : IDisposable
     static VO.Window Stranka(string stranka)
     {
         Menu("Zostavy pre Kataster");
-        return ((VO.TabControl)Ctl<VO.Control>(Okno<DlgZostavy_external_class>(), 101)).GetPage(stranka);
+        return ((VO.TabControl)Ctl<VO.Control>(Okno<DlgZostavy_external_class>(), 107)).GetPage(stranka);
     }
 
     /// <summary>Runs the report of the radio button on the reports dialog's page; the report it shows in the preview.</summary>

@@ -80,7 +80,7 @@ internal static class KatasterDialogIds
     public const int DLGZOSTAVY_BTNNAVRAT = 100;
     public const int DLGZOSTAVY_BTNODBLOKUJ = 104;
     public const int DLGZOSTAVY_BTNSNAPLNVL = 102;
-    public const int DLGZOSTAVY_ZALOZKYZOST = 101;
+    public const int DLGZOSTAVY_ZALOZKYZOST = 107;
     /// <summary>
     /// ZalozkaDzN ids run from 100 to 123.
     /// </summary>
