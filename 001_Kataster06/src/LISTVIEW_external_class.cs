@@ -30,8 +30,8 @@ public class LISTVIEW_external_class : VO.ListView
 		// Date detection needs only one side to look like a date, so a date text compared with a
 		// blank or plain text still sorts as dates; the other side becomes a null date when
 		// shorter than ten characters.
-		if (uValue1.IsString && XSharp.RT.Functions.Len(uValue1) >= 10 && XSharp.RT.Functions.SubStr(uValue1, 6, 5) == ".2006" ||
-			uValue2.IsString && XSharp.RT.Functions.Len(uValue2) >= 10 && XSharp.RT.Functions.SubStr(uValue2, 6, 5) == ".2006")
+		if (uValue1.IsString && XSharp.RT.Functions.Len(uValue1) >= 10 && XSharp.RT.Functions.SubStr(uValue1, 3, 1) == "." && XSharp.RT.Functions.SubStr(uValue1, 6, 1) == "." ||
+			uValue2.IsString && XSharp.RT.Functions.Len(uValue2) >= 10 && XSharp.RT.Functions.SubStr(uValue2, 3, 1) == "." && XSharp.RT.Functions.SubStr(uValue2, 6, 1) == ".")
 		{
 			if (XSharp.RT.Functions.Len(uValue1) >= 10)
 			{
