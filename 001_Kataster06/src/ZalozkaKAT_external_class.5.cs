@@ -166,9 +166,10 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
         {
             Global.Functions.oInfoOkno.info("Zostavy", RT.Str(nj, 5) + "/" + RT.Str(nrec, 5));
             mLV = (__Float)((IIndexer)aPole[(int)nj - 1])[0];
-            // xSumLV holds the next row's sheet number, or -1 after the last row, so the
-            // sheet-level details are added only once, after the last owner of that sheet.
-            if (nj < nrec)
+            // xSumLV holds the next row's sheet number, or -1 after the last row or when the next
+            // row is in another kataster, so the sheet-level details are added only once, after
+            // the last owner of that sheet.
+            if (nj < nrec && (int)((IIndexer)aPole[(int)nj])[1] == (int)((IIndexer)aPole[(int)nj - 1])[1])
                 xSumLV = (__Float)((IIndexer)aPole[(int)nj])[0];
             else
                 xSumLV = -1;
@@ -186,17 +187,16 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
 
             if ((bool)oDCchkBezPlaticov.Value)
             {
-                // lOslobodeny caches sheet numbers already found to have a payer, so the payer
-                // checks run once per sheet. The cache holds only clv, so a sheet number already
-                // cached for one kataster also skips the same number in another kataster.
-                if (RT.AScan(lOslobodeny, mLV) != 0)
+                // lOslobodeny caches clv and kataster pairs already found to have a payer, so the
+                // payer checks run once per sheet.
+                if (RT.AScan(lOslobodeny, new __Usual((object)spoluvlastnik)) != 0)
                     continue;   //nasledujuci
 
                 lPlaticiParc = (bool)ExistujePlaticParcely(mLV, cKataster);
                 lPlaticiStav = (bool)ExistujePlaticStavby(mLV, cKataster);
                 if (lPlaticiParc || lPlaticiStav)
                 {
-                    RT.AAdd(lOslobodeny, mLV);
+                    RT.AAdd(lOslobodeny, new __Array(new __Usual[] { mLV, cKataster }));
                     continue;
                 }
             }
