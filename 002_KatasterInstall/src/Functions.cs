@@ -120,7 +120,7 @@ namespace KatasterInstall
                 cText1 = (string)(XSharp.Core.Functions.SubStr3(cText, nPos1, checked(nPos - nPos1)));
                 nPos1 = checked(nPos + 1u);
                 XSharp.RT.Functions.AAdd(aPole, (XSharp.__Usual)cText1);
-                nPos = XSharp.Core.Functions.At3(",", cText, nPos1);
+                nPos = XSharp.Core.Functions.At3(",", cText, checked(nPos1 - 1u));
             }
             // The text after the last comma is always added, so "a," gives {"a",""}.
             cText1 = (string)(XSharp.Core.Functions.SubStr2(cText, nPos1));
