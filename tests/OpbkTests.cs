@@ -79,6 +79,12 @@ public class OpbkTests : UpvsZaklad
         Podanie("B1", new[] { "MessageType=esmao.eforms.form_1132" }, "formular.xml", Formular, "priloha.pdf", "pdf");
         O.InfoUPVSInit(true);
         Assert.Equal("1|B1|90001|7|Nováková|02|BYT|024||2|", Riadky(1).Single());
+        G.G_FORMAT = new __Array(new __Usual[] { "BYT2024", "PES2024" });
+        G.G_FORMAT_BEZ_ROK = new __Array(new __Usual[] { "BYT", "PES" });
+        G.G_TYP_WS = new __Array(new __Usual[] { "024", "016" });
+        G.G_ROZDEL = 0;
+        O.InfoUPVSInit(true);
+        Assert.Equal(new[] { "1|B1|90001|7|Nováková|02|BYT|024||2|", "2|P-OLD|90001|5|Nováková|02|PES|016|Priznanie|2|" }, Riadky(1));
     }
 
     [Fact]

@@ -248,10 +248,15 @@ namespace EmailDLL
                         aResult[1, 1] = "XXX";
                     }
                 }
+                else {
+                    UTILDZN.Functions.OZT("VratIdentitu", "Pravdepodobne neplatná registrácia vs2012lib.dll");
+                    aResult[1, 1] = "ERR";
+                    return aResult;
+                }
                 // At() returns a 1-based position, so any nonzero value means eDeskID contains
                 // "ico:" and the reply is read as a corporate body; otherwise it is read as a
-                // physical person. When fInit failed, or when eDeskID is not a string, oDesk is
-                // still null here.
+                // physical person. Only a successful lookup reaches this point, so oDesk holds
+                // its reply here.
                 if ((At("ico:", (string)eDeskID) != 0))
                 {
                     corporateBodyID = IVarGet(__Usual.ToObject(IVarGet(oDesk, "CorporateBody")), "CorporateBodyFullName");
