@@ -261,6 +261,7 @@ public class EmailDllTests : UpvsZaklad
             Directory.CreateDirectory(Path.Combine(cVzor, "tlac"));
             G.G_TEMP_TLAC = Path.Combine(cVzor, "tlac");
             Assert.Equal("rozhodnutie.pdf", (string)E.WS_OtvorDMS(nId, true, true, false, true));
+            Assert.Equal("rozhodnutie.pdf", (string)E.WS_OtvorDMS(nId, true, true));
             Assert.True(File.Exists(Path.Combine(cVzor, "tlac", "rozhodnutie.pdf")));
             Assert.False((bool)E.WS_OtvorDMS(nId, false, false, true));
             string cIrsp = (string)E.PripojPrilohu_IRSP("Z1", cSubor);

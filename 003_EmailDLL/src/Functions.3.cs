@@ -222,9 +222,8 @@ namespace EmailDLL
 						{
 							UTILDZN.Functions.OZT("Upozornenie", Global.Functions.G_TEMP_TLAC + "\\" + cDr + " sa nenašiel");
 						}
-						// meno is still null here, so this path returns a wrapped null rather than
-						// the name.
-						return new __Usual(meno);
+						// This path returns the saved file name.
+						return cDr;
 					}
 					// The file comes back in memory. On success meno holds the result. On error it
 					// stays null.
