@@ -110,6 +110,12 @@ namespace EmailDLL
                             OZT("WS_ZapisDoDMS", cSQLPDF);
                             return __Usual._NIL;
                         }
+                        if (oV.EoF)
+                        {
+                            OZT("WS_ZapisDoDMS", cSQLPDF);
+                            oV.Close();
+                            return __Usual._NIL;
+                        }
                         // id_ext_app links the stored item back to the source record id.
                         IVarPut(GOLEAutoObjectDms_Metadata, "id_ext_app", pID_ZAZNAM);
                         IVarPut(GOLEAutoObjectDms_Metadata, "VZNIK", "Vlastný");

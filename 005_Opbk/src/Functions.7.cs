@@ -280,9 +280,9 @@ namespace Opbk
             __Usual prcmanzel = count >= 2 ? args[1] : __Usual._NIL;
             int nrodcis;
             nrodcis = (int)InsEvidPopl(pks, prcmanzel);
-            // InsEvidPopl returning 0 means the payer was not created, and 0 is passed on to the
-            // caller.
-            if (nrodcis == 0)
+            // InsEvidPopl returning 0 or -1 means the payer was not created, and 0 is passed on
+            // to the caller.
+            if (nrodcis <= 0)
             {
                 Util.OZT("Error", (__Usual)"Chyba pri zaradení poplatníka " + ((IIndexer)aUserValues[2])[1]);
                 return 0;
