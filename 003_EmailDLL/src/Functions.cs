@@ -341,6 +341,7 @@ public static __Usual PripojPrilohu_IRSP(params __Usual[] _p_args)
 			if (nRet == -1)
 			{
 				OZT( "RunWordSQL", "WS_ZapisDoDMS - Chyba pri zápise do DMS" );
+				return "";
 			}
 			
 			// At() returns 0 when ".xml" is absent. Only non-XML attachments get the clerk code
