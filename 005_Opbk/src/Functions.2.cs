@@ -26,6 +26,7 @@ namespace Opbk
             uint pocetPriloh;
             __Array aPrilohy;
             object oChrono;
+            bool majetokNacitany = false;
 
             // This branch returns before auData2 is cleared, so the list is left as it was.
             if (Global.Functions.G_RB_TEAM)
@@ -70,14 +71,19 @@ namespace Opbk
                 __Usual format = Global.Functions.G_FORMAT_BEZ_ROK[idx];
 
                 // The first property format reads all three property tables for the year at once.
-                // The break then ends the whole format loop, so entries after it in G_FORMAT are
-                // not read.
+                // Later property formats are skipped, and the loop goes on with the other entries
+                // in G_FORMAT.
                 if (__Usual.__InexactEquals(format, "BYT") || __Usual.__InexactEquals(format, "STAVBY") || __Usual.__InexactEquals(format, "POZEMKY"))
                 {
                     if (odved != 0 && odved != 2)
                     {
                         continue;
                     }
+                    if (majetokNacitany)
+                    {
+                        continue;
+                    }
+                    majetokNacitany = true;
 
                     ks = "02";
                     string[] aForm = { "BYT", "STAVBY", "POZEMKY" };
@@ -131,7 +137,7 @@ namespace Opbk
                         }
                         ms.Close();
                     }
-                    break;
+                    continue;
                 }
 
                 if (__Usual.__InexactEquals(format, "PES"))
