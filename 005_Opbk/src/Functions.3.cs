@@ -42,6 +42,7 @@ namespace Opbk
             // When nRozdel is 0, every register is read. Otherwise only one is read: 2 for the
             // property tables, 31 for PES, 24 for AUTNEVYH and 23 for AUTPRED.
             int nRozdel = Global.Functions.G_ROZDEL;
+            bool lMajetokNacitany = false;
             // G_FORMAT is walked 1-based while G_FORMAT_BEZ_ROK is indexed with nFormat - 1, so
             // the second array must be at least as long as the first.
             for (int nFormat = 1; nFormat <= Len(Global.Functions.G_FORMAT); nFormat++)
@@ -51,7 +52,7 @@ namespace Opbk
                 // the three apart.
                 if (Global.Functions.G_FORMAT_BEZ_ROK[nFormat - 1] == "BYT" || Global.Functions.G_FORMAT_BEZ_ROK[nFormat - 1] == "STAVBY" || Global.Functions.G_FORMAT_BEZ_ROK[nFormat - 1] == "POZEMKY")
                 {
-                    if (nRozdel == 0 || nRozdel == 2)
+                    if ((nRozdel == 0 || nRozdel == 2) && !lMajetokNacitany)
                     {
                         cKS = "02";
                         foreach (string cTabulka in new string[] {
@@ -120,10 +121,9 @@ namespace Opbk
                                 }
                             }
                         }
-                        // This leaves the format loop, not only the table list. The other property
-                        // formats are not visited again, so their rows are not added twice. No
-                        // format listed after this one in G_FORMAT is read.
-                        break;
+                        // The other property formats are skipped from here on, so their rows are
+                        // not added twice. Formats listed after this one in G_FORMAT are still read.
+                        lMajetokNacitany = true;
                     }
                 }
                 else
