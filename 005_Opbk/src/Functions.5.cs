@@ -300,9 +300,9 @@ namespace Opbk
 				cprik += ")";
 				if (!StmtExec(cprik))
 				{
-					// Unlike the earlier inserts, a failure here returns false without Rollback,
-					// after the earlier rows were already executed.
-					return false;
+					// As with the earlier inserts, a failure here rolls back and returns -1.
+					Rollback();
+					return -1;
 				}
 			}
 
@@ -364,15 +364,15 @@ namespace Opbk
 		}
 
 		/// <summary>
-		/// Passes the trimmed text through only if it parses as an invariant-culture number, else
-		/// writes 0, so a bare numeric column never gets text. Example: " 12.5 " gives 12.5, "12a"
+		/// Writes the parsed value in invariant form if the trimmed text parses as an invariant-culture
+		/// number, else writes 0, so a bare numeric column never gets text. Example: " 12.5 " gives 12.5, "12a"
 		/// gives 0.
 		/// </summary>
 		private static string SqlNumber(__Usual value)
 		{
 			string text = value.IsNil ? "" : ((string)value ?? "").Trim();
 			decimal number;
-			return decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? text : "0";
+			return decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number.ToString(CultureInfo.InvariantCulture) : "0";
 		}
 	}
 }
