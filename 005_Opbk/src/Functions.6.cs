@@ -267,8 +267,8 @@ namespace Opbk
 				// The record number, date and time are looked up by the message ID; quotes in the
 				// ID are doubled by EscapeSqlText before the ID goes into the filter text.
 				typevc_zaznam_d = (int)UTILDZN.Functions.SelectValueNumeric(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "evc_zaznam_rok", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
-				cdatum = (string)UTILDZN.Functions.SelectValueNumeric(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "evidovane_dna", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
-				cas = (string)UTILDZN.Functions.SelectValueNumeric(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "evidovane_dna_cas", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
+				cdatum = (string)UTILDZN.Functions.SelectValueString(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "evidovane_dna", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
+				cas = (string)UTILDZN.Functions.SelectValueString(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "evidovane_dna_cas", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
 				// A filing registered in another year than G_ROK is rejected: the last four
 				// characters of the registration date must equal G_ROK.
 				if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_ROK, XSharp.Core.Functions.Right(cdatum, 4)))
@@ -279,7 +279,7 @@ namespace Opbk
 					return false;
 				}
 				UTILDZN.Functions.debugwrite(__Usual._NIL, "DEBUG_GET_FORMULAR", "Napln_aHeader_RB_TEAM - za WS_R2_RB_TEAM (iba podania", "Call from " + Global.Functions.G_TLAC_MIESTO, "ID=" + pid + "  Typ formulára=" + ctypform + " Sender=" + csenderid + " subject=" + csubj);
-				cevc_den = (string)UTILDZN.Functions.SelectValueNumeric(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "pridelene_komu", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
+				cevc_den = (string)UTILDZN.Functions.SelectValueString(Global.Functions.G_POSTA_DATABAZA + ".dbo.r_zaznam", "pridelene_komu", "ID_EX_POSTA='" + EscapeSqlText(vnos) + "'");
 				// As in Napln_aHeader, only the part before the first comma of the assignee is
 				// used to find the clerk's id_zam in r_adresy.
 				gg = XSharp.Core.Functions.At(",", cevc_den);
