@@ -183,6 +183,7 @@ public class OpbkTests : UpvsZaklad
         Assert.Equal(0, (int)Prostredie.Hodnota("select rozdel from e_skratka2024 where rodcis=90004 and ks='05'"));
         Assert.False((bool)O.DoplnESkratkaAdresar(90005, "02", "099"));
         Assert.True(Prostredie.Sprava("Neexistujúci typ podania pre ks=02"));
+        Assert.Equal("31", Prostredie.Hodnota("select string_agg(rozdel::text, ',') from e_skratka2024 where rodcis=90004 and ks='02'").ToString());
     }
 
     [Fact]
@@ -245,7 +246,7 @@ public class OpbkTests : UpvsZaklad
     public void OfficeCodesOfTheClerkAndAnUnknownInsert()
     {
         Prostredie.Sql("update kody set podmienka='[OPBK,X]' where kod='OPBK'");
-        Assert.Equal("ref1|X", string.Join("|", ((__Array)O.Napln_aKod()).Select(u => (string)u)));
+        Assert.Equal("ref1|", string.Join("|", ((__Array)O.Napln_aKod()).Select(u => (string)u)));
         Assert.False((bool)O.Napln_A_OPBK_INSERT("999"));
         Assert.True(Prostredie.Sprava("999 nie je zaradený"));
     }

@@ -98,6 +98,7 @@ namespace Opbk
                       else
                       {
                         UTILDZN.Functions.OZT("Typ:" + ptyppodania.ToString(), "Neexistujúci typ podania pre ks=02");
+                        return false;
                       }
                     }
                   }
@@ -187,7 +188,9 @@ namespace Opbk
               uint nKod1 = XSharp.Core.Functions.At(",", cKod2);
               if (nKod1 == 0)
               {
-                XSharp.RT.Functions.AAdd(aKod, cKod2);
+                cAnd2 = "kod='" + SqlText(cKod2) + "'";
+                cKod3 = XSharp.Core.Functions.AllTrim((string)UTILDZN.Functions.SelectValueString("kody", "kod_posta", cAnd2 + cAnd1));
+                XSharp.RT.Functions.AAdd(aKod, XSharp.Core.Functions.Lower(cKod3));
                 break;
               }
               // Each code before a comma is looked up in kody under the year filter, and its
