@@ -182,7 +182,7 @@ namespace TLAC
 				cSql += ")";
 				// Hides templates that the current user's code, written in parentheses, lists in
 				// t_popis1.
-				cSql += " and tmst not in (select tmst from tlaclib where LTrim(t_popis1) like '%(" + EscapeSqlLiteral(SQL_KOD) + ")%')";
+				cSql += " and tmst not in (select tmst from " + (G_Tlaclib1 ? "tlaclib1" : "tlaclib") + " where LTrim(t_popis1) like '%(" + EscapeSqlLiteral(SQL_KOD) + ")%')";
 				cSql += " and (len(T_ROK)=0 or T_ROK='" + EscapeSqlLiteral(G_ROK) + "')";
 				if (__StringEquals(G_VERSION, "Staré Mesto") && __StringEquals(Left((string)G_FORMAT_BEZ_ROK[0], 5), "VJAZD"))
 				{
