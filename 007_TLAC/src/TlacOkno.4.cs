@@ -269,8 +269,8 @@ public partial class TlacOkno : DataWindow
 					nn = XSharp.Core.Functions.At("/", druhnadoby);
 					if (nn != 0)
 					{
-						// Commas become dots because the value is inserted unquoted and must read
-						// as a plain SQL number.
+						// Commas become dots because the value must read as a plain SQL
+						// number.
 						sdruhnadoby = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.SubStr(druhnadoby, nn + 1)), ",", ".");
 					}
 					else
@@ -341,8 +341,8 @@ public partial class TlacOkno : DataWindow
 
 			if (Global.Functions.G_VERSION == "Velrifen")
 			{
-				cSQLU = cSQLU + "," + sdruhnadoby;
-				cSQLU = cSQLU + "," + sdruhnadoby1;
+				cSQLU = cSQLU + ",cast('" + SqlText(sdruhnadoby) + "' as float)";
+				cSQLU = cSQLU + ",cast('" + SqlText(sdruhnadoby1) + "' as float)";
 			}
 			else
 			{
