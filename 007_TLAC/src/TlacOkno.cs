@@ -117,8 +117,8 @@ public partial class TlacOkno : VO.DataWindow
 				{
 					return __Usual._NIL;
 				}
-				// When no instalment row is found, spl1..spl4 and the dates keep the previous
-				// person's values.
+				// When no instalment row is found, spl1..spl4, the overpayment and the dates are
+				// cleared.
 				if (!(bool)oSqlListBox2.BoF && !(bool)oSqlListBox2.EoF)
 				{
 					spl1 = (__Float)oSqlListBox2.FIELDGET(new __Symbol("spl1"));
@@ -129,6 +129,17 @@ public partial class TlacOkno : VO.DataWindow
 					datSpl2 = (string)oSqlListBox2.FIELDGET(new __Symbol("datspl2"));
 					datSpl3 = (string)oSqlListBox2.FIELDGET(new __Symbol("datspl3"));
 					datSpl4 = (string)oSqlListBox2.FIELDGET(new __Symbol("datspl4"));
+				}
+				else
+				{
+					spl1 = (__Float)0;
+					spl2 = (__Float)0;
+					spl3 = (__Float)0;
+					spl4 = (__Float)0;
+					preplatok = 0;
+					datSpl2 = "";
+					datSpl3 = "";
+					datSpl4 = "";
 				}
 				oSqlListBox2.Close();
 				i = "select * from doklady where " + Global.Functions.G_RokPodmienka +
