@@ -407,8 +407,9 @@ namespace ReportPro3
 						{
 							ptrFontName += FONT_NAME_OFFSET;
 							cString = RT.Psz2String(new XSharp.__Psz((IntPtr)ptrFontName));
-							cString += cChar + "\0";
-							RT.MemCopyString((IntPtr)ptrFontName, cString, (uint)Math.Min(40, cString.Length));
+							cString += cChar;
+							cString = cString.Substring(0, Math.Min(cString.Length, sizeof(DFTFontTable.FontNameBuffer) - 1)) + "\0";
+							RT.MemCopyString((IntPtr)ptrFontName, cString, (uint)cString.Length);
 						}
 					}
 					break;
