@@ -704,12 +704,12 @@ namespace ReportPro3
 
                 __Usual aUsual;
                 double dValue;
+                int nPos = 0;
                 if (bGetValue1 != __Usual._NIL)
                 {
-                    // The value's position in the row matches the block number only while blocks
-                    // 1..n are set without gaps. Fetch packs the row, so when block 1 is empty,
-                    // block 2's value sits at index 0 and this lookup for block 2 reads index 1.
-                    aUsual = aData[norec - 1, 0];
+                    // Fetch packs the row with only the blocks that are set, so each value is read
+                    // from the next position in the row rather than by its block number.
+                    aUsual = aData[norec - 1, nPos++];
                     if (UsualType(aUsual) == (uint)__UsualType.Date)
                     {
                         // DToS gives yyyymmdd, and "000000" appends a midnight time. For example,
@@ -725,7 +725,7 @@ namespace ReportPro3
 
                 if (bGetValue2 != __Usual._NIL)
                 {
-                    aUsual = aData[norec - 1, 1];
+                    aUsual = aData[norec - 1, nPos++];
                     if (UsualType(aUsual) == (uint)__UsualType.Date)
                     {
                         bDateTime2Value(&dValue, new __Psz(CompilerServices.String2Psz(DToS((__Date)aUsual) + "000000", aClean)));
@@ -739,7 +739,7 @@ namespace ReportPro3
 
                 if (bGetValue3 != __Usual._NIL)
                 {
-                    aUsual = aData[norec - 1, 2];
+                    aUsual = aData[norec - 1, nPos++];
                     if (UsualType(aUsual) == (uint)__UsualType.Date)
                     {
                         bDateTime2Value(&dValue, new __Psz(CompilerServices.String2Psz(DToS((__Date)aUsual) + "000000", aClean)));
@@ -753,7 +753,7 @@ namespace ReportPro3
 
                 if (bGetValue4 != __Usual._NIL)
                 {
-                    aUsual = aData[norec - 1, 3];
+                    aUsual = aData[norec - 1, nPos++];
                     if (UsualType(aUsual) == (uint)__UsualType.Date)
                     {
                         bDateTime2Value(&dValue, new __Psz(CompilerServices.String2Psz(DToS((__Date)aUsual) + "000000", aClean)));
