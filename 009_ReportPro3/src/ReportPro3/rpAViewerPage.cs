@@ -116,9 +116,9 @@ public partial class rpAViewerPage : cCustomControl
                 oSize = oVScrollBar!.Size;
                 X = nAreaWidth - oSize.Width;
                 Y = nAreaHeight;
-                // Stored in a double, but cast to int first, so the ratio is truncated. A
-                // 2550-pixel page in a 1000-pixel area gives 2, not 2.55.
-                fZoomFactor = (int)Integer((double)nPageWidth / (double)X);
+                // Page-to-screen ratio, kept as a double. A 2550-pixel page in a 1000-pixel
+                // area gives 2.55.
+                fZoomFactor = (double)nPageWidth / (double)X;
                 // W1 is the page height in page pixels that fits in the visible area, so scrolling
                 // stops at nPageLength - W1.
                 W1 = (int)Integer(Round((double)Y * fZoomFactor, 0));
