@@ -377,7 +377,7 @@ namespace ReportPro3
 		public virtual void OnToolbarGotoPage() 
 		{
 			rpPrintGoPageDlg oDlg =new rpPrintGoPageDlg(new __Usual[] {this});
-			oDlg.Show(MODELESS);
+			oDlg.Show(1);
 			if (oDlg.Result == OK)
 				GetMetaPages(oDlg.PageNo);
 			return ;
