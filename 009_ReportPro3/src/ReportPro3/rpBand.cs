@@ -224,6 +224,7 @@ namespace ReportPro3 {
                 if (oDrawObj == null) {
                     oErr = new RpError();
                     oErr.Description = rpLangString(4061);
+                    throw oErr;
                 }
 
                 // need a return value here so that if the object was not imported, it is not stored
