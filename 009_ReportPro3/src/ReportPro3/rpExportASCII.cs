@@ -87,8 +87,8 @@ namespace ReportPro3
 			WriteStream("\r\n");
 			aText = null;
 
-			// Returns false even after writing the page.
-			return false;
+			// Returns true after writing the page.
+			return true;
 		}
 
 		public override bool ExtTextOut(int nLeft, int nTop, int nRight, int nBottom, string cString)
