@@ -90,11 +90,13 @@ namespace ReportPro3
 			if ((IntPtr)_hMemDC != IntPtr.Zero)
 			{
 				DeleteDC(_hMemDC);
+				_hMemDC = (void*)IntPtr.Zero;
 			}
 
 			if ((IntPtr)_hBM != IntPtr.Zero)
 			{
 				DeleteObject(_hBM);
+				_hBM = (void*)IntPtr.Zero;
 			}
 
 			cFilename = "";
