@@ -84,8 +84,8 @@ namespace ReportPro3
                     {
                         GetEnhMetaFileBits(hMetaFile , nSize , (byte*)pData);
                         // The output buffer is 1.5 times the input size, e.g. 1000 bytes allows
-                        // 1500 bytes of output; a result of 0 skips every write and leaves
-                        // liResult successful.
+                        // 1500 bytes of output; a result of 0 skips every write and sets
+                        // liResult to a failure.
                         nCmprSize = nSize + nSize / 2;
                         if((pComprData = (void*)MemAlloc(nCmprSize)) != null)
                         {
@@ -112,6 +112,11 @@ namespace ReportPro3
 
                                 }
 
+                            }
+
+                            else
+                            {
+                                liResult = E_OUTOFMEMORY;
                             }
 
                             MemFree((IntPtr)pComprData);
