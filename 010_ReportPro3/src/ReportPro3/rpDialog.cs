@@ -67,7 +67,7 @@ namespace ReportPro3
 			{
 				// Deleting an earlier item shifts the insert position down by one. For example,
 				// moving item 1 to slot 4 inserts at 3.
-				if (nDelete <= nInsert)
+				if (nDelete < nInsert)
 				{
 					nInsert -= 1;
 				}
