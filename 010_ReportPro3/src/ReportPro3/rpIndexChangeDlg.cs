@@ -128,9 +128,9 @@ namespace ReportPro3
 
 		public override void OkBtn()
 		{
-			// An empty tag skips validation. Otherwise the index must validate, or the dialog
+			// An empty index skips validation. Otherwise the index must validate, or the dialog
 			// stays open.
-			if (XSharp.RT.Functions.Empty(oDCTagNameEdit.TextValue) || this.ValidIndex())
+			if (XSharp.RT.Functions.Empty(oDCIndexNameEdit.TextValue) || this.ValidIndex())
 			{
 				this.EndDialog(1);
 			}
@@ -208,9 +208,9 @@ namespace ReportPro3
 				if (XSharp.Core.Functions.File(cIndexName) && ReportPro3_Rdd.Functions.OpenRDDIndexValid(cIndexName, nArea))
 				{
 					cTag = oDCTagNameEdit.TextValue;
-					// A non-empty tag is replaced by the first order name of the opened index, not
-					// kept as typed.
-					if (!XSharp.RT.Functions.Empty(cTag))
+					// An empty tag is filled with the first order name of the opened index; a
+					// non-empty tag is kept as it is.
+					if (XSharp.RT.Functions.Empty(cTag))
 					{
 						if (XSharp.RT.Functions.Empty(XSharp.RT.Functions.__AreaEval<__Usual>(nArea, () => XSharp.RT.Functions.OrdName(new __Usual[] { 1 }))))
 						{
