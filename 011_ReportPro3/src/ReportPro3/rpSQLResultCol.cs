@@ -352,9 +352,15 @@ namespace ReportPro3
                 return __Usual._NIL;
             }
             // Unbound columns hold raw bytes of the recorded length and are returned as a string
-            // whatever their type.
+            // whatever their type. Wide columns hold two bytes per character.
             if (!lBound)
             {
+                if (nSQLType == VOWin32APILibrary.Constants.SQL_WCHAR
+                    || nSQLType == VOWin32APILibrary.Constants.SQL_WVARCHAR
+                    || nSQLType == VOWin32APILibrary.Constants.SQL_WLONGVARCHAR)
+                {
+                    return new string((char*)pValue, 0, lLen / 2);
+                }
                 return XSharp.RT.Functions.Mem2String((IntPtr)pValue, (uint)lLen);
             }
 
