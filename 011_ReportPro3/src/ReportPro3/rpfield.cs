@@ -90,7 +90,7 @@ namespace ReportPro3
                 {
                     return RtFunctions.CToD("");
                 }
-                else if (nODBCType == SQL_FLOAT || nODBCType == SQL_DOUBLE || nODBCType == SQL_REAL || nODBCType == SQL_NUMERIC || nODBCType == SQL_DECIMAL || nODBCType == SQL_INTEGER || nODBCType == SQL_SMALLINT)
+                else if (nODBCType == SQL_FLOAT || nODBCType == SQL_DOUBLE || nODBCType == SQL_REAL || nODBCType == SQL_NUMERIC || nODBCType == SQL_DECIMAL || nODBCType == SQL_INTEGER || nODBCType == SQL_SMALLINT || nODBCType == SQL_TINYINT || nODBCType == SQL_BIGINT)
                 {
                     return 0;
                 }
@@ -152,6 +152,7 @@ namespace ReportPro3
                             cRetVal = "SQLSI";
                             break;
                         case SQL_INTEGER:
+                        case SQL_TINYINT:
                             cRetVal = "SQLLI";
                             break;
                         case SQL_REAL:
