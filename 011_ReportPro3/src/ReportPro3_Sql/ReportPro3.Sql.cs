@@ -471,7 +471,7 @@ namespace ReportPro3_Sql
 			oErr.OSCode=nOsCode;
 			oErr.Operation=cOperation;
 			oErr.Description=cDescription;
-			return ;
+			throw oErr;
 		}
 		/// <summary>
 		/// A relation string is split at its first ";". The part before it is the SQL part, and the
