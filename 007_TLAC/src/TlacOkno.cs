@@ -132,10 +132,10 @@ public partial class TlacOkno : VO.DataWindow
 				}
 				else
 				{
-					spl1 = (__Float)0;
-					spl2 = (__Float)0;
-					spl3 = (__Float)0;
-					spl4 = (__Float)0;
+					spl1 = 0;
+					spl2 = 0;
+					spl3 = 0;
+					spl4 = 0;
 					preplatok = 0;
 					datSpl2 = "";
 					datSpl3 = "";
