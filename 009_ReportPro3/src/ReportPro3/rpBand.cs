@@ -68,11 +68,11 @@ namespace ReportPro3 {
             this.cEjectWhen = this.cEjectWhen ?? "";
             this.cPrintWhen = this.cPrintWhen ?? "";
             // Arguments that are not passed become NIL, which casts to null or 0.
-            __Usual arg1 = (_params.Length >= 1 ? _params[0] : __Usual._NIL), arg2 = (_params.Length >= 2 ? _params[1] : __Usual._NIL), arg3 = (_params.Length >= 3 ? _params[2] : __Usual._NIL), arg4 = (_params.Length >= 4 ? _params[3] : __Usual._NIL);
-            this.oSection = (rpSection)__Usual.ToObject(arg1);
-            this.cCaption = (string)arg3;
-            this.nBandType = (int)arg2;
-            this.nBandHeight = (int)arg4;
+            __Usual uSection = (_params.Length >= 1 ? _params[0] : __Usual._NIL), uBandType = (_params.Length >= 2 ? _params[1] : __Usual._NIL), uCaption = (_params.Length >= 3 ? _params[2] : __Usual._NIL), uHeight = (_params.Length >= 4 ? _params[3] : __Usual._NIL);
+            this.oSection = (rpSection)__Usual.ToObject(uSection);
+            this.cCaption = (string)uCaption;
+            this.nBandType = (int)uBandType;
+            this.nBandHeight = (int)uHeight;
             this.aObjList = new __Array(new __Usual[0]);
             this.oControl = null;
             this.nDevicePosition = 0;
