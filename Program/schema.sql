@@ -200,7 +200,7 @@ CREATE TABLE IF NOT EXISTS byt2024 (
   priezvisko varchar(100) NOT NULL DEFAULT ''
 );
 
--- ---------- The e-government portal's filings and e-mail (003_EmailDLL, 005_Opbk) ----------
+-- ---------- The e-government portal's filings and e-mail (EmailDLL, Opbk) ----------
 -- The code book named by the setting GCISPRISTUP: per year, a format (table) with its payment
 -- symbol, the portal form types (typ_ws) filed for it and the service's name.
 CREATE TABLE IF NOT EXISTS cispristup (
@@ -337,7 +337,7 @@ CREATE TABLE IF NOT EXISTS dms_metadata (
   zar_uzivatel varchar(20) NOT NULL DEFAULT ''
 );
 
--- ---------- Printing (007_TLAC) ----------
+-- ---------- Printing (TLAC) ----------
 -- T-SQL's convert(datetime, text, 103): a dd.mm.yyyy text (with a time after it or not) as a
 -- timestamp, 1900-01-01 for an empty one. The SQL classes turn convert(datetime, ...) into it.
 CREATE OR REPLACE FUNCTION dbo.convert_datetime(text, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS

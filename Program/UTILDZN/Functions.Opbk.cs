@@ -3,7 +3,7 @@ using VO;
 
 namespace UTILDZN
 {
-    /// <summary>The library's functions for the intake of portal filings (005_Opbk).</summary>
+    /// <summary>The library's functions for the intake of portal filings (Opbk).</summary>
     public static partial class Functions
     {
         /// <summary>The attachments of a filing on the portal (the names the portal lists); an empty array when there are none.</summary>

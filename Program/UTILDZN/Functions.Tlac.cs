@@ -8,7 +8,7 @@ using VO;
 
 namespace UTILDZN
 {
-    /// <summary>The library's functions for the printing part (007_TLAC).</summary>
+    /// <summary>The library's functions for the printing part (TLAC).</summary>
     public static partial class Functions
     {
         /// <summary>

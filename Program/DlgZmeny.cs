@@ -4,7 +4,7 @@ using Ids = KatasterInstall.ChangeDialogIds;
 
 /// <summary>
 /// The cadastre changes dialog (DLGZMENY) that ZmenyKatastra shows: the controls its ids in
-/// 002_KatasterInstall name, in the order of their ids, each of the kind its name tells (BTN a
+/// KatasterInstall.Constants.cs name, in the order of their ids, each of the kind its name tells (BTN a
 /// button, CHK a check box, GROUPBOX a group, SRDD a scroll bar, others a text).
 /// </summary>
 public class DlgZmeny : DialogWindow

@@ -5,7 +5,7 @@ using Ids = Opbk.InfoWindowIds;
 /// <summary>
 /// The cadastre info window that ObjektKataster fills: a text over two lists, the owners and users
 /// of a parcel (oRichKataster) and its buildings and flats (oRichKataster1). Its ids are the
-/// INFOKATASTER_* ones in 005_Opbk/src/InfoWindowIds.cs.
+/// INFOKATASTER_* ones in Opbk/InfoWindowIds.cs.
 /// </summary>
 public class InfoKataster : DialogWindow
 {
