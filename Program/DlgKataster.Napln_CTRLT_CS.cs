@@ -10,6 +10,7 @@ public partial class DlgKataster : VO.DialogWindow
         string cCPA = "";
         string cCLV = "";
         string cCEL = "";
+        string cKluc;
         VO.ListViewItem oLVI = new VO.ListViewItem();
         VO.SQLSelect oSel;
         // A Nil parcel control counts as no parcel filter.
@@ -122,7 +123,8 @@ public partial class DlgKataster : VO.DialogWindow
                         // aKlucCS works as the duplicate check. A parcel already listed in the same
                         // cadastre by the sheet loop or an earlier user row is skipped. The sheet
                         // loop does no such check, so it can list a parcel twice.
-                        nFound = XSharp.RT.Functions.AScan(aKlucCS, "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
+                        cKluc = "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|";
+                        nFound = XSharp.RT.Functions.AScan(aKlucCS, cKluc);
                         if (nFound != 0)
                         {
                             oSel.Skip();
@@ -132,7 +134,7 @@ public partial class DlgKataster : VO.DialogWindow
                             oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))), ControlSymbols._parcela);
                             oLVI.SetValue(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))), ControlSymbols._kataster);
                             XSharp.RT.Functions.AAdd(Kataster06.Functions.aParcelaCS, XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))));
-                            XSharp.RT.Functions.AAdd(aKlucCS, "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._kataster))) + "|" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
+                            XSharp.RT.Functions.AAdd(aKlucCS, cKluc);
                             XSharp.RT.Functions.AAdd(Kataster06.Functions.aVymeraCS, oSel.FIELDGET(ControlSymbols.VymSymbol));
                             // i indexes CelTable together with aUKataster, aUICO and UziTable, so
                             // those arrays must be at least as long as CelTable.

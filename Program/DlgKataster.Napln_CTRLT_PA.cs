@@ -7,7 +7,7 @@ public partial class DlgKataster : VO.DialogWindow
     public virtual __Usual Napln_CTRLT_PA(params __Usual[] args)
     {
         uint lnPos;
-        string cKatuze, cCPA, cCLV, cCEL, cQuery;
+        string cKatuze, cCPA, cCLV, cCEL, cQuery, cKluc;
         VO.SQLSelect sqselect = null;
         VO.ListViewItem oLVitem = new VO.ListViewItem();
         uint nPos;
@@ -155,7 +155,8 @@ public partial class DlgKataster : VO.DialogWindow
                         // A parcel already listed in the same cadastral area is skipped, so each
                         // parcel appears only once per area and aParcelaPA and aVymeraPA stay in
                         // step, one area per parcel.
-                        if (RT.AScan(aKlucPA, "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|") > 0)
+                        cKluc = "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|";
+                        if (RT.AScan(aKlucPA, cKluc) > 0)
                         {
                             sqselect.Skip();
                             continue;
@@ -164,7 +165,7 @@ public partial class DlgKataster : VO.DialogWindow
                         oLVitem.SetValue(Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))), ControlSymbols.KatasterSymbol);
                         RT.AAdd(Kataster06.Functions.aParcelaPA, Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))));
                         RT.AAdd(Kataster06.Functions.aVymeraPA, sqselect.FIELDGET(ControlSymbols.VymSymbol));
-                        RT.AAdd(aKlucPA, "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.KatasterSymbol))) + "|" + Core.AllTrim(RT.Str(sqselect.FIELDGET(ControlSymbols.CpaSymbol))) + "|");
+                        RT.AAdd(aKlucPA, cKluc);
                         // The element number comes from the table entry, not from the row, since
                         // the query already filters on it.
                         oLVitem.SetValue(Kataster06.Functions.CelTable[(int)lnPos - 1], ControlSymbols.ElSymbol);
