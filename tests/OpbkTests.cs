@@ -167,6 +167,7 @@ public class OpbkTests : UpvsZaklad
         ((IIndexer)O.aUserValues[3])[1] = "Firma s.r.o.";
         Assert.Equal(90002, (int)O.VytvorEvidpopl("02"));
         Assert.Equal("Firma s.r.o.|ÚPVS|.T.", (string)Prostredie.Hodnota("select nazov || '|' || zapisal || '|' || prav from evidpopl where rodcis=90002"));
+        O.PrepocetPoInsert("byt", "2024-03-01 10:20:30");
     }
 
     [Fact]

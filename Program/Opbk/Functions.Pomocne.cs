@@ -22,6 +22,10 @@ namespace Opbk
             __Usual pTimeStamp = count >= 2 ? args[1] : __Usual._NIL;
             string sQ = "";
             __Usual oWindow = __Usual._NIL;
+            // The wait window stays open while the inserted rows are read again and closes at the
+            // end.
+            oWindow = new TestOznam();
+            RT.__InternalSend(oWindow, "Show", new __Usual[0]);
             __Usual timeStamp = pTimeStamp;
             // The timestamp is pasted into the SQL text, so each single quote is doubled to keep
             // it inside the literal.
