@@ -87,8 +87,8 @@ namespace ReportPro3
             return false;
         }
         /// <summary>
-        /// Moves nYPosition down by the band height and moves on to the next column when columns
-        /// are used.
+        /// Prints the band's objects, moves nYPosition down by the band height and moves on to the
+        /// next column when columns are used.
         /// </summary>
         public override bool PrintBand(ReportPro3.rpBand oBand, bool lProcessCols)
         {
@@ -107,9 +107,9 @@ namespace ReportPro3
                     oObj = (ReportPro3.rpRectangle) XSharp.__Usual.ToObject(oBand.aObjList[(int) nObj - 1]);
                     if (oObj.Ok2Print())
                     {
-                        // This only measures the objects, using their design bottoms, and prints
-                        // nothing.
-                        nBottom = (int) oObj.AbsBottom;
+                        // Every object is printed at the row's starting y, so objects in the same
+                        // band do not shift each other.
+                        nBottom = (int) oObj.Print(oRpReport.oPrinter,nXPosition,nYPositionOrg,nPrintAreaLength,false,"");
                         if (nBottom > nMaxPos)
                         {
                             nMaxPos = nBottom;
