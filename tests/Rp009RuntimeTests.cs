@@ -190,6 +190,20 @@ public class Rp009RuntimeTests : IDisposable
         Assert.Equal(new[] { "Prehlad platieb", "Horvath", "10.00", "Spolu mesto", "Kosice", "15.00", "Nitra", "Toth", "99.90", "Spolu mesto", "Nitra", "99.90", "Celkom", "184.90", "Strana 2/2" }, aPage2);
     }
 
+    [Fact]
+    public void FontOfTheDefaultCharacterSetIsReadBackWithItsColour()
+    {
+        var oFont = new Classmate.cFont();
+        oFont.FaceName = "Arial";
+        oFont.CharSet = 1;
+        string cFont = Rp.FontExport(oFont, 255u);
+        Rdd.TokenInit(ref cFont, "\u0001", false);
+        var oRead = new Classmate.cFont();
+
+        Assert.Equal(255u, Rp.FontImport(oRead, ref cFont));
+        Assert.Equal(1, oRead.CharSet);
+    }
+
     /// <summary>Exports the report through the filter of the class to the file, as the export's progress window runs it.</summary>
     private string Export(string cFilterClass, string cFile)
     {

@@ -1930,6 +1930,7 @@ namespace ReportPro3_Designer
 		/// </summary>
 		public static UInt32 FontImport(Classmate.cFont oFont, ref string cString)
 		{
+			string cToken;
 			Int32 nFontColor = (Int32)Val(TokenNext(ref cString));
 			oFont.FaceName = TokenNext(ref cString);
 			oFont.Height = (Int32)Val(TokenNext(ref cString));
@@ -1941,9 +1942,22 @@ namespace ReportPro3_Designer
 			oFont.Escapement = (Int32)Val(TokenNext(ref cString));
 			oFont.Orientation = (Int32)Val(TokenNext(ref cString));
 			// Charset and pitch/family were written as single characters, so Asc recovers their
-			// byte values.
-			oFont.CharSet = (byte)Asc(TokenNext(ref cString));
-			oFont.Pitch = oFont.Family = (byte)Asc(TokenNext(ref cString));
+			// byte values. A value of 1 is the separator itself: it reads as an empty token, and
+			// the separator written after it as a second one.
+			cToken = TokenNext(ref cString);
+			if (cToken == "")
+			{
+				TokenNext(ref cString);
+				cToken = Chr(1);
+			}
+			oFont.CharSet = (byte)Asc(cToken);
+			cToken = TokenNext(ref cString);
+			if (cToken == "")
+			{
+				TokenNext(ref cString);
+				cToken = Chr(1);
+			}
+			oFont.Pitch = oFont.Family = (byte)Asc(cToken);
 			return (UInt32)Val(TokenNext(ref cString));
 		}
 		/// <summary>
