@@ -266,6 +266,7 @@ public class RpSqlConnectionTests : RpSqlTestBase
     {
         IntPtr[] aHandles = ProgramHandles();
         Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", aHandles[0], aHandles[1]));
+        Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", aHandles[0], aHandles[1]));
         var aNames = new __Array();
         var oSection = SqlSection(aNames, "DANE");
         var oQuery = (rpSQLQuery)oSection.oDataSource.oPrimary;
@@ -275,6 +276,7 @@ public class RpSqlConnectionTests : RpSqlTestBase
         var aRows = Print(oSection, "Customer.Custno", "Customer.Name", "Customer.Rating");
         oSection.Destroy(aNames);
         Assert.True(Rdd.SetConnection(Rdd.CONNECTION_ODBC, "Dane", IntPtr.Zero, IntPtr.Zero));
+        Assert.Null(ReportPro3_Sql.Functions.rpFindSQLConnection("Dane"));
 
         Assert.Contains(Rdd.aDataSourceList, x => (string)((__Array)x)[0] == "SQL Data Source");
         Assert.Equal("Dane", oQuery.cDriver);

@@ -616,7 +616,7 @@ namespace ReportPro3_Sql
 			}
 			else
 			{
-				if (oSource!=null && (IntPtr)oSource.HConnection==(IntPtr)hHandle1 && (IntPtr)oSource.HConnection==(IntPtr)hHandle2)
+				if (oSource!=null && (IntPtr)oSource.HEnvironment==(IntPtr)hHandle1 && (IntPtr)oSource.HConnection==(IntPtr)hHandle2)
 				{
 					oSource=null;
 				}
