@@ -364,6 +364,16 @@ public class RddDataSourceTests : RddTestBase
 public class RddLibraryTests
 {
     [Fact]
+    public void WaitForWaitsTheSecondsItIsGiven()
+    {
+        var oWatch = System.Diagnostics.Stopwatch.StartNew();
+        Rdd.WaitFor(0.1);
+        oWatch.Stop();
+
+        Assert.InRange(oWatch.ElapsedMilliseconds, 90, 500);
+    }
+
+    [Fact]
     public void StartReadsRpWinIniForDriversAndLanguageAndStopClearsTheLists()
     {
         Classmate.Unattended.On = true;

@@ -2282,7 +2282,7 @@ public static bool ValidDir(string cDrive,string cPath) {
     return false;
 }
 public static void WaitFor(__Float nDelay) {
-    uint nMillSeconds = (uint)(double)(nDelay * 10000.0);
+    uint nMillSeconds = (uint)(double)(nDelay * 1000.0);
     uint nInit = GetTickCountLow();
     while (GetTickCountLow() < (nInit + nMillSeconds))
     {
