@@ -177,11 +177,12 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
         return false;
     }
 
-    [XSharp.Internal.ClipperCallingConvention(new string[] { "pcpa" })]
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "pcpa", "pkataster" })]
     public virtual __Usual HladajPlaticaParcely(params __Usual[] x)
     {
         int       nCount  = x == null ? 0 : x.Length;
         __Usual   _pCpa   = nCount < 1 ? __Usual._NIL : x[0];
+        __Usual   _pKataster = nCount < 2 ? __Usual._NIL : x[1];
         string    cSupCis = "";
         string    cCpa    = "";
         string    cSql    = "";
@@ -205,8 +206,11 @@ public partial class ZalozkaKAT_external_class : ZalozkaKat
             cSql = "select parcela,rodcis ";
             cSql = cSql + " from " + aCity[n - 1];
             cSql = cSql + " where  parcela=" + cCpa;
+            // The same parcel number is used in other cadastral areas, so only rows of the given
+            // area count.
+            cSql = cSql + " and cisku=?";
             oQry = new VO.SQLSelect(cSql, Global.Functions.oSpojenie1);
-            oQry.Execute();
+            oQry.Execute(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(_pKataster)));
             if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, oQry))
             {
                 // A failed query gives the same empty result as no match, so callers see it as no

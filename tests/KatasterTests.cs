@@ -444,6 +444,14 @@ public class KatasterTests : IDisposable
     }
 
     [Fact]
+    public void OwnersReportWithoutPayersLooksForTheParcelsPayerInTheSheetsOwnCadastre()
+    {
+        Prostredie.Sql("update pozemky2024 set cisku='971' where rodcis=970003");
+        Assert.Equal("KNICO", Zostava("ZALOZKAKAT", 125, 129));
+        Assert.Equal(" 9702  970      1   31111111     Agro s.r.o., Poľná 2", Genrpt()[0]);
+    }
+
+    [Fact]
     public void ReportsAskForAPersonKindAndAnObjectKindAndKeepAllInStepWithTheObjects()
     {
         Assert.Equal("", Zostava("ZALOZKAKAT", 125, 103, 104, 105, 127));
