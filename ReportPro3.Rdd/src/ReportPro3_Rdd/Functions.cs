@@ -1857,7 +1857,11 @@ public static unsafe __Usual _rpSKA(params __Usual[] args) {
         else
             cTemp = AsString(xValue);
         nLen = LCMapString(2048 , 1024 , CompilerServices.String2Psz(cTemp , pszList), (int)SLen(cTemp) , (IntPtr)pString , 1024-1);
-        cTemp = Mem2String((IntPtr)pString , (uint)(nLen - 1));
+        // The mapping fails with 0 for an empty value, which then has an empty key.
+        if (nLen > 0)
+            cTemp = Mem2String((IntPtr)pString , (uint)(nLen - 1));
+        else
+            cTemp = "";
         return cTemp;
         }
     }
@@ -1885,7 +1889,11 @@ public static unsafe __Usual _rpSKD(params __Usual[] args) {
             {
             cString[nPos - 1] = (Byte)(255 - cString[nPos - 1]);
             }
-        cTemp = Mem2String((IntPtr)pString , (uint)(nLen - 1));
+        // The mapping fails with 0 for an empty value, which then has an empty key.
+        if (nLen > 0)
+            cTemp = Mem2String((IntPtr)pString , (uint)(nLen - 1));
+        else
+            cTemp = "";
         return cTemp;
         }
     }
