@@ -210,6 +210,19 @@ public class RddDataSourceTests : RddTestBase
     }
 
     [Fact]
+    public void ABrokenIndexIsRefusedAndTheSelectedAreaStays()
+    {
+        File.WriteAllText(cDir + "BROKEN.CDX", "not an index");
+        Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "CUSTOMER.DBF", "", false, false));
+        uint nArea = RT.VoDbGetSelect();
+        Assert.True(RT.VoDbUseArea(true, "DBFCDX", cDir + "ORDERS.DBF", "", false, false));
+        uint nSelected = RT.VoDbGetSelect();
+
+        Assert.False(Rdd.OpenRDDIndexValid(cDir + "BROKEN.CDX", nArea));
+        Assert.Equal(nSelected, RT.VoDbGetSelect());
+    }
+
+    [Fact]
     public void SavedDefinitionLoadsConnectsAndWalksTheSame()
     {
         var aNames = new __Array();

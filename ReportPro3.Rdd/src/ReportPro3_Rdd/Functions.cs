@@ -2084,22 +2084,14 @@ public static bool OpenRDDIndexValid(string cFile,uint nArea) {
     __Usual uOld;
     IncErrorTrapCount();
 try{
-    __pushWorkarea(nArea);
-    DbSetIndex(cFile);
-    __popWorkarea();
-    __pushWorkarea(nArea);
-    DbSetOrder(1 , cFile);
-    __popWorkarea();
-    __pushWorkarea(nArea);
-    VoDbGoBottom();
-    __popWorkarea();
+    // Each call runs in the table's area through __AreaEval, which selects the previous area
+    // again when the call throws, as on a broken index file.
+    __AreaEval<bool>(nArea , () => DbSetIndex(cFile));
+    __AreaEval<bool>(nArea , () => DbSetOrder(1 , cFile));
+    __AreaEval<bool>(nArea , () => VoDbGoBottom());
     uOld = Evaluate((string)__AreaEval<__Usual>(nArea , () => DbOrderInfo(2 , cFile , 1)));
-    __pushWorkarea(nArea);
-    VoDbGoTop();
-    __popWorkarea();
-    __pushWorkarea(nArea);
-    VoDbSeek(uOld , false);
-    __popWorkarea();
+    __AreaEval<bool>(nArea , () => VoDbGoTop());
+    __AreaEval<bool>(nArea , () => VoDbSeek(uOld , false));
 } catch {
     __pushWorkarea(nArea);
     DbClearIndex();
