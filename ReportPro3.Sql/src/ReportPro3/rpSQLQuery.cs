@@ -996,8 +996,8 @@ namespace ReportPro3
                     pszVal = (System.IntPtr)RT.StringAlloc(cVal);
                     try
                     {
-                        // A column longer than 256 bytes is kept as a memo, which may hold a shorter value, so
-                        // no more than the value and its terminator is copied.
+                        // A column longer than 256 bytes is kept as a memo, which may hold a
+                        // shorter value, so no more than the value and its terminator is copied.
                         RT.MemCopy((nint)oFld.ptrValue, pszVal, (uint)(System.Math.Min((int)Core.SLen(cVal), oFld.nLength) + 1));
                     }
                     finally
@@ -1021,8 +1021,8 @@ namespace ReportPro3
                         pszVal = (System.IntPtr)RT.StringAlloc(cVal);
                         try
                         {
-                            // A column longer than 256 bytes is kept as a memo, which may hold a shorter value, so
-                            // no more than the value and its terminator is copied.
+                            // A column longer than 256 bytes is kept as a memo, which may hold a
+                            // shorter value, so no more than the value and its terminator is copied.
                             RT.MemCopy((nint)oFld.ptrValue, pszVal, (uint)(System.Math.Min((int)Core.SLen(cVal), oFld.nLength) + 1));
                         }
                         finally
